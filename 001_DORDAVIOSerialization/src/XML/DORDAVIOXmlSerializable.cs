@@ -1,0 +1,8 @@
+using System;
+
+namespace DORDAVIO.Serialization.XML {
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = false, Inherited = true)]
+	public sealed class DORDAVIOXmlSerializable : Attribute {
+		public DORDAVIOXmlSerializable() { }
+	}
+}

@@ -1,0 +1,35 @@
+/// <summary>
+/// Byte-backed, so every value must fit 0 to 255. The numbering has gaps at 5, 6, 9, 24, 27 and 30,
+/// so a new member needs its own explicit value.
+/// </summary>
+public enum AwardId : byte {
+    AI_NONE = 0,
+    AI_CRYSTAL_SPENT = 1,
+    AI_GOLD_SPENT = 2,
+    AI_ONEND_DAYS_COUNT = 3,
+    AI_TOTAL_DAYS_COUNT = 4,
+    AI_WINS_COUNT = 7,
+    AI_WINS_ONEND = 8,
+    AI_BATTLES_WO_LOSTS = 10,
+    AI_MISSIONS_COUNT = 11,
+    AI_MISSIONS_DONE = 12,
+    AI_ARENA_1X1_BATTLES_COUNT = 13,
+    AI_GROUP_BATTLES_COUNT = 14,
+    AI_TOUR_BATTLES_COUNT = 15,
+    AI_IN_TOURTOP_COUNT = 16,
+    AI_TOUR_WINS_COUNT = 17,
+    AI_OFFLINE_ARENA_BATTLES_COUNT = 18,
+    AI_MAGIC_USE_COUNT = 19,
+    AI_SKILL_USE_COUNT = 20,
+    AI_MAX_ITEM_LEVEL = 21,
+    AI_GOLD_WON_ARENA_1X1 = 22,
+    AI_CRYSTALS_WON_ARENA_1X1 = 23,
+    AI_WINS_ADAY = 25,
+    AI_SKILL_USE_ADAY = 26,
+    AI_ARENA_1X1_WINS_ADAY = 28,
+    AI_ENERGY_SPENT_ADAY = 29,
+    AI_USER_ITEM_LVL_UP_AWEEK = 31,
+    AI_STONES_GOT_BY_WORK_AWEEK = 32,
+    AI_STONES_GOT_BY_CHEST_AWEEK = 33,
+    AI_SKILL_LVL_UP_AWEEK = 34
+}

@@ -1,0 +1,28 @@
+public enum BattleCommandFromServer : ushort {
+    BATTLE_PROCESSOR_INFO = 500,
+    ALL_PLAYERS_READY = 501,
+    BATTLE_TIME_LEFT = 502,
+    BATTLE_STATE = 503,
+    BATTLE_SKILL_USED = 504,
+    BATTLE_PLAYER_SURRENDERED = 505,
+    BATTLE_STAGE_CHANGED = 506,
+    BATTLE_ROUND_NUM = 507,
+    BATTLE_FINISHED = 509,
+    BATTLE_CAN_ATTACK = 510,
+    BATTLE_MAGIC_USED = 511,
+    BATTLE_AUTOBATTLE_MODE = 512,
+
+    EFFECTS_INFO = 530,
+    ITEMS_ON_UNITS = 531,
+    COOLDOWNDS_INFO = 532,
+
+    BATTLE_ALREADY_FINISHED = 540,
+
+    /// <summary>
+    /// Each of these is CommandFromServer's code plus 500, for example BAD_HANDSHAKE 1001 becomes
+    /// 1501.
+    /// </summary>
+    BAD_Z_HANDSHAKE = 1501,
+    Z_ERROR_MSG = 1502,
+    Z_LOGGED_FROM_ANOTHER_PLACE = 1503
+}

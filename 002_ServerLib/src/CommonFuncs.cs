@@ -1,0 +1,89 @@
+public static class CommonFuncs
+{
+    public static ulong ulongPlusInt(ulong ulong_val, int int_val)
+    {
+        if (int_val < 0)
+        {
+            // Subtract only when the counter covers the amount; otherwise clamp to zero rather
+            // than wrap.
+            if (ulong_val >= (ulong)(-int_val))
+            {
+                ulong_val -= (ulong)(-int_val);
+            }
+            else
+            {
+                ulong_val = 0;
+            }
+        }
+        else
+        {
+            ulong_val += (ulong)int_val;
+        }
+        return ulong_val;
+    }
+
+    public static byte bytePlusInt(byte byte_val, int int_val)
+    {
+        if (int_val < 0)
+        {
+            if (byte_val >= (byte)(-int_val))
+            {
+                byte_val -= (byte)(-int_val);
+            }
+            else
+            {
+                byte_val = 0;
+            }
+        }
+        else
+        {
+            byte_val = (byte)(byte_val + (byte)int_val);
+        }
+        return byte_val;
+    }
+
+    public static int ulongToInt(ulong value)
+    {
+        // Capping at int.MaxValue keeps Convert.ToInt32 from throwing on large values.
+        if (value >= 2147483647uL)
+        {
+            return 2147483647;
+        }
+        return System.Convert.ToInt32(value);
+    }
+
+    public static byte intToByte(int value)
+    {
+        if (value >= 255)
+        {
+            return byte.MaxValue;
+        }
+        return System.Convert.ToByte(value);
+    }
+
+    public static void Swap<T>(ref T lhs, ref T rhs)
+    {
+        T val = lhs;
+        lhs = rhs;
+        rhs = val;
+    }
+
+    public static ulong ulongHashFromString(string str, SocialNetworkType social_network_type)
+    {
+        if (str == null)
+        {
+            return 0uL;
+        }
+        // Seeding with the network keeps equal ids from different networks apart, and an empty
+        // string returns just this seed. Example: network 1 and "A" give 3*271+65 = 878.
+        ulong num = (byte)social_network_type * 3uL;
+        int i = 0;
+        int length = str.Length;
+        for (; i < length; i++)
+        {
+            ulong num2 = str[i];
+            num = num * 271 + num2;
+        }
+        return num;
+    }
+}
