@@ -23,7 +23,7 @@ public class ServerBattle
         ByteArray bytes = new ByteArray();
         // The payload is only the viewer id, serialized by its own toBytes.
         GlobalCache.viewer_id.toBytes(bytes);
-        return Send.call(BattleCommandFromClient.BAT_SERVER_HANDSHAKE, bytes, 0, true);
+        return Send.call(BattleCommandFromClient.BSERVER_HANDSHAKE, bytes, 0, true);
     }
 
     /// <summary>
@@ -41,7 +41,7 @@ public class ServerBattle
         Dbg.logFormat("ServerBattle.makeHit( target_idx {0} )", target_idx);
         ByteArray bytes = new ByteArray();
         bytes.writeByte(target_idx);
-        return Send.call(BattleCommandFromClient.MAKE_HIT, bytes);
+        return Send.call(BattleCommandFromClient.BATTLE_MAKE_HIT, bytes);
     }
 
     /// <summary>
@@ -53,7 +53,7 @@ public class ServerBattle
         ByteArray bytes = new ByteArray();
         bytes.writeByte(target_idx);
         bytes.writeShort((Int16)skill_id);
-        return Send.call(BattleCommandFromClient.USE_SKILL, bytes);
+        return Send.call(BattleCommandFromClient.BATTLE_USE_SKILL, bytes);
     }
 
     public static bool setAutobattle(bool is_checked)
@@ -73,7 +73,7 @@ public class ServerBattle
 
     public static bool doFastBattle()
     {
-        return Send.call_nodata(BattleCommandFromClient.FAST_BATTLE);
+        return Send.call_nodata(BattleCommandFromClient.BATTLE_FAST_END);
     }
 
     /// <summary>
@@ -84,22 +84,22 @@ public class ServerBattle
         ByteArray bytes = new ByteArray();
         bytes.writeBool(is_first_tutorial_battles);
         bytes.writeBool(is_lose);
-        return Send.call(BattleCommandFromClient.BTL_FAST_WIN_DEV, bytes);
+        return Send.call(BattleCommandFromClient.BATTLE_FAST_WIN_DEV, bytes);
     }
 
     public static bool doSurrender()
     {
-        return Send.call_nodata(BattleCommandFromClient.BTL_SURRENDER);
+        return Send.call_nodata(BattleCommandFromClient.BATTLE_SURRENDER);
     }
 
     public static bool doEscape()
     {
-        return Send.call_nodata(BattleCommandFromClient.BTL_ESCAPE);
+        return Send.call_nodata(BattleCommandFromClient.BATTLE_ESCAPE);
     }
 
     public static bool tutorialMakeCurUnitHit()
     {
-        return Send.call_nodata(BattleCommandFromClient.TUT_MAKE_CUR_UNIT_HIT);
+        return Send.call_nodata(BattleCommandFromClient.TUTORIAL_MAKE_CUR_UNIT_HIT);
     }
 
     /// <summary>
@@ -109,11 +109,11 @@ public class ServerBattle
     {
         ByteArray bytes = new ByteArray();
         bytes.writeByte(first_skill ? (byte)1 : (byte)0);
-        return Send.call(BattleCommandFromClient.TUT_USE_CUR_UNIT_SKILL, bytes);
+        return Send.call(BattleCommandFromClient.TUTORIAL_USE_CUR_UNIT_SKILL, bytes);
     }
 
     public static bool terminateTutorialBattle()
     {
-        return Send.call_nodata(BattleCommandFromClient.TUT_TERMINATE_BATTLE);
+        return Send.call_nodata(BattleCommandFromClient.TERMINATE_TUTORIAL_BATTLE);
     }
 }

@@ -5,7 +5,7 @@ public class ServerCrusade
 {
 		public static bool crusadePrizeRequest()
 		{
-				return Send.call_nodata(CommandFromClient.GET_CRUSADE_PRIZE_INFO);
+				return Send.call_nodata(CommandFromClient.CRUSADE_PRIZE_REQUEST);
 		}
 
 		public static bool startNewCrusade()

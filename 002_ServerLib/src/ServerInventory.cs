@@ -10,7 +10,7 @@ public static class ServerInventory
     {
         ByteArray bytes = new ByteArray();
         bytes.writeInt(unit_user_id);
-        return Send.call(CommandFromClient.BUY_UNIT_SLOT, bytes);
+        return Send.call(CommandFromClient.UNIT_INVENTORY_BUY_SLOT, bytes);
     }
 
     public static bool moveItem(int user_item_id, bool put_on)
@@ -25,7 +25,7 @@ public static class ServerInventory
         }
 
         bytes.writeByte(flags);
-        return Send.call(CommandFromClient.MOVE_ITEM, bytes);
+        return Send.call(CommandFromClient.SHOP_MOVE_ITEM, bytes);
     }
 
     public static bool userItemIncLevel(int user_item_id)
@@ -43,6 +43,6 @@ public static class ServerInventory
         ByteArray bytes = new ByteArray();
         bytes.writeInt(user_item_id);
         bytes.writeInt(new_unit_owner_id);
-        return Send.call(CommandFromClient.CHANGE_ITEM_OWNER, bytes);
+        return Send.call(CommandFromClient.SHOP_CHANGE_ITEM_OWNER, bytes);
     }
 }

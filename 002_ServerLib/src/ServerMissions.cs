@@ -29,7 +29,7 @@ public class ServerMissions
         ByteArray bytes = new ByteArray();
         bytes.writeByte(map_id);
         bytes.writeByte(mission_id);
-        return Send.call(CommandFromClient.OPEN_PORTAL_MISSION, bytes);
+        return Send.call(CommandFromClient.OPEN_PORTAL_DLG, bytes);
     }
 
     public static bool getTaskMissionAward(byte map_id, byte mission_id)
@@ -48,7 +48,7 @@ public class ServerMissions
         ByteArray bytes = new ByteArray();
         bytes.writeByte(map_id);
         bytes.writeByte(for_stars);
-        return Send.call(CommandFromClient.GET_AWARD_FOR_MAP_PASSED, bytes);
+        return Send.call(CommandFromClient.GET_MISSION_MAP_PASSED_AWARD, bytes);
 
     }
 

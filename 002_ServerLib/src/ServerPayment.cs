@@ -23,7 +23,7 @@ public class ServerPayment
 
 		public static bool limitedOfferShown()
 		{
-				return Send.call_nodata(CommandFromClient.LIMITED_OFFER_WAS_SHOWN);
+				return Send.call_nodata(CommandFromClient.LIMITED_OFFER_SHOWN);
 		}
 
 		/// <summary>

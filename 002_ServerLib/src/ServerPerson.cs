@@ -9,7 +9,7 @@ public static class ServerPerson
 	{
 		ByteArray bytes = new ByteArray();
 		bytes.writeByte((Byte)chest_prize_type);
-		return Send.call(CommandFromClient.BUY_CHEST_PRIZE, bytes);
+		return Send.call(CommandFromClient.BUY_CHEST_PRIZES, bytes);
 	}
 
 	public static bool alchemy()

@@ -15,10 +15,10 @@ public class ServerShop
         if (is_to_inventory)
             flags |= 1;
 
-        if (price_type == MoneyType.GOLD)
+        if (price_type == MoneyType.MONEY_GOLD)
             flags |= 2;
 
         bytes.writeByte(flags);
-        return Send.call(CommandFromClient.BUY_ITEM_FROM_SHOP, bytes);
+        return Send.call(CommandFromClient.SHOP_BUY_ITEM, bytes);
     }
 }

@@ -10,7 +10,7 @@ public class ServerUnits
         bytes.writeInt(unit_user_id);
         // The position is sent as a signed byte, so UnitPos values must fit in -128 to 127.
         bytes.writeSignedByte((SByte)pos);
-        return Send.call(CommandFromClient.MOVE_UNIT_TO_POS, bytes);
+        return Send.call(CommandFromClient.BARRACKS_MOVE_UNIT, bytes);
     }
 
     /// <summary>
@@ -29,7 +29,7 @@ public class ServerUnits
         ByteArray bytes = new ByteArray();
         bytes.writeInt(unit_user_id);
         bytes.writeShort((Int16)skill_item_id);
-        return Send.call(CommandFromClient.INC_UNIT_SKILL, bytes);
+        return Send.call(CommandFromClient.IMPROVE_SKILL, bytes);
     }
 
     public static bool insertRune(int unit_user_id, byte runeset_idx)
@@ -40,7 +40,7 @@ public class ServerUnits
         // insertRunes with one element.
         bytes.writeByte((byte)1);           // runeset_idx.size()
         bytes.writeByte(runeset_idx);
-        return Send.call(CommandFromClient.INSERT_RUNE, bytes);
+        return Send.call(CommandFromClient.INSERT_RUNES, bytes);
     }
 
     /// <summary>
@@ -55,7 +55,7 @@ public class ServerUnits
         {
             bytes.writeByte(runeset_idx);
         }
-        return Send.call(CommandFromClient.INSERT_RUNE, bytes);
+        return Send.call(CommandFromClient.INSERT_RUNES, bytes);
     }
 
     public static bool upParamsBySoul(int unit_user_id, byte stats_type)
@@ -71,7 +71,7 @@ public class ServerUnits
         ByteArray bytes = new ByteArray();
         bytes.writeInt(unit_user_id);
         bytes.writeByte(potion_type);
-        return Send.call(CommandFromClient.USE_POTION_TO_UNIT, bytes);
+        return Send.call(CommandFromClient.USE_POTION, bytes);
     }
 
     public static bool colorLevelUp(int unit_user_id)

@@ -27,6 +27,14 @@ namespace ServerLib
             return (command & CMD_CONST_DONT_HAVE_DEBUG_IDX) == 0;
         }
 
+        /// <summary>
+        /// 0x2000 and 0x1000 are never set in a sound header.
+        /// </summary>
+        internal static bool HasNoCheckBits(this UInt16 command)
+        {
+            return (command & (CMD_CONST_CHECK_NO_CMD3 | CMD_CONST_CHECK_NO_CMD4)) == 0;
+        }
+
         internal static UInt16 NoFlagsCommand(this UInt16 command)
         {
             return (UInt16)(command & CMD_NO_FLAGS_MASK);

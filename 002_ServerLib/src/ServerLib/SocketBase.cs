@@ -60,6 +60,9 @@ namespace ServerLib
                 // Connect to the remote endpoint.
                 bool pending_status = sock.ConnectAsync(args);
                 Dbg.logFormat("ConnectAsync returned {0}", pending_status);
+                // Completed is not raised when the connect finished at once.
+                if (!pending_status)
+                    onConnect(sock, args);
             }
             catch (Exception e)
             {
@@ -107,10 +110,11 @@ namespace ServerLib
                 rec_e.SetBuffer(new byte[262144], 0, 262144);
 
                 // A false return means the receive finished synchronously and Completed will not
-                // fire. Only a log line runs then, so that data is not processed here.
+                // fire, so that data is processed here.
                 if (!sock.ReceiveAsync(rec_e))
                 {
                     Dbg.logFormat("SocketBase.startReceiving()   qsock_id {0}  ReceiveAsync returned false", token.qsock_id);
+                    processReceive(rec_e);
                 }
             }
             catch (SocketException e)
@@ -185,10 +189,10 @@ namespace ServerLib
                 }
 
                 // The same args object is re-armed for the next receive. A synchronous completion
-                // throws, and the catch only logs it, which ends the receive loop.
+                // does not raise Completed, so it is processed here.
                 if (!sock.ReceiveAsync(e))
                 {
-                    throw new Exception(string.Format("SocketBase.processReceive()   qsock_id {0}  ReceiveAsync returned false", token.qsock_id));
+                    processReceive(e);
                 }
             }
             catch (Exception ex)

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Events of the main server's data; raised through ClientEventManagerBase.invoke on the main thread.
+/// </summary>
+public static class ClientEventManagerMain
+{
+    public static Action<ushort> onOutCommand;
+    public static Action<List<ServerInfo>> onServerInfosReceived;
+    public static Action<BigUid> onPrimaryViewerInfo;
+    public static Action<string> onNetworkError;
+}

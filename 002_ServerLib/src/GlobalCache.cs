@@ -1,0 +1,7 @@
+/// <summary>
+/// The data the client has received from the server.
+/// </summary>
+public static class GlobalCache
+{
+    public static BigUid viewer_id;
+}

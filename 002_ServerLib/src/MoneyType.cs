@@ -1,0 +1,5 @@
+public enum MoneyType : byte
+{
+    MONEY_GOLD = 0,
+    MONEY_CRYSTALS,
+}

@@ -1,0 +1,14 @@
+public enum ProductId : short
+{
+    PI_DEFAULT = 0,
+    PI_BASIC_2,
+    PI_BASIC_3,
+    PI_BASIC_4,
+    PI_BASIC_5,
+    PI_BASIC_6,
+    PI_BASIC_DISPOSABLE_2,
+    PI_BASIC_DISPOSABLE_3,
+    PI_BASIC_DISPOSABLE_4,
+    PI_BASIC_DISPOSABLE_5,
+    PI_BASIC_DISPOSABLE_6,
+}

@@ -1,0 +1,4 @@
+public enum RuneItemId : short
+{
+    NO_RUNEITEM_ID = 0,
+}
