@@ -24,7 +24,7 @@ namespace Tests
             bytes.writeByte((byte)servers.Length);
             foreach (var s in servers)
             {
-                bytes.writeInt(s.id);
+                bytes.writeUnsignedShort((ushort)s.id);
                 bytes.writeString("Server " + s.id);
                 bytes.writeString("127.0.0.1");
                 bytes.writeUnsignedShort((ushort)port);

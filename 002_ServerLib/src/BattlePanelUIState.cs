@@ -1,21 +1,6 @@
 using IBC;
 using UnityEngine;
 
-public enum IconBtnsName : byte {
-                                NO_ICON = 0,
-                                BAG = 1,
-                                MAIL = 2,
-                                FRIENDS = 3,
-                                CHAT = 4,
-                                QUESTS = 5,
-                                ODIN_RAID = 7,
-                                PRIZE_REMAIN = 8,
-                                ARENA = 9,
-                                BOUNTY = 10,
-                                TOURNAMENT = 11,
-                                GIFT = 13,
-                            }
-
 /// <summary>
 /// Shows a main status line (auto-battle or whose turn it is) and a sub line (round counter or
 /// selected skill), plus a stage splash that hides both lines while it plays.

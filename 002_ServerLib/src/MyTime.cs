@@ -11,4 +11,9 @@ public static class MyTime
     {
         return Now.Date.AddDays(1);
     }
+
+    public static void print()
+    {
+        Dbg.logFormat("MyTime.print()   now {0:yyyy-MM-dd HH:mm:ss.fff}", Now);
+    }
 }

@@ -15,7 +15,7 @@ public class ServerInfo
         CLOSED = 2,
     }
 
-    public Int32 server_id;
+    public ushort server_id;
     public string server_name;
     public string host;
     public int port;
@@ -42,7 +42,7 @@ public class ServerInfo
 
     public void fromBytesFull(MyBinaryReader bytes)
     {
-        server_id = bytes.ReadInt32();
+        server_id = bytes.ReadUInt16();
         server_name = bytes.ReadString();
         host = bytes.ReadString();
         port = bytes.ReadUInt16();
@@ -66,15 +66,14 @@ public class ServerInfo
             {
                 using (var client = new TcpClient())
                 {
-                    is_connected = client.ConnectAsync(host, port).Wait(2000) && client.Connected;
+                    ping_time = client.ConnectAsync(host, port).Wait(2000) ? (int)sw.ElapsedMilliseconds : -1;
                 }
             }
             catch (Exception e)
             {
                 Dbg.logWarning("ServerInfo.requestLevel()   server_id {0}   {1}", server_id, e.Message);
-                is_connected = false;
+                ping_time = -1;
             }
-            ping_time = is_connected ? (int)sw.ElapsedMilliseconds : -1;
             onLevelAquired();
         }) { IsBackground = true }.Start();
     }

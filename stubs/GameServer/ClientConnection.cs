@@ -168,7 +168,7 @@ public class ClientConnection
         list.writeByte((byte)state.servers.Count);
         foreach (var s in state.servers)
         {
-            list.writeInt(s.id);
+            list.writeUnsignedShort((ushort)s.id);
             list.writeString(s.name);
             list.writeString(Program.public_host);
             list.writeUnsignedShort((ushort)Program.port);

@@ -1,6 +1,7 @@
 // Stand-in for the pool manager plug-in (headless): named pools that spawn clones and take them back deactivated.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class PoolManager
@@ -46,6 +47,8 @@ public class SpawnPool : MonoBehaviour
         else
         {
             go = (GameObject)Instantiate(prefab, parent ?? transform);
+            // Clones of one prefab are numbered, so each can be found by its name.
+            go.name = prefab.name + " " + (prefab_of.Values.Count(p => p == prefab) + 1);
             go.SetActive(true);
             prefab_of[go] = prefab;
         }

@@ -6,6 +6,10 @@ public class tk2dSlicedSprite : MonoBehaviour
     public Color color = Color.white;
     public Vector2 dimensions;
     public string SortingLayer = "Default";
+    // The art is missing: the sprite's name is all that is kept.
+    public string spriteName = "";
+
+    public void SetSprite(string sprite_name) { spriteName = sprite_name; }
 }
 
 public class tk2dTextMesh : MonoBehaviour

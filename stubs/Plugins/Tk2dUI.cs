@@ -1,6 +1,7 @@
 // Stand-in for 2D Toolkit (headless): the UI components; presses come from the host instead of touches.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public class tk2dUIItem : MonoBehaviour
@@ -66,14 +67,37 @@ public class tk2dUITweenItem : MonoBehaviour
     public void ButtonDown() { }
 }
 
-// A slider of labelled steps that reports a change by SendMessage to its target; nobody drags it
-// here and nothing is drawn, so its labels and step have no reader.
+// A slider of labelled steps that reports a change by SendMessage to its target. Its title and
+// the label of its step are shown by the text meshes Title and Value; a tap on it moves it one
+// step on, wrapping, as a drag would.
 public class tk2dSteppedSlider : MonoBehaviour
 {
     public GameObject SendMessageTarget;
     public string SendMessageOnScrollMethodName = "";
+    List<string> values = new List<string>();
+    int step;
 
-    public void initializeSlider(string title, int step_count, List<string> values, bool inverse) { }
+    void Awake()
+    {
+        GetComponent<tk2dUIItem>().OnClick += () =>
+        {
+            if (values.Count == 0) return;
+            initSteppedSliderValue((step + 1) % values.Count);
+            foreach (MonoBehaviour mb in SendMessageTarget.GetComponents<MonoBehaviour>())
+                mb.GetType().GetMethod(SendMessageOnScrollMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(int) }, null)?.Invoke(mb, new object[] { step });
+        };
+    }
 
-    public void initSteppedSliderValue(int value) { }
+    public void initializeSlider(string title, int step_count, List<string> values, bool inverse)
+    {
+        this.values = new List<string>(values);
+        transform.Find("Title").GetComponent<tk2dTextMesh>().text = title;
+        initSteppedSliderValue(step);
+    }
+
+    public void initSteppedSliderValue(int value)
+    {
+        step = value;
+        transform.Find("Value").GetComponent<tk2dTextMesh>().text = step >= 0 && step < values.Count ? values[step] : "";
+    }
 }

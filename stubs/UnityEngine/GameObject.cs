@@ -49,6 +49,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
+        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
+
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             Component c = Below(typeof(T), includeInactive).FirstOrDefault();

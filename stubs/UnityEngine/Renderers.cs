@@ -1,7 +1,11 @@
 // Stand-in for the Unity engine (headless): renderers, materials, shaders and colliders, with no drawing or physics.
 namespace UnityEngine
 {
-    public sealed class Shader : Object { }
+    // The shaders are missing: Find gives a blank shader of that name.
+    public sealed class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
 
     public class Material : Object
     {

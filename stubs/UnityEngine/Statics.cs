@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (headless): Time, Screen, Resources, GUI and Gizmos.
+// Stand-in for the Unity engine (headless): Time, Screen, Application, Resources, GUI and Gizmos.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,6 +17,17 @@ namespace UnityEngine
     {
         // The headless device reports a plain medium density.
         public static float dpi { get { return 160f; } }
+
+        // A plain landscape phone screen, in pixels.
+        public static int width { get { return 960; } }
+
+        public static int height { get { return 640; } }
+    }
+
+    public static class Application
+    {
+        // Set by the game; the host runs at its own fixed frame time. -1 is the platform default.
+        public static int targetFrameRate { get; set; } = -1;
     }
 
     public static class Resources

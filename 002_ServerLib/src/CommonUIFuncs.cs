@@ -1,0 +1,25 @@
+/// <summary>
+/// Unit words shown after a count, e.g. "3 d."; one word per unit whatever the count.
+/// </summary>
+public static class CommonUIFuncs
+{
+    public static string daysTxt(int cnt)
+    {
+        return BaseS.DAYS;
+    }
+
+    public static string hoursTxt(int cnt)
+    {
+        return BaseS.HOURS;
+    }
+
+    public static string minutesTxt(int cnt)
+    {
+        return BaseS.MINUTES;
+    }
+
+    public static string secondsTxt(int cnt)
+    {
+        return BaseS.SECONDS;
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Lays out the active children in a column, one step_y apart downwards from the top.
+/// </summary>
+public class GridLayout : MonoBehaviour
+{
+    public float step_y = 100f;
+
+    public void updatePosAndContentLength(tk2dUIScrollableArea scroll)
+    {
+        int count = 0;
+        for (int i = 0; i < transform.childCount; ++i)
+        {
+            Transform child = transform.GetChild(i);
+            if (!child.gameObject.activeSelf) continue;
+            child.localPosition = new Vector3(child.localPosition.x, -step_y * count, child.localPosition.z);
+            ++count;
+        }
+        scroll.ContentLength = step_y * count;
+    }
+}

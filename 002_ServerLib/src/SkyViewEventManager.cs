@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Events of the game's screens, raised on the main thread.
+/// </summary>
+public static class SkyViewEventManager
+{
+    public static Action onChangeLanguage = delegate { };
+    public static Action<DlgBase> closeDlg = delegate { };
+    public static Action onGameWasInitFromStarter = delegate { };
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// Puts the named sprites of the game's atlases on sprites.
+/// </summary>
+public class SpriteHelper : SingletonMonoBehaviour<SpriteHelper>
+{
+    public void setSpriteMainLit(tk2dSlicedSprite sprite, string sprite_name)
+    {
+        sprite.SetSprite(sprite_name);
+    }
+
+    public void setSpriteIconById(tk2dSlicedSprite sprite, IconBtnsName icon_name)
+    {
+        sprite.SetSprite("Ic_" + icon_name);
+    }
+}

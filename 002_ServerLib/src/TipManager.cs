@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Shows tooltips from the "Dlg" pool.
+/// </summary>
+public class TipManager : SingletonMonoBehaviour<TipManager>
+{
+    /// <summary>
+    /// Shows the description beside the pressed item until the item is released.
+    /// </summary>
+    public void AddTooltipInfo(string descr, tk2dUIItem ui_item)
+    {
+        Dbg.logFormat("TipManager.AddTooltipInfo( {0} )", descr);
+        TooltipInfo tip = PoolManager.Pools["Dlg"].Spawn((GameObject)Resources.Load("Tooltips/TooltipInfo")).GetComponent<TooltipInfo>();
+        tip.init(descr, ui_item.transform.position);
+        Action close = null;
+        close = () =>
+        {
+            ui_item.OnRelease -= close;
+            tip.closeTip();
+        };
+        ui_item.OnRelease += close;
+    }
+}

@@ -1,0 +1,109 @@
+// Stand-in for Unity's player on a device (headless host example): the Starter object, fixed-step frames, and typed commands tap PATH, gui LABEL, show, wait N, quit.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+    const float FRAME_TIME = 1f / 30f;
+
+    static void Main()
+    {
+        new GameObject("Starter").AddComponent<Starter>();
+
+        var lines = new BlockingCollection<string>();
+        new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) lines.Add(line);
+            lines.CompleteAdding();
+        }) { IsBackground = true }.Start();
+
+        var clock = Stopwatch.StartNew();
+        double next_frame = 0;
+        int frames_left = 0;
+        while (true)
+        {
+            // Commands run between frames; a wait holds the next line back until its frames ran.
+            while (frames_left == 0 && lines.TryTake(out string line))
+            {
+                if (!Apply(line.Trim(), ref frames_left)) { PlayerPrefs.Save(); return; }
+            }
+            if (frames_left == 0 && lines.IsCompleted) break;
+            EngineLoop.Step(FRAME_TIME);
+            if (frames_left > 0) frames_left--;
+            next_frame += FRAME_TIME;
+            int sleep = (int)((next_frame - clock.Elapsed.TotalSeconds) * 1000);
+            if (sleep > 0) Thread.Sleep(sleep);
+        }
+        PlayerPrefs.Save();
+    }
+
+    // Returns false on quit.
+    static bool Apply(string line, ref int frames_left)
+    {
+        int space = line.IndexOf(' ');
+        string command = space < 0 ? line : line.Substring(0, space);
+        string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+        switch (command)
+        {
+            case "": break;
+            case "quit": return false;
+            case "wait":
+                if (!int.TryParse(arg, out frames_left) || frames_left < 0) { frames_left = 0; Console.WriteLine("wait: give a frame count"); }
+                break;
+            case "gui": EngineLoop.PressGui(arg); break;
+            case "show":
+                foreach (tk2dTextMesh tm in UnityEngine.Object.FindObjectsOfType(typeof(tk2dTextMesh)).Cast<tk2dTextMesh>())
+                    if (tm.enabled) Console.WriteLine(PathOf(tm.transform) + ": " + tm.text.Replace("\n", "\\n"));
+                break;
+            case "tap": Tap(arg); break;
+            default: Console.WriteLine("unknown command: " + line); break;
+        }
+        return true;
+    }
+
+    // Presses the tk2dUIItem on the object, or else clicks its collider as a mouse would.
+    static void Tap(string path)
+    {
+        GameObject go = Find(path);
+        if (go == null || !go.activeInHierarchy) { Console.WriteLine("tap: no active object " + path); return; }
+        tk2dUIItem item = Own<tk2dUIItem>(go);
+        if (item != null) { if (!item.Press()) Console.WriteLine("tap: item is off " + path); }
+        else if (Own<Collider>(go) != null)
+        {
+            EngineLoop.Send(go, "OnMouseDown", false);
+            EngineLoop.Send(go, "OnMouseUp", false);
+        }
+        else Console.WriteLine("tap: nothing to press at " + path);
+    }
+
+    // The component on the object itself, if it has one (GetComponent would make a blank one).
+    static T Own<T>(GameObject go) where T : Component
+    {
+        return go.GetComponentsInChildren<T>(true).FirstOrDefault(c => c.gameObject == go);
+    }
+
+    // The object at a slash-separated path of names from a root; an active one if there is one.
+    static GameObject Find(string path)
+    {
+        string[] names = path.Split('/');
+        GameObject found = null;
+        void Walk(Transform t, int i)
+        {
+            if (t.name != names[i] || found != null && found.activeInHierarchy) return;
+            if (i == names.Length - 1) { if (found == null || t.gameObject.activeInHierarchy) found = t.gameObject; return; }
+            for (int c = 0; c < t.childCount; c++) Walk(t.GetChild(c), i + 1);
+        }
+        foreach (GameObject root in EngineLoop.Roots()) Walk(root.transform, 0);
+        return found;
+    }
+
+    static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+}
