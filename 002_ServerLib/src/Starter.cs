@@ -37,14 +37,14 @@ public class Starter : MonoBehaviour
     }
 
     /// <summary>
-    /// The list a chosen server sends again is not acted on. Asked for by the player, the list is
-    /// shown to choose from; at the start the saved server, else the recommended one, is connected.
+    /// The list a chosen server sends again is not acted on. At the start the saved server, else the
+    /// recommended one, is connected; once the game runs, the list is shown to choose from.
     /// </summary>
     private void onServerInfosReceived(List<ServerInfo> server_infos)
     {
         if (ServerConnector.currentServerInfo != null)
             return;
-        if (ServerChooser.hasCurServer)
+        if (go_main_menu != null)
         {
             Managers.dlgManager().addDlgChooseServer(server_infos);
             return;
