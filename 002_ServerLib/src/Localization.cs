@@ -54,10 +54,6 @@ public static class Localization
     {
         using (Stream stream = typeof(Localization).Assembly.GetManifestResourceStream(STRINGS_RESOURCE))
         {
-            if (stream == null)
-            {
-                throw new InvalidOperationException(STRINGS_RESOURCE + " is not embedded in " + typeof(Localization).Assembly.GetName().Name);
-            }
             using (MemoryStream ms = new MemoryStream())
             {
                 stream.CopyTo(ms);
