@@ -223,9 +223,14 @@ namespace Tests
                 Assert.Equal(3, LocalSave.server_id);
                 BigUid viewer = null;
                 ClientEventManagerMain.onPrimaryViewerInfo = id => viewer = id;
-                game.send(LoopbackServer.frame((ushort)CommandFromServer.PRIMARY_VIEWER_INFO, BitConverter.GetBytes(77UL)));
+                ByteArray primary = new ByteArray();
+                primary.writeUnsignedLong(77UL);
+                primary.writeString("Tester");
+                primary.writeInt(12);
+                game.send(LoopbackServer.frame((ushort)CommandFromServer.PRIMARY_VIEWER_INFO, primary.memoryStream().ToArray()));
                 LoopbackServer.waitFor(() => viewer != null);
                 Assert.Equal(77UL, GlobalCache.viewer_id.uid);
+                Assert.Equal(12, GlobalCache.p_viewer.level.level);
                 Assert.Equal(3, ServerChooser.getCurrentServerInfo().server_id);
 
                 // a fresh list from the router, then back to the current server

@@ -35,6 +35,9 @@ public static class CommandProcessor
                 break;
             case CommandFromServer.PRIMARY_VIEWER_INFO:
                 GlobalCache.viewer_id = bytes.ReadBigUid();
+                GlobalCache.p_viewer.uid = GlobalCache.viewer_id;
+                GlobalCache.p_viewer.name = bytes.ReadString();
+                GlobalCache.p_viewer.level.level = (short)bytes.ReadInt32();
                 ClientEventManagerBase.invoke(ClientEventManagerMain.onPrimaryViewerInfo, GlobalCache.viewer_id);
                 break;
             case CommandFromServer.BAD_HANDSHAKE:

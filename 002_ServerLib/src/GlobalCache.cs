@@ -4,4 +4,5 @@
 public static class GlobalCache
 {
     public static BigUid viewer_id;
+    public static HumanPerson p_viewer = new HumanPerson();
 }

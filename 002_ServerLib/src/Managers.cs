@@ -13,6 +13,11 @@ public static class Managers
         return DlgManager.Instance;
     }
 
+    public static ScnManager scnManager()
+    {
+        return ScnManager.Instance;
+    }
+
     public static SpriteHelper spriteHelper()
     {
         return SpriteHelper.Instance;

@@ -18,6 +18,7 @@ public class Starter : MonoBehaviour
         GameObject go_managers = new GameObject("Managers");
         go_managers.AddComponent<AudioManager>();
         go_managers.AddComponent<DlgManager>();
+        go_managers.AddComponent<ScnManager>();
         go_managers.AddComponent<SpriteHelper>();
         go_managers.AddComponent<TipManager>();
 

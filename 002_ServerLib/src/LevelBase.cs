@@ -1,0 +1,7 @@
+/// <summary>
+/// A player's level.
+/// </summary>
+public class LevelBase
+{
+    public short level;
+}
