@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
 
-public class ClientConnection
+public partial class ClientConnection
 {
     const ushort LONG_COMMAND = 0x8000;
     const ushort NO_DEBUG_IDX = 0x4000;
@@ -29,7 +29,27 @@ public class ClientConnection
             { (int)CommandFromClient.HANDSHAKE, onHandshake },
             { TOKEN_ERROR, onTokenError },
         };
+        addMainMenuHandlers();
+        addHeroHandlers();
+        addBattleHandlers();
+        addShopHandlers();
+        addTasksHandlers();
+        addChatHandlers();
     }
+
+    // Each part of the game adds its request handlers and the viewer's data it sends after the handshake
+    // in its own file, ClientConnection.<Part>.cs.
+    partial void addMainMenuHandlers();
+    partial void addHeroHandlers();
+    partial void addBattleHandlers();
+    partial void addShopHandlers();
+    partial void addTasksHandlers();
+    partial void addChatHandlers();
+    partial void sendMainMenuData();
+    partial void sendHeroData();
+    partial void sendBattleData();
+    partial void sendShopData();
+    partial void sendTasksData();
 
     void log(string format, params object[] args)
     {
@@ -197,6 +217,12 @@ public class ClientConnection
             log("server {0} is offline or closed to new players: no viewer info", server_id);
             return;
         }
+        // The viewer's data goes first, so the client holds it when PRIMARY_VIEWER_INFO makes the main menu.
+        sendMainMenuData();
+        sendHeroData();
+        sendBattleData();
+        sendShopData();
+        sendTasksData();
         var viewer = new ByteArray();
         viewer.writeUnsignedLong(state.viewer.id);
         viewer.writeString(state.viewer.name);
