@@ -35,7 +35,11 @@ namespace Tests
         }
     }
 
-    public class StartTests : IClassFixture<GameFixture>
+    [CollectionDefinition("game")]
+    public class GameCollection : ICollectionFixture<GameFixture> { }
+
+    [Collection("game")]
+    public class StartTests
     {
         readonly GameFixture game;
 
@@ -67,18 +71,18 @@ namespace Tests
             return found.Select(t => t.gameObject).FirstOrDefault();
         }
 
-        static void tap(string path)
+        public static void tap(string path)
         {
             Assert.True(find(path).GetComponent<tk2dUIItem>().Press());
             EngineLoop.Step(1f / 30f);
         }
 
-        static string text(string path)
+        public static string text(string path)
         {
             return find(path).GetComponent<tk2dTextMesh>().text;
         }
 
-        static string log(Action act)
+        public static string log(Action act)
         {
             var log = new StringWriter();
             TextWriter old = Console.Out;

@@ -12,4 +12,20 @@ public static class BaseS
     [DORDAVIOXmlTranslatable] public static string HOURS;
     [DORDAVIOXmlTranslatable] public static string MINUTES;
     [DORDAVIOXmlTranslatable] public static string SECONDS;
+
+    // The main menu's buildings and down menu.
+    [DORDAVIOXmlTranslatable] public static string ARENA_PASS;
+    [DORDAVIOXmlTranslatable] public static string BOSS_MISSION_PASS;
+    [DORDAVIOXmlTranslatable] public static string BRIGADE_PASS;
+    [DORDAVIOXmlTranslatable] public static string CRUSADE_MISSION_PASS;
+    [DORDAVIOXmlTranslatable] public static string HALL_OF_GLORY_PASS;
+    [DORDAVIOXmlTranslatable] public static string MISSION_PASS;
+    [DORDAVIOXmlTranslatable] public static string WORKSHOP_PASS;
+    [DORDAVIOXmlTranslatable] public static string AVAILABLE_FROM_LVL_SQUAD;
+    [DORDAVIOXmlTranslatable] public static string POST;
+    [DORDAVIOXmlTranslatable] public static string CHAT;
+    [DORDAVIOXmlTranslatable] public static string CALENDAR;
+    [DORDAVIOXmlTranslatable] public static string DAILY_QUEST;
+    [DORDAVIOXmlTranslatable] public static string DAILY_QUEST_PRIZE;
+    [DORDAVIOXmlTranslatable] public static string DEVELOP;
 }

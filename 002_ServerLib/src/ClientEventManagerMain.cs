@@ -10,4 +10,8 @@ public static class ClientEventManagerMain
     public static Action<List<ServerInfo>> onServerInfosReceived;
     public static Action<BigUid> onPrimaryViewerInfo;
     public static Action<string> onNetworkError;
+    public static Action<HumanPerson> onFullViewerInfo;
+    public static Action onViewerLevel;
+    public static Action<LevelBase, short, short> onNewLevel;
+    public static Action onBonusPointsReceived;
 }

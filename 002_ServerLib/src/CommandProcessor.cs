@@ -39,7 +39,108 @@ public static class CommandProcessor
                 GlobalCache.p_viewer.name = bytes.ReadString();
                 GlobalCache.p_viewer.level.level = (short)bytes.ReadInt32();
                 ClientEventManagerBase.invoke(ClientEventManagerMain.onPrimaryViewerInfo, GlobalCache.viewer_id);
+                ClientEventManagerBase.invoke(ClientEventManagerMain.onFullViewerInfo, GlobalCache.p_viewer);
                 break;
+            case CommandFromServer.THE_LEVEL:
+                GlobalCache.p_viewer.level.level = bytes.ReadInt16();
+                raise(ClientEventManagerMain.onViewerLevel);
+                break;
+            case CommandFromServer.NEW_LEVEL:
+            {
+                GlobalCache.p_viewer.level.level = bytes.ReadInt16();
+                short gold_bonus = bytes.ReadInt16();
+                short crystal_bonus = bytes.ReadInt16();
+                ClientEventManagerBase.invoke(() => { if (ClientEventManagerMain.onNewLevel != null) ClientEventManagerMain.onNewLevel(GlobalCache.p_viewer.level, gold_bonus, crystal_bonus); });
+                raise(ClientEventManagerMain.onViewerLevel);
+                break;
+            }
+            case CommandFromServer.THE_RATE:
+                GlobalCache.p_viewer.rate = bytes.ReadInt32();
+                break;
+            case CommandFromServer.THE_STONES:
+                GlobalCache.p_viewer.stones_info.fromBytes(bytes);
+                break;
+            case CommandFromServer.AVALIABLE_MAPS_INFO:
+                MissionModel.available_maps_count = bytes.ReadByte();
+                break;
+            case CommandFromServer.THE_PLACE_IN_TOP:
+                GlobalCache.p_viewer.arena_offline_info.place_in_top.fromBytes(bytes);
+                raise(ClientEventManagerArena.onPlaceInTop);
+                break;
+            case CommandFromServer.ARENA_OFFLINE_FREE_INFO:
+                GlobalCache.p_viewer.arena_offline_info.free_info.fromBytes(bytes);
+                raise(ClientEventManagerArena.onArenaOfflineFreeInfo);
+                break;
+            case CommandFromServer.ARENA_OFFLINE_REFLECTED_ATTACKS:
+                GlobalCache.p_viewer.arena_offline_info.won_you_list.parseReflectedAttacks(bytes);
+                raise(ClientEventManagerArena.onArenaOfflineReflectedAttacks);
+                break;
+            case CommandFromServer.ARENA_OFFLINE_WON_YOU_COUNT:
+                GlobalCache.p_viewer.arena_offline_info.won_you_list.parseWonYouCount(bytes);
+                raise(ClientEventManagerArena.onArenaOfflineWonYouCount);
+                break;
+            case CommandFromServer.ARENA_1X1_COUNTS:
+                ArenaModel.in_search_info.fromBytes(bytes);
+                raise(ClientEventManagerArena.onArena1x1_Counts);
+                break;
+            case CommandFromServer.NEW_WORK:
+                GlobalCache.p_viewer.works.addWork(bytes);
+                break;
+            case CommandFromServer.WORK_ADDED:
+                ClientEventManagerBase.invoke(ClientEventManagerWorks.onWorkAdded, GlobalCache.p_viewer.works.addWork(bytes).work_id);
+                break;
+            case CommandFromServer.WORK_SPEED_UP:
+                ClientEventManagerBase.invoke(ClientEventManagerWorks.onWorkSpeedUp, GlobalCache.p_viewer.works.addWork(bytes).work_id);
+                break;
+            case CommandFromServer.WORK_RESULT_GOT:
+            {
+                int work_id = bytes.ReadInt32();
+                GlobalCache.p_viewer.works.works.RemoveAll(w => w.work_id == work_id);
+                ClientEventManagerBase.invoke(ClientEventManagerWorks.onWorkResultGot, work_id);
+                raise(SkyViewEventManager.onChangeStoneDoneCountFromZero);
+                break;
+            }
+            case CommandFromServer.WORKSHOP_SLOT_OPENED:
+                GlobalCache.p_viewer.works.workshop_slots = bytes.ReadByte();
+                raise(ClientEventManagerWorks.onWorkshopSlotOpened);
+                break;
+            case CommandFromServer.PRIZE_CALENDAR_UPDATED:
+                GlobalCache.p_viewer.person_prize_calendar.fromBytes(bytes);
+                break;
+            case CommandFromServer.TOP_PRIZE_ALL_PRIZE_INFO:
+            {
+                GlobalCache.p_viewer.prizes_for_top.Clear();
+                byte cnt = bytes.ReadByte();
+                for (byte i = 0; i < cnt; ++i)
+                    GlobalCache.p_viewer.prizes_for_top.Add(readPrizeForTop(bytes));
+                raise(ClientEventManagerPrizeForTop.onPrizeForTopAllPrizeInfo);
+                break;
+            }
+            case CommandFromServer.TOP_PRIZE_NEW_PRIZE:
+            {
+                OnePrizeForTop prize = readPrizeForTop(bytes);
+                GlobalCache.p_viewer.prizes_for_top.Add(prize);
+                ClientEventManagerBase.invoke(ClientEventManagerPrizeForTop.onPrizeForTopNewPrize, prize);
+                break;
+            }
+            case CommandFromServer.SUBSCRIPTIONS_BONUSES_INFO:
+            {
+                int crystal_bonus = bytes.ReadInt32();
+                int raid_tickets_daily_bonus = bytes.ReadInt32();
+                short for_days = GlobalCache.p_viewer.subscription_bonus_days = bytes.ReadInt16();
+                ClientEventManagerBase.invoke(() => { if (ClientEventManagerBank.onSubscriptionsBonusesInfo != null) ClientEventManagerBank.onSubscriptionsBonusesInfo(crystal_bonus, raid_tickets_daily_bonus, for_days); });
+                break;
+            }
+            case CommandFromServer.DAILY_QUEST_ALL_INFO:
+                DailyQuestModel.fromBytes(bytes);
+                raise(ClientEventManagerDailyQuest.onDailyQuestAllInfo);
+                break;
+            case CommandFromServer.DAILY_QUEST_ONE_INFO:
+            {
+                DailyQuestInfo info = DailyQuestModel.updateOne(bytes);
+                ClientEventManagerBase.invoke(() => { if (ClientEventManagerDailyQuest.onDailyQuestOneInfo != null) ClientEventManagerDailyQuest.onDailyQuestOneInfo(info.daily_quest_id, info.cnt); });
+                break;
+            }
             case CommandFromServer.BAD_HANDSHAKE:
             case CommandFromServer.ERROR_MSG:
                 NetworkErrorProcessor.onNetworkError(ServerConst.ServerKind.MAIN, bytes.ReadString());
@@ -48,5 +149,21 @@ public static class CommandProcessor
                 Dbg.logWarning("CommandProcessor.processMain()   command {0} has no reader", command);
                 break;
         }
+    }
+
+    static OnePrizeForTop readPrizeForTop(MyBinaryReader bytes)
+    {
+        OnePrizeForTop prize = new OnePrizeForTop();
+        prize.fromBytes(bytes);
+        return prize;
+    }
+
+    /// <summary>
+    /// Raises an event without arguments on the main thread.
+    /// </summary>
+    static void raise(Action event_action)
+    {
+        if (event_action != null)
+            ClientEventManagerBase.invoke(event_action);
     }
 }

@@ -16,4 +16,25 @@ public static class CommonFuncsView
     {
         return new Vector2(touch_pos.x, touch_pos.y) - halfScreenSize;
     }
+
+    /// <summary>
+    /// The viewer level a main menu building opens at; the gate's 33 is the crusade's level that
+    /// MainMenuGate checks.
+    /// </summary>
+    public static short getNeedLvlForBuilding(BuildingPositionControllerUI.Buildings building_id)
+    {
+        switch (building_id)
+        {
+            case BuildingPositionControllerUI.Buildings.MainMenu_Gate:
+                return 33;
+            case BuildingPositionControllerUI.Buildings.MainMenu_Arena:
+                return 10;
+            case BuildingPositionControllerUI.Buildings.MainMenu_Boss_mission:
+                return 20;
+            case BuildingPositionControllerUI.Buildings.MainMenu_Workshop:
+                return 5;
+            default:
+                return 1;
+        }
+    }
 }

@@ -7,10 +7,51 @@ using UnityEngine;
 /// </summary>
 public class DlgManager : SingletonMonoBehaviour<DlgManager>
 {
+    readonly List<DlgBase> opened_dlgs = new List<DlgBase>();
+
+    void Awake()
+    {
+        SkyViewEventManager.closeDlg += dlg => opened_dlgs.Remove(dlg);
+    }
+
     T addDlg<T>() where T : DlgBase
     {
         Dbg.logFormat("DlgManager.addDlg<{0}>()", typeof(T).Name);
-        return PoolManager.Pools["Dlg"].Spawn((GameObject)Resources.Load("Dlg/" + typeof(T).Name)).GetComponent<T>();
+        T dlg = PoolManager.Pools["Dlg"].Spawn((GameObject)Resources.Load("Dlg/" + typeof(T).Name)).GetComponent<T>();
+        opened_dlgs.Add(dlg);
+        SkyViewEventManager.onAddDlg();
+        return dlg;
+    }
+
+    public bool AnyDlgOpened
+    {
+        get { return opened_dlgs.Count > 0; }
+    }
+
+    public void CloseAllDlg()
+    {
+        foreach (DlgBase dlg in opened_dlgs.ToArray())
+            dlg.closeDlg();
+    }
+
+    public void AddDlgHallOfGlory()
+    {
+        addDlg<DlgHallOfGlory>();
+    }
+
+    public void addDlgPost()
+    {
+        addDlg<DlgPost>();
+    }
+
+    public void addDlgPrizeCalendar()
+    {
+        addDlg<DlgPrizeCalendar>();
+    }
+
+    public void addDlgDailyQuestInfo()
+    {
+        addDlg<DlgDailyQuestInfo>().init();
     }
 
     public void addDlgError(string title, string message, string btn_name, Action action_click, bool show_choose_server_btn)

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Hands out the managers that Starter creates.
 /// </summary>
@@ -11,6 +13,31 @@ public static class Managers
     public static DlgManager dlgManager()
     {
         return DlgManager.Instance;
+    }
+
+    public static MainCameraManager mainCameraManager()
+    {
+        return MainCameraManager.Instance;
+    }
+
+    public static MainMenuSceneryUI mainMenuSceneryUI()
+    {
+        return Object.FindObjectOfType<MainMenuSceneryUI>();
+    }
+
+    public static MapOfMapsController mapOfMapsController()
+    {
+        return Object.FindObjectOfType<MapOfMapsController>();
+    }
+
+    public static MissionRootUI missionRootUI()
+    {
+        return Object.FindObjectOfType<MissionRootUI>();
+    }
+
+    public static WorkshopPanelUI workshopPanel()
+    {
+        return Object.FindObjectOfType<WorkshopPanelUI>();
     }
 
     public static ScnManager scnManager()

@@ -12,6 +12,30 @@ public static class MyTime
     /// </summary>
     public static ulong curTime { get { return (ulong)((Now.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).Ticks / (TimeSpan.TicksPerSecond / 10)); } }
 
+    public static float secondsFromCurTimeToNextCurTime(ulong next_cur_time)
+    {
+        return (long)(next_cur_time - curTime) / 10f;
+    }
+
+    public static bool hasHourOfDayPassed(int hour)
+    {
+        return Now.Hour >= hour;
+    }
+
+    /// <summary>
+    /// Today at that hour, or tomorrow once it has passed.
+    /// </summary>
+    public static DateTime timeOfNext_HourOfDay(int hour)
+    {
+        DateTime time = Now.Date.AddHours(hour);
+        return hasHourOfDayPassed(hour) ? time.AddDays(1) : time;
+    }
+
+    public static TimeSpan timeToNext_DateTime(DateTime time)
+    {
+        return time - Now;
+    }
+
     public static DateTime timeOfNextDay()
     {
         return Now.Date.AddDays(1);

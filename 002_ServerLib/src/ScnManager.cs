@@ -31,6 +31,7 @@ public class ScnManager : SingletonMonoBehaviour<ScnManager>
         }
         if (places.ContainsKey(to))
             places[to].SetActive(true);
+        SkyViewEventManager.onMainMenuCaptionsEnable(to == SceneLocationId.LOC_MAINMENU);
     }
 
     public void forciblySetUpMenuVisible(bool visible)

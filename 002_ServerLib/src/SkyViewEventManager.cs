@@ -8,4 +8,8 @@ public static class SkyViewEventManager
     public static Action onChangeLanguage = delegate { };
     public static Action<DlgBase> closeDlg = delegate { };
     public static Action onGameWasInitFromStarter = delegate { };
+    public static Action onAddDlg = delegate { };
+    public static Action<bool> onMainMenuCaptionsEnable = delegate { };
+    public static Action onChangeSkillPointsFromZero = delegate { };
+    public static Action onChangeStoneDoneCountFromZero = delegate { };
 }

@@ -8,6 +8,11 @@ public class SpriteHelper : SingletonMonoBehaviour<SpriteHelper>
         sprite.SetSprite(sprite_name);
     }
 
+    public void setSpriteStoneFromId(tk2dSlicedSprite sprite, byte stone_id)
+    {
+        sprite.SetSprite("Stone_" + stone_id);
+    }
+
     public void setSpriteIconById(tk2dSlicedSprite sprite, IconBtnsName icon_name)
     {
         sprite.SetSprite("Ic_" + icon_name);

@@ -19,6 +19,7 @@ public class Starter : MonoBehaviour
         go_managers.AddComponent<AudioManager>();
         go_managers.AddComponent<DlgManager>();
         go_managers.AddComponent<ScnManager>();
+        go_managers.AddComponent<MainCameraManager>();
         go_managers.AddComponent<SpriteHelper>();
         go_managers.AddComponent<TipManager>();
 
@@ -131,7 +132,87 @@ public class Starter : MonoBehaviour
         go_ray.AddComponent<TestRayscript>().message = "ray";
         addChild(debug, "Sound").gameObject.AddComponent<TestSound>();
         addChild(debug, "Gizmo").gameObject.AddComponent<PointGizmo>();
+
+        createMainMenuScenery(go_menu);
+        createPlaces(go_menu);
         return go_menu;
+    }
+
+    /// <summary>
+    /// The buildings that are tapped and their captions, the down menu and the workshop.
+    /// </summary>
+    private void createMainMenuScenery(GameObject go_menu)
+    {
+        go_menu.AddComponent<MainMenuSceneryUI>();
+        addChild(go_menu.transform, "BuildingPositions").gameObject.AddComponent<BuildingPositionControllerUI>();
+        Transform buildings = addChild(go_menu.transform, "Buildings");
+        addBuilding<MainMenuGate>(buildings, BuildingPositionControllerUI.Buildings.MainMenu_Gate);
+        addBuilding<MainMenuHallOfGlory>(buildings, BuildingPositionControllerUI.Buildings.MainMenu_Hall_of_Glory);
+        addBuilding<MainMenuMainMap>(buildings, BuildingPositionControllerUI.Buildings.MainMenu_Missions);
+        Transform captions = addChild(go_menu.transform, "Captions");
+        foreach (BuildingPositionControllerUI.Buildings building_id in Enum.GetValues(typeof(BuildingPositionControllerUI.Buildings)))
+        {
+            GameObject go_caption = addChild(captions, building_id.ToString()).gameObject;
+            go_caption.SetActive(false);
+            Transform btn = addChild(go_caption.transform, "Button");
+            addSign(btn);
+            btn.gameObject.AddComponent<ButtonScenePassingUI>();
+            go_caption.AddComponent<MainMenuBuildingCaptionUI>().building_id = building_id;
+            go_caption.SetActive(true);
+        }
+
+        Transform down_menu = addChild(go_menu.transform, "DownMenu");
+        foreach (string btn_name in new[] { "POST", "CHAT", "CALENDAR", "DAILY_QUEST" })
+        {
+            GameObject go_btn = addChild(down_menu, btn_name).gameObject;
+            go_btn.SetActive(false);
+            addSign(go_btn.transform);
+            DownMenuBtnUI btn = go_btn.AddComponent<DownMenuBtnUI>();
+            System.Reflection.FieldInfo dmbl = typeof(DownMenuBtnUI).GetField("dmbl", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            dmbl.SetValue(btn, Enum.Parse(dmbl.FieldType, btn_name));
+            go_btn.SetActive(true);
+        }
+
+        Transform workshop = addChild(go_menu.transform, "Workshop");
+        workshop.gameObject.SetActive(false);
+        addChild(workshop, "AddWork").gameObject.AddComponent<AddWorkUI>();
+        Transform stones = addChild(workshop, "Stones");
+        for (int i = 0; i < 8; ++i)
+            addChild(stones, "Stone" + i).gameObject.AddComponent<WorkShopStoneUI>();
+        Transform slots = addChild(workshop, "ContentSlots");
+        for (int i = 0; i < 6; ++i)
+            addChild(slots, "Slot" + i).gameObject.AddComponent<StoneSlotUI>();
+        workshop.gameObject.AddComponent<WorkshopPanelUI>();
+        workshop.gameObject.SetActive(true);
+    }
+
+    private static void addSign(Transform btn)
+    {
+        Transform sign = addChild(btn, "Sign");
+        addChild(sign, "Icon");
+        sign.gameObject.AddComponent<SignIconUI>();
+    }
+
+    private static void addBuilding<T>(Transform buildings, BuildingPositionControllerUI.Buildings building_id) where T : Clicked3DItemBase
+    {
+        GameObject go_building = addChild(buildings, building_id.ToString()).gameObject;
+        go_building.AddComponent<BoxCollider>();
+        go_building.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// The places the main menu goes to, each an object with the screen components the game holds for it.
+    /// </summary>
+    private void createPlaces(GameObject go_menu)
+    {
+        Managers.scnManager().addPlace(SceneLocationId.LOC_MAINMENU, go_menu);
+        GameObject go_main_map = new GameObject("MainMap");
+        go_main_map.AddComponent<MapOfMapsController>();
+        Managers.scnManager().addPlace(SceneLocationId.LOC_MAINMAP, go_main_map);
+        GameObject go_missions = new GameObject("Missions");
+        go_missions.AddComponent<MissionRootUI>();
+        Managers.scnManager().addPlace(SceneLocationId.LOC_MISSIONS, go_missions);
+        Managers.scnManager().addPlace(SceneLocationId.LOC_CRUSADE, new GameObject("Crusade"));
     }
 
     private static Transform addChild(Transform parent, string name)

@@ -7,6 +7,23 @@ using UnityEngine;
 public class TipManager : SingletonMonoBehaviour<TipManager>
 {
     /// <summary>
+    /// Shows a message for a few seconds.
+    /// </summary>
+    public void AddTooltipMessage(string message)
+    {
+        Dbg.logFormat("TipManager.AddTooltipMessage( {0} )", message);
+        TooltipInfo tip = PoolManager.Pools["Dlg"].Spawn((GameObject)Resources.Load("Tooltips/TooltipInfo")).GetComponent<TooltipInfo>();
+        tip.init(message, Vector3.zero);
+        StartCoroutine(closeTipLater(tip));
+    }
+
+    private System.Collections.IEnumerator closeTipLater(TooltipInfo tip)
+    {
+        yield return new WaitForSeconds(3f);
+        tip.closeTip();
+    }
+
+    /// <summary>
     /// Shows the description beside the pressed item until the item is released.
     /// </summary>
     public void AddTooltipInfo(string descr, tk2dUIItem ui_item)

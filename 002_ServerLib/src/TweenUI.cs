@@ -30,10 +30,20 @@ public static class TweenUI
     }
 
     /// <summary>
+    /// Waits delay, moves as above, then calls on_done.
+    /// </summary>
+    public static IEnumerator tweenGameObjInLocalPos(GameObject go, Vector3 from, Vector3 to, float duration, float delay, Action on_done)
+    {
+        if (delay > 0f) yield return new WaitForSeconds(delay);
+        yield return tweenGameObjInLocalPos(go, from, to, duration);
+        if (on_done != null) on_done();
+    }
+
+    /// <summary>
     /// Waits delay_start, scales from original to new_scale over time_to, holds delay_between,
     /// scales back over time_back, then calls on_done (may be null).
     /// </summary>
-    public static IEnumerator scaleOriginalToNewAndBack(GameObject go, float original, float new_scale, float time_to, float time_back, float delay_start, float delay_between, Action on_done)
+    public static IEnumerator scaleOriginalToNewAndBack(GameObject go, float original, float new_scale, float time_to, float time_back, float delay_start, float delay_between, Action on_done = null)
     {
         if (delay_start > 0f) yield return new WaitForSeconds(delay_start);
         yield return tweenScaleGameObj(go, original, new_scale, time_to);

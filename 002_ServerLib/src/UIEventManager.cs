@@ -7,4 +7,5 @@ public static class UIEventManager
 {
     public static Action<DlgBase> dlgClose = delegate { };
     public static Action<bool> muteAudio = delegate { };
+    public static Action workshopSelectStone = delegate { };
 }

@@ -31,6 +31,49 @@ public class ViewerState
     public int level { get; set; }
     public long gold { get; set; }
     public long crystals { get; set; }
+    public int rate { get; set; }
+    public byte maps { get; set; }
+    public List<int> stones { get; set; } = new List<int>();
+    public ArenaState arena { get; set; } = new ArenaState();
+    public WorksState works { get; set; } = new WorksState();
+    public bool calendar_award_available { get; set; }
+    public List<PrizeForTopState> prizes_for_top { get; set; } = new List<PrizeForTopState>();
+    public short subscription_bonus_days { get; set; }
+    public List<List<int>> daily_quests { get; set; } = new List<List<int>>();
+    public bool daily_quest_prize { get; set; }
+}
+
+public class ArenaState
+{
+    public byte free_cnt { get; set; }
+    public byte reflected_attacks { get; set; }
+    public byte won_you_count { get; set; }
+    public int place { get; set; }
+    public int best_place { get; set; }
+    public List<int> in_search { get; set; } = new List<int>();
+}
+
+public class WorkState
+{
+    public int id { get; set; }
+    public byte stone { get; set; }
+    public byte count { get; set; }
+    public ulong done_time { get; set; }
+}
+
+public class WorksState
+{
+    public byte slots { get; set; }
+    public byte max_slots { get; set; }
+    public int seconds { get; set; }
+    public int last_id { get; set; }
+    public List<WorkState> list { get; set; } = new List<WorkState>();
+}
+
+public class PrizeForTopState
+{
+    public byte top { get; set; }
+    public int place { get; set; }
 }
 
 public class State

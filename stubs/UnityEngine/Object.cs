@@ -50,6 +50,8 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
         public static Object[] FindObjectsOfType(Type type)
         {
             return GameObject.all.Where(g => g.activeInHierarchy)

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// The root a UI particle effect plays at; there is no particle system here, so an effect is a log line.
+/// </summary>
+public class ParticleUIBase : MonoBehaviour
+{
+    public void spawnParticle(ParticleUIIds particle_id, string sorting_layer_name, int sorting_order)
+    {
+        Dbg.logFormat("ParticleUIBase.spawnParticle( {0}, {1}, {2} )   {3}", particle_id, sorting_layer_name, sorting_order, gameObject.name);
+    }
+
+    public void despawnParticle()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The UI particle effects.
+/// </summary>
+public enum ParticleUIIds
+{
+    SPARK_WORKSHOP,
+}
