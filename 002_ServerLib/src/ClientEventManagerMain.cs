@@ -10,4 +10,5 @@ public static class ClientEventManagerMain
     public static Action<List<ServerInfo>> onServerInfosReceived;
     public static Action<BigUid> onPrimaryViewerInfo;
     public static Action<string> onNetworkError;
+    public static Action<string, ushort> onPlayerName;
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;
-using SimpleJSON;
 
 /// <summary>
 /// Chat dialog: one channel is shown at a time, and a single draft message collects the text, the
@@ -576,7 +575,7 @@ public class DlgChat : DlgBase
         btn_channel_select.setName(cur_channel.channelName);
         // The draft type follows the channel, since private messages are sent through the same
         // draft.
-        chat_message_to_send.messageType = cur_channel.isGlobal ? ChatMessage.MessageType.NORMAL : ChatMessage.MessageType.PRIVATE;
+        chat_message_to_send.messageType = cur_channel.isGlobal ? ChatMessage.MessageType.NORMAL : ChatMessage.MessageType.PRIVATE_SENT;
 
         updateMessages();
         updateAnswerPersons();

@@ -28,4 +28,28 @@ public class DlgManager : SingletonMonoBehaviour<DlgManager>
         Dbg.logFormat("DlgManager.addDlgHelpItems( {0}, {1}, from_help_chapters {2} )", chapter_id, help_item_id, from_help_chapters);
         addDlg<DlgHelpItems>().init(chapter_id, help_item_id);
     }
+
+    /// <summary>
+    /// The prefab is missing; its blank stand-in gets once what DlgChat finds in it: the messages' grid,
+    /// the rows of the persons of a message and of the draft (the author or the private target and
+    /// four mentions), and its two menus hidden.
+    /// </summary>
+    public void addDlgChat()
+    {
+        Transform prefab = ((GameObject)Resources.Load("Dlg/DlgChat")).transform;
+        if (prefab.childCount == 0)
+        {
+            prefab.Find("ContentDlg/ScrollRectMessages/contentContainer").gameObject.AddComponent<ChatMessagesGrid>();
+            for (int i = 1; i <= 5; ++i)
+                foreach (string rows in new[] { "go_mentioned_persons/Person ", "go_mentioned_persons_in_sending_message/Person " })
+                {
+                    GameObject go_row = prefab.Find(rows + i).gameObject;
+                    go_row.AddComponent<RectTransform>();
+                    go_row.AddComponent<ChatMentionedPersonElementUI>();
+                }
+            prefab.Find("go_selected_message_menu").gameObject.SetActive(false);
+            prefab.Find("go_channel_select_menu").gameObject.SetActive(false);
+        }
+        addDlg<DlgChat>();
+    }
 }

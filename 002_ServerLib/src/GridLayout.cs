@@ -7,7 +7,10 @@ public class GridLayout : MonoBehaviour
 {
     public float step_y = 100f;
 
-    public void updatePosAndContentLength(tk2dUIScrollableArea scroll)
+    /// <summary>
+    /// With to_start, the scroll also goes back to the start of the list.
+    /// </summary>
+    public void updatePosAndContentLength(tk2dUIScrollableArea scroll, bool to_start = false)
     {
         int count = 0;
         for (int i = 0; i < transform.childCount; ++i)
@@ -18,5 +21,7 @@ public class GridLayout : MonoBehaviour
             ++count;
         }
         scroll.ContentLength = step_y * count;
+        if (to_start)
+            scroll.Value = 0f;
     }
 }

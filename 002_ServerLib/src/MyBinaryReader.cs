@@ -10,6 +10,10 @@ public class MyBinaryReader : BinaryReader
     {
     }
 
+    public MyBinaryReader(Stream stream) : base(stream)
+    {
+    }
+
     /// <summary>
     /// ByteArray.writeString's layout: Int16 UTF-8 byte length, the bytes, then an Int16 zero.
     /// </summary>

@@ -131,6 +131,9 @@ public class Starter : MonoBehaviour
         go_ray.AddComponent<TestRayscript>().message = "ray";
         addChild(debug, "Sound").gameObject.AddComponent<TestSound>();
         addChild(debug, "Gizmo").gameObject.AddComponent<PointGizmo>();
+
+        // The chat dialog: no file opens it (DownMenuBtnUI's CHAT button shows "in development").
+        addChild(go_menu.transform, "Chat").gameObject.AddComponent<ButtonScript>().action_click += () => Managers.dlgManager().addDlgChat();
         return go_menu;
     }
 

@@ -50,6 +50,7 @@ public partial class ClientConnection
     partial void sendBattleData();
     partial void sendShopData();
     partial void sendTasksData();
+    partial void sendChatData();
 
     void log(string format, params object[] args)
     {
@@ -131,8 +132,9 @@ public partial class ClientConnection
         send((ushort)CommandForAll.ENABLE_GUI, new byte[0]);
     }
 
-    static string commandName(ushort command)
+    string commandName(ushort command)
     {
+        if (is_chat && Enum.IsDefined(typeof(ChatCommandsFromClient), command)) return ((ChatCommandsFromClient)command).ToString();
         if (Enum.IsDefined(typeof(CommandFromClient), command)) return ((CommandFromClient)command).ToString();
         if (Enum.IsDefined(typeof(BattleCommandFromClient), command)) return ((BattleCommandFromClient)command).ToString();
         if (Enum.IsDefined(typeof(ChatCommandsFromClient), command)) return ((ChatCommandsFromClient)command).ToString();
@@ -140,8 +142,9 @@ public partial class ClientConnection
         return command.ToString();
     }
 
-    static string serverCommandName(ushort command)
+    string serverCommandName(ushort command)
     {
+        if (is_chat && Enum.IsDefined(typeof(ChatCommandsFromServer), command)) return ((ChatCommandsFromServer)command).ToString();
         if (Enum.IsDefined(typeof(CommandFromServer), command)) return ((CommandFromServer)command).ToString();
         if (Enum.IsDefined(typeof(CommandForAll), command)) return ((CommandForAll)command).ToString();
         return command.ToString();
@@ -228,6 +231,7 @@ public partial class ClientConnection
         viewer.writeString(state.viewer.name);
         viewer.writeInt(state.viewer.level);
         send((ushort)CommandFromServer.PRIMARY_VIEWER_INFO, viewer);
+        sendChatData();
     }
 
     // Body: the client's token error text.

@@ -37,6 +37,9 @@ public static class Program
 
         ping_timer = new Timer(_ => pingAll(), null, ping_seconds * 1000, ping_seconds * 1000);
 
+        // The chat server the client is sent to after the viewer's data (CHAT_SERVER_INFO).
+        ChatServer.start(intSetting("CHAT_SERVER_PORT", port + 1), ping_seconds);
+
         int next_id = 1;
         while (true)
         {

@@ -33,8 +33,32 @@ public class ViewerState
     public long crystals { get; set; }
 }
 
+// The chat stand-in's first messages: a channel message has a person (uid, name); a private one also
+// its target (to_uid, to_name).
+public class ChatMessageState
+{
+    public ulong uid { get; set; }
+    public string name { get; set; }
+    public ulong to_uid { get; set; }
+    public string to_name { get; set; }
+    public string text { get; set; }
+}
+
+public class ChatChannelState
+{
+    public string language { get; set; }
+    public List<ChatMessageState> messages { get; set; }
+}
+
+public class ChatState
+{
+    public List<ChatChannelState> channels { get; set; } = new List<ChatChannelState>();
+    public List<ChatMessageState> private_messages { get; set; } = new List<ChatMessageState>();
+}
+
 public class State
 {
+    public ChatState chat { get; set; } = new ChatState();
     public List<ServerEntry> servers { get; set; }
     public ViewerState viewer { get; set; }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's player on a device (headless host example): the Starter object, fixed-step frames, and typed commands tap PATH, gui LABEL, show, wait N, quit.
+// Stand-in for Unity's player on a device (headless host example): the Starter object, fixed-step frames, and typed commands tap PATH, type PATH TEXT, gui LABEL, show, wait N, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -61,6 +61,7 @@ static class Program
                     if (tm.enabled) Console.WriteLine(PathOf(tm.transform) + ": " + tm.text.Replace("\n", "\\n"));
                 break;
             case "tap": Tap(arg); break;
+            case "type": Type(arg); break;
             default: Console.WriteLine("unknown command: " + line); break;
         }
         return true;
@@ -79,6 +80,19 @@ static class Program
             EngineLoop.Send(go, "OnMouseUp", false);
         }
         else Console.WriteLine("tap: nothing to press at " + path);
+    }
+
+    // Types text into the text input at the path, as the device's keyboard would: "type PATH TEXT", the
+    // path being the words before the text that name an active object with a tk2dUITextInput.
+    static void Type(string arg)
+    {
+        for (int i = arg.IndexOf(' '); i > 0; i = arg.IndexOf(' ', i + 1))
+        {
+            GameObject go = Find(arg.Substring(0, i));
+            tk2dUITextInput input = go != null && go.activeInHierarchy ? Own<tk2dUITextInput>(go) : null;
+            if (input != null) { input.Text = arg.Substring(i + 1); return; }
+        }
+        Console.WriteLine("type: no active text input in " + arg);
     }
 
     // The component on the object itself, if it has one (GetComponent would make a blank one).

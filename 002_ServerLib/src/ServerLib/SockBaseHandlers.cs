@@ -73,6 +73,8 @@ namespace ServerLib
             timers.resetAll();
             if (kind == ServerConst.ServerKind.MAIN)
                 ServerConnector.onMainConnected();
+            else if (kind == ServerConst.ServerKind.CHAT)
+                ChatModel.onChatConnected();
         }
 
         public void OnConnectionError(string error)
