@@ -18,8 +18,17 @@ namespace Tests
         public readonly int port;
         public readonly int first_server_id;
 
+        static GameFixture started;
+
         public GameFixture()
         {
+            // One game per test run: the test classes share it.
+            if (started != null)
+            {
+                port = started.port;
+                first_server_id = started.first_server_id;
+                return;
+            }
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -32,6 +41,7 @@ namespace Tests
             new GameObject("Starter").AddComponent<Starter>();
             StartTests.frames(() => StartTests.find("MainMenu") != null);
             first_server_id = ServerConnector.currentServerInfo.server_id;
+            started = this;
         }
     }
 

@@ -5,12 +5,14 @@
 public static class ChatModel
 {
     /// <summary>
-    /// The viewer becomes the chat person; a new chat server starts it afresh.
+    /// The viewer becomes the chat person; on a reconnect the same viewer keeps its channels, which the
+    /// handshake names again.
     /// </summary>
     public static void onChatServerInfo(string host, int port)
     {
         Dbg.logFormat("ChatModel.onChatServerInfo( {0}:{1} )", host, port);
-        GlobalCache.chat_person = new ChatPerson(GlobalCache.viewer_id.uid, GlobalCache.viewerName());
+        if (GlobalCache.chat_person == null || GlobalCache.chat_person.chat_person_info.personId != GlobalCache.viewer_id.uid)
+            GlobalCache.chat_person = new ChatPerson(GlobalCache.viewer_id.uid, GlobalCache.viewerName());
         QSockFactory.connect(ServerConst.ServerKind.CHAT, host, port);
     }
 
