@@ -14,4 +14,5 @@ public static class ClientEventManagerMain
     public static Action onViewerLevel;
     public static Action<LevelBase, short, short> onNewLevel;
     public static Action onBonusPointsReceived;
+    public static Action<string, ushort> onPlayerName;
 }

@@ -135,6 +135,10 @@ public class Starter : MonoBehaviour
 
         createMainMenuScenery(go_menu);
         createPlaces(go_menu);
+        // The chat dialog: no file opens it (DownMenuBtnUI's CHAT button shows "in development").
+        ButtonScript btn_chat = addChild(go_menu.transform, "Chat").gameObject.AddComponent<ButtonScript>();
+        btn_chat.setName(BaseS.CHAT);
+        btn_chat.action_click += () => Managers.dlgManager().addDlgChat();
         return go_menu;
     }
 
