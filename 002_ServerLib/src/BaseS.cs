@@ -12,4 +12,7 @@ public static class BaseS
     [DORDAVIOXmlTranslatable] public static string HOURS;
     [DORDAVIOXmlTranslatable] public static string MINUTES;
     [DORDAVIOXmlTranslatable] public static string SECONDS;
+
+    // Hero screen (issue 9)
+    [DORDAVIOXmlTranslatable] public static string NOT_ENOUGH_HERO_LEVEL;
 }

@@ -10,4 +10,7 @@ public static class ClientEventManagerMain
     public static Action<List<ServerInfo>> onServerInfosReceived;
     public static Action<BigUid> onPrimaryViewerInfo;
     public static Action<string> onNetworkError;
+
+    // Hero screen (issue 9); issue 8's money event stands here until that is merged.
+    public static Action<MoneyInfo> onViewerMoney = delegate { };
 }

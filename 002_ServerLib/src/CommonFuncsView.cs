@@ -16,4 +16,29 @@ public static class CommonFuncsView
     {
         return new Vector2(touch_pos.x, touch_pos.y) - halfScreenSize;
     }
+
+    // Hero screen (issue 9)
+    /// <summary>
+    /// The 2D camera's size in design units: the screen's.
+    /// </summary>
+    public static Rect size_2d { get { return new Rect(0f, 0f, Screen.width, Screen.height); } }
+
+    /// <summary>
+    /// "RRGGBBAA" to a colour.
+    /// </summary>
+    public static Color hexToColor(string hex)
+    {
+        return new Color(System.Convert.ToByte(hex.Substring(0, 2), 16) / 255f, System.Convert.ToByte(hex.Substring(2, 2), 16) / 255f,
+            System.Convert.ToByte(hex.Substring(4, 2), 16) / 255f, System.Convert.ToByte(hex.Substring(6, 2), 16) / 255f);
+    }
+
+    /// <summary>
+    /// The first object of that name below go, at any depth (a blank child where there is none).
+    /// </summary>
+    public static GameObject getChildrenByName(GameObject go, string name)
+    {
+        foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
+            if (t.name == name) return t.gameObject;
+        return go.transform.Find(name).gameObject;
+    }
 }

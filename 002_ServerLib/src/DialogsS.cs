@@ -22,4 +22,18 @@ public static class DialogsS
     [DORDAVIOXmlTranslatable] public static string DLG_ERROR_BTN_CANCEL;
 
     [DORDAVIOXmlTranslatable] public static string TOOLTIP_ON_OFF_SOUND;
+
+    // Hero screen (issue 9)
+    [DORDAVIOXmlTranslatable] public static string DLG_CALL_HERO_SOUL_PART_TITLE;
+    [DORDAVIOXmlTranslatable] public static string DLG_CALL_HERO_SOUL_PART_BUTTON_FIND;
+    [DORDAVIOXmlTranslatable] public static string DLG_CALL_HERO_SOUL_PART_SOUL_TEXT;
+    [DORDAVIOXmlTranslatable] public static string DLG_FIND_SOUL_TITLE;
+    [DORDAVIOXmlTranslatable] public static string DLG_FIND_SOUL_PLACES;
+    [DORDAVIOXmlTranslatable] public static string DLG_NEED_VIP_FOR_POINTS_SUB_TITLE;
+    [DORDAVIOXmlTranslatable] public static string TOOLTIP_SOUL_PREPARED_BATTLE_2;
+    [DORDAVIOXmlTranslatable] public static string DLG_BUY_SKILL_POINTS_TITLE;
+    [DORDAVIOXmlTranslatable] public static string DLG_BUY_SKILL_POINTS_BTN;
+    [DORDAVIOXmlTranslatable] public static string DLG_NEED_MONEY_TITLE;
+    [DORDAVIOXmlTranslatable] public static string DLG_NEED_MONEY_TEXT;
+    [DORDAVIOXmlTranslatable] public static string DLG_NEED_VIP_TITLE;
 }

@@ -19,4 +19,10 @@ public class GridLayout : MonoBehaviour
         }
         scroll.ContentLength = step_y * count;
     }
+
+    // Hero screen (issue 9): content for count + 1 rows.
+    public void setContentLength(tk2dUIScrollableArea scroll, int last_idx)
+    {
+        scroll.ContentLength = step_y * (last_idx + 1);
+    }
 }

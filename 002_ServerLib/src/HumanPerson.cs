@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// A player as the server describes it; GlobalCache.p_viewer is the one playing.
 /// </summary>
@@ -11,4 +13,18 @@ public class HumanPerson
     {
         return level.level >= need_level;
     }
+
+    // Hero screen (issue 9): units (USER_UNITS), runes (USER_RUNES), souls (ALL_SOULS), skill points
+    // (SKILL_POINTS_INFO), VIP; money (THE_MONEY) stands here until issue 8's is merged.
+    public List<UnitHero> units = new List<UnitHero>();
+    public Dictionary<RuneItemId, int> runes = new Dictionary<RuneItemId, int>();
+    public Dictionary<BarrackItemId, short> souls = new Dictionary<BarrackItemId, short>();
+    public short skill_points;
+    public VipInfo vip_info = new VipInfo();
+    public MoneyInfo money = new MoneyInfo();
+
+    public List<UnitHero> allBrigadeUnits() { return units.FindAll(u => u.inBrigade); }
+    public UnitHero getUnit(int unit_user_id) { return units.Find(u => u.unit_user_id == unit_user_id); }
+    public bool hasRunes(RuneItemId rune_item_id, int count) { int have; runes.TryGetValue(rune_item_id, out have); return have >= count; }
+    public short soulsCount(BarrackItemId barrack_item_id) { short have; souls.TryGetValue(barrack_item_id, out have); return have; }
 }

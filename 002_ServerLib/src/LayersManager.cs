@@ -12,4 +12,10 @@ public static class LayersManager
         foreach (tk2dTextMesh tm in go.GetComponentsInChildren<tk2dTextMesh>(true))
             tm.SortingLayer = sorting_layer_name;
     }
+
+    // Hero screen (issue 9): the layer (camera) a model is drawn on; there is no camera here.
+    public static void changeLayer(GameObject go, string layer_name)
+    {
+        Dbg.logFormat("LayersManager.changeLayer( {0}, {1} )", go.name, layer_name);
+    }
 }

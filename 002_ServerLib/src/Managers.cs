@@ -27,4 +27,12 @@ public static class Managers
     {
         return TipManager.Instance;
     }
+
+    // Hero screen (issue 9)
+    public static CharEditPanel charEditPanel() { return CharEditPanel.Instance; }
+    public static HelpManager helpManager() { return HelpManager.Instance; }
+    public static LoaderManager loaderManager() { return LoaderManager.Instance; }
+    public static TutorialManager tutorialManager() { return TutorialManager.Instance; }
+    public static TutorialPanel tutorialPanel() { return TutorialPanel.Instance; }
+    public static UpPanel upPanel() { return UpPanel.Instance; }
 }

@@ -8,4 +8,5 @@ public enum SceneLocationId
     LOC_MISSIONS,
     LOC_BRIGADE,
     LOC_CRUSADE,
+    LOC_HERO,
 }

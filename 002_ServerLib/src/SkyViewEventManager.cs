@@ -8,4 +8,9 @@ public static class SkyViewEventManager
     public static Action onChangeLanguage = delegate { };
     public static Action<DlgBase> closeDlg = delegate { };
     public static Action onGameWasInitFromStarter = delegate { };
+
+    // Hero screen (issue 9)
+    public static Action onChangeSkillPointsFromZero = delegate { };
+    public static Action onRefreshUnitRune = delegate { };
+    public static Action<DlgBase> openDlg = delegate { };
 }

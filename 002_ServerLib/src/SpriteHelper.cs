@@ -12,4 +12,10 @@ public class SpriteHelper : SingletonMonoBehaviour<SpriteHelper>
     {
         sprite.SetSprite("Ic_" + icon_name);
     }
+
+    // Hero screen (issue 9)
+    public void setSpriteRuneLit(tk2dSlicedSprite sprite, string sprite_name)
+    {
+        sprite.SetSprite(sprite_name);
+    }
 }

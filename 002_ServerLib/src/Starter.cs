@@ -21,6 +21,12 @@ public class Starter : MonoBehaviour
         go_managers.AddComponent<ScnManager>();
         go_managers.AddComponent<SpriteHelper>();
         go_managers.AddComponent<TipManager>();
+        // Hero screen (issue 9)
+        go_managers.AddComponent<LoaderManager>();
+        go_managers.AddComponent<TutorialManager>();
+        go_managers.AddComponent<HelpManager>();
+        go_managers.AddComponent<UpPanel>();
+        new GameObject("TutorialPanel").AddComponent<TutorialPanel>();
 
         ClientEventManagerMain.onServerInfosReceived += onServerInfosReceived;
         ClientEventManagerMain.onPrimaryViewerInfo += onPrimaryViewerInfo;
@@ -59,6 +65,7 @@ public class Starter : MonoBehaviour
         if (go_main_menu != null)
             return;
         go_main_menu = createMainMenu();
+        createHeroScreen(go_main_menu);
         SkyViewEventManager.onGameWasInitFromStarter();
     }
 
@@ -132,6 +139,84 @@ public class Starter : MonoBehaviour
         addChild(debug, "Sound").gameObject.AddComponent<TestSound>();
         addChild(debug, "Gizmo").gameObject.AddComponent<PointGizmo>();
         return go_menu;
+    }
+
+    /// <summary>
+    /// Hero screen (issue 9): the place of its parts (stats, runes, skills, souls, avatar, model) and
+    /// its buttons (children named after CharEditPanel's fields, which find them), made inactive so the
+    /// parts wake when it is first shown; MainMenu/Heroes goes there.
+    /// </summary>
+    private void createHeroScreen(GameObject go_menu)
+    {
+        GameObject go_hero = new GameObject("HeroScreen");
+        go_hero.SetActive(false);
+        Transform root = go_hero.transform;
+
+        Transform params_part = addChild(root, "params_part");
+        params_part.gameObject.AddComponent<ParamsPart>();
+        Transform stats = addChild(params_part, "Stats");
+        stats.gameObject.AddComponent<StatItemContent>();
+        for (StatsType stats_type = StatsType.FIRST_STAT; stats_type <= StatsType.UNIT_POWER; stats_type++)
+            addChild(stats, "Stat" + (int)stats_type).gameObject.AddComponent<StatItemUI>();
+
+        Transform runes = addChild(root, "runes_part");
+        for (int i = 0; i < 6; i++)
+        {
+            Transform rune = addChild(runes, "Rune" + i);
+            addChild(rune, "RuneItem").gameObject.AddComponent<RuneItemUI>();
+            addChild(rune, "SignIcon").gameObject.AddComponent<SignIconUI>();
+            rune.gameObject.AddComponent<tk2dUIItem>();
+            rune.gameObject.AddComponent<RuneTouchUI>();
+        }
+        runes.gameObject.AddComponent<FluentlyVisibleUI>();
+        runes.gameObject.AddComponent<RunesPartUI>();
+
+        Transform skills = addChild(root, "skills_part");
+        addChild(skills, "SkillsCounter").gameObject.AddComponent<SkillsCounterUI>();
+        Transform skill_up = addChild(skills, "SkillUP");
+        skill_up.gameObject.SetActive(false);
+        Transform scroll = addChild(skill_up, "ScrollRect");
+        Transform content = addChild(scroll, "contentContainer");
+        content.gameObject.AddComponent<GridLayout>();
+        scroll.gameObject.AddComponent<tk2dUIScrollableArea>();
+        addChild(skill_up, "ButtonRevert").gameObject.AddComponent<tk2dUIItem>();
+        Transform skills_img = addChild(skills, "SkillsImg");
+        SkillsAnimatorUI skills_animator = skills.gameObject.AddComponent<SkillsAnimatorUI>();
+        skills_animator.skills_up_cont = skill_up.gameObject;
+        skills_animator.skills_img_cont = skills_img.gameObject;
+        for (int i = 0; i < 4; i++)
+        {
+            Transform row = addChild(content, "SkillUp" + i);
+            row.gameObject.AddComponent<BoxCollider>();
+            row.gameObject.AddComponent<tk2dUIItem>();
+            row.gameObject.AddComponent<SkillUpUI>();
+            Transform icon = addChild(skills_img, "Skill" + i);
+            icon.gameObject.AddComponent<tk2dUIItem>();
+            addChild(icon, "SignIcon").gameObject.AddComponent<SignIconUI>();
+            icon.gameObject.AddComponent<SkillItemInfoUI>();
+            skills_animator.skill_info_gos.Add(icon.gameObject);
+            skills_animator.finish_pos.Add(Vector3.zero);
+        }
+        skills.gameObject.AddComponent<SkillsPartUI>();
+
+        Transform souls = addChild(root, "souls_part");
+        addChild(souls, "SoulAva").gameObject.AddComponent<SoulAvaUI>();
+        foreach (StatsType stats_type in SoulModel.value_per_soul.Keys)
+            addChild(souls, stats_type.ToString()).gameObject.AddComponent<ParamsUperBySoulUI>().stats_type = stats_type;
+        souls.gameObject.AddComponent<SoulsPartUI>();
+
+        addChild(root, "ava_content").gameObject.AddComponent<AvaContent>();
+        Transform hero = addChild(root, "rotate_3d_char");
+        hero.gameObject.AddComponent<BoxCollider>();
+        Rotate3DChar rotate_3d_char = hero.gameObject.AddComponent<Rotate3DChar>();
+        rotate_3d_char.this_dlg = go_hero;
+
+        CharEditPanel panel = go_hero.AddComponent<CharEditPanel>();
+        Managers.scnManager().addPlace(SceneLocationId.LOC_HERO, go_hero);
+        Managers.scnManager().addPlace(SceneLocationId.LOC_MAINMENU, go_menu);
+
+        BrigadeButtonScript btn_heroes = addChild(go_menu.transform, "Heroes").gameObject.AddComponent<BrigadeButtonScript>();
+        btn_heroes.action_click += () => panel.show(GlobalCache.p_viewer.units[0]);
     }
 
     private static Transform addChild(Transform parent, string name)

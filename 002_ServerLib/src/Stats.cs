@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 
 
-public class CritInfo : Stats.IStats {
+public class CritInfo : IStats {
 	public ushort crit_size;
 	public ushort crit_possibility;
 	
@@ -49,24 +49,24 @@ public class CritInfo : Stats.IStats {
 
 	#region IStats implementation
 	
-	public Stats.StatsType firstStat{  get{ return Stats.StatsType.CRIT;  }  }
-	public Stats.StatsType lastStat{  get{ return Stats.StatsType.CRIT_SIZE;  }  }
+	public StatsType firstStat{  get{ return StatsType.CRIT;  }  }
+	public StatsType lastStat{  get{ return StatsType.CRIT_SIZE;  }  }
 	
-	public int getStat( Stats.StatsType stat_type ) {
+	public int getStat( StatsType stat_type ) {
 		switch( stat_type ) {
-			case Stats.StatsType.CRIT: return crit_possibility;
-			case Stats.StatsType.CRIT_SIZE: return crit_size;
+			case StatsType.CRIT: return crit_possibility;
+			case StatsType.CRIT_SIZE: return crit_size;
 		}
 		return 0;
 	}
 
 	
-	public void setStat( Stats.StatsType stat_type, int value ) {
+	public void setStat( StatsType stat_type, int value ) {
 		// Values outside 0..65535 wrap when cast to ushort.
 		ushort ui_value = (ushort)value;
 		switch( stat_type ) {
-			case Stats.StatsType.CRIT: crit_possibility = ui_value; break;
-			case Stats.StatsType.CRIT_SIZE: crit_size = ui_value; break;
+			case StatsType.CRIT: crit_possibility = ui_value; break;
+			case StatsType.CRIT_SIZE: crit_size = ui_value; break;
 		}
 	}
 	
@@ -78,10 +78,10 @@ public class CritInfo : Stats.IStats {
 
 
 
-public class ItemAllStats : Stats.IStats {
+public class ItemAllStats : IStats {
 	public MainStats main_stats = new MainStats();
-	public Stats.AdditionalStats additional_stats = new Stats.AdditionalStats();
-	public Stats.Auras auras = new Stats.Auras();
+	public AdditionalStats additional_stats = new AdditionalStats();
+	public Auras auras = new Auras();
 	public CritInfo crit_info = new CritInfo();
 	
 	public ItemAllStats() {}
@@ -119,8 +119,8 @@ public class ItemAllStats : Stats.IStats {
 
 	#region IStats implementation
 	
-	public Stats.StatsType firstStat{  get{ return Stats.StatsType.HEALTH;  }  }
-	public Stats.StatsType lastStat{  get{ return Stats.StatsType.CRIT_SIZE;  }  }
+	public StatsType firstStat{  get{ return StatsType.HEALTH;  }  }
+	public StatsType lastStat{  get{ return StatsType.CRIT_SIZE;  }  }
 
 
 	/// <summary>
@@ -128,17 +128,17 @@ public class ItemAllStats : Stats.IStats {
 	/// stats, then the auras, then crit, in contiguous ranges. Reordering that enum breaks the
 	/// dispatch.
 	/// </summary>
-	public int getStat( Stats.StatsType stat_type ) {
-		if( stat_type <= Stats.StatsType.MAGIC_ARMOR )
+	public int getStat( StatsType stat_type ) {
+		if( stat_type <= StatsType.MAGIC_ARMOR )
 			return main_stats.getStat( stat_type );
 
-		if( stat_type <= Stats.StatsType.LIFE_STEAL )
+		if( stat_type <= StatsType.LAST_ADDITIONAL_STAT )
 			return additional_stats.getStat( stat_type );
 
-		if( stat_type <= Stats.StatsType.AURAS_EFF_INCR )
+		if( stat_type <= StatsType.LAST_AURAS_STAT )
 			return auras.getStat( stat_type );
 
-		if( stat_type <= Stats.StatsType.CRIT_SIZE )
+		if( stat_type <= StatsType.CRIT_SIZE )
 			return crit_info.getStat( stat_type );
 
 		return 0;
@@ -146,14 +146,14 @@ public class ItemAllStats : Stats.IStats {
 
 
 	
-	public void setStat( Stats.StatsType stat_type, int value ) {
-		if( stat_type <= Stats.StatsType.MAGIC_ARMOR )
+	public void setStat( StatsType stat_type, int value ) {
+		if( stat_type <= StatsType.MAGIC_ARMOR )
 			main_stats.setStat( stat_type, value );
-		else if( stat_type <= Stats.StatsType.LIFE_STEAL )
+		else if( stat_type <= StatsType.LAST_ADDITIONAL_STAT )
 			additional_stats.setStat( stat_type, value );
-		else if( stat_type <= Stats.StatsType.AURAS_EFF_INCR )
+		else if( stat_type <= StatsType.LAST_AURAS_STAT )
 			auras.setStat( stat_type, value );
-		else if( stat_type <= Stats.StatsType.CRIT_SIZE )
+		else if( stat_type <= StatsType.CRIT_SIZE )
 			crit_info.setStat( stat_type, value );
 	}
 	
@@ -165,7 +165,7 @@ public class ItemAllStats : Stats.IStats {
 	/// passed to setStat too. Each sub-struct ignores types it does not own.
 	/// </summary>
 	public void reset() {
-		for( Stats.StatsType stat_type = firstStat; stat_type <= lastStat; ++stat_type )
+		for( StatsType stat_type = firstStat; stat_type <= lastStat; ++stat_type )
 			setStat( stat_type, 0 );
 	} // reset()
 } // ItemAllStats
@@ -175,7 +175,7 @@ public class ItemAllStats : Stats.IStats {
 
 
 
-public class MainStats : Stats.IStats {
+public class MainStats : IStats {
 	public int health;
 	public int mana;
 	public int damage;
@@ -253,32 +253,32 @@ public class MainStats : Stats.IStats {
 	public MainStats getCopy() { return (MainStats) this.MemberwiseClone(); }
 	
 	#region IStats implementation
-	public Stats.StatsType firstStat{  get{ return Stats.StatsType.HEALTH;  }  }
-	public Stats.StatsType lastStat{  get{ return Stats.StatsType.MAGIC_ARMOR;  }  }
+	public StatsType firstStat{  get{ return StatsType.HEALTH;  }  }
+	public StatsType lastStat{  get{ return StatsType.MAGIC_ARMOR;  }  }
 
-	public void setStat( Stats.StatsType stat_type, int value ) {
+	public void setStat( StatsType stat_type, int value ) {
 		switch( stat_type ) {
-			case Stats.StatsType.HEALTH: health = value; break;
-			case Stats.StatsType.MANA: mana = value; break;
-			case Stats.StatsType.DAMAGE: damage = value; break;
-			case Stats.StatsType.ARMOR: armor = value; break;
-			case Stats.StatsType.ACCURACY: accuracy = value; break;
-			case Stats.StatsType.INITIATIVE: initiative = value; break;
-			case Stats.StatsType.MAGIC_ARMOR: magic_armor = value; break;
+			case StatsType.HEALTH: health = value; break;
+			case StatsType.MANA: mana = value; break;
+			case StatsType.DAMAGE: damage = value; break;
+			case StatsType.ARMOR: armor = value; break;
+			case StatsType.ACCURACY: accuracy = value; break;
+			case StatsType.INITIATIVE: initiative = value; break;
+			case StatsType.MAGIC_ARMOR: magic_armor = value; break;
 		}
 	} // setStat( StatsType stat_type, int value )
 	
 	
 	
-	public int getStat( Stats.StatsType stat_type ) {
+	public int getStat( StatsType stat_type ) {
 		switch( stat_type ) {
-			case Stats.StatsType.HEALTH: return health;
-			case Stats.StatsType.MANA: return mana;
-			case Stats.StatsType.DAMAGE: return damage;
-			case Stats.StatsType.ARMOR: return armor;
-			case Stats.StatsType.ACCURACY: return accuracy;
-			case Stats.StatsType.INITIATIVE: return initiative;
-			case Stats.StatsType.MAGIC_ARMOR: return magic_armor;
+			case StatsType.HEALTH: return health;
+			case StatsType.MANA: return mana;
+			case StatsType.DAMAGE: return damage;
+			case StatsType.ARMOR: return armor;
+			case StatsType.ACCURACY: return accuracy;
+			case StatsType.INITIATIVE: return initiative;
+			case StatsType.MAGIC_ARMOR: return magic_armor;
 		}
 		return 0;
 	}
@@ -291,10 +291,10 @@ public class MainStats : Stats.IStats {
 
 
 
-public class RuneAllStats : Stats.IStats
+public class RuneAllStats : IStats
 {
 	public MainStats main_stats = new MainStats();
-	public Stats.AdditionalStats additional_stats = new Stats.AdditionalStats();
+	public AdditionalStats additional_stats = new AdditionalStats();
 	
 	
 	public RuneAllStats() {}
@@ -312,19 +312,19 @@ public class RuneAllStats : Stats.IStats
 
 
 	#region IStats implementation
-	public Stats.StatsType firstStat{  get{ return Stats.StatsType.HEALTH;  }  }
+	public StatsType firstStat{  get{ return StatsType.HEALTH;  }  }
 	/// <summary>
 	/// Rune stats end at MANA_REGEN, so additional stats beyond it are never reached through this
 	/// interface.
 	/// </summary>
-	public Stats.StatsType lastStat{  get{ return Stats.StatsType.MANA_REGEN;  }  }
+	public StatsType lastStat{  get{ return StatsType.MANA_REGEN;  }  }
 	
 	
-	public int getStat( Stats.StatsType stat_type ) {
-		if( stat_type <= Stats.StatsType.MAGIC_ARMOR )
+	public int getStat( StatsType stat_type ) {
+		if( stat_type <= StatsType.MAGIC_ARMOR )
 			return main_stats.getStat( stat_type );
 		
-		if( stat_type <= Stats.StatsType.MANA_REGEN )
+		if( stat_type <= StatsType.MANA_REGEN )
 			return additional_stats.getStat( stat_type );
 		
 		return 0;
@@ -332,10 +332,10 @@ public class RuneAllStats : Stats.IStats
 	
 	
 	
-	public void setStat( Stats.StatsType stat_type, int value ) {
-		if( stat_type <= Stats.StatsType.MAGIC_ARMOR )
+	public void setStat( StatsType stat_type, int value ) {
+		if( stat_type <= StatsType.MAGIC_ARMOR )
 			main_stats.setStat( stat_type, value );
-		else if( stat_type <= Stats.StatsType.MANA_REGEN )
+		else if( stat_type <= StatsType.MANA_REGEN )
 			additional_stats.setStat( stat_type, value );
 	}
 	#endregion // IStats
@@ -360,17 +360,17 @@ public class StarStatsDelta
 // класс для пары --- какой свойство изменить --- на сколько его изменить
 public class StatValuePair
 {
-	public Stats.StatsType stat;
+	public StatsType stat;
 	public float value; // 100% 110% 125% ...
 	
-	public StatValuePair( Stats.StatsType stat, float value ) { this.stat = stat; this.value = value; }
+	public StatValuePair( StatsType stat, float value ) { this.stat = stat; this.value = value; }
 	/// <summary>
 	/// The defaults are overwritten by fromBytes immediately, which reads one byte for the stat and
 	/// a 4-byte float for the value.
 	/// </summary>
-	public StatValuePair( MyBinaryReader bytes ) { stat = Stats.StatsType.NO_STAT; value = 1.0f; fromBytes( bytes ); }
+	public StatValuePair( MyBinaryReader bytes ) { stat = StatsType.NO_STAT; value = 1.0f; fromBytes( bytes ); }
 	public void fromBytes( MyBinaryReader bytes ) {
-		stat = (Stats.StatsType) bytes.ReadByte();
+		stat = (StatsType) bytes.ReadByte();
 		value = bytes.ReadSingle();
 	}
 }

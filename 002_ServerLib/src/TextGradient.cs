@@ -11,5 +11,8 @@ public enum TextGradient
 	PURPLE,
 	GRAY,
 	WAX,
-	RED
+	RED,
+	// Hero screen (issue 9)
+	STROKE,
+	YELLOW_BLUE
 }

@@ -22,4 +22,13 @@ public class TipManager : SingletonMonoBehaviour<TipManager>
         };
         ui_item.OnRelease += close;
     }
+
+    // Hero screen (issue 9)
+    public bool AnyTipOpened { get { return FindObjectsOfType(typeof(TooltipInfo)).Length > 0; } }
+
+    public void closeTip()
+    {
+        foreach (TooltipInfo tip in FindObjectsOfType(typeof(TooltipInfo)))
+            tip.closeTip();
+    }
 }

@@ -47,4 +47,57 @@ public static class TweenUI
     {
         go.transform.localScale = new Vector3(scale, scale, go.transform.localScale.z);
     }
+
+    // Hero screen (issue 9)
+    public static IEnumerator scaleOriginalToNewAndBack(GameObject go, float original, float new_scale, float time_to, float time_back, float delay_start)
+    {
+        return scaleOriginalToNewAndBack(go, original, new_scale, time_to, time_back, delay_start, 0f, null);
+    }
+
+    /// <summary>
+    /// Waits delay, scales as above, then calls on_done.
+    /// </summary>
+    public static IEnumerator tweenScaleGameObj(GameObject go, float from, float to, float duration, float delay, Action on_done)
+    {
+        if (delay > 0f) yield return new WaitForSeconds(delay);
+        yield return tweenScaleGameObj(go, from, to, duration);
+        if (on_done != null) on_done();
+    }
+
+    public static IEnumerator tweenGameObjInLocalAngl(GameObject go, Vector3 from, Vector3 to, float duration)
+    {
+        for (float t = 0f; t < duration; t += Time.deltaTime)
+        {
+            if (go == null) yield break;
+            go.transform.localEulerAngles = from + (to - from) * (t / duration);
+            yield return null;
+        }
+        if (go != null) go.transform.localEulerAngles = to;
+    }
+
+    /// <summary>
+    /// Waits time, then frames more frames, then calls action.
+    /// </summary>
+    public static IEnumerator waitAndDo(float time, Action action, int frames = 0)
+    {
+        yield return new WaitForSeconds(time);
+        for (int i = 0; i < frames; i++) yield return null;
+        action();
+    }
+
+    public static IEnumerator setActiveObj(GameObject go, bool active, float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        go.SetActive(active);
+    }
+
+    /// <summary>
+    /// A copy of go flying from from to to after delay; there is no copy to draw here, so this
+    /// waits the flight out, then calls on_done.
+    /// </summary>
+    public static IEnumerator moveDuplicate(GameObject go, Vector3 from, Vector3 to, float duration, float delay, bool destroy_copy, Action on_done = null)
+    {
+        yield return new WaitForSeconds(delay + duration);
+        if (on_done != null) on_done();
+    }
 }

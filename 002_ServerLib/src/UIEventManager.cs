@@ -7,4 +7,13 @@ public static class UIEventManager
 {
     public static Action<DlgBase> dlgClose = delegate { };
     public static Action<bool> muteAudio = delegate { };
+
+    // Hero screen (issue 9)
+    public static Action buySkillPoints = delegate { };
+    public static Action heroInfoCollectRunes = delegate { };
+    public static Action heroInfoSetUnitRunes = delegate { };
+    public static Action heroInfoSetUnitSkills = delegate { };
+    public static Action heroInfoShowSkillLevelUp = delegate { };
+    public static Action<bool> heroInfoShowSkills = delegate { };
+    public static Action<StatsType> heroInfoUpStatBySoul = delegate { };
 }

@@ -20,4 +20,10 @@ public static class tk2dTextMeshExpands
     {
         tm.text = string.Format(format, string.Format("^{0}{1}^{2}", (int)gradient, value, tm.textureGradient));
     }
+
+    // Hero screen (issue 9): text that would be scaled down to fit max_height.
+    public static void scaledManyLineText(this tk2dTextMesh tm, string text, float max_height)
+    {
+        tm.text = text;
+    }
 }

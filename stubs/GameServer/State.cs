@@ -33,10 +33,85 @@ public class ViewerState
     public long crystals { get; set; }
 }
 
+// Hero screen (issue 9): the catalogue and the viewer's heroes, runes, souls and skill points.
+// Stats are 7 main stats (health, mana, damage, armor, accuracy, initiative, magic armor) or maps
+// from a StatsType number to a value.
+public class SkillState
+{
+    public int id { get; set; }
+    public short value { get; set; }
+    public byte value_step { get; set; }
+    public byte duration { get; set; }
+    public byte cooldown { get; set; }
+    public short mana { get; set; }
+}
+
+public class RuneState
+{
+    public int id { get; set; }
+    public byte type { get; set; }
+    public ushort req_level { get; set; }
+    public int gold { get; set; }
+    public Dictionary<string, ushort> stats { get; set; }
+}
+
+public class RuneSetState
+{
+    public short id { get; set; }
+    public List<ushort> runes { get; set; }
+}
+
+public class HeroItemState
+{
+    public int id { get; set; }
+    public int gold { get; set; }
+    public List<int> stats { get; set; }
+    public List<int> level_stats { get; set; }
+    public uint power { get; set; }
+    public byte flags { get; set; }
+    public List<short> rune_sets { get; set; }
+    public byte souls_for_buy { get; set; }
+    public List<ushort> crit { get; set; }
+}
+
+public class UnitSkillState
+{
+    public int id { get; set; }
+    public short level { get; set; }
+}
+
+public class UnitState
+{
+    public int id { get; set; }
+    public int hero { get; set; }
+    public sbyte pos { get; set; }
+    public short level { get; set; }
+    public byte color { get; set; }
+    public byte runes { get; set; }
+    public List<UnitSkillState> skills { get; set; }
+    public List<int> souls { get; set; }
+}
+
+public class HeroState
+{
+    public byte tutorial_task { get; set; }
+    public short skill_points { get; set; }
+    public short skill_points_bought { get; set; }
+    public Dictionary<string, int> runes { get; set; }
+    public Dictionary<string, short> souls { get; set; }
+    public Dictionary<string, ushort> soul_values { get; set; }
+    public List<SkillState> skills { get; set; }
+    public List<RuneState> rune_items { get; set; }
+    public List<RuneSetState> rune_sets { get; set; }
+    public List<HeroItemState> heroes { get; set; }
+    public List<UnitState> units { get; set; }
+}
+
 public class State
 {
     public List<ServerEntry> servers { get; set; }
     public ViewerState viewer { get; set; }
+    public HeroState hero { get; set; }
 
     public static State load(string path)
     {

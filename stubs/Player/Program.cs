@@ -1,4 +1,4 @@
-// Stand-in for Unity's player on a device (headless host example): the Starter object, fixed-step frames, and typed commands tap PATH, gui LABEL, show, wait N, quit.
+// Stand-in for Unity's player on a device (headless host example): the Starter object, fixed-step frames, and typed commands tap PATH, drag PATH DX, gui LABEL, show, wait N, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -61,6 +61,7 @@ static class Program
                     if (tm.enabled) Console.WriteLine(PathOf(tm.transform) + ": " + tm.text.Replace("\n", "\\n"));
                 break;
             case "tap": Tap(arg); break;
+            case "drag": Drag(arg); break;
             default: Console.WriteLine("unknown command: " + line); break;
         }
         return true;
@@ -79,6 +80,26 @@ static class Program
             EngineLoop.Send(go, "OnMouseUp", false);
         }
         else Console.WriteLine("tap: nothing to press at " + path);
+    }
+
+    // "drag PATH DX": presses the collider at PATH, moves the pointer DX pixels sideways over a few
+    // frames and releases it, as a finger on the screen would.
+    static void Drag(string arg)
+    {
+        int space = arg.LastIndexOf(' ');
+        GameObject go = space < 0 ? null : Find(arg.Substring(0, space));
+        if (go == null || !go.activeInHierarchy || !float.TryParse(arg.Substring(space + 1), out float dx)) { Console.WriteLine("drag: give an active object's path and a pixel count"); return; }
+        Vector3 start = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+        EngineLoop.SetMouse(start, true);
+        EngineLoop.Send(go, "OnMouseDown", false);
+        for (int i = 1; i <= 5; i++)
+        {
+            EngineLoop.SetMouse(start + new Vector3(dx * i / 5f, 0f, 0f), true);
+            EngineLoop.Step(FRAME_TIME);
+        }
+        EngineLoop.SetMouse(start + new Vector3(dx, 0f, 0f), false);
+        EngineLoop.Send(go, "OnMouseUp", false);
+        EngineLoop.Step(FRAME_TIME);
     }
 
     // The component on the object itself, if it has one (GetComponent would make a blank one).

@@ -33,6 +33,9 @@ namespace UnityEngine
         // Makes GUI.Button with this label return true in the next OnGUI pass.
         public static void PressGui(string label) { GUI.pressed.Add(label); }
 
+        // The pointer's position and whether its button is held.
+        public static void SetMouse(Vector3 position, bool down) { Input.mousePosition = position; Input.button_down = down; }
+
         // Sends a message to the scripts on the object (and on its children when children is true).
         public static void Send(GameObject go, string message, bool children)
         {

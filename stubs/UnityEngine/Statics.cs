@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (headless): Time, Screen, Application, Resources, GUI and Gizmos.
+// Stand-in for the Unity engine (headless): Time, Input, Screen, Application, Resources, GUI and Gizmos.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,6 +11,15 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
 
         public static float timeScale { get; set; } = 1f;
+    }
+
+    public static class Input
+    {
+        // The pointer, set by the host (EngineLoop.SetMouse).
+        public static Vector3 mousePosition { get; internal set; }
+        internal static bool button_down;
+
+        public static bool GetMouseButton(int button) { return button == 0 && button_down; }
     }
 
     public static class Screen

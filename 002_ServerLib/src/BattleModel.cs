@@ -1,0 +1,20 @@
+/// <summary>
+/// The battle's rules that the hero screen shares.
+/// </summary>
+public static class BattleModel
+{
+    public static TeamIdx viewer_team_idx;
+
+    /// <summary>
+    /// Crit size is stored in hundredths of the hit: 150 is x1.5.
+    /// </summary>
+    public static float getRealCritSize(ushort crit_size)
+    {
+        return crit_size / 100f;
+    }
+
+    public static bool isInViewerTeam(TeamIdx team_idx)
+    {
+        return team_idx == viewer_team_idx;
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows a panel's parts one after another; here they show at once.
+/// </summary>
+public class FluentlyVisibleUI : MonoBehaviour
+{
+    public void setAllActive(bool is_active)
+    {
+        for (int i = 0; i < transform.childCount; i++)
+            transform.GetChild(i).gameObject.SetActive(is_active);
+    }
+
+    public void OnStartAnimate(float interval)
+    {
+        setAllActive(true);
+    }
+}

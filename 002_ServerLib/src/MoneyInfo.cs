@@ -1,0 +1,14 @@
+/// <summary>
+/// The viewer's gold and crystals (THE_MONEY). Stands for issue 8's money until that is merged.
+/// </summary>
+public class MoneyInfo
+{
+    public long gold;
+    public long crystals;
+
+    public void fromBytes(MyBinaryReader bytes)
+    {
+        gold = bytes.ReadInt64();
+        crystals = bytes.ReadInt64();
+    }
+}

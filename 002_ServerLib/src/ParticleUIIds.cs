@@ -1,0 +1,11 @@
+/// <summary>
+/// The UI particle effects.
+/// </summary>
+public enum ParticleUIIds
+{
+    SPARK_WORKSHOP,
+    // Hero screen (issue 9)
+    COLOR_LEVEL_UP,
+    INC_SKILL_LVL,
+    RUNE_INSERT,
+}
