@@ -28,4 +28,6 @@ public static class BaseS
     [DORDAVIOXmlTranslatable] public static string DAILY_QUEST;
     [DORDAVIOXmlTranslatable] public static string DAILY_QUEST_PRIZE;
     [DORDAVIOXmlTranslatable] public static string DEVELOP;
+    // Hero screen (issue 9)
+    [DORDAVIOXmlTranslatable] public static string NOT_ENOUGH_HERO_LEVEL;
 }

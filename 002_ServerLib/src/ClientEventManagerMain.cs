@@ -15,4 +15,7 @@ public static class ClientEventManagerMain
     public static Action<LevelBase, short, short> onNewLevel;
     public static Action onBonusPointsReceived;
     public static Action<string, ushort> onPlayerName;
+
+    // Hero screen (issue 9); issue 8's money event stands here until that is merged.
+    public static Action<MoneyInfo> onViewerMoney = delegate { };
 }

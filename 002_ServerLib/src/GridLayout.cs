@@ -24,4 +24,10 @@ public class GridLayout : MonoBehaviour
         if (to_start)
             scroll.Value = 0f;
     }
+
+    // Hero screen (issue 9): content for count + 1 rows.
+    public void setContentLength(tk2dUIScrollableArea scroll, int last_idx)
+    {
+        scroll.ContentLength = step_y * (last_idx + 1);
+    }
 }

@@ -4,4 +4,8 @@
 public enum ParticleUIIds
 {
     SPARK_WORKSHOP,
+    // Hero screen (issue 9)
+    COLOR_LEVEL_UP,
+    INC_SKILL_LVL,
+    RUNE_INSERT,
 }
