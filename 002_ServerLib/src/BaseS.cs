@@ -30,4 +30,13 @@ public static class BaseS
     [DORDAVIOXmlTranslatable] public static string DEVELOP;
     // Hero screen (issue 9)
     [DORDAVIOXmlTranslatable] public static string NOT_ENOUGH_HERO_LEVEL;
+    // Battles (issue 10)
+    [DORDAVIOXmlTranslatable] public static string CLOSE;
+    [DORDAVIOXmlTranslatable] public static string CRYSTALS;
+    [DORDAVIOXmlTranslatable] public static string NOT_ENOUGH_HEROES_IN_SQUAD;
+    [DORDAVIOXmlTranslatable] public static string NOT_ENOUGH_HEROES_IN_SQUAD_BTN;
+    [DORDAVIOXmlTranslatable] public static string NO_HEROES_IN_RESERVE;
+    [DORDAVIOXmlTranslatable] public static string OPPONENT;
+    [DORDAVIOXmlTranslatable] public static string TO_BATTLE;
+    [DORDAVIOXmlTranslatable] public static string YOURSQUAD;
 }

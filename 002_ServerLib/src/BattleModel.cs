@@ -17,4 +17,12 @@ public static class BattleModel
     {
         return team_idx == viewer_team_idx;
     }
+
+    // Battles (issue 10)
+    public static bool setAutobattle(bool is_auto) { return ServerBattle.setAutobattle(is_auto); }
+
+    /// <summary>
+    /// The battle server is connected: the client says who it is (the battle is then described).
+    /// </summary>
+    public static void onBattleConnected() { ServerBattle.sendBattleServerHandshake(); }
 }

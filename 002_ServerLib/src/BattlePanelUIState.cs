@@ -1,4 +1,3 @@
-using IBC;
 using UnityEngine;
 
 /// <summary>

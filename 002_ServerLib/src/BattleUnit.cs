@@ -188,4 +188,7 @@ public class BattleUnit
 		public List< EffectBase > getAllEffects { get { return effects.getAllEffects(); } }
 
 		public bool				hasMissionAwards { get { return battle_awards.Count > 0; } }
+
+		// Battles (issue 10): what the unit did, for the statistics bars.
+		public UnitAfterBattleStatistics afterBattleStatistics { get { return after_battle_statistics; } }
 }

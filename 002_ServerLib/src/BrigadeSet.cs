@@ -24,4 +24,10 @@ public class BrigadeSet
         foreach (BarrackItemId id in barrack_ids)
             bytes.writeShort((short)id);
     }
+
+    // Battles (issue 10): the crusade's brigade from its heroes or ids, and read (CRUSADE_PLAYER_BRIGADE)
+    // in toBytes' layout.
+    public void setBrigade(BarrackItemId[] ids) { barrack_ids = (BarrackItemId[])ids.Clone(); }
+    public void setBrigade(UnitHero[] uhs) { for (int i = 0; i < barrack_ids.Length; ++i) barrack_ids[i] = uhs[i] == null ? BarrackItemId.NO_HERO_ID : uhs[i].barrack_item_id; }
+    public void fromBytes(MyBinaryReader bytes) { barrack_ids = new BarrackItemId[bytes.ReadByte()]; for (int i = 0; i < barrack_ids.Length; ++i) barrack_ids[i] = (BarrackItemId)bytes.ReadInt16(); }
 }

@@ -18,4 +18,7 @@ public static class ClientEventManagerMain
 
     // Hero screen (issue 9); issue 8's money event stands here until that is merged.
     public static Action<MoneyInfo> onViewerMoney = delegate { };
+
+    // Battles (issue 10)
+    public static Action onPersonTicketsInfo;
 }

@@ -21,6 +21,8 @@ public static class CommandProcessor
             return;
         if (kind == ServerConst.ServerKind.MAIN)
             processMain((CommandFromServer)command, bytes);
+        else if (kind == ServerConst.ServerKind.BATTLE)
+            processBattle((BattleCommandFromServer)command, bytes);
         else if (kind == ServerConst.ServerKind.CHAT)
             // The screens read the chat's lists every frame, so they are filled on the main thread.
             ClientEventManagerBase.invoke(() => processChat((ChatCommandsFromServer)command, bytes));
@@ -223,6 +225,95 @@ public static class CommandProcessor
                 });
                 break;
             }
+            // Battles (issue 10): missions, energy, tickets, VIP, a battle's start and result, raids,
+            // bosses and the crusade.
+            case CommandFromServer.ALL_VIEWER_MISSIONS:
+                for (int i = bytes.ReadUInt16(); i > 0; i--) { FightMissionDoneInfo info = new FightMissionDoneInfo(); info.fromBytes(bytes); GlobalCache.p_viewer.setMissionDoneInfo(info); }
+                break;
+            case CommandFromServer.ONE_MISSION_DONE_INFO:
+            {
+                FightMissionDoneInfo info = new FightMissionDoneInfo();
+                info.fromBytes(bytes);
+                GlobalCache.p_viewer.setMissionDoneInfo(info);
+                break;
+            }
+            case CommandFromServer.UNIT_ENERGY:
+                UnitsModel.energy_restore_seconds = bytes.ReadInt32();
+                for (int i = bytes.ReadByte(); i > 0; i--) { UnitHero unit = GlobalCache.p_viewer.getUnit(bytes.ReadInt32()); unit.energy = bytes.ReadByte(); }
+                break;
+            case CommandFromServer.PERSON_TICKETS_INFO:
+                GlobalCache.p_viewer.person_tickets_info.fromBytes(bytes);
+                raise(ClientEventManagerMain.onPersonTicketsInfo);
+                break;
+            case CommandFromServer.THE_VIP:
+                GlobalCache.p_viewer.vip_info.vip_level = bytes.ReadByte();
+                break;
+            case CommandFromServer.BATTLE_BASE_INFO:
+            {
+                // battle id, type, map and mission, then the battle server's host and port
+                BattleType battle_type = (BattleType)bytes.ReadByte();
+                BattleBase bb = battle_type == BattleType.MISSION_BATTLE ? new BattleMission() : new BattleBase();
+                bb.battle_type = battle_type;
+                bb.battle_id = bytes.ReadInt32();
+                MissionId mission_id = new MissionId(bytes.ReadByte(), bytes.ReadByte());
+                if (bb.isMission) ((BattleMission)bb).mission_id = mission_id;
+                string host = bytes.ReadString();
+                ushort port = bytes.ReadUInt16();
+                ClientEventManagerBase.invoke(() => { CurState.cur_battle_base = bb; CurState.autobattle_mode = false; });
+                QSockFactory.connect(ServerConst.ServerKind.BATTLE, host, port);
+                break;
+            }
+            case CommandFromServer.BATTLE_MAIN_RESULT:
+            {
+                // the result, then the battle's awards; with no battle played it is a raid's
+                BattleResult result = new BattleResult();
+                result.fromBytes(bytes);
+                System.Collections.Generic.List<TaskAwardBase> awards = TaskAwardBase.listFromBytes(bytes);
+                ClientEventManagerBase.invoke(() =>
+                {
+                    if (CurState.cur_battle_processor == null)
+                        CurState.last_raid_result.Add(result);
+                    else
+                    {
+                        CurState.battle_result = result;
+                        CurState.cur_battle_base.battle_awards.mission_awards = awards;
+                    }
+                    if (ClientEventManagerBattle.onBattleMainResult != null) ClientEventManagerBattle.onBattleMainResult();
+                });
+                break;
+            }
+            case CommandFromServer.RAID_BATTLE_AWARDS:
+            {
+                System.Collections.Generic.List<TaskAwardBase> awards = TaskAwardBase.listFromBytes(bytes);
+                ClientEventManagerBase.invoke(() => CurState.last_raid_awards.Add(awards));
+                break;
+            }
+            case CommandFromServer.BOSSES_PRIZE:
+                Bosses.prizesFromBytes(bytes);
+                break;
+            case CommandFromServer.BOSSES_PRIZE_LIMIT:
+                Bosses.BOSSES_PRIZES_PER_DAY = bytes.ReadByte();
+                break;
+            case CommandFromServer.BOSSES_INFO:
+                GlobalCache.p_viewer.bosses.fromBytes(bytes);
+                raise(ClientEventManagerBosses.onBossesInfo);
+                break;
+            case CommandFromServer.CRUSADE_PLAYER_BRIGADE:
+                GlobalCache.p_viewer.crusade.player_brigade.fromBytes(bytes);
+                raise(ClientEventManagerCrusade.onCrusadePlayerBrigade);
+                break;
+            case CommandFromServer.CRUSADE_UNITS_STATE:
+                GlobalCache.p_viewer.crusade.unitsStateFromBytes(bytes);
+                raise(ClientEventManagerCrusade.onCrusadeUnitsState);
+                break;
+            case CommandFromServer.CRUSADE_WON_COUNT:
+                GlobalCache.p_viewer.crusade.won_count = bytes.ReadByte();
+                ClientEventManagerBase.invoke(ClientEventManagerCrusade.onCrusadeWonCount, GlobalCache.p_viewer.crusade.won_count);
+                break;
+            case CommandFromServer.CRUSADES_STARTED_TODAY:
+                GlobalCache.p_viewer.crusade.crusades_started_today = bytes.ReadByte();
+                ClientEventManagerBase.invoke(ClientEventManagerCrusade.onCrusadesStartedToday, GlobalCache.p_viewer.crusade.crusades_started_today);
+                break;
             case CommandFromServer.BAD_HANDSHAKE:
             case CommandFromServer.ERROR_MSG:
                 NetworkErrorProcessor.onNetworkError(ServerConst.ServerKind.MAIN, bytes.ReadString());
@@ -294,5 +385,60 @@ public static class CommandProcessor
                 chat_person.leaveChannel(bytes.ReadUInt32());
                 break;
         }
+    }
+
+    /// <summary>
+    /// Battles (issue 10): the battle server's commands, read on the main thread (the battle's screens
+    /// read its units every frame). A hit or skill is the attacker's index and each changed unit's
+    /// index and state.
+    /// </summary>
+    static void processBattle(BattleCommandFromServer command, MyBinaryReader bytes)
+    {
+        Dbg.logFormat("CommandProcessor.processBattle( {0} )   {1} bytes", command, bytes.BaseStream.Length);
+        ClientEventManagerBase.invoke(() =>
+        {
+            BattleProcessor processor = CurState.cur_battle_processor;
+            switch (command)
+            {
+                case BattleCommandFromServer.BATTLE_PROCESSOR_INFO:
+                    CurState.cur_battle_processor = processor = new BattleProcessor();
+                    processor.battle_id = CurState.cur_battle_base.battle_id;
+                    processor.fromBytes(bytes);
+                    ClientEventManagerBattle.onBattleProcessorInfo?.Invoke();
+                    break;
+                case BattleCommandFromServer.ALL_PLAYERS_READY:
+                    processor.cur_unit_idx = bytes.ReadByte();
+                    ClientEventManagerBattle.onAllPlayersReady?.Invoke(processor.cur_unit_idx);
+                    break;
+                case BattleCommandFromServer.BATTLE_CAN_ATTACK:
+                    processor.cur_unit_idx = bytes.ReadByte();
+                    ClientEventManagerBattle.onBattleCanAttack?.Invoke(processor.cur_unit_idx);
+                    break;
+                case BattleCommandFromServer.BATTLE_ROUND_NUM:
+                    processor.cur_round_num = bytes.ReadByte();
+                    ClientEventManagerBattle.onBattleRoundNum?.Invoke();
+                    break;
+                case BattleCommandFromServer.BATTLE_STATE:
+                case BattleCommandFromServer.BATTLE_SKILL_USED:
+                {
+                    ushort hit_idx = bytes.ReadUInt16();
+                    bytes.ReadByte();
+                    for (int i = bytes.ReadByte(); i > 0; i--) processor.units_order[bytes.ReadByte()].readState(bytes, false);
+                    ClientEventManagerBattle.onBattleState?.Invoke(hit_idx);
+                    break;
+                }
+                case BattleCommandFromServer.BATTLE_AUTOBATTLE_MODE:
+                    CurState.autobattle_mode = bytes.ReadBoolean();
+                    ClientEventManagerBattle.onBattleAutobattleFlag?.Invoke();
+                    break;
+                case BattleCommandFromServer.BATTLE_FINISHED:
+                    for (int i = 0; i < processor.units_order.Count; i++) processor.units_order[i].readAfterBattleStatistics(bytes);
+                    ClientEventManagerBattle.onBattleFinished?.Invoke();
+                    break;
+                default:
+                    Dbg.logWarning("CommandProcessor.processBattle()   command {0} has no reader", command);
+                    break;
+            }
+        });
     }
 }

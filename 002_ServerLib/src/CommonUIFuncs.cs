@@ -22,4 +22,7 @@ public static class CommonUIFuncs
     {
         return BaseS.SECONDS;
     }
+
+    // Battles (issue 10)
+    public static string crystalsTxt(int cnt) { return BaseS.CRYSTALS; }
 }

@@ -128,4 +128,84 @@ public class DlgManager : SingletonMonoBehaviour<DlgManager>
     {
         addDlgShown<DlgNeedMoney>().initNeedVip(vip_level, subtitle, vip_dlg_id);
     }
+
+    // Battles (issue 10): the battles' dialogs. A missing prefab's blank stand-in gets once the
+    // components its dialog looks for among its children: the teams' slots (five each), the stars,
+    // the tickets, the crusade's avatars and the reserve slot's prefab.
+    static Transform battlePrefab(string dlg_name, Action<Transform> fill)
+    {
+        Transform prefab = ((GameObject)Resources.Load("Dlg/" + dlg_name)).transform;
+        if (prefab.childCount == 0)
+            fill(prefab);
+        return prefab;
+    }
+
+    static void addSlots<T>(Transform parent, bool with_down) where T : Component
+    {
+        for (int i = 0; i < 5; ++i)
+        {
+            GameObject go = parent.Find("Ava" + i).gameObject;
+            go.AddComponent<T>();
+            if (with_down) { go.AddComponent<BoxCollider>(); go.AddComponent<DownPositionComponent>(); }
+        }
+    }
+
+    public void addDlgPrepareBattle(FightMissionDoneInfo m_state)
+    {
+        battlePrefab("DlgPrepareBattle", p =>
+        {
+            p.Find("ContentDlg/MissionStars").gameObject.AddComponent<MissionStarUI>();
+            addSlots<AvaContentPrepareBattle>(p.Find("ContentDlg/ContentTeams/ContentTeam0"), false);
+            addSlots<AvaContentPrepareBattle>(p.Find("ContentDlg/ContentTeams/ContentTeam1"), false);
+        });
+        addDlg<DlgPrepareBattle>().initPrepareBattle(m_state);
+    }
+
+    public void addDlgPrepareRaidBattle(FightMissionDoneInfo m_state)
+    {
+        battlePrefab("DlgPrepareRaidBattle", p => p.Find("ContentDlg/TicketAvaCount").gameObject.AddComponent<TicketAvaCountUI>());
+        addDlg<DlgPrepareRaidBattle>().initPrepareRaidBattle(m_state);
+    }
+
+    public void AddDlgBattleMenu() { addDlg<DlgBattleMenu>(); }
+    public void addDlgVictoryMission(BattleResult b_result) { addDlg<DlgVictoryMission>().setBattleResult(b_result); }
+
+    public void addDlgVictoryCrusade(BattleResult b_result)
+    {
+        battlePrefab("DlgVictoryCrusade", p => addSlots<AvaContentCrusade>(p.Find("ContentDlg/ContentHeroHpMp/HeroHpMp"), false));
+        addDlg<DlgVictoryCrusade>().setBattleResult(b_result);
+    }
+
+    public void addDlgVictoryRaid(List<BattleResult> battle_results, List<List<TaskAwardBase>> raid_awards)
+    {
+        addDlg<DlgVictoryRaidMission>().setBattleResults(battle_results, raid_awards);
+    }
+
+    public void addDlgAwardPassedMission(MissionId mission_id, byte stars, int crystals) { addDlg<DlgAwardPassedMission>().init(mission_id, stars, crystals); }
+    public void addDlgCrusadeEnd(bool is_defeated) { addDlg<DlgCrusadeEnd>().initCrusadeCompleted(is_defeated); }
+    public void addDlgBossPrize(byte bosses_won_count) { addDlg<DlgBossPrize>().initBossPrize(bosses_won_count); }
+    public void addDlgBossRules() { addDlg<DlgBossRules>(); }
+
+    public void addDlgChangeCrusadeBrigade()
+    {
+        battlePrefab("DlgChangeCrusadeBrigade", p =>
+        {
+            addSlots<AvaContentCrusade>(p.Find("ContentDlg/TeamContent"), true);
+            p.Find("ContentDlg/ReserveContent/contentContainer").gameObject.AddComponent<GridLayout>();
+            p.Find("ContentDlg/ReserveContent").gameObject.AddComponent<tk2dUIScrollableArea>();
+            GameObject reserve = p.Find("reserve_acb").gameObject;
+            reserve.SetActive(false);
+            reserve.AddComponent<AvaContentCrusade>();
+            reserve.AddComponent<BoxCollider>();
+            reserve.AddComponent<DownPositionComponent>();
+            typeof(DlgChangeBrigadeBase).GetField("reserve_acb_prefab", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(p.gameObject.AddComponent<DlgChangeCrusadeBrigade>(), reserve);
+        });
+        addDlg<DlgChangeCrusadeBrigade>();
+    }
+
+    /// <summary>
+    /// Hides the dialogs to go to another place.
+    /// </summary>
+    public void hideAllDlg() { CloseAllDlg(); }
 }

@@ -128,7 +128,7 @@ public class DlgPrepareBattle : DlgBase {
 
 			// posInBrigade is used directly as an index into the slot array, so it must lie
 			// between 0 and the number of team-0 slots minus 1.
-			sbyte pos_in_brigade = unit.basic_data.posInBrigade;
+			sbyte pos_in_brigade = (sbyte)unit.basic_data.posInBrigade;
 			var ava_content = ava_content_team_0[pos_in_brigade];
 			ava_content.initUnitHero(unit);
 			team_0_total_power += unit.totalPower;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -21,6 +22,7 @@ public class GridLayout : MonoBehaviour
             ++count;
         }
         scroll.ContentLength = step_y * count;
+        findChild();
         if (to_start)
             scroll.Value = 0f;
     }
@@ -29,5 +31,25 @@ public class GridLayout : MonoBehaviour
     public void setContentLength(tk2dUIScrollableArea scroll, int last_idx)
     {
         scroll.ContentLength = step_y * (last_idx + 1);
+    }
+
+    // Battles (issue 10): the children laid out, all of them or the first count + 1.
+    public List<Transform> child_list = new List<Transform>();
+    public int childCount { get { return child_list.Count; } }
+
+    public void findChild()
+    {
+        child_list.Clear();
+        for (int i = 0; i < transform.childCount; ++i)
+            if (transform.GetChild(i).gameObject.activeSelf) child_list.Add(transform.GetChild(i));
+    }
+
+    public void updatePos() { updatePos(transform.childCount - 1, false); }
+    public void updatePos(int last_idx) { updatePos(last_idx, false); }
+    public void updatePos(int last_idx, bool to_start)
+    {
+        findChild();
+        for (int i = 0; i < child_list.Count && i <= last_idx; ++i)
+            child_list[i].localPosition = new Vector3(child_list[i].localPosition.x, -step_y * i, child_list[i].localPosition.z);
     }
 }

@@ -34,4 +34,22 @@ public class HumanPerson
     public UnitHero getUnit(int unit_user_id) { return units.Find(u => u.unit_user_id == unit_user_id); }
     public bool hasRunes(RuneItemId rune_item_id, int count) { int have; runes.TryGetValue(rune_item_id, out have); return have >= count; }
     public short soulsCount(BarrackItemId barrack_item_id) { short have; souls.TryGetValue(barrack_item_id, out have); return have; }
+
+    // Battles (issue 10): missions (ALL_VIEWER_MISSIONS), tickets, bosses and crusade.
+    public Dictionary<int, FightMissionDoneInfo> missions = new Dictionary<int, FightMissionDoneInfo>();
+    public PersonTicketsInfo person_tickets_info = new PersonTicketsInfo();
+    public Bosses bosses = new Bosses();
+    public Crusade crusade = new Crusade();
+
+    public short getLevel { get { return level.level; } }
+    public int brigadeUnitsCount { get { return allBrigadeUnits().Count; } }
+    public UnitHero findUnit(int unit_user_id) { return getUnit(unit_user_id); }
+    public UnitHero findUnitByBarrackId(BarrackItemId barrack_item_id) { return units.Find(u => u.barrack_item_id == barrack_item_id); }
+    public FightMissionDoneInfo getMissionDoneInfo(byte map_id, byte mission_id) { FightMissionDoneInfo info; missions.TryGetValue(map_id * 256 + mission_id, out info); return info; }
+    public void setMissionDoneInfo(FightMissionDoneInfo info) { missions[info.fightMission.mapId * 256 + info.fightMission.missionId] = info; }
+    public List<UnitHero> getCrusadeReserveUhs()
+    {
+        List<BarrackItemId> brigade = new List<BarrackItemId>(crusade.player_brigade.asArray());
+        return units.FindAll(u => !brigade.Contains(u.barrack_item_id));
+    }
 }

@@ -14,7 +14,7 @@ public static class Localization
     /// <summary>
     /// Each class is read from the node named after it.
     /// </summary>
-    static readonly Type[] string_classes = { typeof(DialogsS), typeof(SettingsS), typeof(BaseS), typeof(HelpStrings), typeof(WorkshopS), typeof(CharEditS), typeof(StatsS) };
+    static readonly Type[] string_classes = { typeof(DialogsS), typeof(SettingsS), typeof(BaseS), typeof(HelpStrings), typeof(WorkshopS), typeof(CharEditS), typeof(StatsS), typeof(LoadingTipS) };
 
     public static void loadStrings(LanguageCode language)
     {

@@ -62,4 +62,10 @@ public static class Managers
     public static TutorialManager tutorialManager() { return TutorialManager.Instance; }
     public static TutorialPanel tutorialPanel() { return TutorialPanel.Instance; }
     public static UpPanel upPanel() { return UpPanel.Instance; }
+
+    // Battles (issue 10)
+    public static BattleController battleController() { return BattleController.Instance; }
+    public static BattlePanel battlePanel() { return BattlePanel.Instance; }
+    public static BlockedGUI blockedGUI() { return BlockedGUI.Instance; }
+    public static BrigadePanel brigadePanel() { return BrigadePanel.Instance; }
 }

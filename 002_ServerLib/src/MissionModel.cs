@@ -9,4 +9,21 @@ public static class MissionModel
     {
         return available_maps_count > 1;
     }
+
+    // Battles (issue 10): a mission battle needs heroes in the brigade and their energy.
+    public static bool brigadeNoUnits() { return GlobalCache.p_viewer.brigadeUnitsCount == 0; }
+    public static bool canStartFightMission(byte map_id, byte mission_id) { return !brigadeNoUnits() && UnitsModel.hasBrigadeUnitsEnergy(); }
+    public static bool hasMissionStars(MissionId mission_id) { return hasMissionStars(mission_id.map_id, mission_id.mission_id); }
+    public static bool hasMissionStars(byte map_id, byte mission_id) { FightMissionDoneInfo info = GlobalCache.p_viewer.getMissionDoneInfo(map_id, mission_id); return info != null && info.has_stars; }
+    public static bool isFightMissionPassedAtLeastOnce(byte map_id, byte mission_id) { return GlobalCache.p_viewer.getMissionDoneInfo(map_id, mission_id).passed_count > 0; }
+
+    /// <summary>
+    /// The raids' results come in one by one (RAID_BATTLE_AWARDS, BATTLE_MAIN_RESULT) into CurState.
+    /// </summary>
+    public static bool raidMissionBattle(byte map_id, byte mission_id, byte raid_count)
+    {
+        CurState.last_raid_result.Clear();
+        CurState.last_raid_awards.Clear();
+        return ServerMissions.raidMissionBattle(map_id, mission_id, raid_count);
+    }
 }

@@ -11,4 +11,8 @@ public class MoneyInfo
         gold = bytes.ReadInt64();
         crystals = bytes.ReadInt64();
     }
+
+    // Battles (issue 10)
+    public long gold_money { get { return gold; } }
+    public long crystal_money { get { return crystals; } }
 }

@@ -28,4 +28,12 @@ public static class MonoBehaviourExpands
     {
         PoolManager.Pools["Dlg"].Despawn(go_item);
     }
+
+    // Battles (issue 10): stops a coroutine that may have ended, and forgets it.
+    public static void myStopCoroutine(this MonoBehaviour mb, ref Coroutine coroutine)
+    {
+        if (coroutine != null)
+            mb.StopCoroutine(coroutine);
+        coroutine = null;
+    }
 }

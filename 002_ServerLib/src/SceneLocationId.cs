@@ -9,4 +9,5 @@ public enum SceneLocationId
     LOC_BRIGADE,
     LOC_CRUSADE,
     LOC_HERO,
+    LOC_BATTLE,
 }

@@ -28,6 +28,9 @@ public class Starter : MonoBehaviour
         go_managers.AddComponent<HelpManager>();
         go_managers.AddComponent<UpPanel>();
         new GameObject("TutorialPanel").AddComponent<TutorialPanel>();
+        // Battles (issue 10)
+        go_managers.AddComponent<BlockedGUI>();
+        go_managers.AddComponent<BattleController>();
 
         ClientEventManagerMain.onServerInfosReceived += onServerInfosReceived;
         ClientEventManagerMain.onPrimaryViewerInfo += onPrimaryViewerInfo;
@@ -67,6 +70,7 @@ public class Starter : MonoBehaviour
             return;
         go_main_menu = createMainMenu();
         createHeroScreen(go_main_menu);
+        createBattlePlaces();
         SkyViewEventManager.onGameWasInitFromStarter();
     }
 
@@ -301,6 +305,76 @@ public class Starter : MonoBehaviour
 
         BrigadeButtonScript btn_heroes = addChild(go_menu.transform, "Heroes").gameObject.AddComponent<BrigadeButtonScript>();
         btn_heroes.action_click += () => panel.show(GlobalCache.p_viewer.units[0]);
+    }
+
+    /// <summary>
+    /// Battles (issue 10): the battle's place (its panel's state lines, statistics, skills, units and
+    /// buttons), the brigade's place, the missions on the missions place (a tap opens the prepare
+    /// dialog, its Raid child the raid dialog), the boss entrance and rules on the main map, and the
+    /// crusade brigade's button on the crusade place.
+    /// </summary>
+    private void createBattlePlaces()
+    {
+        GameObject go_battle = new GameObject("Battle");
+        go_battle.SetActive(false);
+        Transform root = go_battle.transform;
+        go_battle.AddComponent<BattlePanel>();
+        Transform state = addChild(root, "State");
+        addChild(state, "tmStateMain").gameObject.AddComponent<tk2dTextMesh>();
+        addChild(state, "tmStateSub").gameObject.AddComponent<tk2dTextMesh>();
+        addChild(state, "StageSplash").gameObject.AddComponent<TweenUIColorGroup>();
+        state.gameObject.AddComponent<BattlePanelUIState>();
+        addChild(root, "Stats").gameObject.AddComponent<BattleStatsUI>();
+        Transform skills = addChild(root, "Skills");
+        BattleSkillsPanelUI skills_panel = skills.gameObject.AddComponent<BattleSkillsPanelUI>();
+        for (int i = 0; i < 4; i++)
+        {
+            int idx = i;
+            addChild(skills, "Skill" + i).gameObject.AddComponent<ButtonScript>().action_click += () => skills_panel.onSkillClick(idx);
+        }
+        Transform units = addChild(root, "Units");
+        for (int i = 0; i < 10; i++)
+        {
+            byte idx = (byte)i;
+            Transform unit = addChild(units, "Unit" + i);
+            addChild(unit, "TextState").gameObject.AddComponent<tk2dTextMesh>();
+            unit.gameObject.AddComponent<ButtonScript>().action_click += () => Managers.battleController().onUnitClick(idx);
+        }
+        addChild(root, "BtnFastBattle").gameObject.AddComponent<ButtonScript>().gameObject.AddComponent<BtnFastBattle>();
+        addChild(root, "BtnMenuBattle").gameObject.AddComponent<ButtonScript>().gameObject.AddComponent<BtnMenuBattle>();
+        Transform speed = addChild(root, "BtnSpeedBattle");
+        addChild(speed, "Text").gameObject.AddComponent<tk2dTextMesh>();
+        BtnSpeedBattle btn_speed = speed.gameObject.AddComponent<BtnSpeedBattle>();
+        speed.gameObject.AddComponent<ButtonScript>().action_click += btn_speed.onBtnClick;
+        Managers.scnManager().addPlace(SceneLocationId.LOC_BATTLE, go_battle);
+
+        GameObject go_brigade = new GameObject("Brigade");
+        go_brigade.AddComponent<BrigadePanel>();
+        Managers.scnManager().addPlace(SceneLocationId.LOC_BRIGADE, go_brigade);
+
+        Transform missions = Managers.scnManager().placeObject(SceneLocationId.LOC_MISSIONS).transform;
+        foreach (FightMissionDoneInfo info in GlobalCache.p_viewer.missions.Values)
+        {
+            FightMissionDoneInfo m_state = info;
+            GameObject go_mission = addChild(missions, "Mission" + (info.fightMission.mapId + 1) + "_" + (info.fightMission.missionId + 1)).gameObject;
+            go_mission.SetActive(false);
+            go_mission.AddComponent<BoxCollider>();
+            AdvancedMission mission = go_mission.AddComponent<AdvancedMission>();
+            mission.map_id = info.fightMission.mapId;
+            mission.mission_id = info.fightMission.missionId;
+            addChild(go_mission.transform, "Raid").gameObject.AddComponent<ButtonScript>().action_click += () => Managers.dlgManager().addDlgPrepareRaidBattle(m_state);
+            go_mission.SetActive(true);
+        }
+
+        Transform main_map = Managers.scnManager().placeObject(SceneLocationId.LOC_MAINMAP).transform;
+        GameObject go_boss = addChild(main_map, "Boss").gameObject;
+        BossBattleMissionEntrance boss = go_boss.AddComponent<BossBattleMissionEntrance>();
+        ButtonScript btn_boss = go_boss.AddComponent<ButtonScript>();
+        btn_boss.action_click += boss.startBossBattle;
+        btn_boss.onDownUIItem += boss.showWhyCantStartBattle;
+        addChild(main_map, "BossRules").gameObject.AddComponent<ButtonScript>().action_click += () => Managers.dlgManager().addDlgBossRules();
+        addChild(Managers.scnManager().placeObject(SceneLocationId.LOC_CRUSADE).transform, "Brigade").gameObject.AddComponent<ButtonScript>()
+            .action_click += () => Managers.dlgManager().addDlgChangeCrusadeBrigade();
     }
 
     private static Transform addChild(Transform parent, string name)

@@ -26,7 +26,7 @@ public class TipManager : SingletonMonoBehaviour<TipManager>
     /// <summary>
     /// Shows the description beside the pressed item until the item is released.
     /// </summary>
-    public void AddTooltipInfo(string descr, tk2dUIItem ui_item)
+    public TooltipDynamicInfoUI AddTooltipInfo(string descr, tk2dUIItem ui_item)
     {
         Dbg.logFormat("TipManager.AddTooltipInfo( {0} )", descr);
         TooltipInfo tip = PoolManager.Pools["Dlg"].Spawn((GameObject)Resources.Load("Tooltips/TooltipInfo")).GetComponent<TooltipInfo>();
@@ -38,6 +38,7 @@ public class TipManager : SingletonMonoBehaviour<TipManager>
             tip.closeTip();
         };
         ui_item.OnRelease += close;
+        return tip.GetComponent<TooltipDynamicInfoUI>();
     }
 
     // Hero screen (issue 9)
@@ -48,4 +49,13 @@ public class TipManager : SingletonMonoBehaviour<TipManager>
         foreach (TooltipInfo tip in FindObjectsOfType(typeof(TooltipInfo)))
             tip.closeTip();
     }
+
+    // Battles (issue 10): a tip that stays until closed, at a place.
+    public void AddTooltipInfoStatic(string descr, Vector3 pos)
+    {
+        Dbg.logFormat("TipManager.AddTooltipInfoStatic( {0} )", descr);
+        PoolManager.Pools["Dlg"].Spawn((GameObject)Resources.Load("Tooltips/TooltipInfo")).GetComponent<TooltipInfo>().init(descr, pos);
+    }
+
+    public void closeStaticTip() { closeTip(); }
 }

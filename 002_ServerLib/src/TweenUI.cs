@@ -59,7 +59,7 @@ public static class TweenUI
     }
 
     // Hero screen (issue 9)
-    public static IEnumerator scaleOriginalToNewAndBack(GameObject go, float original, float new_scale, float time_to, float time_back, float delay_start)
+    public static IEnumerator scaleOriginalToNewAndBack(GameObject go, float original, float new_scale, float time_to, float time_back, float delay_start = 0f)
     {
         return scaleOriginalToNewAndBack(go, original, new_scale, time_to, time_back, delay_start, 0f, null);
     }
@@ -109,5 +109,46 @@ public static class TweenUI
     {
         yield return new WaitForSeconds(delay + duration);
         if (on_done != null) on_done();
+    }
+
+    // Battles (issue 10): bars, numbers and typed texts.
+    public static IEnumerator tweenBar(tk2dSlicedSprite spr, float from, float to, float duration, float delay)
+    {
+        spr.dimensions = new Vector2(from, spr.dimensions.y);
+        yield return new WaitForSeconds(delay + duration);
+        spr.dimensions = new Vector2(to, spr.dimensions.y);
+    }
+
+    public static IEnumerator tweenNumber(tk2dTextMesh tm, int from, int to, float duration, float delay)
+    {
+        tm.text = from.ToString();
+        yield return new WaitForSeconds(delay + duration);
+        tm.text = to.ToString();
+    }
+
+    public static IEnumerator tweenTypewriter(tk2dTextMesh tm, string text, float char_time)
+    {
+        return tweenTypewriter(tm, text, char_time, 0f, null);
+    }
+
+    /// <summary>
+    /// The text appears one character each char_time after delay; then on_done.
+    /// </summary>
+    public static IEnumerator tweenTypewriter(tk2dTextMesh tm, string text, float char_time, float delay, Action on_done)
+    {
+        yield return new WaitForSeconds(delay);
+        for (int i = 1; i <= text.Length; i++)
+        {
+            tm.text = text.Substring(0, i);
+            yield return new WaitForSeconds(char_time);
+        }
+        tm.text = text;
+        if (on_done != null) on_done();
+    }
+
+    public static IEnumerator waitTimeAndDoFuncWithParams(float delay, Action<object[]> func, params object[] args)
+    {
+        yield return new WaitForSeconds(delay);
+        func(args);
     }
 }

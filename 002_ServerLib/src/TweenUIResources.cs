@@ -15,4 +15,5 @@ public class TweenUIResources : MonoBehaviour
     public float tweenBase(int count, Vector3 to_pos) { return time; }
     public float tweenRune(int count, RuneItem rune_item, Vector3 to_pos) { return time; }
     public float tweenGold(int count, Vector3 from_pos, System.Action on_done) { return time; }
+    public float tweenCrystal(int count, Vector3 to_pos, System.Action on_done) { if (on_done != null) on_done(); return time; }
 }

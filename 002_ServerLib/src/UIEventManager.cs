@@ -17,4 +17,7 @@ public static class UIEventManager
     public static Action heroInfoShowSkillLevelUp = delegate { };
     public static Action<bool> heroInfoShowSkills = delegate { };
     public static Action<StatsType> heroInfoUpStatBySoul = delegate { };
+
+    // Battles (issue 10)
+    public static Action crusadeBrigadeChanged = delegate { };
 }

@@ -157,4 +157,14 @@ public static class UnitsModel
     {
         return canUpParamBySoul(unit, stats_type) && ServerUnits.upParamsBySoul(unit.unit_user_id, (byte)stats_type);
     }
+
+    // Battles (issue 10): a mission battle takes one energy of each brigade hero (UNIT_ENERGY).
+    public const byte MISSION_BATTLE_ENERGY = 1;
+    public static int energy_restore_seconds = 60;
+    public static bool hasBrigadeUnitsEnergy() { return GlobalCache.p_viewer.allBrigadeUnits().TrueForAll(u => u.energy >= MISSION_BATTLE_ENERGY); }
+    public static float secondsToRestoreMissionBattleEnergy() { return energy_restore_seconds; }
+    /// <summary>
+    /// The inventory is not part of the battles: no slot is bought here.
+    /// </summary>
+    public static bool canBuyInventorySlot(UnitHero unit) { return false; }
 }

@@ -82,6 +82,7 @@ namespace UnityEngine
 
         public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
+        public static Color red { get { return new Color(1f, 0f, 0f); } }
         public static Color white { get { return new Color(1f, 1f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
         public static Color green { get { return new Color(0f, 1f, 0f); } }

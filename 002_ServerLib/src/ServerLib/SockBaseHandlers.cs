@@ -75,6 +75,8 @@ namespace ServerLib
                 ServerConnector.onMainConnected();
             else if (kind == ServerConst.ServerKind.CHAT)
                 ChatModel.onChatConnected();
+            else if (kind == ServerConst.ServerKind.BATTLE)
+                BattleModel.onBattleConnected();
         }
 
         public void OnConnectionError(string error)

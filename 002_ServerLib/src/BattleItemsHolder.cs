@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A unit's items (a byte count, then each shop item id as UInt16) and their cooldowns (a byte each).
+/// </summary>
+public class BattleItemsHolder
+{
+    public List<ShopItemId> items = new List<ShopItemId>();
+    public List<byte> cooldowns = new List<byte>();
+
+    public void fromBytes(MyBinaryReader bytes)
+    {
+        items.Clear();
+        for (int i = bytes.ReadByte(); i > 0; i--) items.Add((ShopItemId)bytes.ReadUInt16());
+        cooldowns = new List<byte>(new byte[items.Count]);
+    }
+
+    public void readCooldowns(MyBinaryReader bytes) { for (int i = 0; i < cooldowns.Count; i++) cooldowns[i] = bytes.ReadByte(); }
+    public void resetCooldowns(bool set_initial) { for (int i = 0; i < cooldowns.Count; i++) cooldowns[i] = 0; }
+    public void decCooldowns() { for (int i = 0; i < cooldowns.Count; i++) if (cooldowns[i] > 0) cooldowns[i]--; }
+
+    /// <summary>
+    /// The inventory's slots are not read by the battle; none counts as free.
+    /// </summary>
+    public bool hasFreeSlots { get { return false; } }
+}

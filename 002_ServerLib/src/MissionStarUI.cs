@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// A mission's stars.
+/// </summary>
+public class MissionStarUI : MonoBehaviour
+{
+    tk2dTextMesh tm_stars;
+
+    public void setStars(byte stars, bool immediately)
+    {
+        if (tm_stars == null) tm_stars = transform.Find("TextStars").GetComponent<tk2dTextMesh>();
+        tm_stars.text = string.Format(DialogsS.MISSION_STARS, stars);
+    }
+
+    /// <summary>
+    /// The star just got flies in after the delay.
+    /// </summary>
+    public void tweenResources(byte stars, float delay)
+    {
+        StartCoroutine(TweenUI.waitAndDo(delay, () => setStars((byte)(stars + 1), false)));
+    }
+}
