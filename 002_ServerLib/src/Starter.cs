@@ -372,6 +372,11 @@ public class Starter : MonoBehaviour
         ButtonScript btn_boss = go_boss.AddComponent<ButtonScript>();
         btn_boss.action_click += boss.startBossBattle;
         btn_boss.onDownUIItem += boss.showWhyCantStartBattle;
+        addChild(main_map, "Map1").gameObject.AddComponent<ButtonScript>().action_click += () =>
+        {
+            Managers.scnManager().setViewScene(SceneLocationId.LOC_MISSIONS, SceneLocationId.LOC_MAINMAP);
+            Managers.missionRootUI().setMap(0);
+        };
         addChild(main_map, "BossRules").gameObject.AddComponent<ButtonScript>().action_click += () => Managers.dlgManager().addDlgBossRules();
         addChild(Managers.scnManager().placeObject(SceneLocationId.LOC_CRUSADE).transform, "Brigade").gameObject.AddComponent<ButtonScript>()
             .action_click += () => Managers.dlgManager().addDlgChangeCrusadeBrigade();

@@ -173,8 +173,67 @@ public class HeroState
     public List<UnitState> units { get; set; }
 }
 
+// Battles (issue 10): the missions (their enemies, result and awards), the heroes' energy, raid
+// tickets, VIP, bosses and crusade.
+public class EnemyState
+{
+    public int hero { get; set; }
+    public sbyte pos { get; set; }
+    public short level { get; set; }
+}
+
+public class AwardState
+{
+    public byte type { get; set; }
+    public int count { get; set; }
+}
+
+public class MissionState
+{
+    public byte map { get; set; }
+    public byte mission { get; set; }
+    public byte stars { get; set; }
+    public short points { get; set; }
+    public short needed_points { get; set; }
+    public bool has_stars { get; set; }
+    public byte passed { get; set; }
+    public bool little { get; set; }
+    public List<EnemyState> enemies { get; set; } = new List<EnemyState>();
+    public short win_points { get; set; }
+    public int gold { get; set; }
+    public int exp { get; set; }
+    public List<AwardState> awards { get; set; } = new List<AwardState>();
+}
+
+public class BossPrizeState
+{
+    public byte wins { get; set; }
+    public int crystals { get; set; }
+    public int gold { get; set; }
+}
+
+public class BattlesState
+{
+    public List<MissionState> missions { get; set; } = new List<MissionState>();
+    public int energy_restore_seconds { get; set; }
+    public Dictionary<string, byte> energy { get; set; } = new Dictionary<string, byte>();
+    public int raid_tickets { get; set; }
+    public byte vip { get; set; }
+    public byte bosses_won { get; set; }
+    public byte boss_prizes_today { get; set; }
+    public byte boss_prizes_per_day { get; set; }
+    public List<BossPrizeState> boss_prizes { get; set; } = new List<BossPrizeState>();
+    public MissionState boss { get; set; } = new MissionState();
+    public MissionState crusade { get; set; } = new MissionState();
+    public byte crusade_won { get; set; }
+    public byte crusades_today { get; set; }
+    public List<short> crusade_brigade { get; set; } = new List<short>();
+    public List<int> crusade_dead { get; set; } = new List<int>();
+}
+
 public class State
 {
+    public BattlesState battles { get; set; } = new BattlesState();
     public ChatState chat { get; set; } = new ChatState();
     public List<ServerEntry> servers { get; set; }
     public ViewerState viewer { get; set; }
