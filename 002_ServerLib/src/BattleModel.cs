@@ -22,7 +22,9 @@ public static class BattleModel
     public static bool setAutobattle(bool is_auto) { return ServerBattle.setAutobattle(is_auto); }
 
     /// <summary>
-    /// The battle server is connected: the client says who it is (the battle is then described).
+    /// The battle server the main server named (BATTLE_BASE_INFO) is connected: the client says who it
+    /// is, and the battle is then described.
     /// </summary>
-    public static void onBattleConnected() { ServerBattle.sendBattleServerHandshake(); }
+    public static bool joining_battle;
+    public static void onBattleConnected() { if (joining_battle) { joining_battle = false; ServerBattle.sendBattleServerHandshake(); } }
 }

@@ -260,6 +260,7 @@ public static class CommandProcessor
                 string host = bytes.ReadString();
                 ushort port = bytes.ReadUInt16();
                 ClientEventManagerBase.invoke(() => { CurState.cur_battle_base = bb; CurState.autobattle_mode = false; });
+                BattleModel.joining_battle = true;
                 QSockFactory.connect(ServerConst.ServerKind.BATTLE, host, port);
                 break;
             }
