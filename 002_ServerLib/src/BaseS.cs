@@ -30,4 +30,9 @@ public static class BaseS
     [DORDAVIOXmlTranslatable] public static string DEVELOP;
     // Hero screen (issue 9)
     [DORDAVIOXmlTranslatable] public static string NOT_ENOUGH_HERO_LEVEL;
+    // Shop (issue 11)
+    [DORDAVIOXmlTranslatable] public static string BUY;
+    [DORDAVIOXmlTranslatable] public static string CONGRATULATION;
+    [DORDAVIOXmlTranslatable] public static string BANK;
+    [DORDAVIOXmlTranslatable] public static string LIMITED_OFFER;
 }

@@ -223,6 +223,37 @@ public static class CommandProcessor
                 });
                 break;
             }
+            // Shop (issue 11): VIP, the bank's offers and subscriptions, payments and chests.
+            case CommandFromServer.THE_VIP:
+                VipModel.fromBytes(bytes);
+                raise(ClientEventManagerBank.onVip);
+                break;
+            case CommandFromServer.OFFERS:
+                BankModel.productsFromBytes(bytes);
+                GlobalCache.p_viewer.offers.fromBytes(bytes);
+                raise(ClientEventManagerBank.onOffers);
+                break;
+            case CommandFromServer.SUBSCRIPTIONS:
+                GlobalCache.p_viewer.offers.subscriptionsFromBytes(bytes);
+                raise(ClientEventManagerBank.onSubscriptions);
+                break;
+            case CommandFromServer.PAYMENT_INITIATED:
+            {
+                ProductId product_id = (ProductId)bytes.ReadInt16();
+                ClientEventManagerBase.invoke(() => PaymentModel.onPaymentInitiated(product_id));
+                break;
+            }
+            case CommandFromServer.PAYMENT_COMPLETED:
+            {
+                ProductId product_id = (ProductId)bytes.ReadInt16();
+                bool vip_level_changed = bytes.ReadBoolean();
+                ClientEventManagerBase.invoke(() => PaymentModel.onPaymentCompleted(product_id, vip_level_changed));
+                break;
+            }
+            case CommandFromServer.CHEST_PRIZE_INFO:
+                GlobalCache.p_viewer.chest_prize.fromBytes(bytes);
+                raise(ClientEventManagerBank.onChestPrizeInfo);
+                break;
             case CommandFromServer.BAD_HANDSHAKE:
             case CommandFromServer.ERROR_MSG:
                 NetworkErrorProcessor.onNetworkError(ServerConst.ServerKind.MAIN, bytes.ReadString());

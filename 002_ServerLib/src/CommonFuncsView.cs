@@ -7,6 +7,9 @@ public static class CommonFuncsView
 {
     public static float dpi { get { return Screen.dpi; } }
 
+    // Shop (issue 11): a screen wider than 16:10.
+    public static bool isScreenWide { get { return (float)Screen.width / Screen.height > 1.6f; } }
+
     public static Vector2 halfScreenSize { get { return new Vector2(Screen.width / 2f, Screen.height / 2f); } }
 
     /// <summary>

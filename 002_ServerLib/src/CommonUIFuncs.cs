@@ -22,4 +22,15 @@ public static class CommonUIFuncs
     {
         return BaseS.SECONDS;
     }
+
+    // Shop (issue 11): a price in dollars and a VIP level's name.
+    public static string getBankUsdFormat(float usd)
+    {
+        return string.Format(System.Globalization.CultureInfo.InvariantCulture, "${0:0.00}", usd);
+    }
+
+    public static string vipLevel(byte vip_level)
+    {
+        return "VIP " + vip_level;
+    }
 }

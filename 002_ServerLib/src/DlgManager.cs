@@ -128,4 +128,83 @@ public class DlgManager : SingletonMonoBehaviour<DlgManager>
     {
         addDlgShown<DlgNeedMoney>().initNeedVip(vip_level, subtitle, vip_dlg_id);
     }
+
+    // Shop (issue 11): the bank's dialogs. Their prefabs are missing; each blank stand-in gets once
+    // what its dialog finds in it: the offers' tabs and items (the items a dialog does not fill
+    // name their product), the arrows that page through them, the goods' rows and the heroes.
+    static Transform bankPrefab(string name, out bool is_new)
+    {
+        Transform prefab = ((GameObject)Resources.Load("Dlg/" + name)).transform;
+        is_new = prefab.childCount == 0;
+        return prefab;
+    }
+
+    static void addPagingItem(Transform prefab, string path, string method_name)
+    {
+        tk2dUIItem item = prefab.Find(path).gameObject.AddComponent<tk2dUIItem>();
+        item.sendMessageTarget = prefab.gameObject;
+        item.SendMessageOnClickMethodName = method_name;
+    }
+
+    static void addOffers(Transform prefab, string tab, params ProductId[] product_ids)
+    {
+        for (int i = 0; i < product_ids.Length; i++)
+            prefab.Find(tab + "/Offer" + i).gameObject.AddComponent<OfferBasicUI>().product_id = product_ids[i];
+    }
+
+    public void addDlgBuyOffersBasic(DlgBuyOffersBasic.BuyOffersTabs tab = DlgBuyOffersBasic.BuyOffersTabs.BasicOffers)
+    {
+        bool is_new;
+        Transform prefab = bankPrefab("DlgBuyOffersBasic", out is_new);
+        if (is_new)
+        {
+            addOffers(prefab, "OffersContent", 0, 0, 0, 0, 0, ProductId.PI_SUBSCRIPTION_1);
+            prefab.Find("SubscriptionHotContent/Subscription").gameObject.AddComponent<SubscriptionUI>();
+            addOffers(prefab, "SubscriptionHotContent", ProductId.PI_SUBSCRIPTION_HOT_1, ProductId.PI_SUBSCRIPTION_HOT_2, ProductId.PI_SUBSCRIPTION_HOT_3, ProductId.PI_SUBSCRIPTION_HOT_4);
+            addOffers(prefab, "OfferDisposableContent", ProductId.PI_DISPOSABLE_1, ProductId.PI_DISPOSABLE_2, ProductId.PI_DISPOSABLE_3);
+            addOffers(prefab, "OfferCheapHotContent", ProductId.PI_HOT_CHEAP_1, ProductId.PI_HOT_CHEAP_2, ProductId.PI_HOT_CHEAP_3, ProductId.PI_HOT_CHEAP_4);
+            addOffers(prefab, "OfferExpensiveHotContent", ProductId.PI_HOT_EXPENSIVE_1, ProductId.PI_HOT_EXPENSIVE_2, ProductId.PI_HOT_EXPENSIVE_3, ProductId.PI_HOT_EXPENSIVE_4);
+            prefab.Find("DiskAndCircleCont").gameObject.AddComponent<DiskAndCircleContUI>();
+            addPagingItem(prefab, "NextItem", "showNextTab");
+            addPagingItem(prefab, "PrevItem", "showPrevTab");
+        }
+        addDlgShown<DlgBuyOffersBasic>().showTab(tab);
+    }
+
+    public void addDlgConfirmPayments(ProductId product_id)
+    {
+        bool is_new;
+        Transform prefab = bankPrefab("DlgConfirmPayments", out is_new);
+        if (is_new)
+        {
+            prefab.Find("ContentDlg/BankSuggestions").gameObject.AddComponent<BankSuggestionsUI>();
+            addPagingItem(prefab, "ContentDlg/Arrows/Next", "onNextOffer");
+            addPagingItem(prefab, "ContentDlg/Arrows/Prev", "onPrevOffer");
+        }
+        addDlgShown<DlgConfirmPayments>().init(product_id);
+    }
+
+    public void addDlgConfirmLimitedOffer(LimitedOfferId offer_id)
+    {
+        bool is_new;
+        Transform prefab = bankPrefab("DlgConfirmLimitedOffer", out is_new);
+        if (is_new)
+            for (int i = 1; i <= 3; i++)
+                prefab.Find("ContentDlg/PrizeContent/HeroItem_" + i + "/SoulAva/Frame").gameObject.AddComponent<tk2dSlicedSprite>();
+        addDlgShown<DlgConfirmLimitedOffer>().show(offer_id);
+    }
+
+    public void addDlgPaymentComplete(ProductId product_id, bool vip_level_changed)
+    {
+        bool is_new;
+        Transform prefab = bankPrefab("DlgPaymentComplete", out is_new);
+        if (is_new)
+            prefab.Find("BankSuggestions").gameObject.AddComponent<BankSuggestionsUI>();
+        addDlgShown<DlgPaymentComplete>().init(product_id, vip_level_changed);
+    }
+
+    public void addDlgVipLevelChanged()
+    {
+        addDlgShown<DlgVipLevelChanged>();
+    }
 }

@@ -34,4 +34,27 @@ public class HumanPerson
     public UnitHero getUnit(int unit_user_id) { return units.Find(u => u.unit_user_id == unit_user_id); }
     public bool hasRunes(RuneItemId rune_item_id, int count) { int have; runes.TryGetValue(rune_item_id, out have); return have >= count; }
     public short soulsCount(BarrackItemId barrack_item_id) { short have; souls.TryGetValue(barrack_item_id, out have); return have; }
+
+    // Shop (issue 11): offers and subscriptions (OFFERS, SUBSCRIPTIONS), chests (CHEST_PRIZE_INFO)
+    // and the money checks; show_dlg opens the need-money dialog when the money is short.
+    public PersonOffers offers = new PersonOffers();
+    public PersonChestPrize chest_prize = new PersonChestPrize();
+
+    public UnitHero findUnitByBarrackId(BarrackItemId barrack_item_id) { return units.Find(u => u.barrack_item_id == barrack_item_id); }
+
+    public bool hasCrystalMoney(int crystals, bool show_dlg)
+    {
+        bool has = money.crystals >= crystals;
+        if (!has && show_dlg)
+            Managers.dlgManager().AddDlgNeedMoney(0, crystals - (int)money.crystals, false);
+        return has;
+    }
+
+    public bool hasGoldMoney(int gold, bool show_dlg)
+    {
+        bool has = money.gold >= gold;
+        if (!has && show_dlg)
+            Managers.dlgManager().AddDlgNeedMoney(gold - (int)money.gold, 0, true);
+        return has;
+    }
 }

@@ -62,4 +62,7 @@ public static class Managers
     public static TutorialManager tutorialManager() { return TutorialManager.Instance; }
     public static TutorialPanel tutorialPanel() { return TutorialPanel.Instance; }
     public static UpPanel upPanel() { return UpPanel.Instance; }
+
+    // Shop (issue 11)
+    public static BlockedGUI blockedGUI() { return BlockedGUI.Instance; }
 }

@@ -24,6 +24,14 @@ public static class MonoBehaviourExpands
             PoolManager.Pools["Dlg"].Despawn(root.GetChild(i).gameObject);
     }
 
+    // Shop (issue 11): stops a coroutine the behaviour runs and clears its handle.
+    public static void myStopCoroutine(this MonoBehaviour mb, ref Coroutine coroutine)
+    {
+        if (coroutine != null)
+            mb.StopCoroutine(coroutine);
+        coroutine = null;
+    }
+
     public static void myDespawnItem(this MonoBehaviour mb, GameObject go_item)
     {
         PoolManager.Pools["Dlg"].Despawn(go_item);

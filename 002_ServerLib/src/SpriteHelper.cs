@@ -23,4 +23,10 @@ public class SpriteHelper : SingletonMonoBehaviour<SpriteHelper>
     {
         sprite.SetSprite(sprite_name);
     }
+
+    // Shop (issue 11): a hero's avatar.
+    public void setSpriteAvaFromBIId(tk2dSlicedSprite sprite, BarrackItemId barrack_item_id)
+    {
+        sprite.SetSprite("Ava_" + barrack_item_id);
+    }
 }

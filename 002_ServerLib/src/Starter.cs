@@ -28,6 +28,8 @@ public class Starter : MonoBehaviour
         go_managers.AddComponent<HelpManager>();
         go_managers.AddComponent<UpPanel>();
         new GameObject("TutorialPanel").AddComponent<TutorialPanel>();
+        // Shop (issue 11)
+        go_managers.AddComponent<BlockedGUI>();
 
         ClientEventManagerMain.onServerInfosReceived += onServerInfosReceived;
         ClientEventManagerMain.onPrimaryViewerInfo += onPrimaryViewerInfo;
@@ -146,6 +148,7 @@ public class Starter : MonoBehaviour
         ButtonScript btn_chat = addChild(go_menu.transform, "Chat").gameObject.AddComponent<ButtonScript>();
         btn_chat.setName(BaseS.CHAT);
         btn_chat.action_click += () => Managers.dlgManager().addDlgChat();
+        createShop(go_menu);
         return go_menu;
     }
 
@@ -301,6 +304,24 @@ public class Starter : MonoBehaviour
 
         BrigadeButtonScript btn_heroes = addChild(go_menu.transform, "Heroes").gameObject.AddComponent<BrigadeButtonScript>();
         btn_heroes.action_click += () => panel.show(GlobalCache.p_viewer.units[0]);
+    }
+
+    /// <summary>
+    /// Shop (issue 11): no file opens the bank, the limited offer or the chests; MainMenu/Bank and
+    /// MainMenu/LimitedOffer open their dialogs, MainMenu/Chests holds the three chests.
+    /// </summary>
+    private void createShop(GameObject go_menu)
+    {
+        ButtonScript btn_bank = addChild(go_menu.transform, "Bank").gameObject.AddComponent<ButtonScript>();
+        btn_bank.setName(BaseS.BANK);
+        btn_bank.action_click += () => Managers.dlgManager().addDlgBuyOffersBasic();
+        ButtonScript btn_limited = addChild(go_menu.transform, "LimitedOffer").gameObject.AddComponent<ButtonScript>();
+        btn_limited.setName(BaseS.LIMITED_OFFER);
+        btn_limited.action_click += () => Managers.dlgManager().addDlgConfirmLimitedOffer(GlobalCache.p_viewer.offers.limited_offer_id);
+        Transform chests = addChild(go_menu.transform, "Chests");
+        addChild(chests, "Gold").gameObject.AddComponent<ChestGoldUI>();
+        addChild(chests, "Crystal").gameObject.AddComponent<ChestCrystalUI>();
+        addChild(chests, "Gem").gameObject.AddComponent<ChestGemUI>();
     }
 
     private static Transform addChild(Transform parent, string name)

@@ -173,8 +173,57 @@ public class HeroState
     public List<UnitState> units { get; set; }
 }
 
+// Shop (issue 11): the viewer's VIP, the bank's products, what is bought, the sales' and
+// subscriptions' time left (minutes from the start), the chests and the prices of shop items.
+public class VipLevelState
+{
+    public int points { get; set; }
+    public byte crystal_chests { get; set; }
+    public byte gem_chests { get; set; }
+    public byte crystal_bonus { get; set; }
+}
+
+public class ProductState
+{
+    public short id { get; set; }
+    public float usd { get; set; }
+    public int crystals { get; set; }
+    public int gold { get; set; }
+    public List<ushort> heroes { get; set; } = new List<ushort>();
+}
+
+public class ChestsState
+{
+    public byte free_gold_used { get; set; }
+    public int free_gold_minutes { get; set; }
+    public int free_crystal_minutes { get; set; }
+    public int free_gem_minutes { get; set; }
+    public byte crystal_bought { get; set; }
+    public byte gem_bought { get; set; }
+}
+
+public class ShopState
+{
+    public byte vip_level { get; set; }
+    public int vip_points { get; set; }
+    public List<VipLevelState> vip_levels { get; set; } = new List<VipLevelState>();
+    public List<ProductState> products { get; set; } = new List<ProductState>();
+    public List<short> bought { get; set; } = new List<short>();
+    public int hot_cheap_minutes { get; set; }
+    public int hot_expensive_minutes { get; set; }
+    public int hot_subscription_minutes { get; set; }
+    public ushort limited_offer { get; set; }
+    public int limited_offer_minutes { get; set; }
+    public bool limited_offer_shown { get; set; }
+    public Dictionary<string, int> subscription_days_left { get; set; } = new Dictionary<string, int>();
+    public int subscription_days { get; set; }
+    public ChestsState chests { get; set; } = new ChestsState();
+    public Dictionary<string, int> shop_item_prices { get; set; } = new Dictionary<string, int>();
+}
+
 public class State
 {
+    public ShopState shop { get; set; } = new ShopState();
     public ChatState chat { get; set; } = new ChatState();
     public List<ServerEntry> servers { get; set; }
     public ViewerState viewer { get; set; }

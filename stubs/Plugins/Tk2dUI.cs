@@ -11,6 +11,10 @@ public class tk2dUIItem : MonoBehaviour
     public event Action OnRelease;
     public event Action OnClick;
 
+    // The prefab's wiring of a click to a method of its target (tk2d's SendMessage).
+    public GameObject sendMessageTarget;
+    public string SendMessageOnClickMethodName = "";
+
     // A whole press and release over the item, for the host; false when the item is off.
     public bool Press()
     {
@@ -19,6 +23,9 @@ public class tk2dUIItem : MonoBehaviour
         OnUp?.Invoke();
         OnRelease?.Invoke();
         OnClick?.Invoke();
+        if (sendMessageTarget != null && SendMessageOnClickMethodName != "")
+            foreach (MonoBehaviour mb in sendMessageTarget.GetComponents<MonoBehaviour>())
+                mb.GetType().GetMethod(SendMessageOnClickMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(mb, null);
         return true;
     }
 }
