@@ -69,6 +69,9 @@ namespace Tests
         [Fact]
         public void RaidListsEachRaidsAwards()
         {
+            // more than one raid at a time takes VIP 2
+            byte vip_level = GlobalCache.p_viewer.vip_info.vip_level;
+            GlobalCache.p_viewer.vip_info.vip_level = 2;
             toMissions();
             tap("Missions/Mission1_1/Raid");
             frames(() => find("Dlg/DlgPrepareRaidBattle 1") != null);
@@ -79,6 +82,7 @@ namespace Tests
             var titles = Object.FindObjectsOfType(typeof(RaidBattleAwardsBlockUI)).Cast<RaidBattleAwardsBlockUI>().Select(b => b.transform.Find("ContentPrize/TextTitlePrize").GetComponent<tk2dTextMesh>().text);
             Assert.Equal(new[] { "Raid 1", "Raid 2" }, titles.OrderBy(t => t));
             back();
+            GlobalCache.p_viewer.vip_info.vip_level = vip_level;
         }
     }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class AwardBaseUI : MonoBehaviour
 {
-    public void initAward(TaskAwardBase award, int idx = 0)
+    public void initAward(TaskAwardBase award, float delay = 0f)
     {
         transform.Find("TextValue").GetComponent<tk2dTextMesh>().text = string.Format(DialogsS.AWARD_VALUE, award.task_award_type, award.count);
     }

@@ -39,4 +39,9 @@ public static class BaseS
     [DORDAVIOXmlTranslatable] public static string OPPONENT;
     [DORDAVIOXmlTranslatable] public static string TO_BATTLE;
     [DORDAVIOXmlTranslatable] public static string YOURSQUAD;
+    // Shop (issue 11)
+    [DORDAVIOXmlTranslatable] public static string BUY;
+    [DORDAVIOXmlTranslatable] public static string CONGRATULATION;
+    [DORDAVIOXmlTranslatable] public static string BANK;
+    [DORDAVIOXmlTranslatable] public static string LIMITED_OFFER;
 }

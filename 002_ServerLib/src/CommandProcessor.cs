@@ -245,9 +245,6 @@ public static class CommandProcessor
                 GlobalCache.p_viewer.person_tickets_info.fromBytes(bytes);
                 raise(ClientEventManagerMain.onPersonTicketsInfo);
                 break;
-            case CommandFromServer.THE_VIP:
-                GlobalCache.p_viewer.vip_info.vip_level = bytes.ReadByte();
-                break;
             case CommandFromServer.BATTLE_BASE_INFO:
             {
                 // battle id, type, map and mission, then the battle server's host and port
@@ -314,6 +311,37 @@ public static class CommandProcessor
             case CommandFromServer.CRUSADES_STARTED_TODAY:
                 GlobalCache.p_viewer.crusade.crusades_started_today = bytes.ReadByte();
                 ClientEventManagerBase.invoke(ClientEventManagerCrusade.onCrusadesStartedToday, GlobalCache.p_viewer.crusade.crusades_started_today);
+                break;
+            // Shop (issue 11): VIP, the bank's offers and subscriptions, payments and chests.
+            case CommandFromServer.THE_VIP:
+                VipModel.fromBytes(bytes);
+                raise(ClientEventManagerBank.onVip);
+                break;
+            case CommandFromServer.OFFERS:
+                BankModel.productsFromBytes(bytes);
+                GlobalCache.p_viewer.offers.fromBytes(bytes);
+                raise(ClientEventManagerBank.onOffers);
+                break;
+            case CommandFromServer.SUBSCRIPTIONS:
+                GlobalCache.p_viewer.offers.subscriptionsFromBytes(bytes);
+                raise(ClientEventManagerBank.onSubscriptions);
+                break;
+            case CommandFromServer.PAYMENT_INITIATED:
+            {
+                ProductId product_id = (ProductId)bytes.ReadInt16();
+                ClientEventManagerBase.invoke(() => PaymentModel.onPaymentInitiated(product_id));
+                break;
+            }
+            case CommandFromServer.PAYMENT_COMPLETED:
+            {
+                ProductId product_id = (ProductId)bytes.ReadInt16();
+                bool vip_level_changed = bytes.ReadBoolean();
+                ClientEventManagerBase.invoke(() => PaymentModel.onPaymentCompleted(product_id, vip_level_changed));
+                break;
+            }
+            case CommandFromServer.CHEST_PRIZE_INFO:
+                GlobalCache.p_viewer.chest_prize.fromBytes(bytes);
+                raise(ClientEventManagerBank.onChestPrizeInfo);
                 break;
             case CommandFromServer.BAD_HANDSHAKE:
             case CommandFromServer.ERROR_MSG:

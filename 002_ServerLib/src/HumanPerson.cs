@@ -52,4 +52,25 @@ public class HumanPerson
         List<BarrackItemId> brigade = new List<BarrackItemId>(crusade.player_brigade.asArray());
         return units.FindAll(u => !brigade.Contains(u.barrack_item_id));
     }
+
+    // Shop (issue 11): offers and subscriptions (OFFERS, SUBSCRIPTIONS), chests (CHEST_PRIZE_INFO)
+    // and the money checks; show_dlg opens the need-money dialog when the money is short.
+    public PersonOffers offers = new PersonOffers();
+    public PersonChestPrize chest_prize = new PersonChestPrize();
+
+    public bool hasCrystalMoney(int crystals, bool show_dlg)
+    {
+        bool has = money.crystals >= crystals;
+        if (!has && show_dlg)
+            Managers.dlgManager().AddDlgNeedMoney(0, crystals - (int)money.crystals, false);
+        return has;
+    }
+
+    public bool hasGoldMoney(int gold, bool show_dlg)
+    {
+        bool has = money.gold >= gold;
+        if (!has && show_dlg)
+            Managers.dlgManager().AddDlgNeedMoney(gold - (int)money.gold, 0, true);
+        return has;
+    }
 }

@@ -24,16 +24,16 @@ public static class MonoBehaviourExpands
             PoolManager.Pools["Dlg"].Despawn(root.GetChild(i).gameObject);
     }
 
-    public static void myDespawnItem(this MonoBehaviour mb, GameObject go_item)
-    {
-        PoolManager.Pools["Dlg"].Despawn(go_item);
-    }
-
-    // Battles (issue 10): stops a coroutine that may have ended, and forgets it.
+    // Shop (issue 11): stops a coroutine the behaviour runs and clears its handle.
     public static void myStopCoroutine(this MonoBehaviour mb, ref Coroutine coroutine)
     {
         if (coroutine != null)
             mb.StopCoroutine(coroutine);
         coroutine = null;
+    }
+
+    public static void myDespawnItem(this MonoBehaviour mb, GameObject go_item)
+    {
+        PoolManager.Pools["Dlg"].Despawn(go_item);
     }
 }

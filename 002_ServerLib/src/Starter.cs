@@ -150,6 +150,7 @@ public class Starter : MonoBehaviour
         ButtonScript btn_chat = addChild(go_menu.transform, "Chat").gameObject.AddComponent<ButtonScript>();
         btn_chat.setName(BaseS.CHAT);
         btn_chat.action_click += () => Managers.dlgManager().addDlgChat();
+        createShop(go_menu);
         return go_menu;
     }
 
@@ -380,6 +381,24 @@ public class Starter : MonoBehaviour
         addChild(main_map, "BossRules").gameObject.AddComponent<ButtonScript>().action_click += () => Managers.dlgManager().addDlgBossRules();
         addChild(Managers.scnManager().placeObject(SceneLocationId.LOC_CRUSADE).transform, "Brigade").gameObject.AddComponent<ButtonScript>()
             .action_click += () => Managers.dlgManager().addDlgChangeCrusadeBrigade();
+    }
+
+    /// <summary>
+    /// Shop (issue 11): no file opens the bank, the limited offer or the chests; MainMenu/Bank and
+    /// MainMenu/LimitedOffer open their dialogs, MainMenu/Chests holds the three chests.
+    /// </summary>
+    private void createShop(GameObject go_menu)
+    {
+        ButtonScript btn_bank = addChild(go_menu.transform, "Bank").gameObject.AddComponent<ButtonScript>();
+        btn_bank.setName(BaseS.BANK);
+        btn_bank.action_click += () => Managers.dlgManager().addDlgBuyOffersBasic();
+        ButtonScript btn_limited = addChild(go_menu.transform, "LimitedOffer").gameObject.AddComponent<ButtonScript>();
+        btn_limited.setName(BaseS.LIMITED_OFFER);
+        btn_limited.action_click += () => Managers.dlgManager().addDlgConfirmLimitedOffer(GlobalCache.p_viewer.offers.limited_offer_id);
+        Transform chests = addChild(go_menu.transform, "Chests");
+        addChild(chests, "Gold").gameObject.AddComponent<ChestGoldUI>();
+        addChild(chests, "Crystal").gameObject.AddComponent<ChestCrystalUI>();
+        addChild(chests, "Gem").gameObject.AddComponent<ChestGemUI>();
     }
 
     private static Transform addChild(Transform parent, string name)

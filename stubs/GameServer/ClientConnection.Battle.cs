@@ -94,7 +94,6 @@ public partial class ClientConnection
         foreach (var e in battles.energy) { data.writeInt(int.Parse(e.Key)); data.writeByte(e.Value); }
         send((ushort)CommandFromServer.UNIT_ENERGY, data);
         sendTickets();
-        send((ushort)CommandFromServer.THE_VIP, new byte[] { battles.vip });
         data = new ByteArray();
         data.writeByte((byte)battles.boss_prizes.Count);
         foreach (var p in battles.boss_prizes) { data.writeByte(p.wins); data.writeInt(p.crystals); data.writeInt(p.gold); }
