@@ -1,5 +1,7 @@
 using System.Linq;
+using UnityEngine;
 using Xunit;
+using static Tests.StartTests;
 
 namespace Tests
 {
@@ -70,6 +72,161 @@ namespace Tests
             Assert.True(UnitsModel.canColorLevelBeUp(unit));
             unit.runes_inserted = 1;
             Assert.False(UnitsModel.canColorLevelBeUp(unit));
+        }
+    }
+
+    /// <summary>
+    /// The hero screen as the player reaches it: MainMenu/Heroes, on the heroes of the server stand-in's
+    /// state file (unit 11: hero 1, level 10; unit 12: hero 3, level 5, colour level 1).
+    /// </summary>
+    [Collection("game")]
+    public class HeroScreenTests
+    {
+        const string HERO = "HeroScreen/";
+        const string SKILLS = HERO + "skills_part/SkillUP/ScrollRect/contentContainer/";
+
+        static UnitHero unit(int id) { return GlobalCache.p_viewer.getUnit(id); }
+        static string stat(int i) { return text(HERO + "params_part/Stats/Stat" + i + "/tkValue"); }
+
+        static void open()
+        {
+            tap("MainMenu/Heroes");
+            frames(() => find("HeroScreen") != null);
+        }
+
+        static void close()
+        {
+            foreach (var dlg in new[] { "DlgRuneItem", "DlgFindSoul", "DlgBuySkillPoints" })
+                if (find("Dlg/" + dlg + " 1") != null) tap("Dlg/" + dlg + " 1/btn_close");
+            if (find(HERO + "skills_part/SkillUP") != null) tap(HERO + "skills_part/SkillUP/ButtonRevert");
+            tap(HERO + "btn_close");
+            frames(() => find("MainMenu") != null && find("Dlg/TooltipInfo 1") == null);
+        }
+
+        [Fact]
+        public void TheParamsListShowsTheHerosStatsAndPower()
+        {
+            open();
+            Assert.Equal("Power", text(HERO + "params_part/Stats/Stat0/tkTitle"));
+            Assert.Equal(unit(11).totalPower.ToString(), stat(0));
+            // level 10: mana 100 + 9 x 10; accuracy 800 in tenths of a percent
+            Assert.Equal("Mana", text(HERO + "params_part/Stats/Stat2/tkTitle"));
+            Assert.Equal("190", stat(2));
+            Assert.Equal("80%", stat(5));
+            close();
+        }
+
+        [Fact]
+        public void ARuneIsInsertedAndTheColourLevelGoesUpOnceTheSetIsIn()
+        {
+            open();
+            tap(HERO + "btn_next");
+            Assert.Equal("Colour level 1", text(HERO + "ava_content/tk_stars"));
+            int health = int.Parse(stat(1));
+            tap(HERO + "runes_part/Rune0");
+            Assert.Equal("Health +30", text("Dlg/DlgRuneItem 1/txt_stats"));
+            tap("Dlg/DlgRuneItem 1/buttonPutOn");
+            frames(() => text(HERO + "runes_part/Rune0/RuneItem/tk_name") == "1");
+            Assert.Equal((health + 30).ToString(), stat(1));
+            Assert.Null(find(HERO + "runes_part/up_color_level"));
+            tap(HERO + "runes_part/btn_insert_all_runes");
+            frames(() => find(HERO + "runes_part/up_color_level") != null);
+            tap(HERO + "runes_part/up_color_level");
+            frames(() => text(HERO + "ava_content/tk_stars") == "Colour level 2");
+            close();
+        }
+
+        [Fact]
+        public void ASkillGoesUpWhenPointsGoldAndLevelAllowOtherwiseTheReasonShows()
+        {
+            open();
+            tap(HERO + "skills_part/SkillsImg/Skill0");
+            frames(() => find(SKILLS + "SkillUp1") != null);
+            // skill 2 is at the hero's level
+            Assert.Contains("TipManager.AddTooltipInfo( The hero's level is too low. )", log(() => tap(SKILLS + "SkillUp1")));
+            UnitSkill skill = unit(11).skills[0];
+            long gold = GlobalCache.p_viewer.money.gold;
+            int cost = skill.improveCost, points = GlobalCache.p_viewer.skill_points;
+            short level = skill.level;
+            Assert.Equal(cost.ToString(), text(SKILLS + "SkillUp0/RightContent/InfoGroup/TextMoney"));
+            tap(SKILLS + "SkillUp0");
+            frames(() => skill.level == level + 1 && GlobalCache.p_viewer.skill_points == points - 1 && GlobalCache.p_viewer.money.gold == gold - cost);
+            // without points the buy dialog opens; buying adds the stand-in's three
+            while (GlobalCache.p_viewer.skill_points > 0) { tap(SKILLS + "SkillUp0"); level++; frames(() => skill.level == level + 1); }
+            frames(() => find(SKILLS + "SkillUp0/RightContent/BtnGroup/ButInc") == null);
+            tap(SKILLS + "SkillUp0");
+            tap("Dlg/DlgBuySkillPoints 1/btn_ok");
+            frames(() => GlobalCache.p_viewer.skill_points == 3);
+            close();
+        }
+
+        [Fact]
+        public void ASoulRaisesAStatAndWithoutSoulsTheFindSoulDialogOpens()
+        {
+            open();
+            short souls = GlobalCache.p_viewer.soulsCount(unit(11).barrackItemId);
+            int health = int.Parse(stat(1));
+            Assert.Equal("x" + souls, text(HERO + "souls_part/SoulContent/UpperContent/HeroSoul/SoulCount"));
+            Assert.Equal("+20", text(HERO + "souls_part/HEALTH/tkValuePlus"));
+            tap(HERO + "souls_part/HEALTH");
+            frames(() => stat(1) == (health + 20).ToString());
+            Assert.Equal("x" + (souls - 1), text(HERO + "souls_part/SoulContent/UpperContent/HeroSoul/SoulCount"));
+            // hero 3 has none
+            tap(HERO + "btn_next");
+            Assert.Equal("x0", text(HERO + "souls_part/SoulContent/UpperContent/HeroSoul/SoulCount"));
+            tap(HERO + "souls_part/SoulContent/FindContent/ButtonFindSoul");
+            Assert.Equal("Souls of HERO_SNIPER are won in missions and chests.", text("Dlg/DlgFindSoul 1/tk_places"));
+            close();
+        }
+
+        [Fact]
+        public void ADragTurnsTheHeroAndAnotherHeroSwapsTheModelAndData()
+        {
+            open();
+            Transform platform = find(HERO + "rotate_3d_char/hero_platform").transform;
+            float y = platform.localEulerAngles.y;
+            GameObject model = find(HERO + "rotate_3d_char");
+            EngineLoop.SetMouse(Vector3.zero, true);
+            EngineLoop.Send(model, "OnMouseDown", false);
+            EngineLoop.SetMouse(new Vector3(40, 0, 0), true);
+            EngineLoop.Step(1f / 30f);
+            EngineLoop.SetMouse(new Vector3(40, 0, 0), false);
+            EngineLoop.Step(1f / 30f);
+            Assert.Equal(y - 40, platform.localEulerAngles.y, 3);
+            Assert.Equal("HERO_WAR_MASTER", platform.GetChild(0).name);
+            tap(HERO + "btn_next");
+            Assert.Equal("HERO_SNIPER", platform.GetChild(platform.childCount - 1).name);
+            Assert.Equal("Level 5", text(HERO + "ava_content/tk_level"));
+            close();
+        }
+
+        static string[] fingers()
+        {
+            Transform panel = Managers.tutorialPanel().transform;
+            return Enumerable.Range(0, panel.childCount).Select(i => panel.GetChild(i)).Where(t => t.gameObject.activeSelf && t.name == "Finger").Select(t => t.GetComponent<tk2dTextMesh>().text).ToArray();
+        }
+
+        [Fact]
+        public void TheRunesAndSkillsTutorialsPointAtTheNextStepAndEndWhenItIsDone()
+        {
+            Managers.tutorialManager().tutorial_task = TutorialTaskId.TASK_PUT_ON_RUNE;
+            open();
+            frames(() => fingers().Contains(HERO + "runes_part/Rune0"));
+            tap(HERO + "runes_part/Rune0");
+            Assert.Equal(new[] { "Dlg/DlgRuneItem 1/buttonPutOn" }, fingers());
+            tap("Dlg/DlgRuneItem 1/buttonPutOn");
+            // the step done goes to the stand-in, whose next step is none
+            frames(() => Managers.tutorialManager().tutorial_task == TutorialTaskId.TASK_NONE && fingers().Length == 0);
+
+            Managers.tutorialManager().tutorial_task = TutorialTaskId.TASK_SKILL_UP;
+            ClientEventManagerUnits.onTutorialTask();
+            Assert.Equal(new[] { HERO + "skills_part/SkillsImg/Skill0" }, fingers());
+            tap(HERO + "skills_part/SkillsImg/Skill0");
+            frames(() => find(SKILLS + "SkillUp0") != null);
+            Assert.Equal(new[] { SKILLS + "SkillUp0/RightContent/BtnGroup/ButInc" }, fingers());
+            tap(SKILLS + "SkillUp0");
+            frames(() => Managers.tutorialManager().tutorial_task == TutorialTaskId.TASK_NONE && fingers().Length == 0);
+            close();
         }
     }
 }

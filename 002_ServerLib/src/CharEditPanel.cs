@@ -55,7 +55,8 @@ public class CharEditPanel : SingletonMonoBehaviour<CharEditPanel>
         skills_part.setUnitHero(unit);
         souls_part.setUnitHero(unit);
         rotate_3d_char.set3DChar(unit.barrackItemId, true);
-        checkTutorial();
+        // The next frame: the parts first shown draw at their Start, and the tutorial points at what they show.
+        StartCoroutine(TweenUI.waitAndDo(0, checkTutorial));
     }
 
     private void onUnitChanged(int unit_user_id)

@@ -7,6 +7,9 @@ public class CharEditTutorial : TutorialBase
 {
     public Action callbackChangedTab;
 
+    // Its fingers share the parts' finger id; the parts' tutorials, not this, answer the dialogs.
+    protected override void OnEnable() { }
+
     public void helperClickBtnPrev(FingerId finger_id)
     {
         this.finger_id = finger_id;
