@@ -37,7 +37,8 @@ namespace Tests
             Assert.Equal("Mission 1-1", text(dlg + "txt_title"));
             Assert.StartsWith("Stars: ", text(dlg + "ContentDlg/MissionStars/TextStars"));
             Assert.Equal("Energy 5", text(dlg + "ContentDlg/ContentTeams/ContentTeam0/Ava0/TextEnergy"));
-            Assert.Equal("219", text(dlg + "ContentDlg/ContentTeams/ContentTeam0/PowerTeam/TextValue"));
+            // the brigade's power, whatever the hero screen's tests raised
+            Assert.Equal(GlobalCache.p_viewer.units.Where(u => u.inBrigade).Aggregate(0UL, (sum, u) => sum + u.totalPower).ToString(), text(dlg + "ContentDlg/ContentTeams/ContentTeam0/PowerTeam/TextValue"));
             Assert.True(find(dlg + "btn_ok").GetComponent<ButtonScript>().IsInteractive);
             back();
         }
