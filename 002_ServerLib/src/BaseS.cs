@@ -44,4 +44,9 @@ public static class BaseS
     [DORDAVIOXmlTranslatable] public static string CONGRATULATION;
     [DORDAVIOXmlTranslatable] public static string BANK;
     [DORDAVIOXmlTranslatable] public static string LIMITED_OFFER;
+    // Tasks (issue 12)
+    [DORDAVIOXmlTranslatable] public static string TAKE;
+    [DORDAVIOXmlTranslatable] public static string TASKS;
+    [DORDAVIOXmlTranslatable] public static string QUESTS;
+    [DORDAVIOXmlTranslatable] public static string NEW_AWARDS;
 }

@@ -6,4 +6,9 @@ using System;
 public static class ClientEventManagerAwards
 {
     public static Action<byte, int, bool> onPrizeCalendarAwardGot;
+
+    // Tasks (issue 12)
+    public static Action<AwardId, byte> onTaskDone;
+    public static Action<AwardId, byte, int> onAwardsGot;
+    public static Action onUserAwards;
 }

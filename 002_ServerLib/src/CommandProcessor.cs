@@ -229,6 +229,8 @@ public static class CommandProcessor
             // bosses and the crusade.
             case CommandFromServer.ALL_VIEWER_MISSIONS:
                 for (int i = bytes.ReadUInt16(); i > 0; i--) { FightMissionDoneInfo info = new FightMissionDoneInfo(); info.fromBytes(bytes); GlobalCache.p_viewer.setMissionDoneInfo(info); }
+                // Tasks (issue 12): then the task missions, a UInt16 count and each.
+                for (int i = bytes.ReadUInt16(); i > 0; i--) { TaskMissionDoneInfo info = new TaskMissionDoneInfo(); info.fromBytes(bytes); GlobalCache.p_viewer.task_missions[info.map_id * 256 + info.mission_id] = info; }
                 break;
             case CommandFromServer.ONE_MISSION_DONE_INFO:
             {
@@ -343,6 +345,47 @@ public static class CommandProcessor
                 GlobalCache.p_viewer.chest_prize.fromBytes(bytes);
                 raise(ClientEventManagerBank.onChestPrizeInfo);
                 break;
+            // Tasks (issue 12): the viewer's awards, a task's value, level done and award got, and
+            // the task missions' replies.
+            case CommandFromServer.USER_AWARDS:
+                GlobalCache.p_viewer.awards_info.fromBytes(bytes);
+                GlobalCache.p_viewer.awards_info.initTasksOrder();
+                raise(ClientEventManagerAwards.onUserAwards);
+                break;
+            case CommandFromServer.TASK_INFO:
+                GlobalCache.p_viewer.awards_info.setTaskInfo((AwardId)bytes.ReadByte(), bytes.ReadInt32());
+                break;
+            case CommandFromServer.TASK_DONE:
+            {
+                AwardId award_id = (AwardId)bytes.ReadByte();
+                byte award_level = bytes.ReadByte();
+                GlobalCache.p_viewer.awards_info.setTaskDone(award_id, award_level);
+                ClientEventManagerBase.invoke(() => { if (ClientEventManagerAwards.onTaskDone != null) ClientEventManagerAwards.onTaskDone(award_id, award_level); });
+                break;
+            }
+            case CommandFromServer.AWARD_GOT:
+            {
+                // the award and its level, then the hero that got it
+                AwardId award_id = (AwardId)bytes.ReadByte();
+                byte award_level = bytes.ReadByte();
+                int unit_user_id = bytes.ReadInt32();
+                GlobalCache.p_viewer.awards_info.setAwardsGot(award_id, award_level);
+                ClientEventManagerBase.invoke(() => { if (ClientEventManagerAwards.onAwardsGot != null) ClientEventManagerAwards.onAwardsGot(award_id, award_level, unit_user_id); });
+                break;
+            }
+            case CommandFromServer.TASK_MISSION_OPENED:
+            case CommandFromServer.TASK_MISSION_AWARD_GOT:
+            {
+                TaskMissionDoneInfo info = GlobalCache.p_viewer.getTaskMissionDoneInfo(bytes.ReadByte(), bytes.ReadByte());
+                bool opened = command == CommandFromServer.TASK_MISSION_OPENED;
+                ClientEventManagerBase.invoke(() =>
+                {
+                    if (opened) info.is_opened = true; else info.award_got = true;
+                    Action<MissionId> on_state = opened ? ClientEventManagerMissions.onTaskMissionOpened : ClientEventManagerMissions.onTaskMissionAwardGot;
+                    if (on_state != null) on_state(info.getMissionId());
+                });
+                break;
+            }
             case CommandFromServer.BAD_HANDSHAKE:
             case CommandFromServer.ERROR_MSG:
                 NetworkErrorProcessor.onNetworkError(ServerConst.ServerKind.MAIN, bytes.ReadString());

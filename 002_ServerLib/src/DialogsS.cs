@@ -139,4 +139,26 @@ public static class DialogsS
     [DORDAVIOXmlTranslatable] public static string DLG_PURCHASE_COMPLETE;
     [DORDAVIOXmlTranslatable] public static string DLG_SUBSCRIPTION_TITLE;
     [DORDAVIOXmlTranslatable] public static string DLG_VIP_LEVEL_CHANGED;
+    // Tasks (issue 12)
+    [DORDAVIOXmlTranslatable] public static string DLG_NEW_AWARDS_BTN_OK;
+    [DORDAVIOXmlTranslatable] public static string DLG_NEW_AWARDS_TITLE;
+    [DORDAVIOXmlTranslatable] public static string DLG_TASKS_QUEST_TAB_0;
+    [DORDAVIOXmlTranslatable] public static string DLG_TASKS_QUEST_TAB_1;
+    [DORDAVIOXmlTranslatable] public static string DLG_TASKS_QUEST_TITLE;
+    [DORDAVIOXmlTranslatable] public static string DLG_TASKS_TITLE;
+    [DORDAVIOXmlTranslatable] public static string DLG_TASK_MISSION_AWARDS;
+    [DORDAVIOXmlTranslatable] public static string DLG_TASK_MISSION_BTN_CLOSE;
+    [DORDAVIOXmlTranslatable] public static string DLG_TASK_MISSION_HAS_RUNE;
+    [DORDAVIOXmlTranslatable] public static string DLG_TASK_MISSION_NEED_RUNE;
+    [DORDAVIOXmlTranslatable] public static string DLG_TASK_MISSION_TM_MAKING_TASK;
+    [DORDAVIOXmlTranslatable] public static string DLG_TASK_MISSION_TM_STATE_GET_THE_TASK;
+    [DORDAVIOXmlTranslatable] public static string DLG_TASK_MISSION_TM_STATE_MISSION_DONE;
+    [DORDAVIOXmlTranslatable] public static string TASK_ITEM_NAME;
+    [DORDAVIOXmlTranslatable] public static string TASK_ITEM_DONE;
+    [DORDAVIOXmlTranslatable] public static string TASK_ITEM_PROGRESS;
+    [DORDAVIOXmlTranslatable] public static string TIMER_QUEST_DAILY;
+    [DORDAVIOXmlTranslatable] public static string TIMER_QUEST_WEEKLY;
+    [DORDAVIOXmlTranslatable] public static string RUNE_NAME;
+    [DORDAVIOXmlTranslatable] public static string RUNE_RANK;
+    [DORDAVIOXmlTranslatable] public static string MISSION_DESCR;
 }

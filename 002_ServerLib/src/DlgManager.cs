@@ -286,4 +286,39 @@ public class DlgManager : SingletonMonoBehaviour<DlgManager>
     {
         addDlgShown<DlgVipLevelChanged>();
     }
+
+    // Tasks (issue 12): the tasks' and awards' dialogs. A missing prefab's blank stand-in gets once
+    // the lists and tabs its dialog looks for among its children.
+    public void addDlgTasks()
+    {
+        battlePrefab("DlgTasks", p => p.Find("ContentDlg/TasksContent").gameObject.AddComponent<TasksContent>());
+        addDlg<DlgTasks>().init();
+    }
+
+    public void addDlgTasksQuest()
+    {
+        battlePrefab("DlgTasksQuest", p =>
+        {
+            Transform tabs = p.Find("ContentDlg/ContentTabs/TabsGroup");
+            for (int i = 0; i < 2; i++)
+            {
+                tabs.Find("Tablit" + i + "/Name").gameObject.AddComponent<tk2dTextMesh>();
+                tabs.Find("Tablit" + i + "/Sign/Icon").gameObject.SetActive(false);
+                tabs.Find("Tablit" + i + "/Sign").gameObject.AddComponent<SignIconUI>();
+            }
+            tabs.gameObject.AddComponent<tk2dUIToggleButtonGroup>();
+            tabs.gameObject.AddComponent<SubTitle>();
+        });
+        addDlg<DlgTasksQuest>().changeTabs(0);
+    }
+
+    public void addDlgNewAwards(List<AwardIdAndLevel> new_awards)
+    {
+        battlePrefab("DlgNewAwards", p => p.Find("ContentDlg/Awards").gameObject.AddComponent<GridLayout>());
+        addDlg<DlgNewAwards>().init(new_awards);
+    }
+
+    public void addDlgTaskAwards(AwardId award_id, byte award_level, AwardStaticInfo asi) { addDlg<DlgTaskAwards>().initTaskAwards(award_id, award_level, asi); }
+    public void addDlgTaskMission(TaskMissionDoneInfo m_state) { addDlg<DlgTaskMission>().init(m_state); }
+    public void addDlgAwardTaskMission(TaskMissionDoneInfo m_state) { addDlg<DlgAwardTaskMission>().init(m_state); }
 }

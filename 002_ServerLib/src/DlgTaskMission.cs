@@ -91,7 +91,7 @@ public class DlgTaskMission : DlgBase {
 	void drawAwards() {
 		foreach (TaskAwardBase award in m_state.taskAwards) {
 			ItemsUIIds item_id = ItemsUIIds.AWARD_BASE_ITEM;
-			Transform item_tr = spawnItem(item_id, gl_award.transform);
+			Transform item_tr = spawnItem(item_id, gl_award.transform).transform;
 
 			AwardBaseUI avaItem = item_tr.GetComponent<AwardBaseUI>();
 			avaItem.initAward(award);

@@ -32,6 +32,8 @@ public static class GlobalCache
         for (int i = bytes.ReadUInt16(); i > 0; i--) { NeededRunesForLevel nr = new NeededRunesForLevel(); nr.fromBytes(bytes); needed_runes[nr.runes_set_id] = nr; }
         for (int i = bytes.ReadUInt16(); i > 0; i--) { BarrackItem bi = new BarrackItem(); bi.fromBytes(bytes); barrack_items[bi.barrack_item_id] = bi; }
         for (int i = bytes.ReadByte(); i > 0; i--) SoulModel.value_per_soul[(StatsType)bytes.ReadByte()] = bytes.ReadUInt16();
+        // Tasks (issue 12): then the awards' levels.
+        AwardsModel.staticInfosFromBytes(bytes);
     }
 
     public static BarrackItem getBarrackItem(BarrackItemId barrack_item_id) { BarrackItem bi; barrack_items.TryGetValue(barrack_item_id, out bi); return bi; }

@@ -73,4 +73,11 @@ public class HumanPerson
             Managers.dlgManager().AddDlgNeedMoney(gold - (int)money.gold, 0, true);
         return has;
     }
+
+    // Tasks (issue 12): awards (USER_AWARDS) and task missions (ALL_VIEWER_MISSIONS).
+    public AwardsInfo awards_info = new AwardsInfo();
+    public Dictionary<int, TaskMissionDoneInfo> task_missions = new Dictionary<int, TaskMissionDoneInfo>();
+
+    public int getRunesCnt(RuneItemId rune_item_id) { int have; runes.TryGetValue(rune_item_id, out have); return have; }
+    public TaskMissionDoneInfo getTaskMissionDoneInfo(byte map_id, byte mission_id) { TaskMissionDoneInfo info; task_missions.TryGetValue(map_id * 256 + mission_id, out info); return info; }
 }

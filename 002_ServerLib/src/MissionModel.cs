@@ -26,4 +26,12 @@ public static class MissionModel
         CurState.last_raid_awards.Clear();
         return ServerMissions.raidMissionBattle(map_id, mission_id, raid_count);
     }
+
+    // Tasks (issue 12): a task mission is opened once; its award is got once, when the viewer has
+    // the runes it needs.
+    public static bool canOpenTaskMission(byte map_id, byte mission_id) { return !GlobalCache.p_viewer.getTaskMissionDoneInfo(map_id, mission_id).is_opened; }
+    public static bool hasViewerTaskRequirements(byte map_id, byte mission_id) { TaskMissionDoneInfo info = GlobalCache.p_viewer.getTaskMissionDoneInfo(map_id, mission_id); return GlobalCache.p_viewer.hasRunes(info.neededRuneItemId, info.neededCount); }
+    public static bool canGetTaskMissionAward(byte map_id, byte mission_id) { TaskMissionDoneInfo info = GlobalCache.p_viewer.getTaskMissionDoneInfo(map_id, mission_id); return info.is_opened && !info.award_got && hasViewerTaskRequirements(map_id, mission_id); }
+    public static void openTaskMission(MissionId mission_id) { ServerMissions.openTaskMission(mission_id.map_id, mission_id.mission_id); }
+    public static bool getTaskMissionAward(MissionId mission_id) { return canGetTaskMissionAward(mission_id.map_id, mission_id.mission_id) && ServerMissions.getTaskMissionAward(mission_id.map_id, mission_id.mission_id); }
 }

@@ -71,6 +71,7 @@ public class Starter : MonoBehaviour
         go_main_menu = createMainMenu();
         createHeroScreen(go_main_menu);
         createBattlePlaces();
+        createTasks(go_main_menu);
         SkyViewEventManager.onGameWasInitFromStarter();
     }
 
@@ -399,6 +400,31 @@ public class Starter : MonoBehaviour
         addChild(chests, "Gold").gameObject.AddComponent<ChestGoldUI>();
         addChild(chests, "Crystal").gameObject.AddComponent<ChestCrystalUI>();
         addChild(chests, "Gem").gameObject.AddComponent<ChestGemUI>();
+    }
+
+    /// <summary>
+    /// Tasks (issue 12): no file opens the tasks, the quests or the new awards; MainMenu/Tasks,
+    /// MainMenu/Quests and MainMenu/NewAwards open them. Each task mission is a mission on the
+    /// missions place (Missions/Mission1_3, ...) that opens its dialog.
+    /// </summary>
+    private void createTasks(GameObject go_menu)
+    {
+        ButtonScript btn_tasks = addChild(go_menu.transform, "Tasks").gameObject.AddComponent<ButtonScript>();
+        btn_tasks.setName(BaseS.TASKS);
+        btn_tasks.action_click += () => Managers.dlgManager().addDlgTasks();
+        ButtonScript btn_quests = addChild(go_menu.transform, "Quests").gameObject.AddComponent<ButtonScript>();
+        btn_quests.setName(BaseS.QUESTS);
+        btn_quests.action_click += () => Managers.dlgManager().addDlgTasksQuest();
+        ButtonScript btn_new_awards = addChild(go_menu.transform, "NewAwards").gameObject.AddComponent<ButtonScript>();
+        btn_new_awards.setName(BaseS.NEW_AWARDS);
+        btn_new_awards.action_click += () => Managers.dlgManager().addDlgNewAwards(AwardsModel.doneAwards());
+        Transform missions = Managers.scnManager().placeObject(SceneLocationId.LOC_MISSIONS).transform;
+        foreach (TaskMissionDoneInfo info in GlobalCache.p_viewer.task_missions.Values)
+        {
+            TaskMissionDoneInfo m_state = info;
+            addChild(missions, "Mission" + (info.map_id + 1) + "_" + (info.mission_id + 1)).gameObject.AddComponent<ButtonScript>()
+                .action_click += () => Managers.dlgManager().addDlgTaskMission(m_state);
+        }
     }
 
     private static Transform addChild(Transform parent, string name)

@@ -87,6 +87,7 @@ public partial class ClientConnection
         var data = new ByteArray();
         data.writeUnsignedShort((ushort)battles.missions.Count);
         foreach (var m in battles.missions) writeMission(data, m);
+        writeTaskMissions(data); // Tasks (issue 12)
         send((ushort)CommandFromServer.ALL_VIEWER_MISSIONS, data);
         data = new ByteArray();
         data.writeInt(battles.energy_restore_seconds);

@@ -55,6 +55,7 @@ public partial class ClientConnection
         }
         data.writeByte((byte)hero.soul_values.Count);
         foreach (var sv in hero.soul_values) { data.writeByte(byte.Parse(sv.Key)); data.writeUnsignedShort(sv.Value); }
+        writeAwardLevels(data); // Tasks (issue 12)
         send((ushort)CommandFromServer.ALL_STATIC_DATA, data);
 
         sendMoney();

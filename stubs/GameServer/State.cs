@@ -278,8 +278,38 @@ public class ShopState
     public Dictionary<string, int> shop_item_prices { get; set; } = new Dictionary<string, int>();
 }
 
+// Tasks (issue 12): the awards' task values and levels done and got (award id: [done, got]), each
+// award level's need and awards, and the task missions (the rune and count they need, their awards).
+public class AwardLevelState
+{
+    public byte award { get; set; }
+    public byte level { get; set; }
+    public int need { get; set; }
+    public List<AwardState> awards { get; set; } = new List<AwardState>();
+}
+
+public class TaskMissionState
+{
+    public byte map { get; set; }
+    public byte mission { get; set; }
+    public ushort rune { get; set; }
+    public int count { get; set; }
+    public bool opened { get; set; }
+    public bool award_got { get; set; }
+    public List<AwardState> awards { get; set; } = new List<AwardState>();
+}
+
+public class TasksState
+{
+    public Dictionary<string, int> values { get; set; } = new Dictionary<string, int>();
+    public Dictionary<string, List<byte>> levels { get; set; } = new Dictionary<string, List<byte>>();
+    public List<AwardLevelState> award_levels { get; set; } = new List<AwardLevelState>();
+    public List<TaskMissionState> task_missions { get; set; } = new List<TaskMissionState>();
+}
+
 public class State
 {
+    public TasksState tasks { get; set; } = new TasksState();
     public BattlesState battles { get; set; } = new BattlesState();
     public ShopState shop { get; set; } = new ShopState();
     public ChatState chat { get; set; } = new ChatState();

@@ -61,9 +61,21 @@ public class tk2dUITextInput : MonoBehaviour
     }
 }
 
+// A group of tabs, one selected: a change of the selected index is reported by OnChange, and once
+// at the start, as the group sets its first tab up.
 public class tk2dUIToggleButtonGroup : MonoBehaviour
 {
-    public int SelectedIndex;
+    int selected_index;
+
+    public event Action<tk2dUIToggleButtonGroup> OnChange;
+
+    public int SelectedIndex
+    {
+        get { return selected_index; }
+        set { if (selected_index != value) { selected_index = value; OnChange?.Invoke(this); } }
+    }
+
+    void Start() { OnChange?.Invoke(this); }
 }
 
 public class tk2dUIMask : MonoBehaviour { }

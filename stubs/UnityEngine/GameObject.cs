@@ -47,6 +47,13 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)Add(typeof(T), true); }
 
+        // Calls the method of that name with one argument on each script of the object.
+        public void SendMessage(string methodName, object value)
+        {
+            foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
+                mb.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { value.GetType() }, null)?.Invoke(mb, new[] { value });
+        }
+
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A dialog's tabs (Tablit0, Tablit1, ...): a tap selects its tab in the toggle group, and each
+/// change of the group is sent to the target's onChange with the tab's index.
+/// </summary>
+public class SubTitle : MonoBehaviour
+{
+    public GameObject sendMessageTarget;
+
+    void Awake()
+    {
+        tk2dUIToggleButtonGroup tb_group = GetComponent<tk2dUIToggleButtonGroup>();
+        tb_group.OnChange += group => sendMessageTarget.SendMessage("onChange", group.SelectedIndex);
+        for (int i = 0; i < transform.childCount; ++i)
+        {
+            int idx = i;
+            transform.GetChild(i).gameObject.AddComponent<tk2dUIItem>().OnClick += () => tb_group.SelectedIndex = idx;
+        }
+    }
+
+    public void renameTabs(List<string> words)
+    {
+        for (int i = 0; i < words.Count; ++i)
+            transform.Find("Tablit" + i + "/Name").GetComponent<tk2dTextMesh>().text = words[i];
+    }
+}
