@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The awards' levels (ALL_STATIC_DATA) and getting them (GET_AWARDS): a level can be got once it
-/// is done and the one before it was got.
+/// The awards' levels (ALL_STATIC_DATA) and getting them (GET_AWARDS) once done, one level after another.
 /// </summary>
 public static class AwardsModel
 {

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A dialog's tabs (Tablit0, Tablit1, ...): a tap selects its tab in the toggle group, and each
-/// change of the group is sent to the target's onChange with the tab's index.
+/// A dialog's tabs (Tablit0, ...): a tap selects its tab; each change goes to the target's onChange.
 /// </summary>
 public class SubTitle : MonoBehaviour
 {

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The viewer's state of a task mission (ALL_VIEWER_MISSIONS): the runes it needs, its awards, and
-/// whether it is opened and its award got.
+/// A task mission (ALL_VIEWER_MISSIONS): the runes it needs, its awards, whether opened and award got.
 /// </summary>
 public class TaskMissionDoneInfo
 {

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The tasks of one list in their order, each with its levels done and got: done ones have an award
-/// to get, the others that are not finished are still to do.
+/// The tasks of one list in their order with their levels done and got: done ones, and those to do.
 /// </summary>
 public class TasksOrder
 {
