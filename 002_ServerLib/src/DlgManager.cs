@@ -193,8 +193,14 @@ public class DlgManager : SingletonMonoBehaviour<DlgManager>
             addSlots<AvaContentCrusade>(p.Find("ContentDlg/TeamContent"), true);
             p.Find("ContentDlg/ReserveContent/contentContainer").gameObject.AddComponent<GridLayout>();
             p.Find("ContentDlg/ReserveContent").gameObject.AddComponent<tk2dUIScrollableArea>();
-            GameObject reserve = p.Find("reserve_acb").gameObject;
-            reserve.SetActive(false);
+            // Where a drag finds its drop: the team's slots side by side, the reserve below them, and
+            // the sizes of the reserve's highlight and of the dragged avatar.
+            for (int i = 0; i < 5; ++i)
+                p.Find("ContentDlg/TeamContent/Ava" + i).localPosition = new Vector3(100f * i, 0f, 0f);
+            p.Find("ContentDlg/ReserveContent").localPosition = new Vector3(0f, -300f, 0f);
+            p.Find("ContentDlg/ReserveContent/Background/HighLight").gameObject.AddComponent<tk2dSlicedSprite>().dimensions = new Vector2(500f, 200f);
+            p.Find("ContentDlg/HeroAva").gameObject.AddComponent<tk2dSlicedSprite>().dimensions = new Vector2(80f, 80f);
+            GameObject reserve = (GameObject)Resources.Load("Dlg/reserve_acb");
             reserve.AddComponent<AvaContentCrusade>();
             reserve.AddComponent<BoxCollider>();
             reserve.AddComponent<DownPositionComponent>();

@@ -1,4 +1,4 @@
-// Stand-in for Unity's player on a device (headless host example): the Starter object, fixed-step frames, and typed commands tap PATH, type PATH TEXT, drag PATH DX, gui LABEL, show, wait N, quit.
+// Stand-in for Unity's player on a device (headless host example): the Starter object, fixed-step frames, and typed commands tap PATH, type PATH TEXT, drag PATH DX, drag PATH -> TOPATH, gui LABEL, show, wait N, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -100,6 +100,8 @@ static class Program
     // frames and releases it, as a finger on the screen would.
     static void Drag(string arg)
     {
+        int arrow = arg.IndexOf(" -> ");
+        if (arrow > 0) { DragTo(Find(arg.Substring(0, arrow)), Find(arg.Substring(arrow + 4))); return; }
         int space = arg.LastIndexOf(' ');
         GameObject go = space < 0 ? null : Find(arg.Substring(0, space));
         if (go == null || !go.activeInHierarchy || !float.TryParse(arg.Substring(space + 1), out float dx)) { Console.WriteLine("drag: give an active object's path and a pixel count"); return; }
@@ -113,6 +115,25 @@ static class Program
         }
         EngineLoop.SetMouse(start + new Vector3(dx, 0f, 0f), false);
         EngineLoop.Send(go, "OnMouseUp", false);
+        EngineLoop.Step(FRAME_TIME);
+    }
+
+    // "drag PATH -> TOPATH": presses the collider at PATH, moves the pointer a few pixels sideways (the
+    // pick-up), then by the distance from PATH's object to TOPATH's, and releases it there.
+    static void DragTo(GameObject from, GameObject to)
+    {
+        if (from == null || to == null || !from.activeInHierarchy) { Console.WriteLine("drag: give an active object's path, ->, and a target's path"); return; }
+        Vector3 start = new Vector3(Screen.width / 2f + 30f, Screen.height / 2f, 0f);
+        Vector3 move = to.transform.position - from.transform.position;
+        EngineLoop.SetMouse(start - new Vector3(30f, 0f, 0f), true);
+        EngineLoop.Send(from, "OnMouseDown", false);
+        for (int i = 0; i <= 5; i++)
+        {
+            EngineLoop.SetMouse(start + move * (i / 5f), true);
+            EngineLoop.Step(FRAME_TIME);
+        }
+        EngineLoop.SetMouse(start + move, false);
+        EngineLoop.Send(from, "OnMouseUp", false);
         EngineLoop.Step(FRAME_TIME);
     }
 
