@@ -373,6 +373,13 @@ public class Starter : MonoBehaviour
         ButtonScript btn_boss = go_boss.AddComponent<ButtonScript>();
         btn_boss.action_click += boss.startBossBattle;
         btn_boss.onDownUIItem += boss.showWhyCantStartBattle;
+        // The entrance explains a press only while it cannot start: no heroes, the day's prizes got
+        // or the prize delay running; checked as the place shows and as the boss data comes.
+        Action set_boss_interactive = () => btn_boss.setInteractive(!MissionModel.brigadeNoUnits()
+            && !GlobalCache.p_viewer.bosses.gotMaxBossesPrizeToday() && !GlobalCache.p_viewer.bosses.isPrizeGotDelay());
+        ClientEventManagerBosses.onBossesInfo += set_boss_interactive;
+        SkyViewEventManager.onMainMenuCaptionsEnable += is_main_menu => set_boss_interactive();
+        set_boss_interactive();
         addChild(main_map, "Map1").gameObject.AddComponent<ButtonScript>().action_click += () =>
         {
             Managers.scnManager().setViewScene(SceneLocationId.LOC_MISSIONS, SceneLocationId.LOC_MAINMAP);

@@ -59,6 +59,8 @@ public partial class ClientConnection
         handlers[(int)CommandFromClient.BOSSES_PRIZE_REQUEST] = b =>
         {
             battles.boss_prizes_today++;
+            var prize = battles.boss_prizes.Find(p => p.wins == battles.bosses_won);
+            if (prize != null) { Program.state.viewer.crystals += prize.crystals; Program.state.viewer.gold += prize.gold; sendMoney(); }
             sendBossesInfo(MyTime.curTime + 36000);
         };
         handlers[(int)CommandFromClient.SET_CRUSADE_BRIGADE] = b =>
