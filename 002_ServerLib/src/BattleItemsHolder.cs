@@ -20,7 +20,9 @@ public class BattleItemsHolder
     public void decCooldowns() { for (int i = 0; i < cooldowns.Count; i++) if (cooldowns[i] > 0) cooldowns[i]--; }
 
     /// <summary>
-    /// The inventory's slots are not read by the battle; none counts as free.
+    /// The hero's opened inventory slots and the most it can open (UNIT_ITEMS); the battle reads none.
     /// </summary>
-    public bool hasFreeSlots { get { return false; } }
+    public byte slots_count;
+    public byte max_slots_count;
+    public bool hasFreeSlots { get { return items.Count < slots_count; } }
 }

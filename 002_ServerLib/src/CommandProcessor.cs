@@ -241,6 +241,15 @@ public static class CommandProcessor
                 UnitsModel.energy_restore_seconds = bytes.ReadInt32();
                 for (int i = bytes.ReadByte(); i > 0; i--) { UnitHero unit = GlobalCache.p_viewer.getUnit(bytes.ReadInt32()); unit.energy = bytes.ReadByte(); }
                 break;
+            case CommandFromServer.UNIT_ITEMS:
+            {
+                // the unit, its opened and most slots, then its items
+                BattleItemsHolder holder = GlobalCache.p_viewer.getUnit(bytes.ReadInt32()).items_holder;
+                holder.slots_count = bytes.ReadByte();
+                holder.max_slots_count = bytes.ReadByte();
+                holder.fromBytes(bytes);
+                break;
+            }
             case CommandFromServer.PERSON_TICKETS_INFO:
                 GlobalCache.p_viewer.person_tickets_info.fromBytes(bytes);
                 raise(ClientEventManagerMain.onPersonTicketsInfo);

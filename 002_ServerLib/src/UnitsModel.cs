@@ -164,7 +164,7 @@ public static class UnitsModel
     public static bool hasBrigadeUnitsEnergy() { return GlobalCache.p_viewer.allBrigadeUnits().TrueForAll(u => u.energy >= MISSION_BATTLE_ENERGY); }
     public static float secondsToRestoreMissionBattleEnergy() { return energy_restore_seconds; }
     /// <summary>
-    /// The inventory is not part of the battles: no slot is bought here.
+    /// A slot can be bought while fewer than the most are opened (UNIT_ITEMS).
     /// </summary>
-    public static bool canBuyInventorySlot(UnitHero unit) { return false; }
+    public static bool canBuyInventorySlot(UnitHero unit) { return unit.items_holder.slots_count < unit.items_holder.max_slots_count; }
 }

@@ -96,6 +96,14 @@ public partial class ClientConnection
         foreach (var e in battles.energy) { data.writeInt(int.Parse(e.Key)); data.writeByte(e.Value); }
         send((ushort)CommandFromServer.UNIT_ENERGY, data);
         sendTickets();
+        foreach (var u in battles.unit_items)
+        {
+            data = new ByteArray();
+            data.writeInt(int.Parse(u.Key)); data.writeByte(u.Value.slots); data.writeByte(u.Value.max_slots);
+            data.writeByte((byte)u.Value.items.Count);
+            foreach (var id in u.Value.items) data.writeShort(id);
+            send((ushort)CommandFromServer.UNIT_ITEMS, data);
+        }
         data = new ByteArray();
         data.writeByte((byte)battles.boss_prizes.Count);
         foreach (var p in battles.boss_prizes) { data.writeByte(p.wins); data.writeInt(p.crystals); data.writeInt(p.gold); }
@@ -160,10 +168,27 @@ public partial class ClientConnection
         b.units.AddRange(brigade);
         foreach (var e in mission.enemies) b.units.Add(enemy(e));
         lock (battle_sync) { b.id = ++last_battle_id; last_battle = b; }
+        if (type == BattleType.MISSION_BATTLE) sendEnergySpent(brigade);
         var data = new ByteArray();
         data.writeByte((byte)type); data.writeInt(b.id); data.writeByte(mission.map); data.writeByte(mission.mission);
         data.writeString(Program.public_host); data.writeUnsignedShort((ushort)battle_port);
         send((ushort)CommandFromServer.BATTLE_BASE_INFO, data);
+    }
+
+    // A mission battle takes one energy of each hero of the brigade.
+    void sendEnergySpent(List<UnitState> brigade)
+    {
+        var data = new ByteArray();
+        data.writeInt(battles.energy_restore_seconds);
+        data.writeByte((byte)brigade.Count);
+        foreach (var u in brigade)
+        {
+            byte energy;
+            battles.energy.TryGetValue(u.id.ToString(), out energy);
+            battles.energy[u.id.ToString()] = energy = (byte)Math.Max(0, energy - 1);
+            data.writeInt(u.id); data.writeByte(energy);
+        }
+        send((ushort)CommandFromServer.UNIT_ENERGY, data);
     }
 
     // The viewer's team 1, then each unit (BattleUnit.fromBytes) and its first state.

@@ -228,6 +228,14 @@ public class BattlesState
     public byte crusades_today { get; set; }
     public List<short> crusade_brigade { get; set; } = new List<short>();
     public List<int> crusade_dead { get; set; } = new List<int>();
+    public Dictionary<string, UnitItemsState> unit_items { get; set; } = new Dictionary<string, UnitItemsState>();
+}
+
+public class UnitItemsState
+{
+    public byte slots { get; set; }
+    public byte max_slots { get; set; }
+    public List<short> items { get; set; } = new List<short>();
 }
 
 // Shop (issue 11): the viewer's VIP, the bank's products, what is bought, the sales' and
