@@ -36,9 +36,20 @@ namespace Tests
             string dlg = "Dlg/DlgPrepareBattle 1/";
             Assert.Equal("Mission 1-1", text(dlg + "txt_title"));
             Assert.StartsWith("Stars: ", text(dlg + "ContentDlg/MissionStars/TextStars"));
-            Assert.Equal("Energy 5", text(dlg + "ContentDlg/ContentTeams/ContentTeam0/Ava0/TextEnergy"));
+            UnitHero unit = GlobalCache.p_viewer.getUnit(11);
+            Assert.Equal("Energy " + unit.energy, text(dlg + "ContentDlg/ContentTeams/ContentTeam0/Ava0/TextEnergy"));
             Assert.Equal("219", text(dlg + "ContentDlg/ContentTeams/ContentTeam0/PowerTeam/TextValue"));
+            Assert.Equal("Your heroes have free item slots", text("Dlg/TooltipInfo 1/Content/Text"));
             Assert.True(find(dlg + "btn_ok").GetComponent<ButtonScript>().IsInteractive);
+            back();
+            // without energy the battle button tells why
+            byte energy = unit.energy;
+            unit.energy = 0;
+            toMissions();
+            find("Missions/Mission1_1").GetComponent<MissionScript>().onColliderClick();
+            frames(() => find("Dlg/DlgPrepareBattle 1") != null);
+            Assert.Contains("Your heroes have no energy left", log(() => tap(dlg + "btn_ok")));
+            unit.energy = energy;
             back();
         }
 
@@ -83,6 +94,160 @@ namespace Tests
             Assert.Equal(new[] { "Raid 1", "Raid 2" }, titles.OrderBy(t => t));
             back();
             GlobalCache.p_viewer.vip_info.vip_level = vip_level;
+        }
+
+        [Fact]
+        public void RaidCountIsCappedByTicketsAndTwentyAndChangedOnlyWithVip()
+        {
+            var tickets = GlobalCache.p_viewer.person_tickets_info.tickets;
+            int had = tickets[TicketId.RAID];
+            byte vip_level = GlobalCache.p_viewer.vip_info.vip_level;
+            string count = "Dlg/DlgPrepareRaidBattle 1/ContentDlg/CountContent/";
+            try
+            {
+                GlobalCache.p_viewer.vip_info.vip_level = 2;
+                tickets[TicketId.RAID] = 35;
+                toMissions();
+                tap("Missions/Mission1_1/Raid");
+                frames(() => find("Dlg/DlgPrepareRaidBattle 1") != null);
+                tap(count + "BtnDoRaids2");
+                Assert.Equal("20", text(count + "CountSelector/TextRaidsCount"));
+                tickets[TicketId.RAID] = 8;
+                ClientEventManagerMain.onPersonTicketsInfo();
+                Assert.Equal("08", text(count + "CountSelector/TextRaidsCount"));
+                // without VIP 2 one raid, without a ticket none: each says so
+                GlobalCache.p_viewer.vip_info.vip_level = 0;
+                tickets[TicketId.RAID] = 0;
+                ClientEventManagerMain.onPersonTicketsInfo();
+                Assert.Equal("01", text(count + "CountSelector/TextRaidsCount"));
+                Assert.Contains("Not enough raid tickets", log(() => tap("Dlg/DlgPrepareRaidBattle 1/btn_ok")));
+                tap(count + "CountSelector/BtnAddRaidsCount");
+                frames(() => find("Dlg/DlgNeedMoney 1") != null);
+                Assert.Equal("Several raids at once need VIP 2", text("Dlg/DlgNeedMoney 1/txt_subtitle"));
+            }
+            finally
+            {
+                tickets[TicketId.RAID] = had;
+                GlobalCache.p_viewer.vip_info.vip_level = vip_level;
+                back();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Bosses and the crusade (issue 10): the boss rules, battle and prize; the crusade's brigade,
+    /// its battle and its end.
+    /// </summary>
+    [Collection("game")]
+    public class BossCrusadeTests
+    {
+        const string CRUSADE = "Dlg/DlgChangeCrusadeBrigade 1/ContentDlg/";
+
+        public BossCrusadeTests(GameFixture game) { }
+
+        static void to(SceneLocationId location)
+        {
+            Managers.scnManager().setViewScene(location, SceneLocationId.LOC_MAINMENU);
+            EngineLoop.Step(1f / 30f);
+        }
+
+        // A finger pressed on one object, picked up sideways, and let go over the other.
+        static void drag(string from, string to)
+        {
+            GameObject go = find(from);
+            Vector3 start = new Vector3(30f, 0f, 0f), move = find(to).transform.position - go.transform.position;
+            EngineLoop.SetMouse(Vector3.zero, true);
+            EngineLoop.Send(go, "OnMouseDown", false);
+            for (int i = 0; i <= 5; i++) { EngineLoop.SetMouse(start + move * (i / 5f), true); EngineLoop.Step(1f / 30f); }
+            EngineLoop.SetMouse(start + move, false);
+            EngineLoop.Step(1f / 30f);
+        }
+
+        static void endBattle(string menu_btn)
+        {
+            frames(() => find("Battle/State/tmStateMain") != null && text("Battle/State/tmStateMain") == "Manual battle");
+            tap("Battle/BtnMenuBattle");
+            tap("Dlg/DlgBattleMenu 1/" + menu_btn);
+        }
+
+        static void back()
+        {
+            Managers.dlgManager().CloseAllDlg();
+            to(SceneLocationId.LOC_MAINMENU);
+            frames(() => find("Dlg/TooltipInfo 1") == null);
+        }
+
+        [Fact]
+        public void BossBattleEndsWithThePrizeThatIsGot()
+        {
+            to(SceneLocationId.LOC_MAINMAP);
+            tap("MainMap/BossRules");
+            frames(() => find("Dlg/DlgBossRules 1") != null);
+            Assert.StartsWith("Prizes for boss wins:\n3 wins: 10 crystals and 500 gold", text("Dlg/DlgBossRules 1/txt_subtitle"));
+            Managers.dlgManager().CloseAllDlg();
+            long crystals = GlobalCache.p_viewer.money.crystal_money;
+            tap("MainMap/Boss");
+            endBattle("btn_fast_battle");
+            frames(() => find("Dlg/DlgBossPrize 1") != null);
+            Assert.Equal("You have 3 wins. 10 crystals", text("Dlg/DlgBossPrize 1/ContentDlg/ContentWinsCount/TextWinsCount"));
+            tap("Dlg/DlgBossPrize 1/btn_ok");
+            frames(() => find("Dlg/DlgBossPrize 1") == null);
+            Assert.Equal(crystals + 10, GlobalCache.p_viewer.money.crystal_money);
+            // the next prize waits: the entrance says how long
+            Assert.Contains("Next boss fight in 59:", log(() => tap("MainMap/Boss")));
+            back();
+        }
+
+        [Fact]
+        public void CrusadeBrigadeMovesLivingHeroesSavesAndFights()
+        {
+            to(SceneLocationId.LOC_CRUSADE);
+            tap("Crusade/Brigade");
+            frames(() => find("Dlg/DlgChangeCrusadeBrigade 1") != null);
+            drag(CRUSADE + "TeamContent/Ava0", CRUSADE + "ReserveContent");
+            frames(() => Program.state.battles.crusade_brigade[0] == 0);
+            Assert.False(find("Dlg/DlgChangeCrusadeBrigade 1/btn_ok").GetComponent<ButtonScript>().IsInteractive);
+            Assert.Equal("HERO_WAR_MASTER ", text(CRUSADE + "ReserveContent/contentContainer/reserve_acb(Clone)/TextName"));
+            drag(CRUSADE + "ReserveContent/contentContainer/reserve_acb(Clone)", CRUSADE + "TeamContent/Ava0");
+            frames(() => Program.state.battles.crusade_brigade[0] == 1);
+            // the dead sniper stays in the reserve
+            Assert.Equal("HERO_SNIPER (dead)", text(CRUSADE + "ReserveContent/contentContainer/reserve_acb(Clone)/TextName"));
+            drag(CRUSADE + "ReserveContent/contentContainer/reserve_acb(Clone)", CRUSADE + "TeamContent/Ava3");
+            Assert.Null(find(CRUSADE + "TeamContent/Ava3/TextName"));
+            tap("Dlg/DlgChangeCrusadeBrigade 1/btn_ok");
+            endBattle("btn_fast_battle");
+            frames(() => find("Dlg/DlgVictoryCrusade 1") != null);
+            Assert.StartsWith("Crusade mission ", text("Dlg/DlgVictoryCrusade 1/ContentDlg/ContentPrize/TextMissionNumber"));
+            Assert.Equal("150", text("Dlg/DlgVictoryCrusade 1/ContentDlg/ContentMoney/TextValue"));
+            tap("Dlg/DlgVictoryCrusade 1/btn_ok");
+            frames(() => Managers.scnManager().cur_location == SceneLocationId.LOC_CRUSADE);
+            back();
+        }
+
+        [Fact]
+        public void CrusadeDefeatEndsTheCrusadeWithTheTimeToTheNext()
+        {
+            to(SceneLocationId.LOC_CRUSADE);
+            tap("Crusade/Brigade");
+            frames(() => find("Dlg/DlgChangeCrusadeBrigade 1") != null);
+            tap("Dlg/DlgChangeCrusadeBrigade 1/btn_ok");
+            endBattle("btn_ok");
+            try
+            {
+                frames(() => find("Dlg/DlgVictoryCrusade 1") != null);
+                Assert.Equal("Defeat", text("Dlg/DlgVictoryCrusade 1/txt_title"));
+                tap("Dlg/DlgVictoryCrusade 1/btn_ok");
+                frames(() => find("Dlg/DlgCrusadeEnd 1") != null);
+                Assert.Equal("All your heroes have fallen.", text("Dlg/DlgCrusadeEnd 1/txt_subtitle"));
+                Assert.StartsWith("Next crusade in ", text("Dlg/DlgCrusadeEnd 1/ContentDlg/TextTimer"));
+            }
+            finally
+            {
+                // the war master lives again for the other tests
+                Program.state.battles.crusade_dead.Remove(1);
+                GlobalCache.p_viewer.crusade.units_health.Remove(BarrackItemId.HERO_WAR_MASTER);
+                back();
+            }
         }
     }
 
