@@ -11,8 +11,11 @@ public class PointsBarUI : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// A bar that grows from cur to a later count (none when 0) shows where it ends.
+    /// </summary>
     public void setPointsBar(int cur, int need, int added, float time, float delay)
     {
-        tk_points.text = string.Format("{0}/{1}", cur, need);
+        tk_points.text = string.Format("{0}/{1}", added > 0 ? added : cur, need);
     }
 }
