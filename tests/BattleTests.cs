@@ -205,12 +205,19 @@ namespace Tests
             to(SceneLocationId.LOC_CRUSADE);
             tap("Crusade/Brigade");
             frames(() => find("Dlg/DlgChangeCrusadeBrigade 1") != null);
+            // each change is saved: the server's reply has come back before the next one
+            int replies = 0;
+            System.Action saved = () => replies++;
+            ClientEventManagerCrusade.onCrusadePlayerBrigade += saved;
             drag(CRUSADE + "TeamContent/Ava0", CRUSADE + "ReserveContent");
-            frames(() => Program.state.battles.crusade_brigade[0] == 0);
+            frames(() => replies == 1);
+            Assert.Equal(0, Program.state.battles.crusade_brigade[0]);
             Assert.False(find("Dlg/DlgChangeCrusadeBrigade 1/btn_ok").GetComponent<ButtonScript>().IsInteractive);
             Assert.Equal("HERO_WAR_MASTER ", text(CRUSADE + "ReserveContent/contentContainer/reserve_acb(Clone)/TextName"));
             drag(CRUSADE + "ReserveContent/contentContainer/reserve_acb(Clone)", CRUSADE + "TeamContent/Ava0");
-            frames(() => Program.state.battles.crusade_brigade[0] == 1);
+            frames(() => replies == 2);
+            ClientEventManagerCrusade.onCrusadePlayerBrigade -= saved;
+            Assert.Equal(1, Program.state.battles.crusade_brigade[0]);
             // the dead sniper stays in the reserve
             Assert.Equal("HERO_SNIPER (dead)", text(CRUSADE + "ReserveContent/contentContainer/reserve_acb(Clone)/TextName"));
             drag(CRUSADE + "ReserveContent/contentContainer/reserve_acb(Clone)", CRUSADE + "TeamContent/Ava3");

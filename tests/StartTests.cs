@@ -29,6 +29,10 @@ namespace Tests
                 first_server_id = started.first_server_id;
                 return;
             }
+            // frames() blocks a pool thread and the test host keeps another: two more for the sockets'
+            // callbacks, else a reply waits until the pool grows (half a second or more).
+            ThreadPool.GetMinThreads(out int workers, out int io);
+            ThreadPool.SetMinThreads(workers + 2, io);
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             port = ((IPEndPoint)listener.LocalEndpoint).Port;

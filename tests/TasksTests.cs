@@ -31,7 +31,7 @@ namespace Tests
             Managers.dlgManager().addDlgNewAwards(AwardsModel.doneAwards().FindAll(a => a.award_id == AwardId.AI_GOLD_SPENT));
             string awards = "Dlg/DlgNewAwards 1/ContentDlg/Awards";
             Assert.Equal("Done: tap for the awards", text(item(awards, "AI_GOLD_SPENT level 1") + "/Progress"));
-            string server_log = log(() => { tap("Dlg/DlgNewAwards 1/btn_ok"); frames(() => find("Dlg/DlgNewAwards 1") == null); });
+            string server_log = log(() => { tap("Dlg/DlgNewAwards 1/btn_ok"); frames(() => find("Dlg/DlgNewAwards 1") == null && GlobalCache.p_viewer.awards_info.awardLevelGot(AwardId.AI_GOLD_SPENT) == 1); });
             Assert.Contains("recv GET_AWARDS (14) 3 bytes: 01 02 01", server_log);
             Assert.Equal(1, GlobalCache.p_viewer.awards_info.awardLevelGot(AwardId.AI_GOLD_SPENT));
             Assert.Equal(crystals + 3, GlobalCache.p_viewer.money.crystals);
