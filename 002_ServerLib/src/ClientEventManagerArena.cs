@@ -5,9 +5,7 @@ using System;
 /// </summary>
 public static class ClientEventManagerArena
 {
-    public static Action onArenaOfflineFreeInfo;
     public static Action onArenaOfflineReflectedAttacks;
     public static Action onArenaOfflineWonYouCount;
-    public static Action onPlaceInTop;
     public static Action onArena1x1_Counts;
 }

@@ -16,7 +16,7 @@ public static class ClientEventManagerMain
     public static Action onBonusPointsReceived;
     public static Action<string, ushort> onPlayerName;
 
-    // Hero screen (issue 9); issue 8's money event stands here until that is merged.
+    // Hero screen (issue 9): the viewer's money.
     public static Action<MoneyInfo> onViewerMoney = delegate { };
 
     // Battles (issue 10)

@@ -70,11 +70,9 @@ public static class CommandProcessor
                 break;
             case CommandFromServer.THE_PLACE_IN_TOP:
                 GlobalCache.p_viewer.arena_offline_info.place_in_top.fromBytes(bytes);
-                raise(ClientEventManagerArena.onPlaceInTop);
                 break;
             case CommandFromServer.ARENA_OFFLINE_FREE_INFO:
                 GlobalCache.p_viewer.arena_offline_info.free_info.fromBytes(bytes);
-                raise(ClientEventManagerArena.onArenaOfflineFreeInfo);
                 break;
             case CommandFromServer.ARENA_OFFLINE_REFLECTED_ATTACKS:
                 GlobalCache.p_viewer.arena_offline_info.won_you_list.parseReflectedAttacks(bytes);
@@ -150,7 +148,7 @@ public static class CommandProcessor
                 ChatModel.onChatServerInfo(bytes.ReadString(), bytes.ReadUInt16());
                 break;
             // Hero screen (issue 9): the catalogue, the viewer's units, runes, souls, skill points,
-            // money (until issue 8's is merged) and tutorial step, and the replies to its requests.
+            // money and tutorial step, and the replies to its requests.
             case CommandFromServer.ALL_STATIC_DATA:
                 GlobalCache.staticDataFromBytes(bytes);
                 break;

@@ -22,7 +22,7 @@ public class HumanPerson
     }
 
     // Hero screen (issue 9): units (USER_UNITS), runes (USER_RUNES), souls (ALL_SOULS), skill points
-    // (SKILL_POINTS_INFO), VIP; money (THE_MONEY) stands here until issue 8's is merged.
+    // (SKILL_POINTS_INFO), VIP; money (THE_MONEY).
     public List<UnitHero> units = new List<UnitHero>();
     public Dictionary<RuneItemId, int> runes = new Dictionary<RuneItemId, int>();
     public Dictionary<BarrackItemId, short> souls = new Dictionary<BarrackItemId, short>();

@@ -54,7 +54,7 @@ public partial class ClientConnection
         sendSlots(v.works.slots);
 
         bytes = new ByteArray();
-        bytes.writeByte(0);
+        bytes.writeByte(v.calendar_awards_got);
         bytes.writeBool(v.calendar_award_available);
         send((ushort)CommandFromServer.PRIZE_CALENDAR_UPDATED, bytes);
         bytes = new ByteArray();
@@ -66,8 +66,8 @@ public partial class ClientConnection
         }
         send((ushort)CommandFromServer.TOP_PRIZE_ALL_PRIZE_INFO, bytes);
         bytes = new ByteArray();
-        bytes.writeInt(0);
-        bytes.writeInt(0);
+        bytes.writeInt(v.subscription_crystal_bonus);
+        bytes.writeInt(v.subscription_raid_tickets_bonus);
         bytes.writeShort(v.subscription_bonus_days);
         send((ushort)CommandFromServer.SUBSCRIPTIONS_BONUSES_INFO, bytes);
     }

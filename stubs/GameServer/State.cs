@@ -36,8 +36,11 @@ public class ViewerState
     public List<int> stones { get; set; } = new List<int>();
     public ArenaState arena { get; set; } = new ArenaState();
     public WorksState works { get; set; } = new WorksState();
+    public byte calendar_awards_got { get; set; }
     public bool calendar_award_available { get; set; }
     public List<PrizeForTopState> prizes_for_top { get; set; } = new List<PrizeForTopState>();
+    public int subscription_crystal_bonus { get; set; }
+    public int subscription_raid_tickets_bonus { get; set; }
     public short subscription_bonus_days { get; set; }
     public List<List<int>> daily_quests { get; set; } = new List<List<int>>();
     public bool daily_quest_prize { get; set; }
