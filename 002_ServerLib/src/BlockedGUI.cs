@@ -6,7 +6,6 @@ using UnityEngine;
 public class BlockedGUI : SingletonMonoBehaviour<BlockedGUI>
 {
     public bool isBlockedLoading { get; private set; }
-    public bool isBlockedClient { get; private set; }
 
     public void blockLoading(string title)
     {
@@ -15,6 +14,6 @@ public class BlockedGUI : SingletonMonoBehaviour<BlockedGUI>
     }
 
     public void unblockLoading() { isBlockedLoading = false; }
-    public void blockClient() { isBlockedClient = true; }
-    public void unblockClient() { isBlockedClient = false; }
+    public void blockClient() { }
+    public void unblockClient() { }
 }

@@ -4,7 +4,6 @@
 /// </summary>
 public enum LimitedOfferId : ushort
 {
-    LOI_DEFAULT = 0,
     LOI_1 = 4001,
     LOI_2 = 4002,
     LOI_3 = 4003

@@ -24,16 +24,11 @@ public partial class ClientConnection
 
     static ulong minutesFromStart(int minutes) { return shop_start + (ulong)minutes * DECISECONDS_PER_MINUTE; }
 
-    static ulong toCurTime(DateTime time)
-    {
-        return (ulong)((time.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).Ticks / (TimeSpan.TicksPerSecond / 10));
-    }
-
     // The nearest of the three reset hours.
     static ulong nextGoldReset()
     {
         return new[] { ChestPrizeConsts.GOLD_CHEST_PRIZE_RESET_TIME_1, ChestPrizeConsts.GOLD_CHEST_PRIZE_RESET_TIME_2, ChestPrizeConsts.GOLD_CHEST_PRIZE_RESET_TIME_3 }
-            .Select(h => toCurTime(MyTime.timeOfNext_HourOfDay(h))).Min();
+            .Select(h => MyTime.curTime + (ulong)(MyTime.timeToNext_DateTime(MyTime.timeOfNext_HourOfDay(h)).Ticks / (TimeSpan.TicksPerSecond / 10))).Min();
     }
 
     partial void addShopHandlers()

@@ -5,11 +5,11 @@ using System.Collections.Generic;
 
 public partial class ClientConnection
 {
-    // The awards of each of the six holders, by their 5-bit slot (0: a slot no award uses).
-    static readonly int[][] award_slots =
+    // The awards of each of the six holders (SixAwardsHolder packs their levels).
+    static readonly int[][] award_holders =
     {
-        new[] { 1, 2, 3, 4 }, new[] { 7, 8, 0, 10, 11, 12 }, new[] { 13, 14, 15, 16, 17, 18 },
-        new[] { 19, 20, 21, 22, 23 }, new[] { 25, 26, 0, 28, 29 }, new[] { 31, 32, 33, 34 },
+        new[] { 1, 2, 3, 4 }, new[] { 7, 8, 10, 11, 12 }, new[] { 13, 14, 15, 16, 17, 18 },
+        new[] { 19, 20, 21, 22, 23 }, new[] { 25, 26, 28, 29 }, new[] { 31, 32, 33, 34 },
     };
     // The Int32 task values in the order of USER_AWARDS, after the spent money and the days.
     static readonly int[] value_order = { 7, 8, 10, 11, 13, 14, 15, 16, 17, 18, 19, 20, 21, 22, 23, 25, 26, 28, 29, 31, 32, 33, 34 };
@@ -38,13 +38,12 @@ public partial class ClientConnection
         data.writeInt(taskValue(1)); data.writeInt(taskValue(2));
         data.writeShort((short)taskValue(3)); data.writeShort((short)taskValue(4));
         foreach (int id in value_order) data.writeInt(taskValue(id));
-        foreach (int[] slots in award_slots)
-            for (int done_or_got = 0; done_or_got < 2; done_or_got++)
-            {
-                uint word = 0;
-                for (int s = 0; s < slots.Length; s++) word |= (uint)awardLevels(slots[s])[done_or_got] << (s * 5);
-                data.writeUnsignedInt(word);
-            }
+        foreach (int[] ids in award_holders)
+        {
+            var h = new SixAwardsHolder();
+            foreach (int id in ids) { h.setTaskDone((AwardId)id, awardLevels(id)[0]); h.setAwardsGot((AwardId)id, awardLevels(id)[1]); }
+            data.writeUnsignedInt(h.data); data.writeUnsignedInt(h.got_data);
+        }
         send((ushort)CommandFromServer.USER_AWARDS, data);
     }
 
