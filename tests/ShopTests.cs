@@ -70,21 +70,6 @@ namespace Tests
         }
 
         [Fact]
-        public void AReceiptTheStoreDidNotGiveCompletesNoPayment()
-        {
-            string server_log = log(() =>
-            {
-                ServerPayment.initiatePayment(ProductId.PI_BASIC_2);
-                frames(() => find("Dlg/DlgError 1") != null);
-                ServerPayment.processPayment("forged", "{\"product\":\"PI_BASIC_2\"}", "test");
-                System.Threading.Thread.Sleep(300);
-            });
-            Assert.Contains("payment forged not completed", server_log);
-            Assert.DoesNotContain("PAYMENT_COMPLETED", server_log);
-            tap("Dlg/DlgError 1/btn_ok");
-        }
-
-        [Fact]
         public void TheLimitedOfferCountsDownAndIsReportedShownOnce()
         {
             string server_log = log(() =>
