@@ -5,10 +5,8 @@ using UnityEngine;
 /// </summary>
 public class BrigadeAnimController : MonoBehaviour
 {
-    private bool is_dead;
-
     public bool animationInProcess() { return false; }
-    public bool isDeathInProcess() { return is_dead; }
+    public bool isDeathInProcess() { return false; }
     public void playDeathAnimation() { Dbg.logFormat("BrigadeAnimController.playDeathAnimation()   {0}", name); }
     public void playRandomAnimation() { Dbg.logFormat("BrigadeAnimController.playRandomAnimation()   {0}", name); }
     public void playReceiveDamageAnimation() { Dbg.logFormat("BrigadeAnimController.playReceiveDamageAnimation()   {0}", name); }

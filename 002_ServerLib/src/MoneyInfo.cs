@@ -1,5 +1,5 @@
 /// <summary>
-/// The viewer's gold and crystals (THE_MONEY). Stands for issue 8's money until that is merged.
+/// The viewer's gold and crystals (THE_MONEY).
 /// </summary>
 public class MoneyInfo
 {

@@ -5,16 +5,11 @@ using UnityEngine;
 /// </summary>
 public class ParticleUIBase : MonoBehaviour
 {
-    public void spawnParticle(ParticleUIIds particle_id, string sorting_layer_name, int sorting_order)
-    {
-        Dbg.logFormat("ParticleUIBase.spawnParticle( {0}, {1}, {2} )   {3}", particle_id, sorting_layer_name, sorting_order, gameObject.name);
-    }
-
     public void despawnParticle()
     {
     }
 
-    // Hero screen (issue 9): an effect that plays for life_time seconds (0: until despawned).
+    // An effect that plays for life_time seconds (0: until despawned).
     public void spawnParticle(ParticleUIIds particle_id, string sorting_layer_name, float life_time = 0f)
     {
         Dbg.logFormat("ParticleUIBase.spawnParticle( {0}, {1}, life_time {2} )   {3}", particle_id, sorting_layer_name, life_time, gameObject.name);

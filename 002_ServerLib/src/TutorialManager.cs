@@ -10,12 +10,11 @@ public class TutorialManager : SingletonMonoBehaviour<TutorialManager>
     public bool playTutorial { get { return tutorial_task != TutorialTaskId.TASK_NONE; } }
 
     /// <summary>
-    /// The step is done: the panel blocks the screen until the server names the next step.
+    /// The step is done: the server is told, and names the next step.
     /// </summary>
     public void blockTutorialPanel()
     {
         Dbg.logFormat("TutorialManager.blockTutorialPanel()   task {0} done", tutorial_task);
-        Managers.tutorialPanel().mode = TutorialPanelMode.Blocked;
         ByteArray bytes = new ByteArray();
         bytes.writeByte((byte)tutorial_task);
         Send.call(CommandFromClient.CHANGE_TUTORIAL_TASK, bytes);

@@ -9,12 +9,10 @@ public class TutorialPanel : SingletonMonoBehaviour<TutorialPanel>
 {
     public static readonly Vector2 SIZE_SQUARE_100 = new Vector2(100f, 100f);
 
-    public TutorialPanelMode mode = TutorialPanelMode.Unblocked;
     private readonly List<KeyValuePair<FingerId, GameObject>> fingers = new List<KeyValuePair<FingerId, GameObject>>();
 
     public void addHelperFinger(FingerId finger_id, Transform target)
     {
-        mode = TutorialPanelMode.TapHelper;
         GameObject go_finger = new GameObject("Finger");
         go_finger.transform.SetParent(transform, false);
         string path = target.name;

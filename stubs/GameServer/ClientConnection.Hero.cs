@@ -85,7 +85,7 @@ public partial class ClientConnection
         var total = new ItemAllStats();
         double coef = 1 + u.color / 10.0;
         for (int i = 0; i < 7; i++) total.setStat((StatsType)i, (int)((h.stats[i] + h.level_stats[i] * (u.level - 1)) * coef) + u.souls[i]);
-        var set = hero.rune_sets.Find(rs => rs.id == h.rune_sets[Math.Min((int)u.color, 9)]);
+        var set = runeSet(u);
         for (int idx = 0; idx < set.runes.Count; idx++)
         {
             if ((u.runes >> idx & 1) == 0) continue;
@@ -96,6 +96,9 @@ public partial class ClientConnection
         total.crit_info.crit_possibility = h.crit[1];
         return total;
     }
+
+    // The set of runes for the unit's next colour level.
+    RuneSetState runeSet(UnitState u) { return hero.rune_sets.Find(rs => rs.id == hero.heroes.Find(x => x.id == u.hero).rune_sets[Math.Min((int)u.color, 9)]); }
 
     static ulong power(ItemAllStats total)
     {
@@ -111,13 +114,12 @@ public partial class ClientConnection
         data.writeShort(u.level); data.writeByte(u.color); data.writeByte(u.runes);
         var total = totalStats(u);
         data.writeUnsignedLong(power(total));
-        int[][] blocks = { new[] { 0, 6 }, new[] { 7, 12 }, new[] { 13, 17 }, new[] { 19, 18 } };
-        foreach (var b in blocks)
+        foreach (var b in new[] { new[] { 0, 6 }, new[] { 7, 12 }, new[] { 13, 17 } })
         {
-            int n = Math.Abs(b[1] - b[0]) + 1;
-            data.writeByte((byte)n);
-            for (int i = 0; i < n; i++) { data.writeByte((byte)i); data.writeUnsignedShort((ushort)total.getStat((StatsType)(b[0] + (b[1] >= b[0] ? i : -i)))); }
+            data.writeByte((byte)(b[1] - b[0] + 1));
+            for (int i = b[0]; i <= b[1]; i++) { data.writeByte((byte)(i - b[0])); data.writeUnsignedShort((ushort)total.getStat((StatsType)i)); }
         }
+        data.writeByte(2); data.writeByte(0); data.writeUnsignedShort(total.crit_info.crit_size); data.writeByte(1); data.writeUnsignedShort(total.crit_info.crit_possibility);
         data.writeByte(7);
         for (int i = 0; i < 7; i++) { data.writeByte((byte)i); data.writeUnsignedShort((ushort)u.souls[i]); }
         data.writeByte((byte)u.skills.Count);
@@ -192,7 +194,7 @@ public partial class ClientConnection
     {
         var reader = new MyBinaryReader(body);
         var u = findUnit(reader);
-        var set = hero.rune_sets.Find(rs => rs.id == hero.heroes.Find(x => x.id == u.hero).rune_sets[Math.Min((int)u.color, 9)]);
+        var set = runeSet(u);
         var inserted = new List<byte>();
         for (int n = reader.ReadByte(); n > 0; n--)
         {
@@ -217,7 +219,7 @@ public partial class ClientConnection
     void onColorLevelUp(byte[] body)
     {
         var u = findUnit(new MyBinaryReader(body));
-        var set = hero.rune_sets.Find(rs => rs.id == hero.heroes.Find(x => x.id == u.hero).rune_sets[Math.Min((int)u.color, 9)]);
+        var set = runeSet(u);
         if (u.runes != (1 << set.runes.Count) - 1) return;
         u.color++;
         u.runes = 0;
