@@ -32,7 +32,7 @@ public class HumanPerson
 
     public List<UnitHero> allBrigadeUnits() { return units.FindAll(u => u.inBrigade); }
     public UnitHero getUnit(int unit_user_id) { return units.Find(u => u.unit_user_id == unit_user_id); }
-    public bool hasRunes(RuneItemId rune_item_id, int count) { int have; runes.TryGetValue(rune_item_id, out have); return have >= count; }
+    public bool hasRunes(RuneItemId rune_item_id, int count) { return getRunesCnt(rune_item_id) >= count; }
     public short soulsCount(BarrackItemId barrack_item_id) { short have; souls.TryGetValue(barrack_item_id, out have); return have; }
 
     // Battles (issue 10): missions (ALL_VIEWER_MISSIONS), tickets, bosses and crusade.
