@@ -65,9 +65,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>, IState
     /// </summary>
     public void onUnitClick(byte unit_idx)
     {
-        BattleProcessor processor = CurState.cur_battle_processor;
-        if (processor != null && unit_idx < processor.units_order.Count)
-            onDown(processor.units_order[unit_idx], Managers.battlePanel().skills.selected_skill);
+        onDown(CurState.cur_battle_processor.units_order[unit_idx], Managers.battlePanel().skills.selected_skill);
     }
 
     public bool onDown(BattleUnit unit, BattleSkillBase battle_skill)
@@ -104,7 +102,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>, IState
 
     void onBattleMainResult()
     {
-        if (CurState.cur_battle_processor == null || CurState.cur_battle_base == null)
+        if (CurState.cur_battle_processor == null)
             return;
         switch (CurState.cur_battle_base.battle_type)
         {
@@ -133,7 +131,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>, IState
     {
         if (CurState.cur_battle_processor == null)
             return;
-        bool was_crusade = CurState.cur_battle_base != null && CurState.cur_battle_base.battle_type == BattleType.CRUSADE_BATTLE;
+        bool was_crusade = CurState.cur_battle_base.battle_type == BattleType.CRUSADE_BATTLE;
         CurState.cur_battle_processor = null;
         Time.timeScale = 1f;
         Managers.scnManager().setViewScene(back_location, SceneLocationId.LOC_MAINMENU);

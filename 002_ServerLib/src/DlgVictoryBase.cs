@@ -11,8 +11,6 @@ public class DlgVictoryBase : DlgBase
     protected const float DELAY_TIME = 0.2f;
 
     protected tk2dTextMesh tm_result;
-    protected tk2dTextMesh tm_gold;
-    protected tk2dTextMesh tm_exp;
     protected GameObject go_btns_cont;
     protected int crystal_count;
     bool is_win;
@@ -20,8 +18,6 @@ public class DlgVictoryBase : DlgBase
     protected override void Awake()
     {
         tm_result = transform.Find("ContentDlg/TextResult").GetComponent<tk2dTextMesh>();
-        tm_gold = transform.Find("ContentDlg/ContentMoney/TextValue").GetComponent<tk2dTextMesh>();
-        tm_exp = transform.Find("ContentDlg/ContentExp/TextValue").GetComponent<tk2dTextMesh>();
         go_btns_cont = transform.Find("ContentDlg/Buttons").gameObject;
         btn_ok.action_click += closeDlg;
         base.Awake();
@@ -33,10 +29,10 @@ public class DlgVictoryBase : DlgBase
     public void setBattleResult(BattleResult b_result, PersonResult person_result)
     {
         is_win = BattleModel.isInViewerTeam(b_result.team_won);
-        tm_gold.text = person_result.received_gold.ToString();
-        tm_exp.text = person_result.received_exp.ToString();
+        transform.Find("ContentDlg/ContentMoney/TextValue").GetComponent<tk2dTextMesh>().text = person_result.received_gold.ToString();
+        transform.Find("ContentDlg/ContentExp/TextValue").GetComponent<tk2dTextMesh>().text = person_result.received_exp.ToString();
         crystal_count = 0;
-        if (is_win && CurState.cur_battle_base != null)
+        if (is_win)
             foreach (TaskAwardBase award in CurState.cur_battle_base.battle_awards.mission_awards)
                 if (award.task_award_type == TaskAwardType.TAT_CRYSTAL) crystal_count += award.count;
         onChangeLanguage();

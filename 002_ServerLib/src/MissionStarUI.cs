@@ -5,12 +5,9 @@ using UnityEngine;
 /// </summary>
 public class MissionStarUI : MonoBehaviour
 {
-    tk2dTextMesh tm_stars;
-
     public void setStars(byte stars, bool immediately)
     {
-        if (tm_stars == null) tm_stars = transform.Find("TextStars").GetComponent<tk2dTextMesh>();
-        tm_stars.text = string.Format(DialogsS.MISSION_STARS, stars);
+        transform.Find("TextStars").GetComponent<tk2dTextMesh>().text = string.Format(DialogsS.MISSION_STARS, stars);
     }
 
     /// <summary>

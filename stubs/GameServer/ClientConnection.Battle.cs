@@ -29,6 +29,7 @@ public partial class ClientConnection
     static Battle last_battle;
     static int last_battle_id;
     static int battle_port;
+    static ulong boss_next_prize_time;
     bool is_battle;
     Battle battle;
 
@@ -61,7 +62,8 @@ public partial class ClientConnection
             battles.boss_prizes_today++;
             var prize = battles.boss_prizes.Find(p => p.wins == battles.bosses_won);
             if (prize != null) { Program.state.viewer.crystals += prize.crystals; Program.state.viewer.gold += prize.gold; sendMoney(); }
-            sendBossesInfo(MyTime.curTime + 36000);
+            boss_next_prize_time = MyTime.curTime + 36000;
+            sendBossesInfo();
         };
         handlers[(int)CommandFromClient.SET_CRUSADE_BRIGADE] = b =>
         {
@@ -76,8 +78,8 @@ public partial class ClientConnection
             send((ushort)BattleCommandFromServer.ALL_PLAYERS_READY, new byte[] { battle.cur });
             send((ushort)BattleCommandFromServer.BATTLE_ROUND_NUM, new byte[] { battle.round });
         };
-        handlers[(int)BattleCommandFromClient.BATTLE_MAKE_HIT] = b => sendHit(BattleCommandFromServer.BATTLE_STATE, b[0], null);
-        handlers[(int)BattleCommandFromClient.BATTLE_USE_SKILL] = b => sendHit(BattleCommandFromServer.BATTLE_SKILL_USED, b[0], BitConverter.ToInt16(b, 1));
+        handlers[(int)BattleCommandFromClient.BATTLE_MAKE_HIT] = b => sendHit(BattleCommandFromServer.BATTLE_STATE, b[0]);
+        handlers[(int)BattleCommandFromClient.BATTLE_USE_SKILL] = b => sendHit(BattleCommandFromServer.BATTLE_SKILL_USED, b[0]);
         handlers[(int)BattleCommandFromClient.SET_AUTOBATTLE] = b => send((ushort)BattleCommandFromServer.BATTLE_AUTOBATTLE_MODE, new byte[] { b[0] });
         handlers[(int)BattleCommandFromClient.BATTLE_SURRENDER] = b => endBattle(false);
         handlers[(int)BattleCommandFromClient.BATTLE_ESCAPE] = b => endBattle(false);
@@ -110,7 +112,7 @@ public partial class ClientConnection
         foreach (var p in battles.boss_prizes) { data.writeByte(p.wins); data.writeInt(p.crystals); data.writeInt(p.gold); }
         send((ushort)CommandFromServer.BOSSES_PRIZE, data);
         send((ushort)CommandFromServer.BOSSES_PRIZE_LIMIT, new byte[] { battles.boss_prizes_per_day });
-        sendBossesInfo(0);
+        sendBossesInfo();
         sendCrusade();
         send((ushort)CommandFromServer.CRUSADE_WON_COUNT, new byte[] { battles.crusade_won });
         send((ushort)CommandFromServer.CRUSADES_STARTED_TODAY, new byte[] { battles.crusades_today });
@@ -140,10 +142,10 @@ public partial class ClientConnection
         send((ushort)CommandFromServer.PERSON_TICKETS_INFO, data);
     }
 
-    void sendBossesInfo(ulong next_prize_time)
+    void sendBossesInfo()
     {
         var data = new ByteArray();
-        data.writeByte(battles.bosses_won); data.writeByte(battles.boss_prizes_today); data.writeUnsignedLong(next_prize_time);
+        data.writeByte(battles.bosses_won); data.writeByte(battles.boss_prizes_today); data.writeUnsignedLong(boss_next_prize_time);
         send((ushort)CommandFromServer.BOSSES_INFO, data);
     }
 
@@ -233,7 +235,7 @@ public partial class ClientConnection
 
     // The hit (or skill) as the next event: its index, the attacker, the target's state; then the viewer's
     // next hero hits, a new round after the last.
-    void sendHit(BattleCommandFromServer command, byte target, short? skill)
+    void sendHit(BattleCommandFromServer command, byte target)
     {
         var data = new ByteArray();
         data.writeUnsignedShort(battle.hit_idx++); data.writeByte(battle.cur);
@@ -251,7 +253,7 @@ public partial class ClientConnection
     void endBattle(bool won)
     {
         var data = new ByteArray();
-        foreach (var h in battle.hits) { data.writeInt(h); data.writeInt(0); data.writeInt(0); }
+        foreach (var h in battle.hits) { data.writeInt(h); data.writeInt(0); }
         send((ushort)BattleCommandFromServer.BATTLE_FINISHED, data);
         var m = battle.mission;
         if (battle.type == BattleType.MISSION_BATTLE && won)
@@ -262,7 +264,7 @@ public partial class ClientConnection
             writeMission(info, m);
             battle.main.send((ushort)CommandFromServer.ONE_MISSION_DONE_INFO, info);
         }
-        if (battle.type == BattleType.BOSS_BATTLE && won) { battles.bosses_won++; battle.main.sendBossesInfo(0); }
+        if (battle.type == BattleType.BOSS_BATTLE && won) { battles.bosses_won++; battle.main.sendBossesInfo(); }
         if (battle.type == BattleType.CRUSADE_BATTLE)
         {
             if (won) battle.main.send((ushort)CommandFromServer.CRUSADE_WON_COUNT, new byte[] { ++battles.crusade_won });
