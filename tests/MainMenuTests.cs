@@ -69,8 +69,9 @@ namespace Tests
         public void ArenaDataIsReadFromTheServer()
         {
             ArenaOfflineInfo arena = GlobalCache.p_viewer.arena_offline_info;
-            Assert.Equal(3, arena.free_info.freeChances());
-            Assert.False(arena.free_info.canFreeArenaOffline());
+            // read as sent (freeChances() would clear them once a period boundary has passed since the start)
+            Assert.Equal(2, arena.free_info.arena_offline_free_cnt);
+            Assert.NotEqual(0UL, arena.free_info.arena_offline_free_time);
             Assert.Equal(57, arena.place_in_top.place_in_arena_offline);
             Assert.Equal(2, arena.won_you_list.wyo_cnt);
             Assert.Equal(1, arena.won_you_list.reflectedAttackReward);
@@ -123,9 +124,12 @@ namespace Tests
         [Fact]
         public void FreeArenaBattlesComeBackInTheNextPeriodOrAfterADay()
         {
-            var info = new ArenaOfflineFreeInfo { arena_offline_free_cnt = 5, arena_offline_free_time = MyTime.curTime - 100 };
+            // the last free battle up to 10 s ago, within this period
+            DateTime period_start = MyTime.Now.Date.AddHours(MyTime.Now.Hour / 6 * 6);
+            int seconds = (int)Math.Min(10, (MyTime.Now - period_start).TotalSeconds);
+            var info = new ArenaOfflineFreeInfo { arena_offline_free_cnt = 5, arena_offline_free_time = MyTime.curTime - (ulong)seconds * 10 };
             Assert.True(info.noFreeChances());
-            Assert.InRange(info.secondsToFreeArenaOffline(), 289f, 291f);
+            Assert.InRange(info.secondsToFreeArenaOffline(), 299f - seconds, 301f - seconds);
             Assert.Contains(info.nextFreeHourTime(), new byte[] { 6, 12, 18 });
             // the last free battle in the period before this one: 05:00 today, or 23:00 yesterday before 06:00
             DateTime now = MyTime.Now;

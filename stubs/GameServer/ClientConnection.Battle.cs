@@ -1,6 +1,6 @@
 // Stand-in for the game's server, battles (issue 10): the viewer's missions, energy, tickets, VIP, bosses
 // and crusade; a battle's start (BATTLE_BASE_INFO names the battle server), raids, the boss prize and the
-// crusade brigade. Its battle server (ClientConnection with is_battle) starts the battle the main server
+// crusade brigade. Its battle server (a ClientConnection on its own port) starts the battle the main server
 // named, sends back each hit and skill as the battle's next event, and ends the battle on surrender, escape
 // (lost) or fast battle (won), with the result sent on the main connection.
 using System;
@@ -30,7 +30,6 @@ public partial class ClientConnection
     static int last_battle_id;
     static int battle_port;
     static ulong boss_next_prize_time;
-    bool is_battle;
     Battle battle;
 
     public static void startBattleServer(int port)
@@ -43,7 +42,7 @@ public partial class ClientConnection
         {
             for (int next_id = 1; ; next_id++)
             {
-                var conn = new ClientConnection(next_id, listener.AcceptSocket()) { is_battle = true };
+                var conn = new ClientConnection(next_id, listener.AcceptSocket());
                 new Thread(conn.run) { IsBackground = true }.Start();
             }
         }) { IsBackground = true }.Start();
@@ -211,10 +210,7 @@ public partial class ClientConnection
             data.writeByte((byte)u.skills.Count);
             foreach (var s in u.skills) { data.writeUnsignedShort((ushort)s.id); data.writeShort(s.level); }
             data.writeByte(0);
-            for (int k = 0; k <= 6; k++) data.writeInt(total.getStat((StatsType)k));
-            for (int k = 7; k <= 17; k++) data.writeUnsignedShort((ushort)total.getStat((StatsType)k));
-            data.writeUnsignedShort(total.crit_info.crit_size); data.writeUnsignedShort(total.crit_info.crit_possibility);
-            data.writeUnsignedLong(power(total));
+            writeFullStats(data, total);
             data.writeByte((byte)i); data.writeByte((byte)(viewer ? 0 : 1)); data.writeByte((byte)(viewer ? 1 : 2));
             data.writeInt(total.getStat(StatsType.HEALTH)); data.writeInt(total.getStat(StatsType.MANA));
             writeState(data, u);

@@ -131,12 +131,17 @@ public partial class ClientConnection
     {
         var data = new ByteArray();
         data.writeInt(u.id);
-        var total = totalStats(u);
+        writeFullStats(data, totalStats(u));
+        send((ushort)CommandFromServer.UNIT_STATS, data);
+    }
+
+    // The full stats layout: the main stats as Int32, the others as UInt16, crit size and chance, power.
+    static void writeFullStats(ByteArray data, ItemAllStats total)
+    {
         for (int i = 0; i <= 6; i++) data.writeInt(total.getStat((StatsType)i));
         for (int i = 7; i <= 17; i++) data.writeUnsignedShort((ushort)total.getStat((StatsType)i));
         data.writeUnsignedShort(total.crit_info.crit_size); data.writeUnsignedShort(total.crit_info.crit_possibility);
         data.writeUnsignedLong(power(total));
-        send((ushort)CommandFromServer.UNIT_STATS, data);
     }
 
     void sendUnit(UnitState u)
