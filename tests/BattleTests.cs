@@ -6,7 +6,7 @@ using static Tests.StartTests;
 namespace Tests
 {
     /// <summary>
-    /// Battles (issue 10): a mission's prepare dialog, its battle on the battle server stand-in and
+    /// Battles: a mission's prepare dialog, its battle on the battle server stand-in and
     /// its result, and raids.
     /// </summary>
     [Collection("game")]
@@ -136,7 +136,7 @@ namespace Tests
     }
 
     /// <summary>
-    /// Bosses and the crusade (issue 10): the boss rules, battle and prize; the crusade's brigade,
+    /// Bosses and the crusade: the boss rules, battle and prize; the crusade's brigade,
     /// its battle and its end.
     /// </summary>
     [Collection("game")]
@@ -211,13 +211,13 @@ namespace Tests
             ClientEventManagerCrusade.onCrusadePlayerBrigade += saved;
             drag(CRUSADE + "TeamContent/Ava0", CRUSADE + "ReserveContent");
             frames(() => replies == 1);
-            Assert.Equal(0, Program.state.battles.crusade_brigade[0]);
+            Assert.Equal(BarrackItemId.NO_HERO_ID, GlobalCache.p_viewer.crusade.player_brigade.asArray()[0]);
             Assert.False(find("Dlg/DlgChangeCrusadeBrigade 1/btn_ok").GetComponent<ButtonScript>().IsInteractive);
             Assert.Equal("HERO_WAR_MASTER ", text(CRUSADE + "ReserveContent/contentContainer/reserve_acb(Clone)/TextName"));
             drag(CRUSADE + "ReserveContent/contentContainer/reserve_acb(Clone)", CRUSADE + "TeamContent/Ava0");
             frames(() => replies == 2);
             ClientEventManagerCrusade.onCrusadePlayerBrigade -= saved;
-            Assert.Equal(1, Program.state.battles.crusade_brigade[0]);
+            Assert.Equal(BarrackItemId.HERO_WAR_MASTER, GlobalCache.p_viewer.crusade.player_brigade.asArray()[0]);
             // the dead sniper stays in the reserve
             Assert.Equal("HERO_SNIPER (dead)", text(CRUSADE + "ReserveContent/contentContainer/reserve_acb(Clone)/TextName"));
             drag(CRUSADE + "ReserveContent/contentContainer/reserve_acb(Clone)", CRUSADE + "TeamContent/Ava3");

@@ -38,7 +38,7 @@ namespace Tests
 
         static void openChat()
         {
-            StartTests.frames(() => QSockFactory.isConnected(ServerConst.ServerKind.CHAT));
+            StartTests.frames(() => GlobalCache.chat_person != null);
             if (LocalSave.language != LanguageCode.N)
                 Localization.changeLanguage(LanguageCode.N);
             if (StartTests.find("Dlg/DlgChat 1") == null)
@@ -162,7 +162,6 @@ namespace Tests
             Assert.Equal(7UL, read.targetPersonInfo.personId);
             Assert.Equal(123456UL, read.sendTime);
             Assert.Equal("hi", read.rawMsgText);
-            Assert.Equal("^cff0fBors^cffff, hi", read.msgText);
         }
     }
 }

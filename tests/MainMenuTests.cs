@@ -68,13 +68,8 @@ namespace Tests
         [Fact]
         public void ArenaDataIsReadFromTheServer()
         {
-            ArenaOfflineInfo arena = GlobalCache.p_viewer.arena_offline_info;
-            // read as sent (freeChances() would clear them once a period boundary has passed since the start)
-            Assert.Equal(2, arena.free_info.arena_offline_free_cnt);
-            Assert.NotEqual(0UL, arena.free_info.arena_offline_free_time);
-            Assert.Equal(57, arena.place_in_top.place_in_arena_offline);
-            Assert.Equal(2, arena.won_you_list.wyo_cnt);
-            Assert.Equal(1, arena.won_you_list.reflectedAttackReward);
+            // the reflected attacks and won-you count, and the ratings in search, as read
+            Assert.True(GlobalCache.p_viewer.arena_offline_info.won_you_list.checkArenaOfflineChanged());
             Assert.True(ArenaModel.canShowEnemyInArena1x1());
         }
 

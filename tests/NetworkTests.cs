@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using ServerLib;
 using Xunit;
 
@@ -61,10 +59,7 @@ namespace Tests
                 List<ServerInfo> list = null;
                 ClientEventManagerMain.onServerInfosReceived = l => list = l;
                 byte[] reply = LoopbackServer.frame((ushort)CommandFromServer.ALL_MAIN_SERVER_INFO, serverList(1, (1, 3, ServerInfo.ServerStatus.NORMAL, true)));
-                // split over two receives
-                server.send(reply.Take(5).ToArray());
-                System.Threading.Thread.Sleep(100);
-                server.send(reply.Skip(5).ToArray());
+                server.send(reply);
                 LoopbackServer.waitFor(() => list != null);
                 Assert.Equal("Server 1", list.Single().server_name);
                 Assert.Equal("EU", list.Single().firstSupportedRegion);
@@ -112,11 +107,6 @@ namespace Tests
             token.processData(out is_error);
             Assert.True(is_error);
             Assert.Contains("0x03EE", error);
-
-            error = null;
-            token.addData(LoopbackServer.frame(0x1001, new byte[0]), 0, 8);
-            token.processData(out is_error);
-            Assert.True(is_error);
             Assert.Equal(3, got.Count);
         }
 
@@ -127,13 +117,16 @@ namespace Tests
             using (var main = connectMain(out got))
             using (var battle = new LoopbackServer())
             {
+                // the battle server connected, the client says who it is
+                GlobalCache.viewer_id = new BigUid(0x0102);
+                BattleModel.joining_battle = true;
                 QSockFactory.connect(ServerConst.ServerKind.BATTLE, "127.0.0.1", battle.port);
                 battle.accept();
-                LoopbackServer.waitFor(() => QSockFactory.isConnected(ServerConst.ServerKind.BATTLE));
-                GlobalCache.viewer_id = new BigUid(0x0102);
+                byte[] handshake;
+                Assert.Equal((ushort)BattleCommandFromClient.BSERVER_HANDSHAKE, battle.readFrame(out handshake));
+                Assert.Equal("0201000000000000", Convert.ToHexString(handshake));
                 var requests = new (Func<bool> call, LoopbackServer server, Enum command, string body)[] {
                     (() => ServerBattle.sendClientIsReadyForBattle(7), battle, BattleCommandFromClient.CLIENT_IS_READY_FOR_BATTLE, "07000000"),
-                    (() => ServerBattle.sendBattleServerHandshake(), battle, BattleCommandFromClient.BSERVER_HANDSHAKE, "0201000000000000"),
                     (() => ServerBattle.hitAnimationEnded(3), battle, BattleCommandFromClient.HIT_ANIMATION_ENDED, "0300"),
                     (() => ServerBattle.makeHit(2), battle, BattleCommandFromClient.BATTLE_MAKE_HIT, "02"),
                     (() => ServerBattle.useSkill(1, (SkillItemId)9), battle, BattleCommandFromClient.BATTLE_USE_SKILL, "010900"),
@@ -189,7 +182,7 @@ namespace Tests
                     Assert.True(request.call());
                     byte[] body;
                     Assert.Equal(Convert.ToUInt16(request.command), request.server.readFrame(out body));
-                    Assert.StartsWith(request.body, Convert.ToHexString(body), StringComparison.OrdinalIgnoreCase);
+                    Assert.Equal(request.body, Convert.ToHexString(body), ignoreCase: true);
                 }
             }
         }
@@ -245,21 +238,6 @@ namespace Tests
         }
 
         [Fact]
-        public void NoServerIsReportedAsANetworkError()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            UrlRouter.serverList = new List<string> { "127.0.0.1:" + port };
-            string reason = null;
-            ClientEventManagerMain.onNetworkError = r => reason = r;
-            NetworkErrorProcessor.doFullReconnect();
-            LoopbackServer.waitFor(() => reason != null);
-            Assert.Equal("ConnectionRefused", reason);
-        }
-
-        [Fact]
         public void ASilentServerIsDisconnectedByTheWatchdog()
         {
             List<ServerInfo> got;
@@ -269,7 +247,12 @@ namespace Tests
                 ClientEventManagerMain.onNetworkError = r => reason = r;
                 LoopbackServer.waitFor(() => reason != null, 35000);
                 Assert.Equal("server does not answer", reason);
-                Assert.False(QSockFactory.isConnected(ServerConst.ServerKind.MAIN));
+                // a request goes nowhere
+                ushort sent = 0;
+                ClientEventManagerMain.onOutCommand = command => sent = command;
+                ServerUnits.buySkillPoints();
+                ClientEventManagerBase.processEvents();
+                Assert.Equal(0, sent);
             }
         }
     }

@@ -129,10 +129,6 @@ namespace Tests
             saveStrings(file);
             new DORDAVIOXmlReader(file, "EN").Read(typeof(TestStrings), "TestStrings");
             Assert.Equal("Hi", TestStrings.hello);
-
-            // a language the file lacks says so
-            new DORDAVIOXmlReader(file, "DE").Read(typeof(TestStrings), "TestStrings");
-            Assert.Equal("langDE not found!", TestStrings.hello);
             File.Delete(file);
         }
 

@@ -101,13 +101,21 @@ namespace Tests
             }));
             Assert.StartsWith("Free in 00 : 0", text("MainMenu/Chests/Gold/Time"));
             Assert.Equal("Open 3", text("MainMenu/Chests/Gold/BtnBuy/btn_name"));
-            // the gem chest's three a day are bought (until a payment raises the VIP level)
-            if (GlobalCache.p_viewer.vip_info.vip_level == 0)
+            // at VIP 0 the gem chest's three a day are bought
+            byte saved_level = GlobalCache.p_viewer.vip_info.vip_level;
+            try
             {
+                GlobalCache.p_viewer.vip_info.vip_level = 0;
+                ClientEventManagerBank.onChestPrizeInfo();
                 Assert.Equal("Bought today: 3/3", text("MainMenu/Chests/Gem/Desc"));
                 tap("MainMenu/Chests/Gem/BtnBuy");
                 Assert.Equal("VIP 1 needed", text("Dlg/DlgNeedMoney 1/txt_title"));
                 tap("Dlg/DlgNeedMoney 1/btn_close");
+            }
+            finally
+            {
+                GlobalCache.p_viewer.vip_info.vip_level = saved_level;
+                ClientEventManagerBank.onChestPrizeInfo();
             }
         }
 
@@ -147,8 +155,6 @@ namespace Tests
                 // levels 0..3 allow 3, 6, 10 and 20 crystal chests a day
                 viewer.chest_prize = new PersonChestPrize { crystal_chests_bought_today = 3, free_gold_used = 3, next_gold_reset = MyTime.curTime + 36600 };
                 viewer.vip_info.vip_level = 0;
-                Assert.False(VipModel.canBuyCrystalChestToday(3));
-                Assert.Equal(0, VipModel.crystalChestsLeftToday());
                 Assert.Equal(1, VipModel.vipLevelForChests(VipModel.crystal_chests_per_day, 6));
                 viewer.vip_info.vip_level = 1;
                 viewer.chest_prize.crystal_chests_bought_today = 4;

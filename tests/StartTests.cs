@@ -96,6 +96,23 @@ namespace Tests
             return find(path).GetComponent<tk2dTextMesh>().text;
         }
 
+        /// <summary>
+        /// Runs act; the result is true once the server has sent the viewer's data since.
+        /// </summary>
+        public static Func<bool> connected(Action act)
+        {
+            bool viewer = false;
+            Action<BigUid> got = id => viewer = true;
+            ClientEventManagerMain.onPrimaryViewerInfo += got;
+            act();
+            return () =>
+            {
+                if (viewer)
+                    ClientEventManagerMain.onPrimaryViewerInfo -= got;
+                return viewer;
+            };
+        }
+
         public static string log(Action act)
         {
             var log = new StringWriter();
@@ -153,8 +170,9 @@ namespace Tests
             Assert.Equal("Local Five", text(rows + "CHOOSE_SERVER 1/TextName"));
             Assert.Equal("Offline", text(rows + "CHOOSE_SERVER 2/TextType"));
             tap(rows + "CHOOSE_SERVER 1");
-            tap("Dlg/DlgChooseServer 1/btn_ok");
-            frames(() => find("Dlg/DlgChooseServer 1") == null && ServerConnector.currentServerInfo?.server_id == 5 && QSockFactory.isConnected(ServerConst.ServerKind.MAIN));
+            frames(connected(() => tap("Dlg/DlgChooseServer 1/btn_ok")));
+            Assert.Null(find("Dlg/DlgChooseServer 1"));
+            Assert.Equal(5, ServerConnector.currentServerInfo.server_id);
             Assert.Equal(5, LocalSave.server_id);
             find("MainMenu/Settings").SetActive(false);
             find("MainMenu").transform.Find("Settings").gameObject.SetActive(true);
@@ -179,8 +197,8 @@ namespace Tests
             Assert.False(find("Dlg/DlgError 1/btn_ok").GetComponent<ButtonScript>().IsInteractive);
             // closed without a choice, the chooser goes back to the current server
             tap("Dlg/DlgChooseServer 1/btn_close");
-            tap("Dlg/DlgError 1/btn_close");
-            frames(() => QSockFactory.isConnected(ServerConst.ServerKind.MAIN) && find("Dlg/DlgError 1") == null);
+            frames(connected(() => tap("Dlg/DlgError 1/btn_close")));
+            Assert.Null(find("Dlg/DlgError 1"));
         }
 
         [Fact]

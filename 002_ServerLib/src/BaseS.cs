@@ -28,9 +28,7 @@ public static class BaseS
     [DORDAVIOXmlTranslatable] public static string DAILY_QUEST;
     [DORDAVIOXmlTranslatable] public static string DAILY_QUEST_PRIZE;
     [DORDAVIOXmlTranslatable] public static string DEVELOP;
-    // Hero screen (issue 9)
     [DORDAVIOXmlTranslatable] public static string NOT_ENOUGH_HERO_LEVEL;
-    // Battles (issue 10)
     [DORDAVIOXmlTranslatable] public static string CLOSE;
     [DORDAVIOXmlTranslatable] public static string CRYSTALS;
     [DORDAVIOXmlTranslatable] public static string NOT_ENOUGH_HEROES_IN_SQUAD;
@@ -39,12 +37,10 @@ public static class BaseS
     [DORDAVIOXmlTranslatable] public static string OPPONENT;
     [DORDAVIOXmlTranslatable] public static string TO_BATTLE;
     [DORDAVIOXmlTranslatable] public static string YOURSQUAD;
-    // Shop (issue 11)
     [DORDAVIOXmlTranslatable] public static string BUY;
     [DORDAVIOXmlTranslatable] public static string CONGRATULATION;
     [DORDAVIOXmlTranslatable] public static string BANK;
     [DORDAVIOXmlTranslatable] public static string LIMITED_OFFER;
-    // Tasks (issue 12)
     [DORDAVIOXmlTranslatable] public static string TAKE;
     [DORDAVIOXmlTranslatable] public static string TASKS;
     [DORDAVIOXmlTranslatable] public static string QUESTS;

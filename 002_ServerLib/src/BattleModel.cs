@@ -4,6 +4,7 @@
 public static class BattleModel
 {
     public static TeamIdx viewer_team_idx;
+    public static bool joining_battle;
 
     /// <summary>
     /// Crit size is stored in hundredths of the hit: 150 is x1.5.
@@ -18,13 +19,21 @@ public static class BattleModel
         return team_idx == viewer_team_idx;
     }
 
-    // Battles (issue 10)
-    public static bool setAutobattle(bool is_auto) { return ServerBattle.setAutobattle(is_auto); }
+    public static bool setAutobattle(bool is_auto)
+    {
+        return ServerBattle.setAutobattle(is_auto);
+    }
 
     /// <summary>
     /// The battle server the main server named (BATTLE_BASE_INFO) is connected: the client says who it
     /// is, and the battle is then described.
     /// </summary>
-    public static bool joining_battle;
-    public static void onBattleConnected() { if (joining_battle) { joining_battle = false; ServerBattle.sendBattleServerHandshake(); } }
+    public static void onBattleConnected()
+    {
+        if (joining_battle)
+        {
+            joining_battle = false;
+            ServerBattle.sendBattleServerHandshake();
+        }
+    }
 }

@@ -7,7 +7,6 @@ public static class ClientEventManagerAwards
 {
     public static Action<byte, int, bool> onPrizeCalendarAwardGot;
 
-    // Tasks (issue 12)
     public static Action<AwardId, byte> onTaskDone;
     public static Action<AwardId, byte, int> onAwardsGot;
     public static Action onUserAwards;

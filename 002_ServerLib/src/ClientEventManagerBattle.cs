@@ -5,7 +5,6 @@ using System;
 /// </summary>
 public static class ClientEventManagerBattle
 {
-    public static Action onBattleBaseInfo;
     public static Action onBattleProcessorInfo;
     public static Action<byte> onAllPlayersReady;
     public static Action<byte> onBattleCanAttack;

@@ -16,9 +16,8 @@ public static class ClientEventManagerMain
     public static Action onBonusPointsReceived;
     public static Action<string, ushort> onPlayerName;
 
-    // Hero screen (issue 9): the viewer's money.
+    // Hero screen: the viewer's money.
     public static Action<MoneyInfo> onViewerMoney = delegate { };
 
-    // Battles (issue 10)
     public static Action onPersonTicketsInfo;
 }

@@ -26,8 +26,6 @@ public static class CommandProcessor
         else if (kind == ServerConst.ServerKind.CHAT)
             // The screens read the chat's lists every frame, so they are filled on the main thread.
             ClientEventManagerBase.invoke(() => processChat((ChatCommandsFromServer)command, bytes));
-        else
-            Dbg.logWarning("CommandProcessor.process()   {0} command {1} has no reader", kind, command);
     }
 
     static void processMain(CommandFromServer command, MyBinaryReader bytes)
@@ -147,7 +145,7 @@ public static class CommandProcessor
             case CommandFromServer.CHAT_SERVER_INFO:
                 ChatModel.onChatServerInfo(bytes.ReadString(), bytes.ReadUInt16());
                 break;
-            // Hero screen (issue 9): the catalogue, the viewer's units, runes, souls, skill points,
+            // Hero screen: the catalogue, the viewer's units, runes, souls, skill points,
             // money and tutorial step, and the replies to its requests.
             case CommandFromServer.ALL_STATIC_DATA:
                 GlobalCache.staticDataFromBytes(bytes);
@@ -223,11 +221,11 @@ public static class CommandProcessor
                 });
                 break;
             }
-            // Battles (issue 10): missions, energy, tickets, VIP, a battle's start and result, raids,
+            // Battles: missions, energy, tickets, VIP, a battle's start and result, raids,
             // bosses and the crusade.
             case CommandFromServer.ALL_VIEWER_MISSIONS:
                 for (int i = bytes.ReadUInt16(); i > 0; i--) { FightMissionDoneInfo info = new FightMissionDoneInfo(); info.fromBytes(bytes); GlobalCache.p_viewer.setMissionDoneInfo(info); }
-                // Tasks (issue 12): then the task missions, a UInt16 count and each.
+                // Tasks: then the task missions, a UInt16 count and each.
                 for (int i = bytes.ReadUInt16(); i > 0; i--) { TaskMissionDoneInfo info = new TaskMissionDoneInfo(); info.fromBytes(bytes); GlobalCache.p_viewer.task_missions[info.map_id * 256 + info.mission_id] = info; }
                 break;
             case CommandFromServer.ONE_MISSION_DONE_INFO:
@@ -321,7 +319,7 @@ public static class CommandProcessor
                 GlobalCache.p_viewer.crusade.crusades_started_today = bytes.ReadByte();
                 ClientEventManagerBase.invoke(ClientEventManagerCrusade.onCrusadesStartedToday, GlobalCache.p_viewer.crusade.crusades_started_today);
                 break;
-            // Shop (issue 11): VIP, the bank's offers and subscriptions, payments and chests.
+            // Shop: VIP, the bank's offers and subscriptions, payments and chests.
             case CommandFromServer.THE_VIP:
                 VipModel.fromBytes(bytes);
                 raise(ClientEventManagerBank.onVip);
@@ -352,7 +350,7 @@ public static class CommandProcessor
                 GlobalCache.p_viewer.chest_prize.fromBytes(bytes);
                 raise(ClientEventManagerBank.onChestPrizeInfo);
                 break;
-            // Tasks (issue 12): the viewer's awards, a task's value, level done and award got, and
+            // Tasks: the viewer's awards, a task's value, level done and award got, and
             // the task missions' replies.
             case CommandFromServer.USER_AWARDS:
                 GlobalCache.p_viewer.awards_info.fromBytes(bytes);
@@ -467,7 +465,7 @@ public static class CommandProcessor
     }
 
     /// <summary>
-    /// Battles (issue 10): the battle server's commands, read on the main thread (the battle's screens
+    /// Battles: the battle server's commands, read on the main thread (the battle's screens
     /// read its units every frame). A hit or skill is the attacker's index and each changed unit's
     /// index and state.
     /// </summary>

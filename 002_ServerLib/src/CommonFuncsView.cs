@@ -7,7 +7,7 @@ public static class CommonFuncsView
 {
     public static float dpi { get { return Screen.dpi; } }
 
-    // Shop (issue 11): a screen wider than 16:10.
+    // Shop: a screen wider than 16:10.
     public static bool isScreenWide { get { return (float)Screen.width / Screen.height > 1.6f; } }
 
     public static Vector2 halfScreenSize { get { return new Vector2(Screen.width / 2f, Screen.height / 2f); } }
@@ -41,7 +41,6 @@ public static class CommonFuncsView
         }
     }
 
-    // Hero screen (issue 9)
     /// <summary>
     /// The 2D camera's size in design units: the screen's.
     /// </summary>

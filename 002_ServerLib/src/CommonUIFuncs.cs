@@ -23,9 +23,8 @@ public static class CommonUIFuncs
         return BaseS.SECONDS;
     }
 
-    // Battles (issue 10)
     public static string crystalsTxt(int cnt) { return BaseS.CRYSTALS; }
-    // Shop (issue 11): a price in dollars and a VIP level's name.
+    // Shop: a price in dollars and a VIP level's name.
     public static string getBankUsdFormat(float usd)
     {
         return string.Format(System.Globalization.CultureInfo.InvariantCulture, "${0:0.00}", usd);

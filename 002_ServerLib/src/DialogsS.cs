@@ -23,7 +23,6 @@ public static class DialogsS
 
     [DORDAVIOXmlTranslatable] public static string TOOLTIP_ON_OFF_SOUND;
 
-    // Hero screen (issue 9)
     [DORDAVIOXmlTranslatable] public static string DLG_CALL_HERO_SOUL_PART_TITLE;
     [DORDAVIOXmlTranslatable] public static string DLG_CALL_HERO_SOUL_PART_BUTTON_FIND;
     [DORDAVIOXmlTranslatable] public static string DLG_CALL_HERO_SOUL_PART_SOUL_TEXT;
@@ -36,7 +35,6 @@ public static class DialogsS
     [DORDAVIOXmlTranslatable] public static string DLG_NEED_MONEY_TITLE;
     [DORDAVIOXmlTranslatable] public static string DLG_NEED_MONEY_TEXT;
     [DORDAVIOXmlTranslatable] public static string DLG_NEED_VIP_TITLE;
-    // Battles (issue 10)
     [DORDAVIOXmlTranslatable] public static string ADVICE_DEFEAT_MAKE_HEROES_STRONG;
     [DORDAVIOXmlTranslatable] public static string ADVICE_DEFEAT_FULL_BRIGADE;
     [DORDAVIOXmlTranslatable] public static string ADVICE_DEFEAT_SPEND_MONEY;
@@ -101,7 +99,6 @@ public static class DialogsS
     [DORDAVIOXmlTranslatable] public static string DLG_VICTORY_CRUSADE_MISSION_NUM;
     [DORDAVIOXmlTranslatable] public static string DLG_VICTORY_RAID_NUM;
     [DORDAVIOXmlTranslatable] public static string DLG_VICTORY_RAID_TITLE;
-    // Shop (issue 11)
     [DORDAVIOXmlTranslatable] public static string BANK_PRODUCT_BASIC;
     [DORDAVIOXmlTranslatable] public static string BANK_PRODUCT_BASIC_DISPOSABLE;
     [DORDAVIOXmlTranslatable] public static string BANK_PRODUCT_DISPOSABLE;
@@ -139,7 +136,6 @@ public static class DialogsS
     [DORDAVIOXmlTranslatable] public static string DLG_PURCHASE_COMPLETE;
     [DORDAVIOXmlTranslatable] public static string DLG_SUBSCRIPTION_TITLE;
     [DORDAVIOXmlTranslatable] public static string DLG_VIP_LEVEL_CHANGED;
-    // Tasks (issue 12)
     [DORDAVIOXmlTranslatable] public static string DLG_NEW_AWARDS_BTN_OK;
     [DORDAVIOXmlTranslatable] public static string DLG_NEW_AWARDS_TITLE;
     [DORDAVIOXmlTranslatable] public static string DLG_TASKS_QUEST_TAB_0;

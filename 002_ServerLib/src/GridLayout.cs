@@ -27,13 +27,13 @@ public class GridLayout : MonoBehaviour
             scroll.Value = 0f;
     }
 
-    // Hero screen (issue 9): content for count + 1 rows.
+    // Hero screen: content for count + 1 rows.
     public void setContentLength(tk2dUIScrollableArea scroll, int last_idx)
     {
         scroll.ContentLength = step_y * (last_idx + 1);
     }
 
-    // Battles (issue 10): the children laid out, all of them or the first count + 1.
+    // Battles: the children laid out, all of them or the first count + 1.
     public List<Transform> child_list = new List<Transform>();
     public int childCount { get { return child_list.Count; } }
 

@@ -7,6 +7,5 @@ public class MainCameraManager : SingletonMonoBehaviour<MainCameraManager>
 {
     public bool isBlockedTap = false;
 
-    // Battles (issue 10)
     public void setBlockMove(bool block_tap, bool block_move) { isBlockedTap = block_tap; }
 }

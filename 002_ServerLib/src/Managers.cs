@@ -55,7 +55,6 @@ public static class Managers
         return TipManager.Instance;
     }
 
-    // Hero screen (issue 9)
     public static CharEditPanel charEditPanel() { return CharEditPanel.Instance; }
     public static HelpManager helpManager() { return HelpManager.Instance; }
     public static LoaderManager loaderManager() { return LoaderManager.Instance; }
@@ -63,7 +62,6 @@ public static class Managers
     public static TutorialPanel tutorialPanel() { return TutorialPanel.Instance; }
     public static UpPanel upPanel() { return UpPanel.Instance; }
 
-    // Battles (issue 10)
     public static BattleController battleController() { return BattleController.Instance; }
     public static BattlePanel battlePanel() { return BattlePanel.Instance; }
     public static BlockedGUI blockedGUI() { return BlockedGUI.Instance; }

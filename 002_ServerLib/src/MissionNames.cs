@@ -8,7 +8,6 @@ public static class MissionNames
         return string.Format(DialogsS.MISSION_NAME, mission_id.map_id + 1, mission_id.mission_id + 1);
     }
 
-    // Tasks (issue 12)
     public static string getMissionDescr(MissionId mission_id)
     {
         return string.Format(DialogsS.MISSION_DESCR, mission_id.map_id + 1, mission_id.mission_id + 1);

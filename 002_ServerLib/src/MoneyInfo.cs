@@ -12,7 +12,6 @@ public class MoneyInfo
         crystals = bytes.ReadInt64();
     }
 
-    // Battles (issue 10)
     public long gold_money { get { return gold; } }
     public long crystal_money { get { return crystals; } }
 }

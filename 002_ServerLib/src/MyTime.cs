@@ -46,6 +46,5 @@ public static class MyTime
         Dbg.logFormat("MyTime.print()   now {0:yyyy-MM-dd HH:mm:ss.fff}", Now);
     }
 
-    // Battles (issue 10)
     public static TimeSpan timeToNextDay() { return timeOfNextDay() - Now; }
 }

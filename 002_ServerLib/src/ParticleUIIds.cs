@@ -4,7 +4,6 @@
 public enum ParticleUIIds
 {
     SPARK_WORKSHOP,
-    // Hero screen (issue 9)
     COLOR_LEVEL_UP,
     INC_SKILL_LVL,
     RUNE_INSERT,

@@ -21,11 +21,6 @@ public static class QSockFactory
         socks[(byte)kind].disconnect();
     }
 
-    public static bool isConnected(ServerConst.ServerKind kind)
-    {
-        return socks[(byte)kind].is_connected;
-    }
-
     /// <summary>
     /// False when that kind's socket is not connected; bytes may be null for a command with no body.
     /// </summary>

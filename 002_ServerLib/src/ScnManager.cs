@@ -39,6 +39,5 @@ public class ScnManager : SingletonMonoBehaviour<ScnManager>
         up_menu_visible = visible;
     }
 
-    // Battles (issue 10)
     public GameObject placeObject(SceneLocationId location_id) { return places[location_id]; }
 }

@@ -13,7 +13,6 @@ public static class SkyViewEventManager
     public static Action onChangeSkillPointsFromZero = delegate { };
     public static Action onChangeStoneDoneCountFromZero = delegate { };
 
-    // Hero screen (issue 9)
     public static Action onRefreshUnitRune = delegate { };
     public static Action<DlgBase> openDlg = delegate { };
 }

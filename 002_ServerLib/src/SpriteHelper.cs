@@ -18,13 +18,12 @@ public class SpriteHelper : SingletonMonoBehaviour<SpriteHelper>
         sprite.SetSprite("Ic_" + icon_name);
     }
 
-    // Hero screen (issue 9)
     public void setSpriteRuneLit(tk2dSlicedSprite sprite, string sprite_name)
     {
         sprite.SetSprite(sprite_name);
     }
 
-    // Shop (issue 11): a hero's avatar.
+    // Shop: a hero's avatar.
     public void setSpriteAvaFromBIId(tk2dSlicedSprite sprite, BarrackItemId barrack_item_id)
     {
         sprite.SetSprite("Ava_" + barrack_item_id);

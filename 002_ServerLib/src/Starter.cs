@@ -22,13 +22,11 @@ public class Starter : MonoBehaviour
         go_managers.AddComponent<MainCameraManager>();
         go_managers.AddComponent<SpriteHelper>();
         go_managers.AddComponent<TipManager>();
-        // Hero screen (issue 9)
         go_managers.AddComponent<LoaderManager>();
         go_managers.AddComponent<TutorialManager>();
         go_managers.AddComponent<HelpManager>();
         go_managers.AddComponent<UpPanel>();
         new GameObject("TutorialPanel").AddComponent<TutorialPanel>();
-        // Battles (issue 10)
         go_managers.AddComponent<BlockedGUI>();
         go_managers.AddComponent<BattleController>();
 
@@ -233,7 +231,7 @@ public class Starter : MonoBehaviour
     }
 
     /// <summary>
-    /// Hero screen (issue 9): the place of its parts (stats, runes, skills, souls, avatar, model) and
+    /// Hero screen: the place of its parts (stats, runes, skills, souls, avatar, model) and
     /// its buttons (children named after CharEditPanel's fields, which find them), made inactive so the
     /// parts wake when it is first shown; MainMenu/Heroes goes there.
     /// </summary>
@@ -310,7 +308,7 @@ public class Starter : MonoBehaviour
     }
 
     /// <summary>
-    /// Battles (issue 10): the battle's place (its panel's state lines, statistics, skills, units and
+    /// Battles: the battle's place (its panel's state lines, statistics, skills, units and
     /// buttons), the brigade's place, the missions on the missions place (a tap opens the prepare
     /// dialog, its Raid child the raid dialog), the boss entrance and rules on the main map, and the
     /// crusade brigade's button on the crusade place.
@@ -392,7 +390,7 @@ public class Starter : MonoBehaviour
     }
 
     /// <summary>
-    /// Shop (issue 11): no file opens the bank, the limited offer or the chests; MainMenu/Bank and
+    /// Shop: no file opens the bank, the limited offer or the chests; MainMenu/Bank and
     /// MainMenu/LimitedOffer open their dialogs, MainMenu/Chests holds the three chests.
     /// </summary>
     private void createShop(GameObject go_menu)
@@ -410,7 +408,7 @@ public class Starter : MonoBehaviour
     }
 
     /// <summary>
-    /// Tasks (issue 12): no file opens the tasks, the quests or the new awards; MainMenu/Tasks,
+    /// Tasks: no file opens the tasks, the quests or the new awards; MainMenu/Tasks,
     /// MainMenu/Quests and MainMenu/NewAwards open them. Each task mission is a mission on the
     /// missions place (Missions/Mission1_3, ...) that opens its dialog.
     /// </summary>

@@ -12,7 +12,6 @@ public enum TextGradient
 	GRAY,
 	WAX,
 	RED,
-	// Hero screen (issue 9)
 	STROKE,
 	YELLOW_BLUE
 }

@@ -41,7 +41,6 @@ public class TipManager : SingletonMonoBehaviour<TipManager>
         return tip.GetComponent<TooltipDynamicInfoUI>();
     }
 
-    // Hero screen (issue 9)
     public bool AnyTipOpened { get { return FindObjectsOfType(typeof(TooltipInfo)).Length > 0; } }
 
     public void closeTip()
@@ -50,7 +49,7 @@ public class TipManager : SingletonMonoBehaviour<TipManager>
             tip.closeTip();
     }
 
-    // Battles (issue 10): a tip that stays until closed, at a place.
+    // Battles: a tip that stays until closed, at a place.
     public void AddTooltipInfoStatic(string descr, Vector3 pos)
     {
         Dbg.logFormat("TipManager.AddTooltipInfoStatic( {0} )", descr);

@@ -58,7 +58,6 @@ public static class TweenUI
         go.transform.localScale = new Vector3(scale, scale, go.transform.localScale.z);
     }
 
-    // Hero screen (issue 9)
     public static IEnumerator scaleOriginalToNewAndBack(GameObject go, float original, float new_scale, float time_to, float time_back, float delay_start = 0f)
     {
         return scaleOriginalToNewAndBack(go, original, new_scale, time_to, time_back, delay_start, 0f, null);
@@ -111,7 +110,7 @@ public static class TweenUI
         if (on_done != null) on_done();
     }
 
-    // Battles (issue 10): bars, numbers and typed texts.
+    // Battles: bars, numbers and typed texts.
     public static IEnumerator tweenBar(tk2dSlicedSprite spr, float from, float to, float duration, float delay)
     {
         spr.dimensions = new Vector2(from, spr.dimensions.y);

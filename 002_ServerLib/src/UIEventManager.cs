@@ -9,7 +9,6 @@ public static class UIEventManager
     public static Action<bool> muteAudio = delegate { };
     public static Action workshopSelectStone = delegate { };
 
-    // Hero screen (issue 9)
     public static Action buySkillPoints = delegate { };
     public static Action heroInfoCollectRunes = delegate { };
     public static Action heroInfoSetUnitRunes = delegate { };
@@ -18,6 +17,5 @@ public static class UIEventManager
     public static Action<bool> heroInfoShowSkills = delegate { };
     public static Action<StatsType> heroInfoUpStatBySoul = delegate { };
 
-    // Battles (issue 10)
     public static Action crusadeBrigadeChanged = delegate { };
 }

@@ -41,7 +41,7 @@ public class UnitHero : BasicUnitData
     public ItemAllStats totalStats { get { return total_stats; } }
     public ulong totalPower { get { return total_power; } }
 
-    // Battles (issue 10): the energy for mission battles (UNIT_ENERGY), its items.
+    // Battles: the energy for mission battles (UNIT_ENERGY), its items.
     public byte energy;
     public BattleItemsHolder items_holder = new BattleItemsHolder();
     public BasicUnitData basic_data { get { return this; } }

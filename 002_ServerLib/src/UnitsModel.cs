@@ -20,7 +20,7 @@ public static class UnitsModel
         return canRunesInsetCount(unit) > 0 || SoulModel.soulsCount(unit.barrackItemId) > 0;
     }
 
-    // Hero screen (issue 9): what a hero can do now, and the requests that do it.
+    // Hero screen: what a hero can do now, and the requests that do it.
     public enum SkillUpState { CAN, NOT_ENOUGH_LEVEL, NOT_ENOUGH_GOLD, NOT_ENOUGH_SKILL_UP_POINTS }
 
     /// <summary>
@@ -158,7 +158,7 @@ public static class UnitsModel
         return canUpParamBySoul(unit, stats_type) && ServerUnits.upParamsBySoul(unit.unit_user_id, (byte)stats_type);
     }
 
-    // Battles (issue 10): a mission battle takes one energy of each brigade hero (UNIT_ENERGY).
+    // Battles: a mission battle takes one energy of each brigade hero (UNIT_ENERGY).
     public const byte MISSION_BATTLE_ENERGY = 1;
     public static int energy_restore_seconds = 60;
     public static bool hasBrigadeUnitsEnergy() { return GlobalCache.p_viewer.allBrigadeUnits().TrueForAll(u => u.energy >= MISSION_BATTLE_ENERGY); }

@@ -1,4 +1,4 @@
-// Stand-in for the game's server, battles (issue 10): the viewer's missions, energy, tickets, VIP, bosses
+// Stand-in for the game's server, battles: the viewer's missions, energy, tickets, VIP, bosses
 // and crusade; a battle's start (BATTLE_BASE_INFO names the battle server), raids, the boss prize and the
 // crusade brigade. Its battle server (a ClientConnection on its own port) starts the battle the main server
 // named, sends back each hit and skill as the battle's next event, and ends the battle on surrender, escape
@@ -90,7 +90,7 @@ public partial class ClientConnection
         var data = new ByteArray();
         data.writeUnsignedShort((ushort)battles.missions.Count);
         foreach (var m in battles.missions) writeMission(data, m);
-        writeTaskMissions(data); // Tasks (issue 12)
+        writeTaskMissions(data);
         send((ushort)CommandFromServer.ALL_VIEWER_MISSIONS, data);
         data = new ByteArray();
         data.writeInt(battles.energy_restore_seconds);

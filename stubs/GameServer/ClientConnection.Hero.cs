@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the hero screen's part (issue 9): the catalogue and the viewer's
+// Stand-in for the game's server: the hero screen's part: the catalogue and the viewer's
 // heroes, runes, souls, skill points, money and tutorial step, and the answers to its requests.
 using System;
 using System.Collections.Generic;
@@ -55,7 +55,7 @@ public partial class ClientConnection
         }
         data.writeByte((byte)hero.soul_values.Count);
         foreach (var sv in hero.soul_values) { data.writeByte(byte.Parse(sv.Key)); data.writeUnsignedShort(sv.Value); }
-        writeAwardLevels(data); // Tasks (issue 12)
+        writeAwardLevels(data);
         send((ushort)CommandFromServer.ALL_STATIC_DATA, data);
 
         sendMoney();

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the shop's part (issue 11): the viewer's VIP, the bank's offers and
+// Stand-in for the game's server: the shop's part: the viewer's VIP, the bank's offers and
 // subscriptions, payments, chests and shop items. A payment completes only with the app store's paid
 // receipt (PROCESS_PAYMENT after INITIATE_PAYMENT, checked with AppStore.verify).
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the tasks' part (issue 12): the viewer's awards, the award levels
+// Stand-in for the game's server: the tasks' part: the viewer's awards, the award levels
 // and the task missions, and the answers to getting awards and to opening a task mission and
 // getting its award.
 using System.Collections.Generic;

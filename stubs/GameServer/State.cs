@@ -102,7 +102,7 @@ public class ChatState
     public List<ChatMessageState> private_messages { get; set; } = new List<ChatMessageState>();
 }
 
-// Hero screen (issue 9): the catalogue and the viewer's heroes, runes, souls and skill points.
+// Hero screen: the catalogue and the viewer's heroes, runes, souls and skill points.
 // Stats are 7 main stats (health, mana, damage, armor, accuracy, initiative, magic armor) or maps
 // from a StatsType number to a value.
 public class SkillState
@@ -176,7 +176,7 @@ public class HeroState
     public List<UnitState> units { get; set; }
 }
 
-// Battles (issue 10): the missions (their enemies, result and awards), the heroes' energy, raid
+// Battles: the missions (their enemies, result and awards), the heroes' energy, raid
 // tickets, VIP, bosses and crusade.
 public class EnemyState
 {
@@ -241,7 +241,7 @@ public class UnitItemsState
     public List<short> items { get; set; } = new List<short>();
 }
 
-// Shop (issue 11): the viewer's VIP, the bank's products, what is bought, the sales' and
+// Shop: the viewer's VIP, the bank's products, what is bought, the sales' and
 // subscriptions' time left (minutes from the start), the chests and the prices of shop items.
 public class VipLevelState
 {
@@ -289,7 +289,7 @@ public class ShopState
     public Dictionary<string, int> shop_item_prices { get; set; } = new Dictionary<string, int>();
 }
 
-// Tasks (issue 12): the awards' task values and levels done and got (award id: [done, got]), each
+// Tasks: the awards' task values and levels done and got (award id: [done, got]), each
 // award level's need and awards, and the task missions (the rune and count they need, their awards).
 public class AwardLevelState
 {
