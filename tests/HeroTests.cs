@@ -64,7 +64,7 @@ namespace Tests
             GlobalCache.needed_runes[7] = new NeededRunesForLevel { runes_set_id = 7, rune1_id = (RuneItemId)4, rune2_id = (RuneItemId)5 };
             var item = new BarrackItem();
             item.rune_sets_ids.runeset_id_for_3_lvl = 7;
-            Assert.Equal(new[] { (RuneItemId)4, (RuneItemId)5 }, UnitsModel.getNeededRunesForLevel(3, item));
+            Assert.Equal(new RuneItemId[] { (RuneItemId)4, (RuneItemId)5, 0, 0, 0, 0 }, UnitsModel.getNeededRunesForLevel(3, item));
             Assert.Empty(UnitsModel.getNeededRunesForLevel(11, item));
             var unit = new UnitHero { runes_inserted = 3 };
             unit.init(item);
@@ -157,6 +157,23 @@ namespace Tests
             tap(SKILLS + "SkillUp0");
             tap("Dlg/DlgBuySkillPoints 1/btn_ok");
             frames(() => GlobalCache.p_viewer.skill_points == 3);
+            close();
+        }
+
+        [Fact]
+        public void TheNextHerosEmptyRuneSlotAndSecondSkillAreItsOwn()
+        {
+            open();
+            tap(HERO + "btn_next");
+            // hero 3's set has two runes: the third slot, rune 3 for hero 1, shows empty and opens nothing
+            Assert.Equal("", text(HERO + "runes_part/Rune2/RuneItem/tk_name"));
+            tap(HERO + "runes_part/Rune2");
+            Assert.Null(find("Dlg/DlgRuneItem 1"));
+            tap(HERO + "skills_part/SkillsImg/Skill0");
+            frames(() => find(SKILLS + "SkillUp1") != null);
+            short level = unit(12).skills[1].level;
+            tap(SKILLS + "SkillUp1");
+            frames(() => unit(12).skills[1].level == level + 1);
             close();
         }
 

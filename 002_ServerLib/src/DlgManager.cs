@@ -104,6 +104,8 @@ public class DlgManager : SingletonMonoBehaviour<DlgManager>
 
     public void addDlgRuneItem(RuneItem rune_item, byte runeset_idx, UnitHero unit)
     {
+        if (rune_item == null)
+            return;
         DlgRuneItem dlg = addDlg<DlgRuneItem>();
         dlg.init(rune_item, runeset_idx, unit);
         SkyViewEventManager.openDlg(dlg);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows a panel's parts one after another; here they show at once.
+/// Shows a panel's parts one after another; here they show at once, as they are.
 /// </summary>
 public class FluentlyVisibleUI : MonoBehaviour
 {
@@ -13,6 +13,5 @@ public class FluentlyVisibleUI : MonoBehaviour
 
     public void OnStartAnimate(float interval)
     {
-        setAllActive(true);
     }
 }

@@ -28,6 +28,6 @@ public class RuneItemUI : MonoBehaviour
 
     private void draw()
     {
-        tk_name.text = string.Format(is_gray ? CharEditS.RUNE_NOT_INSERTED : CharEditS.RUNE_INSERTED, rune_item.rune_item_id);
+        tk_name.text = rune_item == null ? "" : string.Format(is_gray ? CharEditS.RUNE_NOT_INSERTED : CharEditS.RUNE_INSERTED, rune_item.rune_item_id);
     }
 }

@@ -11,6 +11,8 @@ public static class RuneModel
     /// </summary>
     public static bool hasRuneCntOrCanBeCollectedCnt(Dictionary<RuneItemId, int> used, RuneItemId rune_item_id, int cnt, HumanPerson person)
     {
+        if (rune_item_id == RuneItemId.NO_RUNEITEM_ID)
+            return false;
         int have, taken;
         person.runes.TryGetValue(rune_item_id, out have);
         used.TryGetValue(rune_item_id, out taken);

@@ -13,7 +13,7 @@ public class SkillItemInfoUI : SkillItemBaseUI
 
     public void refreshSignIcon(UnitHero unit, UnitSkill unit_skill)
     {
-        GetComponentInChildren<SignIconUI>().initSignIcon(UnitsModel.canUnitSkillUp(unit_skill.improveCost, unit_skill.level, unit).Contains(UnitsModel.SkillUpState.CAN));
+        GetComponentInChildren<SignIconUI>(true).initSignIcon(UnitsModel.canUnitSkillUp(unit_skill.improveCost, unit_skill.level, unit).Contains(UnitsModel.SkillUpState.CAN));
     }
 
     public void activateFon(bool is_active)

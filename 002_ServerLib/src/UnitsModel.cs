@@ -62,15 +62,15 @@ public static class UnitsModel
     }
 
     /// <summary>
-    /// The runes of the set for colour level need_level (1..10), empty slots left out.
+    /// The runes of the set for colour level need_level (1..10), one for each of the six slots
+    /// (NO_RUNEITEM_ID where the slot is empty).
     /// </summary>
     public static List<RuneItemId> getNeededRunesForLevel(byte need_level, BarrackItem barrack_item)
     {
         NeededRunesForLevel nr = barrack_item.neededRunesForLevel(need_level);
         List<RuneItemId> ids = new List<RuneItemId>();
         if (nr == null) return ids;
-        foreach (RuneItemId id in new[] { nr.rune1_id, nr.rune2_id, nr.rune3_id, nr.rune4_id, nr.rune5_id, nr.rune6_id })
-            if (id != RuneItemId.NO_RUNEITEM_ID) ids.Add(id);
+        ids.AddRange(new[] { nr.rune1_id, nr.rune2_id, nr.rune3_id, nr.rune4_id, nr.rune5_id, nr.rune6_id });
         return ids;
     }
 
@@ -86,7 +86,7 @@ public static class UnitsModel
 
     public static bool isEnoughUnitLevelForRune(short unit_level, RuneItemId rune_item_id)
     {
-        return unit_level >= GlobalCache.getRuneItem(rune_item_id).req_level;
+        return rune_item_id != RuneItemId.NO_RUNEITEM_ID && unit_level >= GlobalCache.getRuneItem(rune_item_id).req_level;
     }
 
     public static RuneItemId getRuneItemIdByIdx(int unit_user_id, byte runeset_idx)
@@ -122,7 +122,7 @@ public static class UnitsModel
     /// </summary>
     public static bool canColorLevelBeUp(UnitHero unit)
     {
-        int count = neededRunes(unit).Count;
+        int count = neededRunes(unit).FindAll(id => id != RuneItemId.NO_RUNEITEM_ID).Count;
         return unit.colorLevel < 10 && count > 0 && unit.runes_inserted == (1 << count) - 1;
     }
 

@@ -239,7 +239,8 @@ public partial class ClientConnection
     {
         var reader = new MyBinaryReader(body);
         var u = findUnit(reader);
-        var skill = u.skills.Find(s => s.id == reader.ReadInt16());
+        short id = reader.ReadInt16();
+        var skill = u.skills.Find(s => s.id == id);
         int cost = new SkillItem().improveCost(skill.level);
         if (hero.skill_points <= 0 || Program.state.viewer.gold < cost || skill.level >= u.level) return;
         Program.state.viewer.gold -= cost;
@@ -250,9 +251,13 @@ public partial class ClientConnection
         sendUnit(u);
     }
 
+    // The points cost the state file's price in crystals; short of it nothing is given.
     void onBuySkillPoints(byte[] body)
     {
+        if (Program.state.viewer.crystals < hero.skill_points_price) return;
+        Program.state.viewer.crystals -= hero.skill_points_price;
         hero.skill_points += hero.skill_points_bought;
+        sendMoney();
         sendSkillPoints();
     }
 

@@ -166,6 +166,7 @@ public class HeroState
     public byte tutorial_task { get; set; }
     public short skill_points { get; set; }
     public short skill_points_bought { get; set; }
+    public int skill_points_price { get; set; }
     public Dictionary<string, int> runes { get; set; }
     public Dictionary<string, short> souls { get; set; }
     public Dictionary<string, ushort> soul_values { get; set; }
