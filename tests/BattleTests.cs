@@ -67,15 +67,50 @@ namespace Tests
             frames(() => text("Battle/State/tmStateSub") == "Round 2/40");
             tap("Battle/BtnFastBattle");
             frames(() => text("Battle/State/tmStateMain") == "Autobattle");
-            tap("Battle/BtnMenuBattle");
-            tap("Dlg/DlgBattleMenu 1/btn_fast_battle");
             frames(() => find("Dlg/DlgVictoryMission 1") != null);
             Assert.Equal("Victory", text("Dlg/DlgVictoryMission 1/txt_title"));
             Assert.Equal("200", text("Dlg/DlgVictoryMission 1/ContentDlg/ContentMoney/TextValue"));
-            frames(() => text("Battle/Stats/tm_damage_made") == "1");
+            frames(() => text("Battle/Stats/tm_damage_made") == "630");
             tap("Dlg/DlgVictoryMission 1/btn_ok");
             frames(() => Managers.scnManager().cur_location == SceneLocationId.LOC_MISSIONS);
             back();
+        }
+
+        [Fact]
+        public void BattleWonByHitsPaysAndRaisesTheLevel()
+        {
+            ViewerState viewer = Program.state.viewer;
+            int exp = viewer.exp;
+            long gold = viewer.gold;
+            // the win's 60 experience reach level 13
+            viewer.exp = viewer.level_exp[12] - 60;
+            try
+            {
+                toMissions();
+                find("Missions/Mission1_2").GetComponent<MissionScript>().onColliderClick();
+                frames(() => find("Dlg/DlgPrepareBattle 1") != null);
+                tap("Dlg/DlgPrepareBattle 1/btn_ok");
+                frames(() => find("Battle/Units/Unit1/TextState") != null && text("Battle/Units/Unit1/TextState").StartsWith("HERO_SNIPER HP 630/630"));
+                BattleProcessor battle = CurState.cur_battle_processor;
+                // each hit of the viewer's hero is answered by the enemy's, then the next round is the hero's
+                for (int round = 0; find("Dlg/DlgVictoryMission 1") == null; round++)
+                {
+                    tap("Battle/Units/Unit1");
+                    frames(() => find("Dlg/DlgVictoryMission 1") != null || battle.cur_round_num > round && battle.cur_unit_idx == 0);
+                }
+                Assert.Equal("Victory", text("Dlg/DlgVictoryMission 1/txt_title"));
+                Assert.Equal(0, battle.units_order[1].curHealth);
+                Assert.True(battle.units_order[0].curHealth < battle.units_order[0].maxHealth);
+                frames(() => GlobalCache.p_viewer.level.level == 13);
+                Assert.Equal(gold + 200, GlobalCache.p_viewer.money.gold);
+            }
+            finally
+            {
+                viewer.level = 12;
+                viewer.exp = exp;
+                GlobalCache.p_viewer.level.level = 12;
+                back();
+            }
         }
 
         [Fact]

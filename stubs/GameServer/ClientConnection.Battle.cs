@@ -1,8 +1,11 @@
 // Stand-in for the game's server, battles (issue 10): the viewer's missions, energy, tickets, VIP, bosses
 // and crusade; a battle's start (BATTLE_BASE_INFO names the battle server), raids, the boss prize and the
 // crusade brigade. Its battle server (a ClientConnection on its own port) starts the battle the main server
-// named, sends back each hit and skill as the battle's next event, and ends the battle on surrender, escape
-// (lost) or fast battle (won), with the result sent on the main connection.
+// named and plays it: a hit takes the attacker's damage from the target's health, a skill its value (given
+// on its own side) and its mana from the caster; the enemies hit the viewer's first living hero, and with
+// autobattle on the viewer's heroes hit the first living enemy. The battle ends when a side has no living
+// unit, on surrender, escape (lost) or fast battle (won), with the result sent on the main connection; a
+// won result pays its gold, crystals and experience.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -19,7 +22,14 @@ public partial class ClientConnection
         public MissionState mission;
         public ClientConnection main;
         public List<UnitState> units = new List<UnitState>();
-        public List<int> hits = new List<int>();
+        public List<int> health = new List<int>();
+        public List<int> mana = new List<int>();
+        public List<int> made = new List<int>();
+        public List<int> received = new List<int>();
+        public bool autobattle;
+        // An event the client shows until HIT_ANIMATION_ENDED; a battle that has ended.
+        public bool busy;
+        public bool finished;
         public byte cur;
         public byte round;
         public ushort hit_idx;
@@ -77,9 +87,15 @@ public partial class ClientConnection
             send((ushort)BattleCommandFromServer.ALL_PLAYERS_READY, new byte[] { battle.cur });
             send((ushort)BattleCommandFromServer.BATTLE_ROUND_NUM, new byte[] { battle.round });
         };
-        handlers[(int)BattleCommandFromClient.BATTLE_MAKE_HIT] = b => sendHit(BattleCommandFromServer.BATTLE_STATE, b[0]);
-        handlers[(int)BattleCommandFromClient.BATTLE_USE_SKILL] = b => sendHit(BattleCommandFromServer.BATTLE_SKILL_USED, b[0]);
-        handlers[(int)BattleCommandFromClient.SET_AUTOBATTLE] = b => send((ushort)BattleCommandFromServer.BATTLE_AUTOBATTLE_MODE, new byte[] { b[0] });
+        handlers[(int)BattleCommandFromClient.BATTLE_MAKE_HIT] = b => hit(b[0]);
+        handlers[(int)BattleCommandFromClient.BATTLE_USE_SKILL] = onUseSkill;
+        handlers[(int)BattleCommandFromClient.SET_AUTOBATTLE] = b =>
+        {
+            battle.autobattle = b[0] == 1;
+            send((ushort)BattleCommandFromServer.BATTLE_AUTOBATTLE_MODE, new byte[] { b[0] });
+            if (battle.autobattle && !battle.busy) hit((byte)living(false));
+        };
+        handlers[(int)BattleCommandFromClient.HIT_ANIMATION_ENDED] = b => { battle.busy = false; nextTurn(); };
         handlers[(int)BattleCommandFromClient.BATTLE_SURRENDER] = b => endBattle(false);
         handlers[(int)BattleCommandFromClient.BATTLE_ESCAPE] = b => endBattle(false);
         handlers[(int)BattleCommandFromClient.BATTLE_FAST_END] = b => endBattle(true);
@@ -213,43 +229,98 @@ public partial class ClientConnection
             writeFullStats(data, total);
             data.writeByte((byte)i); data.writeByte((byte)(viewer ? 0 : 1)); data.writeByte((byte)(viewer ? 1 : 2));
             data.writeInt(total.getStat(StatsType.HEALTH)); data.writeInt(total.getStat(StatsType.MANA));
-            writeState(data, u);
-            battle.hits.Add(0);
+            battle.health.Add(total.getStat(StatsType.HEALTH)); battle.mana.Add(total.getStat(StatsType.MANA));
+            battle.made.Add(0); battle.received.Add(0);
+            writeState(data, i);
         }
         send((ushort)BattleCommandFromServer.BATTLE_PROCESSOR_INFO, data);
     }
 
-    // Health and mana as they are (the stand-in keeps no game rules), no effects, no cooldowns.
-    void writeState(ByteArray data, UnitState u)
+    // The unit's health and mana in the battle, no effects, no cooldowns.
+    void writeState(ByteArray data, int idx)
     {
-        var total = totalStats(u);
-        data.writeInt(total.getStat(StatsType.HEALTH)); data.writeInt(total.getStat(StatsType.MANA));
+        data.writeInt(battle.health[idx]); data.writeInt(battle.mana[idx]);
         data.writeByte(0); data.writeByte(0); data.writeByte(0);
         data.writeByte(0); data.writeUnsignedShort(0); data.writeShort(0); data.writeByte(0); data.writeByte(0); data.writeByte(0); data.writeByte(0);
-        foreach (var s in u.skills) data.writeByte(0);
+        foreach (var s in battle.units[idx].skills) data.writeByte(0);
     }
 
-    // The hit (or skill) as the next event: its index, the attacker, the target's state; then the viewer's
-    // next hero hits, a new round after the last.
-    void sendHit(BattleCommandFromServer command, byte target)
+    // The next event: its index, the unit whose turn it is, then each changed unit's index and state.
+    void sendEvent(BattleCommandFromServer command, params byte[] changed)
     {
         var data = new ByteArray();
         data.writeUnsignedShort(battle.hit_idx++); data.writeByte(battle.cur);
-        data.writeByte(1); data.writeByte(target); writeState(data, battle.units[target]);
+        data.writeByte((byte)changed.Length);
+        foreach (byte idx in changed) { data.writeByte(idx); writeState(data, idx); }
         send((ushort)command, data);
-        battle.hits[battle.cur]++;
+        battle.busy = true;
+    }
+
+    // The target's health less the value (more, for a negative value), between 0 and its most; the health
+    // taken is the damage the unit whose turn it is made and the target received.
+    void takeHealth(byte target, int value)
+    {
+        int health = Math.Min(totalStats(battle.units[target]).getStat(StatsType.HEALTH), Math.Max(0, battle.health[target] - value));
+        int taken = Math.Max(0, battle.health[target] - health);
+        battle.made[battle.cur] += taken;
+        battle.received[target] += taken;
+        battle.health[target] = health;
+    }
+
+    // The unit whose turn it is hits the target: its damage stat from the target's health.
+    void hit(byte target)
+    {
+        takeHealth(target, totalStats(battle.units[battle.cur]).getStat(StatsType.DAMAGE));
+        sendEvent(BattleCommandFromServer.BATTLE_STATE, target);
+    }
+
+    // Body: byte target, Int16 skill. The skill's value at the caster's level from the target's health
+    // (added on the caster's own side), its mana from the caster's.
+    void onUseSkill(byte[] body)
+    {
+        var reader = new MyBinaryReader(body);
+        byte target = reader.ReadByte();
+        short id = reader.ReadInt16();
+        var caster = battle.units[battle.cur];
+        var s = hero.skills.Find(x => x.id == id);
+        var item = new SkillItem { skill_item_id = (SkillItemId)id, initial_value = s.value, value_step = s.value_step, mana_to_use = s.mana };
+        short level = caster.skills.Find(x => x.id == id).level;
+        int value = (int)item.getValue(level);
+        takeHealth(target, (battle.units[target].id != 0) == (caster.id != 0) ? -value : value);
+        battle.mana[battle.cur] = Math.Max(0, battle.mana[battle.cur] - item.manaToUse(level));
+        sendEvent(BattleCommandFromServer.BATTLE_SKILL_USED, target == battle.cur ? new[] { target } : new[] { target, battle.cur });
+    }
+
+    // The first living unit of the viewer's side, or of the enemies'; -1 if none lives.
+    int living(bool viewer)
+    {
+        for (int i = 0; i < battle.units.Count; i++)
+            if ((battle.units[i].id != 0) == viewer && battle.health[i] > 0) return i;
+        return -1;
+    }
+
+    // Once the client has shown an event: the battle ends when a side has no living unit, else it is the
+    // next living unit's turn, a new round after the last. An enemy hits the viewer's first living hero at
+    // once, and so does a hero of the viewer's the first living enemy with autobattle on.
+    void nextTurn()
+    {
+        if (battle.finished) return;
+        if (living(true) < 0 || living(false) < 0) { endBattle(living(true) >= 0); return; }
         byte next = battle.cur;
-        do next = (byte)((next + 1) % battle.units.Count); while (battle.units[next].id == 0);
+        do next = (byte)((next + 1) % battle.units.Count); while (battle.health[next] <= 0);
         if (next <= battle.cur) send((ushort)BattleCommandFromServer.BATTLE_ROUND_NUM, new byte[] { ++battle.round });
         battle.cur = next;
         send((ushort)BattleCommandFromServer.BATTLE_CAN_ATTACK, new byte[] { battle.cur });
+        bool viewer = battle.units[next].id != 0;
+        if (!viewer || battle.autobattle) hit((byte)living(!viewer));
     }
 
-    // Each unit's hits made as its damage; then on the main connection the mission's state and the result.
+    // Each unit's damage made and received; then on the main connection the mission's state and the result.
     void endBattle(bool won)
     {
+        battle.finished = true;
         var data = new ByteArray();
-        foreach (var h in battle.hits) { data.writeInt(h); data.writeInt(0); }
+        for (int i = 0; i < battle.units.Count; i++) { data.writeInt(battle.made[i]); data.writeInt(battle.received[i]); }
         send((ushort)BattleCommandFromServer.BATTLE_FINISHED, data);
         var m = battle.mission;
         if (battle.type == BattleType.MISSION_BATTLE && won)
@@ -269,7 +340,8 @@ public partial class ClientConnection
         battle.main.sendResult(won, m, battle.units.FindAll(u => u.id != 0), won ? m.awards : new List<AwardState>());
     }
 
-    // Team won, points, one person (gold, exp), the viewer's units (id, exp), then the awards.
+    // Team won, points, one person (gold, exp), the viewer's units (id, exp), then the awards. A won
+    // result pays.
     void sendResult(bool won, MissionState m, List<UnitState> units, List<AwardState> awards)
     {
         var data = new ByteArray();
@@ -279,6 +351,24 @@ public partial class ClientConnection
         foreach (var u in units) { data.writeInt(u.id); data.writeInt(won ? m.exp : 0); }
         writeAwards(data, awards);
         send((ushort)CommandFromServer.BATTLE_MAIN_RESULT, data);
+        if (won) payWin(m);
+    }
+
+    // The mission's gold and its awards' crystals to the viewer's money, its experience to the viewer's;
+    // each next level whose experience is reached is the viewer's (NEW_LEVEL: the level, no bonuses).
+    void payWin(MissionState m)
+    {
+        var viewer = Program.state.viewer;
+        viewer.gold += m.gold;
+        foreach (var a in m.awards) if (a.type == (byte)TaskAwardType.TAT_CRYSTAL) viewer.crystals += a.count;
+        sendMoney();
+        viewer.exp += m.exp;
+        int level = viewer.level;
+        while (viewer.level < viewer.level_exp.Count && viewer.exp >= viewer.level_exp[viewer.level]) viewer.level++;
+        if (viewer.level == level) return;
+        var data = new ByteArray();
+        data.writeShort((short)viewer.level); data.writeShort(0); data.writeShort(0);
+        send((ushort)CommandFromServer.NEW_LEVEL, data);
     }
 
     static void writeAwards(ByteArray data, List<AwardState> awards)

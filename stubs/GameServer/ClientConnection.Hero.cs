@@ -26,7 +26,7 @@ public partial class ClientConnection
         {
             data.writeUnsignedShort((ushort)s.id); data.writeShort(s.value); data.writeShort(0);
             data.writeByte(s.value_step); data.writeByte(0); data.writeByte(s.duration); data.writeByte(s.cooldown); data.writeByte(0);
-            data.writeShort(s.mana); data.writeInt(0);
+            data.writeShort(s.mana); data.writeByte(s.using_type); data.writeByte(s.passive_subtype); data.writeByte(s.active_subtype); data.writeByte(s.flags);
         }
         data.writeUnsignedShort((ushort)hero.rune_items.Count);
         foreach (var r in hero.rune_items)

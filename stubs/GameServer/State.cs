@@ -29,6 +29,9 @@ public class ViewerState
     public ulong id { get; set; }
     public string name { get; set; }
     public int level { get; set; }
+    // The viewer's experience and the experience each level needs, from level 1.
+    public int exp { get; set; }
+    public List<int> level_exp { get; set; } = new List<int>();
     public long gold { get; set; }
     public long crystals { get; set; }
     public int rate { get; set; }
@@ -113,6 +116,12 @@ public class SkillState
     public byte duration { get; set; }
     public byte cooldown { get; set; }
     public short mana { get; set; }
+    // How it is used (MagicUseParams): the using type, the passive kind, the side it targets
+    // (active_subtype: 1 its own side, 2 the enemies, 3 both) and the flags.
+    public byte using_type { get; set; }
+    public byte passive_subtype { get; set; }
+    public byte active_subtype { get; set; }
+    public byte flags { get; set; }
 }
 
 public class RuneState
