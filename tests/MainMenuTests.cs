@@ -122,6 +122,38 @@ namespace Tests
         }
 
         [Fact]
+        public void ALockedArenaHidesItsSignAndAWorkTurnsDoneOnItsTime()
+        {
+            const string arena = "MainMenu/Captions/MainMenu_Arena/Button/";
+            // level 9 at the start's init: the arena (10) is locked, so its sign is off over the reflected attacks
+            GlobalCache.p_viewer.level.level = 9;
+            try
+            {
+                SkyViewEventManager.onGameWasInitFromStarter();
+                frames(() => find(arena + "Sign/Icon") == null);
+                Assert.Equal("Available from level 10", text(arena + "BtnFastMenuBlockItem(Clone)"));
+            }
+            finally { GlobalCache.p_viewer.level.level = 12; }
+            ClientEventManagerMain.onViewerLevel();
+            Managers.scnManager().setViewScene(SceneLocationId.LOC_MAINMENU, SceneLocationId.LOC_MAINMENU);
+            Assert.NotNull(find(arena + "Sign/Icon"));
+
+            // a work of 2 s counts down in its slot and turns done by itself
+            Program.state.viewer.works.seconds = 2;
+            try
+            {
+                tap("MainMenu/Workshop/Stones/Stone3");
+                tap("MainMenu/Workshop/AddWork/BtnAddWork");
+                Func<tk2dTextMesh> todo = () => Array.Find(find("MainMenu/Workshop/ContentSlots")?.GetComponentsInChildren<tk2dTextMesh>() ?? new tk2dTextMesh[0], t => t.text.StartsWith("Stone 3: 0"));
+                frames(() => todo() != null);
+                string slot = "MainMenu/Workshop/ContentSlots/" + todo().transform.parent.name;
+                frames(() => text(slot + "/TextState") == "Stone 3: done");
+                Assert.Equal("Get", text(slot + "/BtnAction/btn_name"));
+            }
+            finally { Program.state.viewer.works.seconds = 120; }
+        }
+
+        [Fact]
         public void FreeArenaBattlesComeBackInTheNextPeriodOrAfterADay()
         {
             // the last free battle up to 10 s ago, within this period

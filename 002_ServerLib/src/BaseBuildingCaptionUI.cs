@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -20,9 +21,19 @@ public abstract class BaseBuildingCaptionUI : MonoBehaviour
         SkyViewEventManager.onChangeLanguage += onChangeLanguage;
     }
 
+    /// <summary>
+    /// The sign is checked at the end of the frame, after an override's init has run through too, so
+    /// a lock it adds is known.
+    /// </summary>
     protected virtual void init()
     {
         onChangeLanguage();
+        StartCoroutine(checkSignAfterInit());
+    }
+
+    IEnumerator checkSignAfterInit()
+    {
+        yield return new WaitForEndOfFrame();
         checkSign();
     }
 

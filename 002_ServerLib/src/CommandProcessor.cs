@@ -94,6 +94,7 @@ public static class CommandProcessor
                 break;
             case CommandFromServer.WORK_SPEED_UP:
                 ClientEventManagerBase.invoke(ClientEventManagerWorks.onWorkSpeedUp, GlobalCache.p_viewer.works.addWork(bytes).work_id);
+                raise(SkyViewEventManager.onChangeStoneDoneCountFromZero);
                 break;
             case CommandFromServer.WORK_RESULT_GOT:
             {

@@ -206,7 +206,8 @@ public class Starter : MonoBehaviour
     private static void addSign(Transform btn)
     {
         Transform sign = addChild(btn, "Sign");
-        addChild(sign, "Icon");
+        // A sign starts hidden until its owner shows it.
+        addChild(sign, "Icon").gameObject.SetActive(false);
         sign.gameObject.AddComponent<SignIconUI>();
     }
 

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -19,6 +20,11 @@ public class StoneSlotUI : MonoBehaviour
         btn_action.action_click += onClickAction;
         ClientEventManagerWorks.onWorkSpeedUp += onWorkChanged;
         ClientEventManagerWorks.onWorkResultGot += onWorkResultGot;
+    }
+
+    void OnEnable()
+    {
+        StartCoroutine(countDown());
     }
 
     public bool isFree
@@ -85,6 +91,26 @@ public class StoneSlotUI : MonoBehaviour
         btn_action.gameObject.SetActive(action != null);
         if (action != null)
             btn_action.setName(action);
+    }
+
+    /// <summary>
+    /// While shown, a work in progress shows its time every second; once the time has passed it is
+    /// drawn done and the workshop's sign is checked.
+    /// </summary>
+    IEnumerator countDown()
+    {
+        WaitForSeconds wfs = WaitForSecondsFactory.createWFSForTimer();
+        while (true)
+        {
+            bool in_progress = work != null && !work.isDone;
+            yield return wfs;
+            if (in_progress && work != null)
+            {
+                updateTodoWork();
+                if (work.isDone && SkyViewEventManager.onChangeStoneDoneCountFromZero != null)
+                    SkyViewEventManager.onChangeStoneDoneCountFromZero();
+            }
+        }
     }
 
     void onClickAction()

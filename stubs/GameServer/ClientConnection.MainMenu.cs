@@ -70,6 +70,7 @@ public partial class ClientConnection
         bytes.writeInt(v.subscription_raid_tickets_bonus);
         bytes.writeShort(v.subscription_bonus_days);
         send((ushort)CommandFromServer.SUBSCRIPTIONS_BONUSES_INFO, bytes);
+        sendDailyQuests();
     }
 
     void sendStones()
