@@ -96,6 +96,29 @@ namespace Tests
         }
 
         [Fact]
+        public void AJoinAnswerForAChannelLeftIsDropped()
+        {
+            openChat();
+            // the engine writes an exception thrown in a frame to the error output
+            var errors = new System.IO.StringWriter();
+            System.IO.TextWriter old = System.Console.Error;
+            System.Console.SetError(errors);
+            try
+            {
+                Localization.changeLanguage(LanguageCode.RU);
+                // the next one before the join's answer has come; a message sent comes back after the answers
+                Localization.changeLanguage(LanguageCode.EN);
+                type("in English");
+                StartTests.frames(() => message("in English") != null);
+            }
+            finally { System.Console.SetError(old); }
+            Assert.DoesNotContain("Exception", errors.ToString());
+            Assert.Null(GlobalCache.chat_person.getChannel(0x80000002));
+            Localization.changeLanguage(LanguageCode.N);
+            StartTests.frames(() => message("Hello, anyone for a raid?") != null);
+        }
+
+        [Fact]
         public void ATapOnAPersonStartsAPrivateMessageAndAnEmptyOneIsNotSent()
         {
             openChat();

@@ -439,7 +439,11 @@ public static class CommandProcessor
                 uint channel_id = bytes.ReadUInt32();
                 var chat_message = new ChatMessage(ChatMessage.MessageType.NORMAL);
                 chat_message.fromBytes(bytes);
-                chat_person.getChannel(channel_id).channel_messages.Add(chat_message);
+                ChatChannel chat_channel = chat_person.getChannel(channel_id);
+                // a message for a channel the person has left is dropped
+                if (chat_channel == null)
+                    break;
+                chat_channel.channel_messages.Add(chat_message);
                 ClientEventManagerChat.onMessageFromChannel?.Invoke(channel_id, chat_message);
                 break;
             }
@@ -456,7 +460,11 @@ public static class CommandProcessor
             {
                 // the channel id, then its last messages
                 uint channel_id = bytes.ReadUInt32();
-                chat_person.getChannel(channel_id).readAllMessages(bytes);
+                ChatChannel chat_channel = chat_person.getChannel(channel_id);
+                // the answer to a join of a channel left since
+                if (chat_channel == null)
+                    break;
+                chat_channel.readAllMessages(bytes);
                 ClientEventManagerChat.onChannelJoined?.Invoke(channel_id);
                 break;
             }

@@ -56,7 +56,9 @@ public class DlgManager : SingletonMonoBehaviour<DlgManager>
 
     public void addDlgError(string title, string message, string btn_name, Action action_click, bool show_choose_server_btn)
     {
-        addDlg<DlgError>().initDlgError(title, message, btn_name, action_click, show_choose_server_btn);
+        // an error while one is shown goes to the open dialog
+        DlgError dlg = opened_dlgs.Find(opened => opened is DlgError) as DlgError ?? addDlg<DlgError>();
+        dlg.initDlgError(title, message, btn_name, action_click, show_choose_server_btn);
     }
 
     public void addDlgChooseServer(List<ServerInfo> server_infos)

@@ -77,13 +77,21 @@ public static class ChatServer
 
     static Entry entry(ChatMessageState m, int minutes_ago)
     {
-        return new Entry
+        var e = new Entry
         {
             person = new ChatPersonInfo(m.uid, m.name),
             to = new ChatPersonInfo(m.to_uid, m.to_name ?? ""),
             time = MyTime.curTime - (ulong)minutes_ago * 600,
             text = m.text,
         };
+        // The mentions are read as the client's bytes: an Int16 length, then each person.
+        var mentions = new ByteArray();
+        mentions.writeShort(0);
+        foreach (var p in m.mentions) new ChatPersonInfo(p.uid, p.name).toBytes(mentions);
+        byte[] raw = mentions.memoryStream().ToArray();
+        BitConverter.GetBytes((short)(raw.Length - 2)).CopyTo(raw, 0);
+        e.mentions.fromBytes(new MyBinaryReader(raw));
+        return e;
     }
 
     public static List<Entry> channelMessages(uint channel_id)

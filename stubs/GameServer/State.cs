@@ -79,8 +79,8 @@ public class PrizeForTopState
     public int place { get; set; }
 }
 
-// The chat stand-in's first messages: a channel message has a person (uid, name); a private one also
-// its target (to_uid, to_name).
+// The chat stand-in's first messages: a channel message has a person (uid, name) and may mention
+// persons (mentions: uid, name); a private one also its target (to_uid, to_name).
 public class ChatMessageState
 {
     public ulong uid { get; set; }
@@ -88,6 +88,7 @@ public class ChatMessageState
     public ulong to_uid { get; set; }
     public string to_name { get; set; }
     public string text { get; set; }
+    public List<ChatMessageState> mentions { get; set; } = new List<ChatMessageState>();
 }
 
 public class ChatChannelState

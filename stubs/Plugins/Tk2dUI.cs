@@ -49,7 +49,8 @@ public class tk2dUIScrollableArea : MonoBehaviour
 public class tk2dUITextInput : MonoBehaviour
 {
     public string emptyDisplayText = "";
-    public int maxCharacterLength;
+    // 2D Toolkit's default limit; text past it is cut.
+    public int maxCharacterLength = 30;
     string text = "";
 
     public event Action<tk2dUITextInput> OnTextChange;
@@ -57,7 +58,7 @@ public class tk2dUITextInput : MonoBehaviour
     public string Text
     {
         get { return text; }
-        set { if (text != value) { text = value ?? ""; OnTextChange?.Invoke(this); } }
+        set { if (text != value) { text = value ?? ""; if (text.Length > maxCharacterLength) text = text.Substring(0, maxCharacterLength); OnTextChange?.Invoke(this); } }
     }
 }
 
