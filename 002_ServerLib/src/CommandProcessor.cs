@@ -53,7 +53,11 @@ public static class CommandProcessor
                 GlobalCache.p_viewer.level.level = bytes.ReadInt16();
                 short gold_bonus = bytes.ReadInt16();
                 short crystal_bonus = bytes.ReadInt16();
-                ClientEventManagerBase.invoke(() => { if (ClientEventManagerMain.onNewLevel != null) ClientEventManagerMain.onNewLevel(GlobalCache.p_viewer.level, gold_bonus, crystal_bonus); });
+                ClientEventManagerBase.invoke(() =>
+                {
+                    if (ClientEventManagerMain.onNewLevel != null)
+                        ClientEventManagerMain.onNewLevel(GlobalCache.p_viewer.level, gold_bonus, crystal_bonus);
+                });
                 raise(ClientEventManagerMain.onViewerLevel);
                 break;
             }
@@ -130,7 +134,11 @@ public static class CommandProcessor
                 int crystal_bonus = bytes.ReadInt32();
                 int raid_tickets_daily_bonus = bytes.ReadInt32();
                 short for_days = GlobalCache.p_viewer.subscription_bonus_days = bytes.ReadInt16();
-                ClientEventManagerBase.invoke(() => { if (ClientEventManagerBank.onSubscriptionsBonusesInfo != null) ClientEventManagerBank.onSubscriptionsBonusesInfo(crystal_bonus, raid_tickets_daily_bonus, for_days); });
+                ClientEventManagerBase.invoke(() =>
+                {
+                    if (ClientEventManagerBank.onSubscriptionsBonusesInfo != null)
+                        ClientEventManagerBank.onSubscriptionsBonusesInfo(crystal_bonus, raid_tickets_daily_bonus, for_days);
+                });
                 break;
             }
             case CommandFromServer.DAILY_QUEST_ALL_INFO:
@@ -140,7 +148,11 @@ public static class CommandProcessor
             case CommandFromServer.DAILY_QUEST_ONE_INFO:
             {
                 DailyQuestInfo info = DailyQuestModel.updateOne(bytes);
-                ClientEventManagerBase.invoke(() => { if (ClientEventManagerDailyQuest.onDailyQuestOneInfo != null) ClientEventManagerDailyQuest.onDailyQuestOneInfo(info.daily_quest_id, info.cnt); });
+                ClientEventManagerBase.invoke(() =>
+                {
+                    if (ClientEventManagerDailyQuest.onDailyQuestOneInfo != null)
+                        ClientEventManagerDailyQuest.onDailyQuestOneInfo(info.daily_quest_id, info.cnt);
+                });
                 break;
             }
             case CommandFromServer.CHAT_SERVER_INFO:
@@ -153,7 +165,12 @@ public static class CommandProcessor
                 break;
             case CommandFromServer.USER_UNITS:
                 GlobalCache.p_viewer.units.Clear();
-                for (int i = bytes.ReadByte(); i > 0; i--) { UnitHero unit = new UnitHero(); unit.fromBytes(bytes); GlobalCache.p_viewer.units.Add(unit); }
+                for (int i = bytes.ReadByte(); i > 0; i--)
+                {
+                    UnitHero unit = new UnitHero();
+                    unit.fromBytes(bytes);
+                    GlobalCache.p_viewer.units.Add(unit);
+                }
                 break;
             case CommandFromServer.VIEWER_UNIT:
             {
@@ -225,9 +242,19 @@ public static class CommandProcessor
             // Battles: missions, energy, tickets, VIP, a battle's start and result, raids,
             // bosses and the crusade.
             case CommandFromServer.ALL_VIEWER_MISSIONS:
-                for (int i = bytes.ReadUInt16(); i > 0; i--) { FightMissionDoneInfo info = new FightMissionDoneInfo(); info.fromBytes(bytes); GlobalCache.p_viewer.setMissionDoneInfo(info); }
+                for (int i = bytes.ReadUInt16(); i > 0; i--)
+                {
+                    FightMissionDoneInfo info = new FightMissionDoneInfo();
+                    info.fromBytes(bytes);
+                    GlobalCache.p_viewer.setMissionDoneInfo(info);
+                }
                 // Tasks: then the task missions, a UInt16 count and each.
-                for (int i = bytes.ReadUInt16(); i > 0; i--) { TaskMissionDoneInfo info = new TaskMissionDoneInfo(); info.fromBytes(bytes); GlobalCache.p_viewer.task_missions[info.map_id * 256 + info.mission_id] = info; }
+                for (int i = bytes.ReadUInt16(); i > 0; i--)
+                {
+                    TaskMissionDoneInfo info = new TaskMissionDoneInfo();
+                    info.fromBytes(bytes);
+                    GlobalCache.p_viewer.task_missions[info.map_id * 256 + info.mission_id] = info;
+                }
                 break;
             case CommandFromServer.ONE_MISSION_DONE_INFO:
             {
@@ -238,7 +265,11 @@ public static class CommandProcessor
             }
             case CommandFromServer.UNIT_ENERGY:
                 UnitsModel.energy_restore_seconds = bytes.ReadInt32();
-                for (int i = bytes.ReadByte(); i > 0; i--) { UnitHero unit = GlobalCache.p_viewer.getUnit(bytes.ReadInt32()); unit.energy = bytes.ReadByte(); }
+                for (int i = bytes.ReadByte(); i > 0; i--)
+                {
+                    UnitHero unit = GlobalCache.p_viewer.getUnit(bytes.ReadInt32());
+                    unit.energy = bytes.ReadByte();
+                }
                 break;
             case CommandFromServer.UNIT_ITEMS:
             {
@@ -264,7 +295,11 @@ public static class CommandProcessor
                 if (bb.isMission) ((BattleMission)bb).mission_id = mission_id;
                 string host = bytes.ReadString();
                 ushort port = bytes.ReadUInt16();
-                ClientEventManagerBase.invoke(() => { CurState.cur_battle_base = bb; CurState.autobattle_mode = false; });
+                ClientEventManagerBase.invoke(() =>
+                {
+                    CurState.cur_battle_base = bb;
+                    CurState.autobattle_mode = false;
+                });
                 BattleModel.joining_battle = true;
                 QSockFactory.connect(ServerConst.ServerKind.BATTLE, host, port);
                 break;
@@ -366,7 +401,11 @@ public static class CommandProcessor
                 AwardId award_id = (AwardId)bytes.ReadByte();
                 byte award_level = bytes.ReadByte();
                 GlobalCache.p_viewer.awards_info.setTaskDone(award_id, award_level);
-                ClientEventManagerBase.invoke(() => { if (ClientEventManagerAwards.onTaskDone != null) ClientEventManagerAwards.onTaskDone(award_id, award_level); });
+                ClientEventManagerBase.invoke(() =>
+                {
+                    if (ClientEventManagerAwards.onTaskDone != null)
+                        ClientEventManagerAwards.onTaskDone(award_id, award_level);
+                });
                 break;
             }
             case CommandFromServer.AWARD_GOT:
@@ -376,7 +415,11 @@ public static class CommandProcessor
                 byte award_level = bytes.ReadByte();
                 int unit_user_id = bytes.ReadInt32();
                 GlobalCache.p_viewer.awards_info.setAwardsGot(award_id, award_level);
-                ClientEventManagerBase.invoke(() => { if (ClientEventManagerAwards.onAwardsGot != null) ClientEventManagerAwards.onAwardsGot(award_id, award_level, unit_user_id); });
+                ClientEventManagerBase.invoke(() =>
+                {
+                    if (ClientEventManagerAwards.onAwardsGot != null)
+                        ClientEventManagerAwards.onAwardsGot(award_id, award_level, unit_user_id);
+                });
                 break;
             }
             case CommandFromServer.TASK_MISSION_OPENED:
@@ -386,7 +429,10 @@ public static class CommandProcessor
                 bool opened = command == CommandFromServer.TASK_MISSION_OPENED;
                 ClientEventManagerBase.invoke(() =>
                 {
-                    if (opened) info.is_opened = true; else info.award_got = true;
+                    if (opened)
+                        info.is_opened = true;
+                    else
+                        info.award_got = true;
                     Action<MissionId> on_state = opened ? ClientEventManagerMissions.onTaskMissionOpened : ClientEventManagerMissions.onTaskMissionAwardGot;
                     if (on_state != null) on_state(info.getMissionId());
                 });
@@ -431,7 +477,8 @@ public static class CommandProcessor
                 // the messages of the handshake's channels, in its order, then the private ones
                 chat_person.readAllChannelsAllMessages(bytes);
                 chat_person.readAllPrivateMessages(bytes);
-                ClientEventManagerChat.onAllLastMessages?.Invoke();
+                if (ClientEventManagerChat.onAllLastMessages != null)
+                    ClientEventManagerChat.onAllLastMessages();
                 break;
             case ChatCommandsFromServer.CHAT_SERVER_MESSAGE_FROM_CHANNEL:
             {
@@ -443,7 +490,8 @@ public static class CommandProcessor
                 if (chat_channel == null)
                     break;
                 chat_channel.channel_messages.Add(chat_message);
-                ClientEventManagerChat.onMessageFromChannel?.Invoke(channel_id, chat_message);
+                if (ClientEventManagerChat.onMessageFromChannel != null)
+                    ClientEventManagerChat.onMessageFromChannel(channel_id, chat_message);
                 break;
             }
             case ChatCommandsFromServer.CHAT_SERVER_MESSAGE_FROM_PERSON:
@@ -452,7 +500,8 @@ public static class CommandProcessor
                 var chat_message = new ChatMessage(ChatMessage.MessageType.PRIVATE_RECEIVED);
                 chat_message.fromBytes(bytes);
                 chat_person.received_private_messages.Add(chat_message);
-                ClientEventManagerChat.onMessageFromPerson?.Invoke(chat_message);
+                if (ClientEventManagerChat.onMessageFromPerson != null)
+                    ClientEventManagerChat.onMessageFromPerson(chat_message);
                 break;
             }
             case ChatCommandsFromServer.CHAT_SERVER_CHANNEL_JOINED:
@@ -464,7 +513,8 @@ public static class CommandProcessor
                 if (chat_channel == null)
                     break;
                 chat_channel.readAllMessages(bytes);
-                ClientEventManagerChat.onChannelJoined?.Invoke(channel_id);
+                if (ClientEventManagerChat.onChannelJoined != null)
+                    ClientEventManagerChat.onChannelJoined(channel_id);
                 break;
             }
             case ChatCommandsFromServer.CHAT_SERVER_CHANNEL_LEFT:
@@ -490,19 +540,23 @@ public static class CommandProcessor
                     CurState.cur_battle_processor = processor = new BattleProcessor();
                     processor.battle_id = CurState.cur_battle_base.battle_id;
                     processor.fromBytes(bytes);
-                    ClientEventManagerBattle.onBattleProcessorInfo?.Invoke();
+                    if (ClientEventManagerBattle.onBattleProcessorInfo != null)
+                        ClientEventManagerBattle.onBattleProcessorInfo();
                     break;
                 case BattleCommandFromServer.ALL_PLAYERS_READY:
                     processor.cur_unit_idx = bytes.ReadByte();
-                    ClientEventManagerBattle.onAllPlayersReady?.Invoke(processor.cur_unit_idx);
+                    if (ClientEventManagerBattle.onAllPlayersReady != null)
+                        ClientEventManagerBattle.onAllPlayersReady(processor.cur_unit_idx);
                     break;
                 case BattleCommandFromServer.BATTLE_CAN_ATTACK:
                     processor.cur_unit_idx = bytes.ReadByte();
-                    ClientEventManagerBattle.onBattleCanAttack?.Invoke(processor.cur_unit_idx);
+                    if (ClientEventManagerBattle.onBattleCanAttack != null)
+                        ClientEventManagerBattle.onBattleCanAttack(processor.cur_unit_idx);
                     break;
                 case BattleCommandFromServer.BATTLE_ROUND_NUM:
                     processor.cur_round_num = bytes.ReadByte();
-                    ClientEventManagerBattle.onBattleRoundNum?.Invoke();
+                    if (ClientEventManagerBattle.onBattleRoundNum != null)
+                        ClientEventManagerBattle.onBattleRoundNum();
                     break;
                 case BattleCommandFromServer.BATTLE_STATE:
                 case BattleCommandFromServer.BATTLE_SKILL_USED:
@@ -510,16 +564,19 @@ public static class CommandProcessor
                     ushort hit_idx = bytes.ReadUInt16();
                     bytes.ReadByte();
                     for (int i = bytes.ReadByte(); i > 0; i--) processor.units_order[bytes.ReadByte()].readState(bytes, false);
-                    ClientEventManagerBattle.onBattleState?.Invoke(hit_idx);
+                    if (ClientEventManagerBattle.onBattleState != null)
+                        ClientEventManagerBattle.onBattleState(hit_idx);
                     break;
                 }
                 case BattleCommandFromServer.BATTLE_AUTOBATTLE_MODE:
                     CurState.autobattle_mode = bytes.ReadBoolean();
-                    ClientEventManagerBattle.onBattleAutobattleFlag?.Invoke();
+                    if (ClientEventManagerBattle.onBattleAutobattleFlag != null)
+                        ClientEventManagerBattle.onBattleAutobattleFlag();
                     break;
                 case BattleCommandFromServer.BATTLE_FINISHED:
                     for (int i = 0; i < processor.units_order.Count; i++) processor.units_order[i].readAfterBattleStatistics(bytes);
-                    ClientEventManagerBattle.onBattleFinished?.Invoke();
+                    if (ClientEventManagerBattle.onBattleFinished != null)
+                        ClientEventManagerBattle.onBattleFinished();
                     break;
                 default:
                     Dbg.logWarning("CommandProcessor.processBattle()   command {0} has no reader", command);
