@@ -7,11 +7,13 @@ namespace Tests
 {
     /// <summary>
     /// Battles: a mission's prepare dialog, its battle on the battle server stand-in and
-    /// its result, and raids.
+    /// its result, and raids; the boss rules, battle and prize; the crusade's brigade, its battle and its end.
     /// </summary>
     [Collection("game")]
     public class BattleGameTests
     {
+        const string CRUSADE = "Dlg/DlgChangeCrusadeBrigade 1/ContentDlg/";
+
         public BattleGameTests(GameFixture game) { }
 
         static void toMissions()
@@ -55,33 +57,11 @@ namespace Tests
         }
 
         [Fact]
-        public void BattleSendsHitsAndEndsWithResult()
-        {
-            toMissions();
-            find("Missions/Mission1_2").GetComponent<MissionScript>().onColliderClick();
-            frames(() => find("Dlg/DlgPrepareBattle 1") != null);
-            tap("Dlg/DlgPrepareBattle 1/btn_ok");
-            frames(() => find("Battle/Units/Unit1/TextState") != null && text("Battle/State/tmStateSub").StartsWith("Round"));
-            frames(() => text("Battle/State/tmStateMain") == "Manual battle");
-            Assert.Contains("ServerBattle.makeHit( target_idx 1 )", log(() => tap("Battle/Units/Unit1")));
-            frames(() => text("Battle/State/tmStateSub") == "Round 2/40");
-            tap("Battle/BtnFastBattle");
-            frames(() => text("Battle/State/tmStateMain") == "Autobattle");
-            frames(() => find("Dlg/DlgVictoryMission 1") != null);
-            Assert.Equal("Victory", text("Dlg/DlgVictoryMission 1/txt_title"));
-            Assert.Equal("200", text("Dlg/DlgVictoryMission 1/ContentDlg/ContentMoney/TextValue"));
-            frames(() => text("Battle/Stats/tm_damage_made") == "630");
-            tap("Dlg/DlgVictoryMission 1/btn_ok");
-            frames(() => Managers.scnManager().cur_location == SceneLocationId.LOC_MISSIONS);
-            back();
-        }
-
-        [Fact]
-        public void BattleWonByHitsPaysAndRaisesTheLevel()
+        public void HitsTakeHealthUntilASideFallsAndAWinPaysAndRaisesTheLevel()
         {
             ViewerState viewer = Program.state.viewer;
             int exp = viewer.exp;
-            long gold = viewer.gold;
+            long gold = GlobalCache.p_viewer.money.gold;
             // the win's 60 experience reach level 13
             viewer.exp = viewer.level_exp[12] - 60;
             try
@@ -90,19 +70,25 @@ namespace Tests
                 find("Missions/Mission1_2").GetComponent<MissionScript>().onColliderClick();
                 frames(() => find("Dlg/DlgPrepareBattle 1") != null);
                 tap("Dlg/DlgPrepareBattle 1/btn_ok");
-                frames(() => find("Battle/Units/Unit1/TextState") != null && text("Battle/Units/Unit1/TextState").StartsWith("HERO_SNIPER HP 630/630"));
+                frames(() => find("Battle/Units/Unit1/TextState") != null && text("Battle/State/tmStateMain") == "Manual battle");
                 BattleProcessor battle = CurState.cur_battle_processor;
-                // each hit of the viewer's hero is answered by the enemy's, then the next round is the hero's
-                for (int round = 0; find("Dlg/DlgVictoryMission 1") == null; round++)
-                {
-                    tap("Battle/Units/Unit1");
-                    frames(() => find("Dlg/DlgVictoryMission 1") != null || battle.cur_round_num > round && battle.cur_unit_idx == 0);
-                }
+                // the hero's hit, then the enemy's
+                Assert.Contains("ServerBattle.makeHit( target_idx 1 )", log(() => tap("Battle/Units/Unit1")));
+                frames(() => text("Battle/State/tmStateSub") == "Round 2/40");
+                Assert.True(battle.units_order[1].curHealth < battle.units_order[1].maxHealth);
+                Assert.True(battle.units_order[0].curHealth < battle.units_order[0].maxHealth);
+                // autobattle hits on until the enemy falls
+                tap("Battle/BtnFastBattle");
+                frames(() => text("Battle/State/tmStateMain") == "Autobattle");
+                frames(() => find("Dlg/DlgVictoryMission 1") != null);
                 Assert.Equal("Victory", text("Dlg/DlgVictoryMission 1/txt_title"));
                 Assert.Equal(0, battle.units_order[1].curHealth);
-                Assert.True(battle.units_order[0].curHealth < battle.units_order[0].maxHealth);
+                Assert.Equal("200", text("Dlg/DlgVictoryMission 1/ContentDlg/ContentMoney/TextValue"));
+                frames(() => text("Battle/Stats/tm_damage_made") == "630");
                 frames(() => GlobalCache.p_viewer.level.level == 13);
                 Assert.Equal(gold + 200, GlobalCache.p_viewer.money.gold);
+                tap("Dlg/DlgVictoryMission 1/btn_ok");
+                frames(() => Managers.scnManager().cur_location == SceneLocationId.LOC_MISSIONS);
             }
             finally
             {
@@ -168,18 +154,6 @@ namespace Tests
                 back();
             }
         }
-    }
-
-    /// <summary>
-    /// Bosses and the crusade: the boss rules, battle and prize; the crusade's brigade,
-    /// its battle and its end.
-    /// </summary>
-    [Collection("game")]
-    public class BossCrusadeTests
-    {
-        const string CRUSADE = "Dlg/DlgChangeCrusadeBrigade 1/ContentDlg/";
-
-        public BossCrusadeTests(GameFixture game) { }
 
         static void to(SceneLocationId location)
         {
@@ -204,13 +178,6 @@ namespace Tests
             frames(() => find("Battle/State/tmStateMain") != null && text("Battle/State/tmStateMain") == "Manual battle");
             tap("Battle/BtnMenuBattle");
             tap("Dlg/DlgBattleMenu 1/" + menu_btn);
-        }
-
-        static void back()
-        {
-            Managers.dlgManager().CloseAllDlg();
-            to(SceneLocationId.LOC_MAINMENU);
-            frames(() => find("Dlg/TooltipInfo 1") == null);
         }
 
         [Fact]

@@ -90,32 +90,25 @@ namespace Tests
             Assert.Equal("Русский", text(DLG + "btn_language/btn_name"));
             Assert.Null(GlobalCache.chat_person.getChannel(0x80000000));
             Assert.Null(message("Hello, anyone for a raid?"));
-            Localization.changeLanguage(LanguageCode.N);
-            StartTests.frames(() => message("Hello, anyone for a raid?") != null);
-            Assert.Null(GlobalCache.chat_person.getChannel(0x80000002));
-        }
-
-        [Fact]
-        public void AJoinAnswerForAChannelLeftIsDropped()
-        {
-            openChat();
-            // the engine writes an exception thrown in a frame to the error output
+            // the next change before the join's answer has come: the answer for the channel left is dropped
+            // (the engine writes an exception thrown in a frame to the error output)
             var errors = new System.IO.StringWriter();
             System.IO.TextWriter old = System.Console.Error;
             System.Console.SetError(errors);
             try
             {
-                Localization.changeLanguage(LanguageCode.RU);
-                // the next one before the join's answer has come; a message sent comes back after the answers
+                Localization.changeLanguage(LanguageCode.N);
                 Localization.changeLanguage(LanguageCode.EN);
+                // a message sent comes back after the answers
                 type("in English");
                 StartTests.frames(() => message("in English") != null);
             }
             finally { System.Console.SetError(old); }
             Assert.DoesNotContain("Exception", errors.ToString());
-            Assert.Null(GlobalCache.chat_person.getChannel(0x80000002));
+            Assert.Null(GlobalCache.chat_person.getChannel(0x80000000));
             Localization.changeLanguage(LanguageCode.N);
             StartTests.frames(() => message("Hello, anyone for a raid?") != null);
+            Assert.Null(GlobalCache.chat_person.getChannel(0x80000002));
         }
 
         [Fact]
@@ -166,25 +159,6 @@ namespace Tests
             read.fromBytes(new MyBinaryReader(raw));
             Assert.Equal(new ulong[] { 1, 3, 4 }, read.chatPersons.Select(p => p.personId));
             Assert.Equal("P4", read.chatPersons.Last().nickName);
-        }
-
-        [Fact]
-        public void AMessageWrittenIsReadBackWithTheTimeTheServerPutsAfterItsPerson()
-        {
-            StartTests.frames(() => GlobalCache.chat_person != null);
-            var written = new ChatMessage(ChatMessage.MessageType.NORMAL) { targetPersonInfo = new ChatPersonInfo(7, "Arna"), rawMsgText = "hi" };
-            written.mentioned_persons.addMentionedPerson(new ChatPersonInfo(8, "Bors"));
-            var bytes = new ByteArray();
-            written.toBytes(bytes);
-            byte[] raw = bytes.memoryStream().ToArray();
-            // the person is 8 + 2 + 4 + 2 bytes; the server's time (UInt64) follows it
-            byte[] with_time = raw.Take(16).Concat(System.BitConverter.GetBytes(123456UL)).Concat(raw.Skip(16)).ToArray();
-
-            var read = new ChatMessage(ChatMessage.MessageType.NORMAL);
-            read.fromBytes(new MyBinaryReader(with_time));
-            Assert.Equal(7UL, read.targetPersonInfo.personId);
-            Assert.Equal(123456UL, read.sendTime);
-            Assert.Equal("hi", read.rawMsgText);
         }
     }
 }

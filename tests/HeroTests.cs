@@ -117,11 +117,15 @@ namespace Tests
         }
 
         [Fact]
-        public void ARuneIsInsertedAndTheColourLevelGoesUpOnceTheSetIsIn()
+        public void TheNextHerosRunesRaiseItsColourLevelAndItsSecondSkillGoesUp()
         {
             open();
             tap(HERO + "btn_next");
             Assert.Equal("Colour level 1", text(HERO + "ava_content/tk_stars"));
+            // hero 3's set has two runes: the third slot, rune 3 for hero 1, shows empty and opens nothing
+            Assert.Equal("", text(HERO + "runes_part/Rune2/RuneItem/tk_name"));
+            tap(HERO + "runes_part/Rune2");
+            Assert.Null(find("Dlg/DlgRuneItem 1"));
             int health = int.Parse(stat(1));
             tap(HERO + "runes_part/Rune0");
             Assert.Equal("Health +30", text("Dlg/DlgRuneItem 1/txt_stats"));
@@ -133,6 +137,12 @@ namespace Tests
             frames(() => find(HERO + "runes_part/up_color_level") != null);
             tap(HERO + "runes_part/up_color_level");
             frames(() => text(HERO + "ava_content/tk_stars") == "Colour level 2");
+            // its second skill goes up
+            tap(HERO + "skills_part/SkillsImg/Skill0");
+            frames(() => find(SKILLS + "SkillUp1") != null);
+            short level = unit(12).skills[1].level;
+            tap(SKILLS + "SkillUp1");
+            frames(() => unit(12).skills[1].level == level + 1);
             close();
         }
 
@@ -157,23 +167,6 @@ namespace Tests
             tap(SKILLS + "SkillUp0");
             tap("Dlg/DlgBuySkillPoints 1/btn_ok");
             frames(() => GlobalCache.p_viewer.skill_points == 3);
-            close();
-        }
-
-        [Fact]
-        public void TheNextHerosEmptyRuneSlotAndSecondSkillAreItsOwn()
-        {
-            open();
-            tap(HERO + "btn_next");
-            // hero 3's set has two runes: the third slot, rune 3 for hero 1, shows empty and opens nothing
-            Assert.Equal("", text(HERO + "runes_part/Rune2/RuneItem/tk_name"));
-            tap(HERO + "runes_part/Rune2");
-            Assert.Null(find("Dlg/DlgRuneItem 1"));
-            tap(HERO + "skills_part/SkillsImg/Skill0");
-            frames(() => find(SKILLS + "SkillUp1") != null);
-            short level = unit(12).skills[1].level;
-            tap(SKILLS + "SkillUp1");
-            frames(() => unit(12).skills[1].level == level + 1);
             close();
         }
 

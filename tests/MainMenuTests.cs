@@ -31,9 +31,11 @@ namespace Tests
             // level 12: the gate (33) and the bosses (20) are locked, the missions are not
             Assert.Equal("Available from level 33", text("MainMenu/Captions/MainMenu_Gate/Button/BtnFastMenuBlockItem(Clone)"));
             Assert.Null(find("MainMenu/Captions/MainMenu_Missions/Button/BtnFastMenuBlockItem(Clone)"));
-            // the workshop has a done work, the arena was won over
+            // the workshop has a done work, the arena was won over and has players in search
             Assert.NotNull(find("MainMenu/Captions/MainMenu_Workshop/Button/Sign/Icon"));
             Assert.NotNull(find("MainMenu/Captions/MainMenu_Arena/Button/Sign/Icon"));
+            Assert.True(GlobalCache.p_viewer.arena_offline_info.won_you_list.checkArenaOfflineChanged());
+            Assert.True(ArenaModel.canShowEnemyInArena1x1());
 
             tooltipShows("Available from level 33", () => click("MainMenu/Buildings/MainMenu_Gate"));
             tap("MainMenu/Captions/MainMenu_Hall_of_Glory/Button");
@@ -66,14 +68,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ArenaDataIsReadFromTheServer()
-        {
-            // the reflected attacks and won-you count, and the ratings in search, as read
-            Assert.True(GlobalCache.p_viewer.arena_offline_info.won_you_list.checkArenaOfflineChanged());
-            Assert.True(ArenaModel.canShowEnemyInArena1x1());
-        }
-
-        [Fact]
         public void TheWorkshopAddsSpeedsUpAndGetsWorksAndOpensSlots()
         {
             const string slots = "MainMenu/Workshop/ContentSlots/";
@@ -83,16 +77,29 @@ namespace Tests
             tap("MainMenu/Workshop/Stones/Stone0");
             tap("MainMenu/Workshop/AddWork/BtnAddWork");
             // the slots show again once the work is added
-            Func<tk2dTextMesh> todo = () => Array.Find(find("MainMenu/Workshop/ContentSlots")?.GetComponentsInChildren<tk2dTextMesh>() ?? new tk2dTextMesh[0], t => t.text.StartsWith("Stone 0: 0"));
-            frames(() => todo() != null);
+            Func<string, string> todo = stone => Array.Find(find("MainMenu/Workshop/ContentSlots")?.GetComponentsInChildren<tk2dTextMesh>() ?? new tk2dTextMesh[0], t => t.text.StartsWith(stone + ": 0"))?.transform.parent.name;
+            frames(() => todo("Stone 0") != null);
             Assert.Equal(stones - 1, GlobalCache.p_viewer.stones_info.getStoneCount(StoneType.STONE_TYPE_0));
-            string path = slots + todo().transform.parent.name;
+            string path = slots + todo("Stone 0");
             Assert.Equal("Speed up", text(path + "/BtnAction/btn_name"));
             tap(path + "/BtnAction");
             frames(() => text(path + "/TextState") == "Stone 0: done");
             tap(path + "/BtnAction");
             frames(() => text(path + "/TextState") == "Free");
             Assert.Equal(stones.ToString(), text("MainMenu/Workshop/Stones/Stone0"));
+
+            // a work of 2 s counts down in its slot and turns done by itself
+            Program.state.viewer.works.seconds = 2;
+            try
+            {
+                tap("MainMenu/Workshop/Stones/Stone3");
+                tap("MainMenu/Workshop/AddWork/BtnAddWork");
+                frames(() => todo("Stone 3") != null);
+                path = slots + todo("Stone 3");
+                frames(() => text(path + "/TextState") == "Stone 3: done");
+                Assert.Equal("Get", text(path + "/BtnAction/btn_name"));
+            }
+            finally { Program.state.viewer.works.seconds = 120; }
 
             int open = GlobalCache.p_viewer.works.workshop_slots;
             tap(slots + "Slot" + open + "/BtnAction");
@@ -104,21 +111,6 @@ namespace Tests
         {
             var gate = find("MainMenu/Captions/MainMenu_Gate").GetComponent<MainMenuBuildingCaptionUI>();
             Assert.True(gate.isBlockedItem);
-            GlobalCache.p_viewer.level.level = 33;
-            try
-            {
-                ClientEventManagerMain.onViewerLevel();
-                Assert.False(gate.isBlockedItem);
-                click("MainMenu/Buildings/MainMenu_Gate");
-                frames(() => find("Crusade") != null);
-                Managers.scnManager().setViewScene(SceneLocationId.LOC_MAINMENU, SceneLocationId.LOC_CRUSADE);
-            }
-            finally { GlobalCache.p_viewer.level.level = 12; }
-        }
-
-        [Fact]
-        public void ALockedArenaHidesItsSignAndAWorkTurnsDoneOnItsTime()
-        {
             const string arena = "MainMenu/Captions/MainMenu_Arena/Button/";
             // level 9 at the start's init: the arena (10) is locked, so its sign is off over the reflected attacks
             GlobalCache.p_viewer.level.level = 9;
@@ -127,25 +119,15 @@ namespace Tests
                 SkyViewEventManager.onGameWasInitFromStarter();
                 frames(() => find(arena + "Sign/Icon") == null);
                 Assert.Equal("Available from level 10", text(arena + "BtnFastMenuBlockItem(Clone)"));
+                GlobalCache.p_viewer.level.level = 33;
+                ClientEventManagerMain.onViewerLevel();
+                Assert.False(gate.isBlockedItem);
+                click("MainMenu/Buildings/MainMenu_Gate");
+                frames(() => find("Crusade") != null);
+                Managers.scnManager().setViewScene(SceneLocationId.LOC_MAINMENU, SceneLocationId.LOC_CRUSADE);
+                Assert.NotNull(find(arena + "Sign/Icon"));
             }
             finally { GlobalCache.p_viewer.level.level = 12; }
-            ClientEventManagerMain.onViewerLevel();
-            Managers.scnManager().setViewScene(SceneLocationId.LOC_MAINMENU, SceneLocationId.LOC_MAINMENU);
-            Assert.NotNull(find(arena + "Sign/Icon"));
-
-            // a work of 2 s counts down in its slot and turns done by itself
-            Program.state.viewer.works.seconds = 2;
-            try
-            {
-                tap("MainMenu/Workshop/Stones/Stone3");
-                tap("MainMenu/Workshop/AddWork/BtnAddWork");
-                Func<tk2dTextMesh> todo = () => Array.Find(find("MainMenu/Workshop/ContentSlots")?.GetComponentsInChildren<tk2dTextMesh>() ?? new tk2dTextMesh[0], t => t.text.StartsWith("Stone 3: 0"));
-                frames(() => todo() != null);
-                string slot = "MainMenu/Workshop/ContentSlots/" + todo().transform.parent.name;
-                frames(() => text(slot + "/TextState") == "Stone 3: done");
-                Assert.Equal("Get", text(slot + "/BtnAction/btn_name"));
-            }
-            finally { Program.state.viewer.works.seconds = 120; }
         }
 
         [Fact]

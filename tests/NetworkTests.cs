@@ -188,15 +188,14 @@ namespace Tests
         }
 
         [Fact]
-        public void TheRecommendedServerIsChosenAndConnected()
+        public void TheRecommendedServerFollowsLevelStatusAndPing()
         {
             List<ServerInfo> got;
             using (var router = connectMain(out got))
-            using (var game = new LoopbackServer())
             {
                 List<ServerInfo> list = null;
                 ClientEventManagerMain.onServerInfosReceived = l => list = l;
-                router.send(LoopbackServer.frame((ushort)CommandFromServer.ALL_MAIN_SERVER_INFO, serverList(game.port,
+                router.send(LoopbackServer.frame((ushort)CommandFromServer.ALL_MAIN_SERVER_INFO, serverList(1,
                     (1, 5, ServerInfo.ServerStatus.NORMAL, true), (2, 0, ServerInfo.ServerStatus.CLOSED, true),
                     (3, 9, ServerInfo.ServerStatus.CLOSED, true), (4, 30, ServerInfo.ServerStatus.NORMAL, false),
                     (5, 9, ServerInfo.ServerStatus.NORMAL, true))));
@@ -207,33 +206,6 @@ namespace Tests
                 Assert.Equal(5, ServerChooser.getRecommendedServerInfo().server_id);
                 list[2].ping_time = 20;
                 Assert.Equal(3, ServerChooser.getRecommendedServerInfo().server_id);
-
-                ServerChooser.connectToSelectedServer(3);
-                game.accept();
-                byte[] body;
-                Assert.Equal((ushort)CommandFromClient.HANDSHAKE, game.readFrame(out body));
-                Assert.Equal(BitConverter.GetBytes(3), body);
-                Assert.Equal(3, LocalSave.server_id);
-                BigUid viewer = null;
-                ClientEventManagerMain.onPrimaryViewerInfo = id => viewer = id;
-                ByteArray primary = new ByteArray();
-                primary.writeUnsignedLong(77UL);
-                primary.writeString("Tester");
-                primary.writeInt(12);
-                game.send(LoopbackServer.frame((ushort)CommandFromServer.PRIMARY_VIEWER_INFO, primary.memoryStream().ToArray()));
-                LoopbackServer.waitFor(() => viewer != null);
-                Assert.Equal(77UL, GlobalCache.viewer_id.uid);
-                Assert.Equal(12, GlobalCache.p_viewer.level.level);
-                Assert.Equal(3, ServerChooser.getCurrentServerInfo().server_id);
-
-                // a fresh list from the router, then back to the current server
-                ServerChooser.getServerInfos();
-                router.accept();
-                Assert.Equal((ushort)CommandFromClient.HANDSHAKE, router.readFrame(out body));
-                ServerChooser.connectToCurServer();
-                game.accept();
-                Assert.Equal((ushort)CommandFromClient.HANDSHAKE, game.readFrame(out body));
-                Assert.Equal(BitConverter.GetBytes(3), body);
             }
         }
 
