@@ -196,8 +196,11 @@ namespace Tests
             frames(() => find("Dlg/DlgChooseServer 1") != null);
             Assert.False(find("Dlg/DlgError 1/btn_ok").GetComponent<ButtonScript>().IsInteractive);
             // closed without a choice, the chooser goes back to the current server
-            tap("Dlg/DlgChooseServer 1/btn_close");
-            frames(connected(() => tap("Dlg/DlgError 1/btn_close")));
+            frames(connected(() =>
+            {
+                tap("Dlg/DlgChooseServer 1/btn_close");
+                tap("Dlg/DlgError 1/btn_close");
+            }));
             Assert.Null(find("Dlg/DlgError 1"));
         }
 
