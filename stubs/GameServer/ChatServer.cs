@@ -84,7 +84,8 @@ public static class ChatServer
             time = MyTime.curTime - (ulong)minutes_ago * 600,
             text = m.text,
         };
-        // The mentions are read as the client's bytes: an Int16 length, then each person.
+        // The mentions are read as the client's bytes (an Int16 length, then each person): addMentionedPerson
+        // would leave out the person that is the viewer of this process.
         var mentions = new ByteArray();
         mentions.writeShort(0);
         foreach (var p in m.mentions) new ChatPersonInfo(p.uid, p.name).toBytes(mentions);
