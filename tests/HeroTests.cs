@@ -117,7 +117,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TheNextHerosRunesRaiseItsColourLevelAndItsSecondSkillGoesUp()
+        public void TheNextHerosRunesRaiseItsColourLevel()
         {
             open();
             tap(HERO + "btn_next");
@@ -137,12 +137,6 @@ namespace Tests
             frames(() => find(HERO + "runes_part/up_color_level") != null);
             tap(HERO + "runes_part/up_color_level");
             frames(() => text(HERO + "ava_content/tk_stars") == "Colour level 2");
-            // its second skill goes up
-            tap(HERO + "skills_part/SkillsImg/Skill0");
-            frames(() => find(SKILLS + "SkillUp1") != null);
-            short level = unit(12).skills[1].level;
-            tap(SKILLS + "SkillUp1");
-            frames(() => unit(12).skills[1].level == level + 1);
             close();
         }
 

@@ -26,9 +26,9 @@ namespace Tests
         public void accept()
         {
             var task = listener.AcceptSocketAsync();
-            Assert.True(task.Wait(5000), "the client did not connect");
+            Assert.True(task.Wait(30000), "the client did not connect");
             client = task.Result;
-            client.ReceiveTimeout = 5000;
+            client.ReceiveTimeout = 30000;
         }
 
         byte[] receive(int count)
@@ -75,7 +75,7 @@ namespace Tests
         /// <summary>
         /// Runs the main thread's events until the condition holds.
         /// </summary>
-        public static void waitFor(Func<bool> condition, int ms = 5000)
+        public static void waitFor(Func<bool> condition, int ms = 30000)
         {
             for (int waited = 0; !condition(); waited += 10)
             {

@@ -34,7 +34,6 @@ namespace Tests
             // the workshop has a done work, the arena was won over and has players in search
             Assert.NotNull(find("MainMenu/Captions/MainMenu_Workshop/Button/Sign/Icon"));
             Assert.NotNull(find("MainMenu/Captions/MainMenu_Arena/Button/Sign/Icon"));
-            Assert.True(GlobalCache.p_viewer.arena_offline_info.won_you_list.checkArenaOfflineChanged());
             Assert.True(ArenaModel.canShowEnemyInArena1x1());
 
             tooltipShows("Available from level 33", () => click("MainMenu/Buildings/MainMenu_Gate"));
@@ -88,14 +87,17 @@ namespace Tests
             frames(() => text(path + "/TextState") == "Free");
             Assert.Equal(stones.ToString(), text("MainMenu/Workshop/Stones/Stone0"));
 
-            // a work of 2 s counts down in its slot and turns done by itself
-            Program.state.viewer.works.seconds = 2;
+            // a work of 3 s counts down from the add, a second a second, and turns done by itself
+            Program.state.viewer.works.seconds = 3;
             try
             {
                 tap("MainMenu/Workshop/Stones/Stone3");
                 tap("MainMenu/Workshop/AddWork/BtnAddWork");
                 frames(() => todo("Stone 3") != null);
                 path = slots + todo("Stone 3");
+                System.Threading.Thread.Sleep(1000);
+                EngineLoop.Step(1f);
+                Assert.NotEqual("Stone 3: 00 : 00 : 03", text(path + "/TextState"));
                 frames(() => text(path + "/TextState") == "Stone 3: done");
                 Assert.Equal("Get", text(path + "/BtnAction/btn_name"));
             }

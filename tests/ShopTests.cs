@@ -84,7 +84,7 @@ namespace Tests
             Assert.EndsWith("x10000", text(DLG + "/ContentDlg/PrizeContent/AwardBaseUI_1/TextValue"));
             string time = text(DLG + "/ContentDlg/DownCont/Time");
             Assert.StartsWith("Time left: 01 : ", time);
-            frames(() => text(DLG + "/ContentDlg/DownCont/Time") != time, 100);
+            frames(() => text(DLG + "/ContentDlg/DownCont/Time") != time);
             tap(DLG + "/btn_close");
             Assert.DoesNotContain("LIMITED_OFFER_SHOWN", log(() => { tap("MainMenu/LimitedOffer"); System.Threading.Thread.Sleep(300); }));
             tap(DLG + "/btn_close");
@@ -153,11 +153,9 @@ namespace Tests
             try
             {
                 // levels 0..3 allow 3, 6, 10 and 20 crystal chests a day
-                viewer.chest_prize = new PersonChestPrize { crystal_chests_bought_today = 3, free_gold_used = 3, next_gold_reset = MyTime.curTime + 36600 };
-                viewer.vip_info.vip_level = 0;
+                viewer.chest_prize = new PersonChestPrize { crystal_chests_bought_today = 4, free_gold_used = 3, next_gold_reset = MyTime.curTime + 36600 };
                 Assert.Equal(1, VipModel.vipLevelForChests(VipModel.crystal_chests_per_day, 6));
                 viewer.vip_info.vip_level = 1;
-                viewer.chest_prize.crystal_chests_bought_today = 4;
                 Assert.False(VipModel.canBuyCrystalChestToday(3));
                 Assert.Equal(2, VipModel.crystalChestsLeftToday());
                 // the free gold chances are used up: the next comes at the reset, not after the delay

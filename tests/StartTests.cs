@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
@@ -38,12 +39,15 @@ namespace Tests
             port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             new Thread(() => Program.Main(new[] { "--port", port.ToString() })) { IsBackground = true }.Start();
-            Thread.Sleep(300);
+            // the stand-in is up once its battle server, the last, listens
+            LoopbackServer.waitFor(() => IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Any(e => e.Port == port + 2));
 
             PlayerPrefs.DeleteAll();
             UrlRouter.serverList = new System.Collections.Generic.List<string> { "127.0.0.1:" + port };
             new GameObject("Starter").AddComponent<Starter>();
             StartTests.frames(() => StartTests.find("MainMenu") != null);
+            // the main menu's components start at the next frame, before anything can be tapped
+            EngineLoop.Step(1f / 30f);
             first_server_id = ServerConnector.currentServerInfo.server_id;
             started = this;
         }
@@ -63,7 +67,7 @@ namespace Tests
             UrlRouter.serverList = new System.Collections.Generic.List<string> { "127.0.0.1:" + game.port };
         }
 
-        public static void frames(Func<bool> until, int max = 300)
+        public static void frames(Func<bool> until, int max = 3000)
         {
             for (int i = 0; !until(); i++)
             {

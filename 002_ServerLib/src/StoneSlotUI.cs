@@ -42,11 +42,18 @@ public class StoneSlotUI : MonoBehaviour
         return work != null && work.stone_type == stone_type;
     }
 
+    /// <summary>
+    /// The countdown starts again, so its seconds are counted from the moment the work is set.
+    /// </summary>
     public void setTodoWork(Work work)
     {
         this.work = work;
         is_closed = false;
         updateTodoWork();
+        if (!gameObject.activeInHierarchy)
+            return;
+        StopAllCoroutines();
+        StartCoroutine(countDown());
     }
 
     public void setDoneWork(Work work)
@@ -62,8 +69,8 @@ public class StoneSlotUI : MonoBehaviour
             return;
         if (work.isDone)
             setDoneWork(work);
-        else
-            draw(string.Format(WorkshopS.WORK_IN_PROGRESS, (byte)work.stone_type, TimeStringFormatFactory.getHoursTimer(work.secondsToDone())), WorkshopS.SPEED_UP);
+        else // a second begun counts whole, so the time shown drops at each second of the countdown
+            draw(string.Format(WorkshopS.WORK_IN_PROGRESS, (byte)work.stone_type, TimeStringFormatFactory.getHoursTimer(System.Math.Ceiling(work.secondsToDone()))), WorkshopS.SPEED_UP);
     }
 
     public void freeSlot()
