@@ -7,6 +7,11 @@ public class BattleItemsHolder
 {
     public List<ShopItemId> items = new List<ShopItemId>();
     public List<byte> cooldowns = new List<byte>();
+    /// <summary>
+    /// The hero's opened inventory slots and the most it can open (UNIT_ITEMS); the battle reads none.
+    /// </summary>
+    public byte slots_count;
+    public byte max_slots_count;
 
     public void fromBytes(MyBinaryReader bytes)
     {
@@ -19,10 +24,5 @@ public class BattleItemsHolder
     public void resetCooldowns(bool set_initial) { for (int i = 0; i < cooldowns.Count; i++) cooldowns[i] = 0; }
     public void decCooldowns() { for (int i = 0; i < cooldowns.Count; i++) if (cooldowns[i] > 0) cooldowns[i]--; }
 
-    /// <summary>
-    /// The hero's opened inventory slots and the most it can open (UNIT_ITEMS); the battle reads none.
-    /// </summary>
-    public byte slots_count;
-    public byte max_slots_count;
     public bool hasFreeSlots { get { return items.Count < slots_count; } }
 }

@@ -31,7 +31,9 @@ public class Bosses
     public static void prizesFromBytes(MyBinaryReader bytes)
     {
         int cnt = bytes.ReadByte();
-        BOSSES_FIGHTS_COUNTS = new byte[cnt]; BOSSES_CRYSTAL_PRIZES = new int[cnt]; BOSSES_GOLD_PRIZES = new int[cnt];
+        BOSSES_FIGHTS_COUNTS = new byte[cnt];
+        BOSSES_CRYSTAL_PRIZES = new int[cnt];
+        BOSSES_GOLD_PRIZES = new int[cnt];
         for (int i = 0; i < cnt; i++)
         {
             BOSSES_FIGHTS_COUNTS[i] = bytes.ReadByte();

@@ -10,6 +10,5 @@ public static class ClientEventManagerBank
 
     // Shop: the offers and the viewer's VIP and chests changed.
     public static Action onOffers;
-    public static Action onVip;
     public static Action onChestPrizeInfo;
 }

@@ -358,7 +358,6 @@ public static class CommandProcessor
             // Shop: VIP, the bank's offers and subscriptions, payments and chests.
             case CommandFromServer.THE_VIP:
                 VipModel.fromBytes(bytes);
-                raise(ClientEventManagerBank.onVip);
                 break;
             case CommandFromServer.OFFERS:
                 BankModel.productsFromBytes(bytes);

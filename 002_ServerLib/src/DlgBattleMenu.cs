@@ -8,9 +8,21 @@ public class DlgBattleMenu : DlgBase
     protected override void Awake()
     {
         btn_fast_battle = transform.Find("btn_fast_battle").GetComponent<ButtonScript>();
-        btn_ok.action_click += () => { ServerBattle.doSurrender(); closeDlg(); };
-        btn_cancel.action_click += () => { ServerBattle.doEscape(); closeDlg(); };
-        btn_fast_battle.action_click += () => { ServerBattle.doFastBattle(); closeDlg(); };
+        btn_ok.action_click += () =>
+        {
+            ServerBattle.doSurrender();
+            closeDlg();
+        };
+        btn_cancel.action_click += () =>
+        {
+            ServerBattle.doEscape();
+            closeDlg();
+        };
+        btn_fast_battle.action_click += () =>
+        {
+            ServerBattle.doFastBattle();
+            closeDlg();
+        };
         base.Awake();
     }
 

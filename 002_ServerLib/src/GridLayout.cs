@@ -7,6 +7,8 @@ using UnityEngine;
 public class GridLayout : MonoBehaviour
 {
     public float step_y = 100f;
+    // Battles: the children laid out, all of them or the first count + 1.
+    public List<Transform> child_list = new List<Transform>();
 
     /// <summary>
     /// With to_start, the scroll also goes back to the start of the list.
@@ -33,8 +35,6 @@ public class GridLayout : MonoBehaviour
         scroll.ContentLength = step_y * (last_idx + 1);
     }
 
-    // Battles: the children laid out, all of them or the first count + 1.
-    public List<Transform> child_list = new List<Transform>();
     public int childCount { get { return child_list.Count; } }
 
     public void findChild()

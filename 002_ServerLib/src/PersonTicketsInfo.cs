@@ -13,5 +13,13 @@ public class PersonTicketsInfo
         for (int i = bytes.ReadByte(); i > 0; i--) tickets[(TicketId)bytes.ReadInt32()] = bytes.ReadInt32();
     }
 
-    public int raid_tickets { get { int cnt; tickets.TryGetValue(TicketId.RAID, out cnt); return cnt; } }
+    public int raid_tickets
+    {
+        get
+        {
+            int cnt;
+            tickets.TryGetValue(TicketId.RAID, out cnt);
+            return cnt;
+        }
+    }
 }

@@ -13,6 +13,9 @@ public class UnitHero : BasicUnitData
     public ItemAllStats total_stats = new ItemAllStats();
     public SoulsInStats souls_in_stats = new SoulsInStats();
     public List<UnitSkill> skills = new List<UnitSkill>();
+    // Battles: the energy for mission battles (UNIT_ENERGY), its items.
+    public byte energy;
+    public BattleItemsHolder items_holder = new BattleItemsHolder();
 
     /// <summary>
     /// Skills already held are read in place, so screens holding them see the new levels.
@@ -40,9 +43,5 @@ public class UnitHero : BasicUnitData
     public int unitId { get { return unit_user_id; } }
     public ItemAllStats totalStats { get { return total_stats; } }
     public ulong totalPower { get { return total_power; } }
-
-    // Battles: the energy for mission battles (UNIT_ENERGY), its items.
-    public byte energy;
-    public BattleItemsHolder items_holder = new BattleItemsHolder();
     public BasicUnitData basic_data { get { return this; } }
 }

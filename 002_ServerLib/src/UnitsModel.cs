@@ -5,6 +5,10 @@ using System.Collections.Generic;
 /// </summary>
 public static class UnitsModel
 {
+    // Battles: a mission battle takes one energy of each brigade hero (UNIT_ENERGY).
+    public const byte MISSION_BATTLE_ENERGY = 1;
+    public static int energy_restore_seconds = 60;
+
     public static bool canImproveUnitsByRunesOrSouls()
     {
         return GlobalCache.p_viewer.units.Exists(canImproveByRunesOrSouls);
@@ -158,9 +162,6 @@ public static class UnitsModel
         return canUpParamBySoul(unit, stats_type) && ServerUnits.upParamsBySoul(unit.unit_user_id, (byte)stats_type);
     }
 
-    // Battles: a mission battle takes one energy of each brigade hero (UNIT_ENERGY).
-    public const byte MISSION_BATTLE_ENERGY = 1;
-    public static int energy_restore_seconds = 60;
     public static bool hasBrigadeUnitsEnergy() { return GlobalCache.p_viewer.allBrigadeUnits().TrueForAll(u => u.energy >= MISSION_BATTLE_ENERGY); }
     public static float secondsToRestoreMissionBattleEnergy() { return energy_restore_seconds; }
     /// <summary>

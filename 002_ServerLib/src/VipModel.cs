@@ -3,6 +3,13 @@
 /// </summary>
 public static class VipModel
 {
+    // Shop: per VIP level (THE_VIP) the points it needs, the crystal and gem chests
+    // it allows a day and its crystal bonus in percent.
+    public static System.Collections.Generic.List<int> points_for_level = new System.Collections.Generic.List<int>();
+    public static System.Collections.Generic.List<int> crystal_chests_per_day = new System.Collections.Generic.List<int>();
+    public static System.Collections.Generic.List<int> gem_chests_per_day = new System.Collections.Generic.List<int>();
+    public static System.Collections.Generic.List<int> crystal_bonus_percent = new System.Collections.Generic.List<int>();
+
     /// <summary>
     /// The first purchase of skill points a day needs no VIP; each more needs one VIP level.
     /// </summary>
@@ -10,13 +17,6 @@ public static class VipModel
     {
         return (byte)(purchases - 1);
     }
-
-    // Shop: per VIP level (THE_VIP) the points it needs, the crystal and gem chests
-    // it allows a day and its crystal bonus in percent.
-    public static System.Collections.Generic.List<int> points_for_level = new System.Collections.Generic.List<int>();
-    public static System.Collections.Generic.List<int> crystal_chests_per_day = new System.Collections.Generic.List<int>();
-    public static System.Collections.Generic.List<int> gem_chests_per_day = new System.Collections.Generic.List<int>();
-    public static System.Collections.Generic.List<int> crystal_bonus_percent = new System.Collections.Generic.List<int>();
 
     /// <summary>
     /// Byte level, int points, then a byte count of levels, each int points, byte crystal chests,
@@ -27,7 +27,10 @@ public static class VipModel
         VipInfo vip = GlobalCache.p_viewer.vip_info;
         vip.vip_level = bytes.ReadByte();
         vip.vip_points = bytes.ReadInt32();
-        points_for_level.Clear(); crystal_chests_per_day.Clear(); gem_chests_per_day.Clear(); crystal_bonus_percent.Clear();
+        points_for_level.Clear();
+        crystal_chests_per_day.Clear();
+        gem_chests_per_day.Clear();
+        crystal_bonus_percent.Clear();
         for (int i = bytes.ReadByte(); i > 0; i--)
         {
             points_for_level.Add(bytes.ReadInt32());

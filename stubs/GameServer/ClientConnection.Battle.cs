@@ -70,7 +70,12 @@ public partial class ClientConnection
         {
             battles.boss_prizes_today++;
             var prize = battles.boss_prizes.Find(p => p.wins == battles.bosses_won);
-            if (prize != null) { Program.state.viewer.crystals += prize.crystals; Program.state.viewer.gold += prize.gold; sendMoney(); }
+            if (prize != null)
+            {
+                Program.state.viewer.crystals += prize.crystals;
+                Program.state.viewer.gold += prize.gold;
+                sendMoney();
+            }
             boss_next_prize_time = MyTime.curTime + 36000;
             sendBossesInfo();
         };
@@ -95,7 +100,11 @@ public partial class ClientConnection
             send((ushort)BattleCommandFromServer.BATTLE_AUTOBATTLE_MODE, new byte[] { b[0] });
             if (battle.autobattle && !battle.busy) hit((byte)living(false));
         };
-        handlers[(int)BattleCommandFromClient.HIT_ANIMATION_ENDED] = b => { battle.busy = false; nextTurn(); };
+        handlers[(int)BattleCommandFromClient.HIT_ANIMATION_ENDED] = b =>
+        {
+            battle.busy = false;
+            nextTurn();
+        };
         handlers[(int)BattleCommandFromClient.BATTLE_SURRENDER] = b => endBattle(false);
         handlers[(int)BattleCommandFromClient.BATTLE_ESCAPE] = b => endBattle(false);
         handlers[(int)BattleCommandFromClient.BATTLE_FAST_END] = b => endBattle(true);
@@ -111,20 +120,31 @@ public partial class ClientConnection
         data = new ByteArray();
         data.writeInt(battles.energy_restore_seconds);
         data.writeByte((byte)battles.energy.Count);
-        foreach (var e in battles.energy) { data.writeInt(int.Parse(e.Key)); data.writeByte(e.Value); }
+        foreach (var e in battles.energy)
+        {
+            data.writeInt(int.Parse(e.Key));
+            data.writeByte(e.Value);
+        }
         send((ushort)CommandFromServer.UNIT_ENERGY, data);
         sendTickets();
         foreach (var u in battles.unit_items)
         {
             data = new ByteArray();
-            data.writeInt(int.Parse(u.Key)); data.writeByte(u.Value.slots); data.writeByte(u.Value.max_slots);
+            data.writeInt(int.Parse(u.Key));
+            data.writeByte(u.Value.slots);
+            data.writeByte(u.Value.max_slots);
             data.writeByte((byte)u.Value.items.Count);
             foreach (var id in u.Value.items) data.writeShort(id);
             send((ushort)CommandFromServer.UNIT_ITEMS, data);
         }
         data = new ByteArray();
         data.writeByte((byte)battles.boss_prizes.Count);
-        foreach (var p in battles.boss_prizes) { data.writeByte(p.wins); data.writeInt(p.crystals); data.writeInt(p.gold); }
+        foreach (var p in battles.boss_prizes)
+        {
+            data.writeByte(p.wins);
+            data.writeInt(p.crystals);
+            data.writeInt(p.gold);
+        }
         send((ushort)CommandFromServer.BOSSES_PRIZE, data);
         send((ushort)CommandFromServer.BOSSES_PRIZE_LIMIT, new byte[] { battles.boss_prizes_per_day });
         sendBossesInfo();
@@ -135,14 +155,25 @@ public partial class ClientConnection
 
     void writeMission(ByteArray data, MissionState m)
     {
-        data.writeByte(m.map); data.writeByte(m.mission); data.writeByte(m.stars); data.writeByte(m.stars);
-        data.writeShort(m.points); data.writeShort(m.needed_points);
-        data.writeByte((byte)(m.has_stars ? 1 : 0)); data.writeByte(m.passed); data.writeByte((byte)(m.little ? 1 : 0));
+        data.writeByte(m.map);
+        data.writeByte(m.mission);
+        data.writeByte(m.stars);
+        data.writeByte(m.stars);
+        data.writeShort(m.points);
+        data.writeShort(m.needed_points);
+        data.writeByte((byte)(m.has_stars ? 1 : 0));
+        data.writeByte(m.passed);
+        data.writeByte((byte)(m.little ? 1 : 0));
         ulong enemies_power = 0;
         foreach (var e in m.enemies) enemies_power += power(totalStats(enemy(e)));
         data.writeUnsignedLong(enemies_power);
         data.writeByte((byte)m.enemies.Count);
-        foreach (var e in m.enemies) { data.writeUnsignedShort((ushort)e.hero); data.writeSignedByte(e.pos); data.writeShort(e.level); }
+        foreach (var e in m.enemies)
+        {
+            data.writeUnsignedShort((ushort)e.hero);
+            data.writeSignedByte(e.pos);
+            data.writeShort(e.level);
+        }
     }
 
     static UnitState enemy(EnemyState e)
@@ -153,14 +184,18 @@ public partial class ClientConnection
     void sendTickets()
     {
         var data = new ByteArray();
-        data.writeByte(1); data.writeInt((int)TicketId.RAID); data.writeInt(battles.raid_tickets);
+        data.writeByte(1);
+        data.writeInt((int)TicketId.RAID);
+        data.writeInt(battles.raid_tickets);
         send((ushort)CommandFromServer.PERSON_TICKETS_INFO, data);
     }
 
     void sendBossesInfo()
     {
         var data = new ByteArray();
-        data.writeByte(battles.bosses_won); data.writeByte(battles.boss_prizes_today); data.writeUnsignedLong(boss_next_prize_time);
+        data.writeByte(battles.bosses_won);
+        data.writeByte(battles.boss_prizes_today);
+        data.writeUnsignedLong(boss_next_prize_time);
         send((ushort)CommandFromServer.BOSSES_INFO, data);
     }
 
@@ -172,7 +207,11 @@ public partial class ClientConnection
         send((ushort)CommandFromServer.CRUSADE_PLAYER_BRIGADE, data);
         data = new ByteArray();
         data.writeByte((byte)battles.crusade_dead.Count);
-        foreach (var id in battles.crusade_dead) { data.writeUnsignedShort((ushort)id); data.writeInt(0); }
+        foreach (var id in battles.crusade_dead)
+        {
+            data.writeUnsignedShort((ushort)id);
+            data.writeInt(0);
+        }
         send((ushort)CommandFromServer.CRUSADE_UNITS_STATE, data);
     }
 
@@ -185,11 +224,19 @@ public partial class ClientConnection
             : hero.units.FindAll(u => u.pos >= 0);
         b.units.AddRange(brigade);
         foreach (var e in mission.enemies) b.units.Add(enemy(e));
-        lock (battle_sync) { b.id = ++last_battle_id; last_battle = b; }
+        lock (battle_sync)
+        {
+            b.id = ++last_battle_id;
+            last_battle = b;
+        }
         if (type == BattleType.MISSION_BATTLE) sendEnergySpent(brigade);
         var data = new ByteArray();
-        data.writeByte((byte)type); data.writeInt(b.id); data.writeByte(mission.map); data.writeByte(mission.mission);
-        data.writeString(Program.public_host); data.writeUnsignedShort((ushort)battle_port);
+        data.writeByte((byte)type);
+        data.writeInt(b.id);
+        data.writeByte(mission.map);
+        data.writeByte(mission.mission);
+        data.writeString(Program.public_host);
+        data.writeUnsignedShort((ushort)battle_port);
         send((ushort)CommandFromServer.BATTLE_BASE_INFO, data);
     }
 
@@ -204,7 +251,8 @@ public partial class ClientConnection
             byte energy;
             battles.energy.TryGetValue(u.id.ToString(), out energy);
             battles.energy[u.id.ToString()] = energy = (byte)Math.Max(0, energy - 1);
-            data.writeInt(u.id); data.writeByte(energy);
+            data.writeInt(u.id);
+            data.writeByte(energy);
         }
         send((ushort)CommandFromServer.UNIT_ENERGY, data);
     }
@@ -221,16 +269,29 @@ public partial class ClientConnection
             var u = battle.units[i];
             bool viewer = u.id != 0;
             var total = totalStats(u);
-            data.writeInt(u.id); data.writeUnsignedShort((ushort)u.hero); data.writeSignedByte(u.pos); data.writeUnsignedLong(viewer ? Program.state.viewer.id : 0);
-            data.writeShort(u.level); data.writeByte(u.color);
+            data.writeInt(u.id);
+            data.writeUnsignedShort((ushort)u.hero);
+            data.writeSignedByte(u.pos);
+            data.writeUnsignedLong(viewer ? Program.state.viewer.id : 0);
+            data.writeShort(u.level);
+            data.writeByte(u.color);
             data.writeByte((byte)u.skills.Count);
-            foreach (var s in u.skills) { data.writeUnsignedShort((ushort)s.id); data.writeShort(s.level); }
+            foreach (var s in u.skills)
+            {
+                data.writeUnsignedShort((ushort)s.id);
+                data.writeShort(s.level);
+            }
             data.writeByte(0);
             writeFullStats(data, total);
-            data.writeByte((byte)i); data.writeByte((byte)(viewer ? 0 : 1)); data.writeByte((byte)(viewer ? 1 : 2));
-            data.writeInt(total.getStat(StatsType.HEALTH)); data.writeInt(total.getStat(StatsType.MANA));
-            battle.health.Add(total.getStat(StatsType.HEALTH)); battle.mana.Add(total.getStat(StatsType.MANA));
-            battle.made.Add(0); battle.received.Add(0);
+            data.writeByte((byte)i);
+            data.writeByte((byte)(viewer ? 0 : 1));
+            data.writeByte((byte)(viewer ? 1 : 2));
+            data.writeInt(total.getStat(StatsType.HEALTH));
+            data.writeInt(total.getStat(StatsType.MANA));
+            battle.health.Add(total.getStat(StatsType.HEALTH));
+            battle.mana.Add(total.getStat(StatsType.MANA));
+            battle.made.Add(0);
+            battle.received.Add(0);
             writeState(data, i);
         }
         send((ushort)BattleCommandFromServer.BATTLE_PROCESSOR_INFO, data);
@@ -239,9 +300,18 @@ public partial class ClientConnection
     // The unit's health and mana in the battle, no effects, no cooldowns.
     void writeState(ByteArray data, int idx)
     {
-        data.writeInt(battle.health[idx]); data.writeInt(battle.mana[idx]);
-        data.writeByte(0); data.writeByte(0); data.writeByte(0);
-        data.writeByte(0); data.writeUnsignedShort(0); data.writeShort(0); data.writeByte(0); data.writeByte(0); data.writeByte(0); data.writeByte(0);
+        data.writeInt(battle.health[idx]);
+        data.writeInt(battle.mana[idx]);
+        data.writeByte(0);
+        data.writeByte(0);
+        data.writeByte(0);
+        data.writeByte(0);
+        data.writeUnsignedShort(0);
+        data.writeShort(0);
+        data.writeByte(0);
+        data.writeByte(0);
+        data.writeByte(0);
+        data.writeByte(0);
         foreach (var s in battle.units[idx].skills) data.writeByte(0);
     }
 
@@ -249,9 +319,14 @@ public partial class ClientConnection
     void sendEvent(BattleCommandFromServer command, params byte[] changed)
     {
         var data = new ByteArray();
-        data.writeUnsignedShort(battle.hit_idx++); data.writeByte(battle.cur);
+        data.writeUnsignedShort(battle.hit_idx++);
+        data.writeByte(battle.cur);
         data.writeByte((byte)changed.Length);
-        foreach (byte idx in changed) { data.writeByte(idx); writeState(data, idx); }
+        foreach (byte idx in changed)
+        {
+            data.writeByte(idx);
+            writeState(data, idx);
+        }
         send((ushort)command, data);
         battle.busy = true;
     }
@@ -305,7 +380,11 @@ public partial class ClientConnection
     void nextTurn()
     {
         if (battle.finished) return;
-        if (living(true) < 0 || living(false) < 0) { endBattle(living(true) >= 0); return; }
+        if (living(true) < 0 || living(false) < 0)
+        {
+            endBattle(living(true) >= 0);
+            return;
+        }
         byte next = battle.cur;
         do next = (byte)((next + 1) % battle.units.Count); while (battle.health[next] <= 0);
         if (next <= battle.cur) send((ushort)BattleCommandFromServer.BATTLE_ROUND_NUM, new byte[] { ++battle.round });
@@ -320,22 +399,39 @@ public partial class ClientConnection
     {
         battle.finished = true;
         var data = new ByteArray();
-        for (int i = 0; i < battle.units.Count; i++) { data.writeInt(battle.made[i]); data.writeInt(battle.received[i]); }
+        for (int i = 0; i < battle.units.Count; i++)
+        {
+            data.writeInt(battle.made[i]);
+            data.writeInt(battle.received[i]);
+        }
         send((ushort)BattleCommandFromServer.BATTLE_FINISHED, data);
         var m = battle.mission;
         if (battle.type == BattleType.MISSION_BATTLE && won)
         {
-            m.points += m.win_points; m.passed++;
-            if (m.points >= m.needed_points && m.stars < 5) { m.stars++; m.needed_points *= 2; }
+            m.points += m.win_points;
+            m.passed++;
+            if (m.points >= m.needed_points && m.stars < 5)
+            {
+                m.stars++;
+                m.needed_points *= 2;
+            }
             var info = new ByteArray();
             writeMission(info, m);
             battle.main.send((ushort)CommandFromServer.ONE_MISSION_DONE_INFO, info);
         }
-        if (battle.type == BattleType.BOSS_BATTLE && won) { battles.bosses_won++; battle.main.sendBossesInfo(); }
+        if (battle.type == BattleType.BOSS_BATTLE && won)
+        {
+            battles.bosses_won++;
+            battle.main.sendBossesInfo();
+        }
         if (battle.type == BattleType.CRUSADE_BATTLE)
         {
             if (won) battle.main.send((ushort)CommandFromServer.CRUSADE_WON_COUNT, new byte[] { ++battles.crusade_won });
-            else { foreach (var id in battles.crusade_brigade) if (id != 0) battles.crusade_dead.Add(id); battle.main.sendCrusade(); }
+            else
+            {
+                foreach (var id in battles.crusade_brigade) if (id != 0) battles.crusade_dead.Add(id);
+                battle.main.sendCrusade();
+            }
         }
         battle.main.sendResult(won, m, battle.units.FindAll(u => u.id != 0), won ? m.awards : new List<AwardState>());
     }
@@ -345,10 +441,17 @@ public partial class ClientConnection
     void sendResult(bool won, MissionState m, List<UnitState> units, List<AwardState> awards)
     {
         var data = new ByteArray();
-        data.writeByte((byte)(won ? 1 : 2)); data.writeShort(won ? m.win_points : (short)0);
-        data.writeByte(1); data.writeInt(won ? m.gold : 0); data.writeInt(won ? m.exp : 0);
+        data.writeByte((byte)(won ? 1 : 2));
+        data.writeShort(won ? m.win_points : (short)0);
+        data.writeByte(1);
+        data.writeInt(won ? m.gold : 0);
+        data.writeInt(won ? m.exp : 0);
         data.writeByte((byte)units.Count);
-        foreach (var u in units) { data.writeInt(u.id); data.writeInt(won ? m.exp : 0); }
+        foreach (var u in units)
+        {
+            data.writeInt(u.id);
+            data.writeInt(won ? m.exp : 0);
+        }
         writeAwards(data, awards);
         send((ushort)CommandFromServer.BATTLE_MAIN_RESULT, data);
         if (won) payWin(m);
@@ -367,14 +470,20 @@ public partial class ClientConnection
         while (viewer.level < viewer.level_exp.Count && viewer.exp >= viewer.level_exp[viewer.level]) viewer.level++;
         if (viewer.level == level) return;
         var data = new ByteArray();
-        data.writeShort((short)viewer.level); data.writeShort(0); data.writeShort(0);
+        data.writeShort((short)viewer.level);
+        data.writeShort(0);
+        data.writeShort(0);
         send((ushort)CommandFromServer.NEW_LEVEL, data);
     }
 
     static void writeAwards(ByteArray data, List<AwardState> awards)
     {
         data.writeByte((byte)awards.Count);
-        foreach (var a in awards) { data.writeByte(a.type); data.writeInt(a.count); }
+        foreach (var a in awards)
+        {
+            data.writeByte(a.type);
+            data.writeInt(a.count);
+        }
     }
 
     // Body: map, mission, 128, raid count. Each raid takes a ticket and is won at once.

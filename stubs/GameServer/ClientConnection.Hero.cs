@@ -24,16 +24,34 @@ public partial class ClientConnection
         data.writeUnsignedShort((ushort)hero.skills.Count);
         foreach (var s in hero.skills)
         {
-            data.writeUnsignedShort((ushort)s.id); data.writeShort(s.value); data.writeShort(0);
-            data.writeByte(s.value_step); data.writeByte(0); data.writeByte(s.duration); data.writeByte(s.cooldown); data.writeByte(0);
-            data.writeShort(s.mana); data.writeByte(s.using_type); data.writeByte(s.passive_subtype); data.writeByte(s.active_subtype); data.writeByte(s.flags);
+            data.writeUnsignedShort((ushort)s.id);
+            data.writeShort(s.value);
+            data.writeShort(0);
+            data.writeByte(s.value_step);
+            data.writeByte(0);
+            data.writeByte(s.duration);
+            data.writeByte(s.cooldown);
+            data.writeByte(0);
+            data.writeShort(s.mana);
+            data.writeByte(s.using_type);
+            data.writeByte(s.passive_subtype);
+            data.writeByte(s.active_subtype);
+            data.writeByte(s.flags);
         }
         data.writeUnsignedShort((ushort)hero.rune_items.Count);
         foreach (var r in hero.rune_items)
         {
-            data.writeUnsignedShort((ushort)r.id); data.writeByte(r.type); data.writeUnsignedShort(r.req_level); data.writeInt(r.gold);
-            writeCompact(data, r.stats, 0, 6); writeCompact(data, r.stats, 7, 12);
-            for (int i = 0; i < 3; i++) { data.writeUnsignedShort(0); data.writeByte(0); }
+            data.writeUnsignedShort((ushort)r.id);
+            data.writeByte(r.type);
+            data.writeUnsignedShort(r.req_level);
+            data.writeInt(r.gold);
+            writeCompact(data, r.stats, 0, 6);
+            writeCompact(data, r.stats, 7, 12);
+            for (int i = 0; i < 3; i++)
+            {
+                data.writeUnsignedShort(0);
+                data.writeByte(0);
+            }
         }
         data.writeUnsignedShort((ushort)hero.rune_sets.Count);
         foreach (var rs in hero.rune_sets)
@@ -45,16 +63,24 @@ public partial class ClientConnection
         data.writeUnsignedShort((ushort)hero.heroes.Count);
         foreach (var h in hero.heroes)
         {
-            data.writeUnsignedShort((ushort)h.id); data.writeInt(h.gold);
+            data.writeUnsignedShort((ushort)h.id);
+            data.writeInt(h.gold);
             foreach (int v in h.stats) data.writeInt(v);
             foreach (int v in h.level_stats) data.writeInt(v);
             data.writeUnsignedInt(h.power);
-            data.writeShort(0); data.writeByte(0); data.writeByte(h.flags);
+            data.writeShort(0);
+            data.writeByte(0);
+            data.writeByte(h.flags);
             foreach (short id in h.rune_sets) data.writeShort(id);
-            data.writeByte(1); data.writeByte(h.souls_for_buy);
+            data.writeByte(1);
+            data.writeByte(h.souls_for_buy);
         }
         data.writeByte((byte)hero.soul_values.Count);
-        foreach (var sv in hero.soul_values) { data.writeByte(byte.Parse(sv.Key)); data.writeUnsignedShort(sv.Value); }
+        foreach (var sv in hero.soul_values)
+        {
+            data.writeByte(byte.Parse(sv.Key));
+            data.writeUnsignedShort(sv.Value);
+        }
         writeAwardLevels(data);
         send((ushort)CommandFromServer.ALL_STATIC_DATA, data);
 
@@ -74,7 +100,11 @@ public partial class ClientConnection
     {
         var present = stats.Where(kv => int.Parse(kv.Key) >= first && int.Parse(kv.Key) <= last).ToList();
         data.writeByte((byte)present.Count);
-        foreach (var kv in present) { data.writeByte((byte)(int.Parse(kv.Key) - first)); data.writeUnsignedShort(kv.Value); }
+        foreach (var kv in present)
+        {
+            data.writeByte((byte)(int.Parse(kv.Key) - first));
+            data.writeUnsignedShort(kv.Value);
+        }
     }
 
     // Base (catalogue stats plus growth per level above the first, 10% more per colour level), plus
@@ -110,20 +140,41 @@ public partial class ClientConnection
     // The compact layout: each block's count byte, then (index, ushort value) for every value.
     void writeUnit(ByteArray data, UnitState u)
     {
-        data.writeInt(u.id); data.writeUnsignedShort((ushort)u.hero); data.writeSignedByte(u.pos); data.writeUnsignedLong(Program.state.viewer.id);
-        data.writeShort(u.level); data.writeByte(u.color); data.writeByte(u.runes);
+        data.writeInt(u.id);
+        data.writeUnsignedShort((ushort)u.hero);
+        data.writeSignedByte(u.pos);
+        data.writeUnsignedLong(Program.state.viewer.id);
+        data.writeShort(u.level);
+        data.writeByte(u.color);
+        data.writeByte(u.runes);
         var total = totalStats(u);
         data.writeUnsignedLong(power(total));
         foreach (var b in new[] { new[] { 0, 6 }, new[] { 7, 12 }, new[] { 13, 17 } })
         {
             data.writeByte((byte)(b[1] - b[0] + 1));
-            for (int i = b[0]; i <= b[1]; i++) { data.writeByte((byte)(i - b[0])); data.writeUnsignedShort((ushort)total.getStat((StatsType)i)); }
+            for (int i = b[0]; i <= b[1]; i++)
+            {
+                data.writeByte((byte)(i - b[0]));
+                data.writeUnsignedShort((ushort)total.getStat((StatsType)i));
+            }
         }
-        data.writeByte(2); data.writeByte(0); data.writeUnsignedShort(total.crit_info.crit_size); data.writeByte(1); data.writeUnsignedShort(total.crit_info.crit_possibility);
+        data.writeByte(2);
+        data.writeByte(0);
+        data.writeUnsignedShort(total.crit_info.crit_size);
+        data.writeByte(1);
+        data.writeUnsignedShort(total.crit_info.crit_possibility);
         data.writeByte(7);
-        for (int i = 0; i < 7; i++) { data.writeByte((byte)i); data.writeUnsignedShort((ushort)u.souls[i]); }
+        for (int i = 0; i < 7; i++)
+        {
+            data.writeByte((byte)i);
+            data.writeUnsignedShort((ushort)u.souls[i]);
+        }
         data.writeByte((byte)u.skills.Count);
-        foreach (var s in u.skills) { data.writeUnsignedShort((ushort)s.id); data.writeShort(s.level); }
+        foreach (var s in u.skills)
+        {
+            data.writeUnsignedShort((ushort)s.id);
+            data.writeShort(s.level);
+        }
     }
 
     // The full layout: main stats as ints, then the other blocks' ushorts, then the power.
@@ -140,7 +191,8 @@ public partial class ClientConnection
     {
         for (int i = 0; i <= 6; i++) data.writeInt(total.getStat((StatsType)i));
         for (int i = 7; i <= 17; i++) data.writeUnsignedShort((ushort)total.getStat((StatsType)i));
-        data.writeUnsignedShort(total.crit_info.crit_size); data.writeUnsignedShort(total.crit_info.crit_possibility);
+        data.writeUnsignedShort(total.crit_info.crit_size);
+        data.writeUnsignedShort(total.crit_info.crit_possibility);
         data.writeUnsignedLong(power(total));
     }
 
@@ -154,7 +206,8 @@ public partial class ClientConnection
     void sendMoney()
     {
         var data = new ByteArray();
-        data.writeLong(Program.state.viewer.gold); data.writeLong(Program.state.viewer.crystals);
+        data.writeLong(Program.state.viewer.gold);
+        data.writeLong(Program.state.viewer.crystals);
         send((ushort)CommandFromServer.THE_MONEY, data);
     }
 
@@ -162,7 +215,11 @@ public partial class ClientConnection
     {
         var data = new ByteArray();
         data.writeUnsignedShort((ushort)hero.runes.Count);
-        foreach (var r in hero.runes) { data.writeUnsignedShort(ushort.Parse(r.Key)); data.writeInt(r.Value); }
+        foreach (var r in hero.runes)
+        {
+            data.writeUnsignedShort(ushort.Parse(r.Key));
+            data.writeInt(r.Value);
+        }
         send((ushort)CommandFromServer.USER_RUNES, data);
     }
 
@@ -170,7 +227,11 @@ public partial class ClientConnection
     {
         var data = new ByteArray();
         data.writeByte((byte)hero.souls.Count);
-        foreach (var s in hero.souls) { data.writeUnsignedShort(ushort.Parse(s.Key)); data.writeShort(s.Value); }
+        foreach (var s in hero.souls)
+        {
+            data.writeUnsignedShort(ushort.Parse(s.Key));
+            data.writeShort(s.Value);
+        }
         send((ushort)CommandFromServer.ALL_SOULS, data);
     }
 
@@ -215,7 +276,8 @@ public partial class ClientConnection
         foreach (byte idx in inserted)
         {
             var data = new ByteArray();
-            data.writeInt(u.id); data.writeByte(idx);
+            data.writeInt(u.id);
+            data.writeByte(idx);
             send((ushort)CommandFromServer.RUNE_IS_INSERTED, data);
         }
     }
@@ -229,7 +291,8 @@ public partial class ClientConnection
         u.color++;
         u.runes = 0;
         var data = new ByteArray();
-        data.writeInt(u.id); data.writeByte(u.color);
+        data.writeInt(u.id);
+        data.writeByte(u.color);
         send((ushort)CommandFromServer.COLOR_LEVEL_WAS_UP, data);
         sendUnit(u);
     }

@@ -19,10 +19,10 @@ public class tk2dUIItem : MonoBehaviour
     public bool Press()
     {
         if (!enabled || !gameObject.activeInHierarchy) return false;
-        OnDown?.Invoke();
-        OnUp?.Invoke();
-        OnRelease?.Invoke();
-        OnClick?.Invoke();
+        if (OnDown != null) OnDown();
+        if (OnUp != null) OnUp();
+        if (OnRelease != null) OnRelease();
+        if (OnClick != null) OnClick();
         if (sendMessageTarget != null && SendMessageOnClickMethodName != "")
             foreach (MonoBehaviour mb in sendMessageTarget.GetComponents<MonoBehaviour>())
                 mb.GetType().GetMethod(SendMessageOnClickMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(mb, null);
@@ -42,7 +42,14 @@ public class tk2dUIScrollableArea : MonoBehaviour
     public float Value
     {
         get { return value; }
-        set { if (this.value != value) { this.value = value; OnScroll?.Invoke(this); } }
+        set
+        {
+            if (this.value != value)
+            {
+                this.value = value;
+                if (OnScroll != null) OnScroll(this);
+            }
+        }
     }
 }
 
@@ -58,7 +65,15 @@ public class tk2dUITextInput : MonoBehaviour
     public string Text
     {
         get { return text; }
-        set { if (text != value) { text = value ?? ""; if (text.Length > maxCharacterLength) text = text.Substring(0, maxCharacterLength); OnTextChange?.Invoke(this); } }
+        set
+        {
+            if (text != value)
+            {
+                text = value ?? "";
+                if (text.Length > maxCharacterLength) text = text.Substring(0, maxCharacterLength);
+                if (OnTextChange != null) OnTextChange(this);
+            }
+        }
     }
 }
 
@@ -73,10 +88,17 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
     public int SelectedIndex
     {
         get { return selected_index; }
-        set { if (selected_index != value) { selected_index = value; OnChange?.Invoke(this); } }
+        set
+        {
+            if (selected_index != value)
+            {
+                selected_index = value;
+                if (OnChange != null) OnChange(this);
+            }
+        }
     }
 
-    void Start() { OnChange?.Invoke(this); }
+    void Start() { if (OnChange != null) OnChange(this); }
 }
 
 public class tk2dUIMask : MonoBehaviour { }

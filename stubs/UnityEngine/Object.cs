@@ -35,8 +35,6 @@ namespace UnityEngine
             else if (!(obj is null) && !(obj is Component)) obj.destroyed = true;
         }
 
-        public static void DontDestroyOnLoad(Object target) { }
-
         public static Object Instantiate(Object original) { return Instantiate(original, null); }
 
         public static Object Instantiate(Object original, Transform parent)
