@@ -22,6 +22,29 @@ namespace Tests
         public Node[] children;
         public List<string> tags;
         public Node next;
+        public decimal price;
+        public object payload;
+    }
+
+    public struct Size
+    {
+        [DORDAVIOXmlSerializable] public int columns;
+        [DORDAVIOXmlSerializable] public int rows;
+    }
+
+    public class Cell
+    {
+        [DORDAVIOXmlSerializable] public int size;
+        public int width { get { return size * 2; } }
+    }
+
+    public class Board
+    {
+        [DORDAVIOXmlSerializable] public int count;
+        [DORDAVIOXmlSerializable] public float scale;
+        [DORDAVIOXmlSerializable] public bool open;
+        [DORDAVIOXmlSerializable] public Size size;
+        [DORDAVIOXmlSerializable] public Cell[] cells;
     }
 
     [Serializable]
@@ -60,6 +83,7 @@ namespace Tests
             var node = new Node {
                 number = 42, weight = 1.5f, title = "root", lang = TestLanguage.RU, bytes = new byte[] { 9, 8, 7 },
                 children = new[] { new Node { number = 1, title = "child" }, null }, tags = new List<string> { "a", "b" },
+                price = 2.5m, payload = new byte[] { 6, 5 },
             };
             var copy = new DORDAVIOUniversalReader(writeBytes(node)).read<Node>();
             Assert.Equal(42, copy.number);
@@ -71,6 +95,8 @@ namespace Tests
             Assert.Null(copy.children[1]);
             Assert.Equal(new[] { "a", "b" }, copy.tags);
             Assert.Null(copy.next);
+            Assert.Equal(2.5m, copy.price);
+            Assert.Equal(new byte[] { 6, 5 }, copy.payload);
         }
 
         [Fact]
@@ -130,6 +156,26 @@ namespace Tests
             new DORDAVIOXmlReader(file, "EN").Read(typeof(TestStrings), "TestStrings");
             Assert.Equal("Hi", TestStrings.hello);
             File.Delete(file);
+        }
+
+        [Fact]
+        public void ObjectIsWrittenToXmlAndReadBackFromItsBytes()
+        {
+            string file = Path.GetTempFileName();
+            File.Delete(file);
+            var writer = new DORDAVIOXmlWriter();
+            writer.Write(new Board { count = 3, scale = 0.5f, open = true, size = new Size { columns = 4, rows = 2 }, cells = new[] { new Cell { size = 7 } } }, "Board");
+            writer.Save(file);
+            Assert.DoesNotContain(" id=", File.ReadAllText(file));
+            var board = new Board { cells = new[] { new Cell() } };
+            new DORDAVIOXmlReader(File.ReadAllBytes(file)).Read(board, "Board");
+            File.Delete(file);
+            Assert.Equal(3, board.count);
+            Assert.Equal(0.5f, board.scale);
+            Assert.True(board.open);
+            Assert.Equal(4, board.size.columns);
+            Assert.Equal(2, board.size.rows);
+            Assert.Equal(7, board.cells[0].size);
         }
 
         [Fact]

@@ -77,7 +77,7 @@ namespace DORDAVIO.Serialization.Universal {
 					System.Type write_type = cr1.type;
 					if(write_type != null) {
 						var value = read(out cr1);
-						if(cr1.type != null) {
+						if(cr1.type != null || cr1.is_array) {
 							writen_dobj = Extensions.GetDeserializeObject(write_type, value);
 						}
 					}

@@ -185,7 +185,7 @@ namespace DORDAVIO.Serialization.Universal
             writer.Write(field_name);
 
             // PRIMITIVE АЛЬТЕРНАТИВА
-            if (type.IsPrimitive || type == typeof(string) || type.IsEnum)
+            if (type.IsPrimitive || type == typeof(string) || type == typeof(decimal) || type.IsEnum)
             {
                 write_value(obj);
                 return;

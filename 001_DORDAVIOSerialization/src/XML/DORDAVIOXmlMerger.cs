@@ -88,6 +88,8 @@ namespace DORDAVIO.Serialization.XML
 
 			public void Resolve(bool take_their)
 			{
+				if (status == Status.NO_CHANGES)
+					return;
 				this.take_their = take_their;
 				status = Status.RESOLVED;
 				OnResolve(this);

@@ -20,7 +20,7 @@ namespace DORDAVIO.Serialization.XML {
 		public DORDAVIOXmlReader(byte[] bytes, string lang_to_read = "")
 		{
 			doc = new XmlDocument();
-			string xml = System.Text.Encoding.UTF8.GetString(bytes);
+			string xml = System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
 			doc.LoadXml(xml);
 			this.lang_to_read = lang_to_read;
 		}
@@ -54,9 +54,13 @@ namespace DORDAVIO.Serialization.XML {
 						continue;
 					}
 					if(fi.FieldType.IsPrimitive || fi.FieldType == typeof(System.String)) {
-						fi.SetValue(obj, n.InnerText);
+						fi.SetValue(obj, Convert.ChangeType(n.InnerText, fi.FieldType));
 					} else {
-						readObj(n, fi.GetValue(obj));
+						object value = fi.GetValue(obj);
+						readObj(n, value);
+						if(fi.FieldType.IsValueType) {
+							fi.SetValue(obj, value);
+						}
 					}
 				}
 			}
@@ -99,7 +103,7 @@ namespace DORDAVIO.Serialization.XML {
 			PropertyInfo[] props = elem_type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			PropertyInfo id_prop = null;
 			if(props.Length > 0) {
-				id_prop = props.FirstOrDefault(p => p.Name.StartsWith("id") || p.Name.StartsWith("IHasID.id"));
+				id_prop = props.FirstOrDefault(p => p.Name == Consts.ID_ATTR || p.Name == Consts.FULL_ID_ATTR);
 			}
 
 			if(id_prop == null) {

@@ -10,7 +10,7 @@ using System.Xml;
 namespace DORDAVIO.Serialization.XML {
 	public class DORDAVIOXmlWriter {
 		public XmlDocument doc { get; private set; }
-		XmlNode root { get { return doc.FirstChild; } }
+		XmlNode root { get { return doc.DocumentElement; } }
 
 
 
@@ -59,6 +59,9 @@ namespace DORDAVIO.Serialization.XML {
 			checkForFormatExceptions(root);
 			var dec = doc.CreateXmlDeclaration("1.0", "utf-8", null);
 			dec.Encoding = Encoding.UTF8.WebName;
+			if(!(doc.FirstChild is XmlDeclaration)) {
+				doc.InsertBefore(dec, root);
+			}
 			doc.Save(file_name);
 		}
 		public void Write(object obj, string obj_name, bool deep_search = false)
@@ -123,7 +126,7 @@ namespace DORDAVIO.Serialization.XML {
 			PropertyInfo[] props = elem_type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			PropertyInfo id_prop = null;
 			if(props.Length > 0) {
-				id_prop = props.FirstOrDefault(p => p.Name.Contains("id"));
+				id_prop = props.FirstOrDefault(p => p.Name == Consts.ID_ATTR || p.Name == Consts.FULL_ID_ATTR);
 			}
 			for(int i=0; i < arr.Length; i++) {
 				object o = arr.GetValue(i);
@@ -164,7 +167,7 @@ namespace DORDAVIO.Serialization.XML {
 			PropertyInfo[] props = type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			PropertyInfo id_prop = null;
 			if(props.Length > 0) {
-				id_prop = props.FirstOrDefault(p => p.Name.StartsWith("id") || p.Name.StartsWith("IHasID.id"));
+				id_prop = props.FirstOrDefault(p => p.Name == Consts.ID_ATTR || p.Name == Consts.FULL_ID_ATTR);
 			}
 			if(id_prop != null) {
 				var id_att = doc.CreateAttribute("id");
