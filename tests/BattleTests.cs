@@ -188,11 +188,21 @@ namespace Tests
             frames(() => find("Dlg/DlgBossRules 1") != null);
             Assert.StartsWith("Prizes for boss wins:\n3 wins: 10 crystals and 500 gold", text("Dlg/DlgBossRules 1/txt_subtitle"));
             Managers.dlgManager().CloseAllDlg();
+            // the last tier's prize has no button to fight on; the dialog is closed
+            Program.state.battles.bosses_won = 19;
+            tap("MainMap/Boss");
+            endBattle("btn_fast_battle");
+            frames(() => find("Dlg/DlgBossPrize 1") != null);
+            Assert.Null(find("Dlg/DlgBossPrize 1/btn_cancel"));
+            tap("Dlg/DlgBossPrize 1/btn_close");
+            frames(() => find("Dlg/DlgBossPrize 1") == null);
+            Program.state.battles.bosses_won = 2;
             long crystals = GlobalCache.p_viewer.money.crystal_money;
             tap("MainMap/Boss");
             endBattle("btn_fast_battle");
             frames(() => find("Dlg/DlgBossPrize 1") != null);
             Assert.Equal("You have 3 wins. 10 crystals", text("Dlg/DlgBossPrize 1/ContentDlg/ContentWinsCount/TextWinsCount"));
+            Assert.Equal("Fight on", text("Dlg/DlgBossPrize 1/btn_cancel/btn_name"));
             tap("Dlg/DlgBossPrize 1/btn_ok");
             frames(() => find("Dlg/DlgBossPrize 1") == null);
             Assert.Equal(crystals + 10, GlobalCache.p_viewer.money.crystal_money);

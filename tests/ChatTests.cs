@@ -125,6 +125,8 @@ namespace Tests
             type("yes please");
             Assert.Equal(sent + 1, GlobalCache.chat_person.sent_private_messages.Count);
             StartTests.frames(() => message("^cf0ffBors^cffff, yes please") != null);
+            // the next draft is private too
+            Assert.StartsWith("^cf0ff", text(DLG + "current_message_view/tm_text"));
 
             // the channels: the global one and the private one; back to the global one
             tap(DLG + "btn_channel_select");

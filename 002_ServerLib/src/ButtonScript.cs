@@ -62,15 +62,15 @@ public class ButtonScript : MonoBehaviour
         if (IsInteractive && go_btn_down != null) {
             go_btn_down.SetActive(true);
         }
-        // The down callbacks fire only when the button is NOT interactive, so a disabled button
-        // can still report presses.
+        // onDownUIItem fires only when the button is NOT interactive, so a disabled button can
+        // still report presses; the down and double-press callbacks fire only when it is.
         if (!IsInteractive && onDownUIItem != null) {
             onDownUIItem(uiItem);
         }
-        if (!IsInteractive && action_down != null) {
+        if (IsInteractive && action_down != null) {
             action_down();
         }
-        if (!IsInteractive && onDownLotsOf != null) {
+        if (IsInteractive && onDownLotsOf != null) {
             onDownTimes();
         }
         if (show_tooltip_descr) {

@@ -58,6 +58,7 @@ public class DlgBossPrize : DlgBase {
                 btn_cancel.gameObject.SetActive(false);
             } else {
                 btn_ok.moveInsideAnchorX(-200);
+                btn_cancel.gameObject.SetActive(true);
                 btn_cancel.moveInsideAnchorX(200);
                 btn_cancel.setName(DialogsS.DLG_BOSS_PRIZE_NO_FIGHT_WITH_BOSS_AGAIN);
             }

@@ -238,9 +238,8 @@ public class DlgChat : DlgBase
 
     void clearMessage()
     {
-        // A new draft is always NORMAL, even inside a private channel, until the next
-        // switchChannel sets the type again.
-        chat_message_to_send = new ChatMessage(ChatMessage.MessageType.NORMAL){targetPersonInfo = GlobalCache.chat_person.chat_person_info};
+        // A new draft takes the type of the current channel, as switchChannel sets it.
+        chat_message_to_send = new ChatMessage(cur_channel == null || cur_channel.isGlobal ? ChatMessage.MessageType.NORMAL : ChatMessage.MessageType.PRIVATE_SENT){targetPersonInfo = GlobalCache.chat_person.chat_person_info};
         message_input.Text = string.Empty;
         updateOnInputTextChange();
         current_message_view.init(chat_message_to_send, a => { });
@@ -250,7 +249,7 @@ public class DlgChat : DlgBase
 
     void onPrivateMessageSent(ChatMessage msg)
     {
-        updateMessages(msg);
+        updateMessages();
     }
 
     void onChannelJoined(uint chat_channel_id)
@@ -265,7 +264,7 @@ public class DlgChat : DlgBase
 
     void onMessageFromPerson(ChatMessage msg)
     {
-        updateMessages(msg);
+        updateMessages();
     }
 
     void onMessageFromChannel(uint chat_channel_id, ChatMessage msg)

@@ -24,6 +24,10 @@ public class RaidBattleAwardsBlockUI : MonoBehaviour {
         SkyViewEventManager.onChangeLanguage += onChangeLanguage;
         onChangeLanguage();
     }
+
+    void OnDestroy() {
+        SkyViewEventManager.onChangeLanguage -= onChangeLanguage;
+    }
     #endregion unity mono methods
 
     /// <summary>

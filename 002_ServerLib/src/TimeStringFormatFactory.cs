@@ -137,14 +137,14 @@ public static class TimeStringFormatFactory
 	private static string getTime12HoursFormat(byte hour)
 	{
 		string result;
-		// 0 shows as 0 am and 12 as 12 am; 13 to 23 map to 1 to 11 pm.
-		if (hour < 13)
+		// 0 shows as 12 am and 12 as 12 pm; 13 to 23 map to 1 to 11 pm.
+		if (hour < 12)
 		{
-			result = string.Format("{0} am", hour);
+			result = string.Format("{0} am", hour == 0 ? 12 : hour);
 		}
 		else
 		{
-			result = string.Format("{0} pm", hour - 12);
+			result = string.Format("{0} pm", hour == 12 ? 12 : hour - 12);
 		}
 		return result;
 	}

@@ -31,13 +31,13 @@ public class BarrackItemBattleProperties
         shifted = 0;
         foreach (object attackTypeValue in System.Enum.GetValues(typeof(AttackType)))
         {
+            // Each immunity is a bit of immunities, found by shifting it right by the AttackType
+            // value. Entries come out in enum declaration order.
+            shifted = this.immunities >> (short)attackTypeValue;
             if ((shifted & 1) == 1)
             {
                 result.Add((AttackType)attackTypeValue);
             }
-            // Each immunity is a bit of immunities, found by shifting it right by the AttackType
-            // value. Entries come out in enum declaration order.
-            shifted = this.immunities >> (short)attackTypeValue;
         }
         return result;
     }
