@@ -137,6 +137,13 @@ namespace Tests
             frames(() => find(HERO + "runes_part/up_color_level") != null);
             tap(HERO + "runes_part/up_color_level");
             frames(() => text(HERO + "ava_content/tk_stars") == "Colour level 2");
+
+            // a runes part destroyed lets go of the rune, refresh and language events
+            var copy = (GameObject)Object.Instantiate(find(HERO + "runes_part"), find("HeroScreen").transform);
+            RunesPartUI part = copy.GetComponent<RunesPartUI>();
+            Object.Destroy(copy);
+            foreach (System.Delegate d in new System.Delegate[] { ClientEventManagerUnits.onRuneIsInserted, SkyViewEventManager.onRefreshUnitRune, SkyViewEventManager.onChangeLanguage })
+                Assert.DoesNotContain(d.GetInvocationList(), h => h.Target == (object)part);
             close();
         }
 
@@ -225,11 +232,19 @@ namespace Tests
             Managers.tutorialManager().tutorial_task = TutorialTaskId.TASK_SKILL_UP;
             ClientEventManagerUnits.onTutorialTask();
             Assert.Equal(new[] { HERO + "skills_part/SkillsImg/Skill0" }, fingers());
+            // closed and opened again, the step starts anew and is done once
+            close();
+            open();
+            frames(() => fingers().Contains(HERO + "skills_part/SkillsImg/Skill0"));
             tap(HERO + "skills_part/SkillsImg/Skill0");
             frames(() => find(SKILLS + "SkillUp0") != null);
             Assert.Equal(new[] { SKILLS + "SkillUp0/RightContent/BtnGroup/ButInc" }, fingers());
-            tap(SKILLS + "SkillUp0");
-            frames(() => Managers.tutorialManager().tutorial_task == TutorialTaskId.TASK_NONE && fingers().Length == 0);
+            string done = log(() =>
+            {
+                tap(SKILLS + "SkillUp0");
+                frames(() => Managers.tutorialManager().tutorial_task == TutorialTaskId.TASK_NONE && fingers().Length == 0);
+            });
+            Assert.Single(done.Split('\n'), l => l.Contains("TutorialManager.blockTutorialPanel()"));
             close();
         }
     }

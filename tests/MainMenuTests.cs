@@ -64,6 +64,18 @@ namespace Tests
             frames(() => find("Dlg/DlgDailyQuestInfo 1") != null);
             Assert.Equal("0: 2\n1: 0\n", text("Dlg/DlgDailyQuestInfo 1/txt_quests"));
             tap("Dlg/DlgDailyQuestInfo 1/btn_close");
+
+            // a daily quest button made below level 12 waits for the level; destroyed, it waits no more
+            GlobalCache.p_viewer.level.level = 9;
+            try
+            {
+                var copy = (GameObject)UnityEngine.Object.Instantiate(find("MainMenu/DownMenu/DAILY_QUEST"), find("MainMenu/DownMenu").transform);
+                DownMenuBtnUI btn = copy.GetComponent<DownMenuBtnUI>();
+                Assert.Contains(ClientEventManagerMain.onNewLevel.GetInvocationList(), h => h.Target == (object)btn);
+                UnityEngine.Object.Destroy(copy);
+                Assert.DoesNotContain(ClientEventManagerMain.onNewLevel?.GetInvocationList() ?? new Delegate[0], h => h.Target == (object)btn);
+            }
+            finally { GlobalCache.p_viewer.level.level = 12; }
         }
 
         [Fact]
@@ -146,6 +158,10 @@ namespace Tests
             DateTime now = MyTime.Now;
             DateTime last = now.Hour >= 6 ? now.Date.AddHours(5) : now.Date.AddHours(-1);
             info.arena_offline_free_time = MyTime.curTime - (ulong)((now - last).TotalSeconds * 10);
+            Assert.Equal(5, info.freeChances());
+            // the last free battle yesterday, a minute later in the day than now: under 24 hours, in the same hour
+            info.arena_offline_free_cnt = 5;
+            info.arena_offline_free_time = MyTime.curTime - (24 * 3600 - 60) * 10;
             Assert.Equal(5, info.freeChances());
             info.arena_offline_free_cnt = 5;
             info.arena_offline_free_time = MyTime.curTime - 24 * 3600 * 10;

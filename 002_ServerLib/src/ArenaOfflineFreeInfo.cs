@@ -135,7 +135,7 @@ public class ArenaOfflineFreeInfo
         int cur_hour = nowTime.Hour;
 
         // если часы в этом дне сбросили на 00:00, то make reset
-        if (cur_hour < hour_of_last_free_arena)
+        if (nowTime.Date > middleTime.Date)
         {
             reset();
             return;

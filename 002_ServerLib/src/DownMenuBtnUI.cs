@@ -122,6 +122,11 @@ public class DownMenuBtnUI : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        ClientEventManagerMain.onNewLevel -= onNewLevel;
+    }
+
     void draw(string icon_name, string name, bool show_sign_icon)
     {
         Managers.spriteHelper().setSpriteMainLit(ss_icon, icon_name);
@@ -280,8 +285,8 @@ public class DownMenuBtnUI : MonoBehaviour
     }
 
     /// <summary>
-    /// The listener stays until the level is reached, then removes itself; setActive runs on every
-    /// level-up.
+    /// The listener stays until the level is reached, then removes itself, or until the button is
+    /// destroyed; setActive runs on every level-up.
     /// </summary>
     void onNewLevel(LevelBase level, short gold_bonus, short crystal_bonus)
     {

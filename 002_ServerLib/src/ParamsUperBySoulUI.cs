@@ -45,9 +45,14 @@ public class ParamsUperBySoulUI : MonoBehaviour
 		
 		setStatsUper(stats_type);
 
-		// The handler is never removed, so it keeps firing while the object is disabled and only
-		// sets a flag.
+		// The handler is removed only on destroy, so it keeps firing while the object is disabled
+		// and only sets a flag.
 		SkyViewEventManager.onChangeLanguage += onChangeLanguage;
+	}
+
+	void OnDestroy()
+	{
+		SkyViewEventManager.onChangeLanguage -= onChangeLanguage;
 	}
 
 	void onChangeLanguage()

@@ -14,8 +14,9 @@ public class RunesPartTutorial : TutorialBase
     {
         base.OnDisable();
 
-        // Going through the setter unsubscribes the UI handlers and completes the task, so a
-        // disabled tutorial leaves no handlers behind.
+        // The insertion handler is removed here and going through the setter unsubscribes the UI
+        // handlers and completes the task, so a disabled tutorial leaves no handlers behind.
+        ClientEventManagerUnits.onRuneIsInserted -= onRuneIsInserted;
         showHelperInsertRunes = false;
     }
 
@@ -25,6 +26,7 @@ public class RunesPartTutorial : TutorialBase
     public void tutorialTaskPutOn()
     {
         // Subscribes for one insertion only; the handler removes itself on the first event.
+        ClientEventManagerUnits.onRuneIsInserted -= onRuneIsInserted;
         ClientEventManagerUnits.onRuneIsInserted += onRuneIsInserted;
     }
 
@@ -136,6 +138,7 @@ public class RunesPartTutorial : TutorialBase
         {
             // Если уровень цвета может быть повышен будем ожидать нажатия на активную кнопку 
             // Цвет+
+            Managers.charEditPanel().runes_part.getBtnColorUp.action_click_destroy -= upColorLevel;
             Managers.charEditPanel().runes_part.getBtnColorUp.action_click_destroy += upColorLevel;
 
             // Бег указательного пальца
@@ -170,6 +173,7 @@ public class RunesPartTutorial : TutorialBase
         {
             // Removes the fingers already shown before pointing to the insert-all button.
             deleteHelperFinger(FingerId.NO_FINGER_ID);
+            Managers.charEditPanel().runes_part.getBtnInsertAllRunes.action_click_destroy -= insertAllRunes;
             Managers.charEditPanel().runes_part.getBtnInsertAllRunes.action_click_destroy += insertAllRunes;
             addHelperFinger(string.Empty, Managers.charEditPanel().runes_part.getBtnInsertAllRunes, "SceneLayer");
         }

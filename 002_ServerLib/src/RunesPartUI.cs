@@ -64,7 +64,7 @@ public class RunesPartUI : MonoBehaviour
 
         text_stats_value_for_animate = CommonFuncsView.getChildrenByName(gameObject, "TextStatsValueForAnimate").GetComponent<tk2dTextMesh>();
 
-        // Subscribed in Awake and never unsubscribed in the shown code.
+        // Subscribed in Awake and unsubscribed in OnDestroy.
         ClientEventManagerUnits.onRuneIsInserted += onRuneIsInserted;
         SkyViewEventManager.onRefreshUnitRune += onRefreshUnitRune;
         SkyViewEventManager.onChangeLanguage += onChangeLanguage;
@@ -286,6 +286,13 @@ public class RunesPartUI : MonoBehaviour
     private void OnDisable()
     {
         particleUI.despawnParticle();
+    }
+
+    private void OnDestroy()
+    {
+        ClientEventManagerUnits.onRuneIsInserted -= onRuneIsInserted;
+        SkyViewEventManager.onRefreshUnitRune -= onRefreshUnitRune;
+        SkyViewEventManager.onChangeLanguage -= onChangeLanguage;
     }
 
 

@@ -79,7 +79,7 @@ public class SkillsAnimatorUI : MonoBehaviour {
 		// same mode it was left in.
 		refresh();
         skill_uis.ForEach(x => {
-            x.activateFon(true);
+            x.activateFon(!is_active_skill_up);
         });
 	}
 	

@@ -9,11 +9,13 @@ public class SkillsPartTutorial : TutorialBase {
 	protected override void OnDisable()
     {
         base.OnDisable();
+		UIEventManager.heroInfoShowSkillLevelUp -= 	skillIsUp;
 		setShowHelperSkillUp(false);
 	}
 	
 	public void tutorialTaskSkillUp()
 	{
+		UIEventManager.heroInfoShowSkillLevelUp -= 	skillIsUp;
 		UIEventManager.heroInfoShowSkillLevelUp += 	skillIsUp;
 	}
 	
