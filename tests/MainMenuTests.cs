@@ -159,9 +159,9 @@ namespace Tests
             DateTime last = now.Hour >= 6 ? now.Date.AddHours(5) : now.Date.AddHours(-1);
             info.arena_offline_free_time = MyTime.curTime - (ulong)((now - last).TotalSeconds * 10);
             Assert.Equal(5, info.freeChances());
-            // the last free battle yesterday, a minute later in the day than now: under 24 hours, in the same hour
+            // the last free battle yesterday, a second later in the day than now: under 24 hours, in the same hour
             info.arena_offline_free_cnt = 5;
-            info.arena_offline_free_time = MyTime.curTime - (24 * 3600 - 60) * 10;
+            info.arena_offline_free_time = MyTime.curTime - (24 * 3600 - 1) * 10;
             Assert.Equal(5, info.freeChances());
             info.arena_offline_free_cnt = 5;
             info.arena_offline_free_time = MyTime.curTime - 24 * 3600 * 10;
