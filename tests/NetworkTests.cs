@@ -16,7 +16,7 @@ namespace Tests
             ClientEventManagerBase.processEvents();
         }
 
-        static byte[] serverList(int port, params (int id, int level, ServerInfo.ServerStatus status, bool online)[] servers)
+        internal static byte[] serverList(int port, params (int id, int level, ServerInfo.ServerStatus status, bool online)[] servers)
         {
             var bytes = new ByteArray();
             bytes.writeByte((byte)servers.Length);
@@ -207,6 +207,19 @@ namespace Tests
                 list[2].ping_time = 20;
                 Assert.Equal(3, ServerChooser.getRecommendedServerInfo().server_id);
             }
+        }
+
+        [Fact]
+        public void AUrlMovesToTheNextServerAndOneOnNoListedServerIsKept()
+        {
+            UrlRouter.serverList = new List<string> { "http://a/", "http://b/" };
+            URLClass url = "http://b/x.bundle";
+            url.switchServer();
+            Assert.Equal("http://a/x.bundle", url.ToString());
+            url = "http://c/x.bundle";
+            url.switchServer();
+            Assert.Equal("http://c/x.bundle", url.ToString());
+            Assert.Equal("http://c/x.bundle", url.urlWithoutServer);
         }
 
         [Fact]

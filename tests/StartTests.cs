@@ -117,12 +117,17 @@ namespace Tests
             };
         }
 
+        /// <summary>
+        /// What act writes, the engine's errors included.
+        /// </summary>
         public static string log(Action act)
         {
             var log = new StringWriter();
             TextWriter old = Console.Out;
+            TextWriter old_error = Console.Error;
             Console.SetOut(log);
-            try { act(); } finally { Console.SetOut(old); }
+            Console.SetError(log);
+            try { act(); } finally { Console.SetOut(old); Console.SetError(old_error); }
             return log.ToString();
         }
 
@@ -163,21 +168,40 @@ namespace Tests
             Assert.Equal("English", Localization.getLanguageName(LanguageCode.N));
         }
 
+        /// <summary>
+        /// Measures the server's ping again and runs frames until its level reply is shown.
+        /// </summary>
+        static void levelReply(ServerInfo server_info)
+        {
+            bool shown = false;
+            server_info.onLevelAquired += () => ClientEventManagerBase.invoke(() => shown = true);
+            server_info.requestLevel();
+            frames(() => shown);
+        }
+
         [Fact]
         public void TheServerIsChosenInTheDialog()
         {
+            System.Collections.Generic.List<ServerInfo> list = null;
+            Action<System.Collections.Generic.List<ServerInfo>> got = l => list = l;
+            ClientEventManagerMain.onServerInfosReceived += got;
             tap("MainMenu/Settings/Server/SelectServer");
             const string rows = "Dlg/DlgChooseServer 1/ContentDlg/Content/ScrollContent/contentContainer/";
-            // every row's ping is in, so the recommended row is not selected again after the tap
             frames(() => Enumerable.Range(1, 5).All(i => find(rows + "CHOOSE_SERVER " + i) != null && text(rows + "CHOOSE_SERVER " + i + "/TextPing") != ""));
+            ClientEventManagerMain.onServerInfosReceived -= got;
             Assert.Equal("Recommended", text(rows + "CHOOSE_SERVER 5/TextType"));
             Assert.Equal("Local Five", text(rows + "CHOOSE_SERVER 1/TextName"));
             Assert.Equal("Offline", text(rows + "CHOOSE_SERVER 2/TextType"));
             tap(rows + "CHOOSE_SERVER 1");
+            // a level reply after the tap keeps the player's choice
+            levelReply(list[0]);
             frames(connected(() => tap("Dlg/DlgChooseServer 1/btn_ok")));
             Assert.Null(find("Dlg/DlgChooseServer 1"));
             Assert.Equal(5, ServerConnector.currentServerInfo.server_id);
             Assert.Equal(5, LocalSave.server_id);
+            // a late level reply, once a new list recommends a server the dialog did not show, fails nowhere
+            ServerChooser.onAllMainServerInfoObtained(new MyBinaryReader(NetworkTests.serverList(game.port, (6, 30, ServerInfo.ServerStatus.NORMAL, true))));
+            Assert.DoesNotContain("Exception", log(() => levelReply(list[0])));
             find("MainMenu/Settings").SetActive(false);
             find("MainMenu").transform.Find("Settings").gameObject.SetActive(true);
             Assert.Contains("Local Five", text("MainMenu/Settings/Server/ServerName"));

@@ -19,6 +19,7 @@ public class DlgChooseServer : DlgBase
     private bool can_connect;
     private bool is_refresh_available = true;
     private int chosen_server_id = -1;
+    private bool is_chosen_by_player;
 
     private float time_refresh_available;
 
@@ -64,6 +65,7 @@ public class DlgChooseServer : DlgBase
         // Update.
         btn_cancel.setInteractive(is_refresh_available);
         btn_close.gameObject.SetActive(ServerChooser.hasCurServer);
+        is_chosen_by_player = false;
 
         obtained_server_infos = obtained_server_infos_list.ToArray();
         // Sorted by server_id descending, so the newest server is first; init then gets the
@@ -90,8 +92,8 @@ public class DlgChooseServer : DlgBase
                     cs_ui.setLevel(server_info.level);
                     cs_ui.setPing(server_info.ping_time);
                     
-                    // Each level reply re-picks the recommended server, so the selection can jump
-                    // to it while the player is browsing.
+                    // Each level reply re-picks the recommended server; the selection follows it
+                    // until the player picks a row.
                     updateLastRecommended();
                     setSelectedServerInfoItemUI(true, server_info.server_id);
                 };
@@ -113,6 +115,7 @@ public class DlgChooseServer : DlgBase
     {
         // The id comes in as int but lookups take ushort; ids above ushort range would wrap.
         ChooseServerUI cs_ui = getChooseServerUIByServerId((ushort)server_id);
+        is_chosen_by_player = true;
         // A tap on the row already selected keeps the current can_connect.
         if (cs_ui == selected_cs_ui) return;
 
@@ -135,9 +138,12 @@ public class DlgChooseServer : DlgBase
         ChooseServerUI csui = getChooseServerUIByServerId(recommended_si.server_id);
         if (csui == null) return;
 
-        setNewSelectedInfoServerItemUI(csui, recommended_si.server_id);
-        // The recommended server is taken as connectable whatever its row reported.
-        can_connect = true;
+        if (!is_chosen_by_player)
+        {
+            setNewSelectedInfoServerItemUI(csui, recommended_si.server_id);
+            // The recommended server is taken as connectable whatever its row reported.
+            can_connect = true;
+        }
 
         if (recommended_cs_ui != null)
             recommended_cs_ui.setRecommended(false);
@@ -158,15 +164,17 @@ public class DlgChooseServer : DlgBase
     private int getIndexByServerId(ushort server_id)
     {
         ServerInfo si = Array.Find(obtained_server_infos, server_info => server_info.server_id == server_id);
-        // If no server matches, Find returns null and IndexOf gives -1, so the lookup in
-        // getChooseServerUIByServerId throws rather than returning null.
+        // If no server matches, Find returns null and IndexOf gives -1.
         int si_index = Array.IndexOf(obtained_server_infos, si);
         return si_index;
     }
 
     private ChooseServerUI getChooseServerUIByServerId(ushort server_id)
     {
-        ChooseServerUI choose_server_ui = cs_uis[getIndexByServerId(server_id)];
+        int si_index = getIndexByServerId(server_id);
+        if (si_index == -1)
+            return null;
+        ChooseServerUI choose_server_ui = cs_uis[si_index];
         return choose_server_ui;
     }
 

@@ -24,6 +24,10 @@ public class SettingServerUI : MonoBehaviour {
         tk2dTextMeshExpands.textWith2Colors(tm_server_name, SettingsS.DLG_CHOOSE_SERVER_S_NAME, TextGradient.YELLOW, ServerConnector.currentServerInfo.server_name);
     }
 
+    void OnDestroy() {
+        SkyViewEventManager.onChangeLanguage -= onChangeLanguage;
+    }
+
     void onChangeLanguage() {
         bs_select_server.setName(SettingsS.DLG_CHOOSE_SERVER_BTN_NAME);
     }

@@ -24,6 +24,11 @@ public class URLClass
 	public void switchServer()
 	{
 		int num = this.getNumberOfServer();
+		// A URL on no listed server is kept as it is.
+		if (num == -1)
+		{
+			return;
+		}
 		num++;
 		if (num >= this.serverList.Count)
 		{
@@ -58,6 +63,10 @@ public class URLClass
 		get
 		{
 			int numberOfServer = this.getNumberOfServer();
+			if (numberOfServer == -1)
+			{
+				return this.string_url;
+			}
 			return this.string_url.Substring(this.serverList[numberOfServer].Length);
 		}
 	}
