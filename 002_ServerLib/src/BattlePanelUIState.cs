@@ -104,10 +104,10 @@ public class BattlePanelUIState : MonoBehaviour {
         // at a leftover scale.
         stopCoroutineStateMain();
 
-        // The tween only runs on an active object with time running; StartCoroutine fails on an
-        // inactive object, and a time scale at or near zero would stall the tween, so the text is
-        // set at once instead.
-        if (gameObject.activeSelf && Time.timeScale > 0.1f) {
+        // The tween only runs on an object active in the hierarchy with time running;
+        // StartCoroutine fails on an inactive hierarchy, and a time scale at or near zero would
+        // stall the tween, so the text is set at once instead.
+        if (gameObject.activeInHierarchy && Time.timeScale > 0.1f) {
             StartCoroutine(TweenUI.tweenTypewriter(tmStateMain, textStateMain, 0.001f, 0, tuneTextStateMain));
         } else {
             tmStateMain.text = textStateMain;

@@ -26,9 +26,9 @@ public static class CommonFuncs
     {
         if (int_val < 0)
         {
-            if (byte_val >= (byte)(-int_val))
+            if (byte_val + int_val >= 0)
             {
-                byte_val -= (byte)(-int_val);
+                byte_val = (byte)(byte_val + int_val);
             }
             else
             {
@@ -37,7 +37,7 @@ public static class CommonFuncs
         }
         else
         {
-            byte_val = (byte)(byte_val + (byte)int_val);
+            byte_val = int_val >= byte.MaxValue - byte_val ? byte.MaxValue : (byte)(byte_val + int_val);
         }
         return byte_val;
     }

@@ -27,7 +27,7 @@ public abstract class DlgChangeBrigadeBase : DlgBase
     private Vector2 scroll_pos = Vector2.zero;
     private Vector2 scroll_dim = Vector2.zero;
 
-    private int target_team_index;
+    private int target_team_index = NO_TARGET_TEAM_INDEX;
     private const int NO_TARGET_TEAM_INDEX = -1;
     private AvaContentBase down_acb;
     protected UnitHero down_uh;

@@ -70,8 +70,9 @@ public class DlgConfirmLimitedOffer : DlgBase
         // values.
         if (PaymentModel.initiatePayment((ProductId)offer_id))
         {
-            // Subscribes only after the payment has started; the handler unsubscribes itself, so
-            // each purchase adds one listener.
+            // Subscribes only after the payment has started, once however often buy is tapped; the
+            // handler unsubscribes itself, and OnDisable does when the dialog closes first.
+            ClientEventManagerPayments.onPaymentCompleted -= onPaymentCompleted;
             ClientEventManagerPayments.onPaymentCompleted += onPaymentCompleted;
         }
     }
@@ -178,10 +179,12 @@ public class DlgConfirmLimitedOffer : DlgBase
     }
 
     /// <summary>
-    /// Stops the countdown so OnEnable can restart it; the handle is cleared by reference.
+    /// Stops the countdown so OnEnable can restart it; the handle is cleared by reference. Drops
+    /// the payment listener if the dialog closes before the payment completes.
     /// </summary>
     private void OnDisable()
     {
+        ClientEventManagerPayments.onPaymentCompleted -= onPaymentCompleted;
         MonoBehaviourExpands.myStopCoroutine(this, ref coroutine_update_time);
     }
 }

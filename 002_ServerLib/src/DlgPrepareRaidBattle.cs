@@ -103,14 +103,15 @@ public class DlgPrepareRaidBattle : DlgBase {
 	void updateContent(){
 		if(mission_idx != null)
 			setTitle(MissionNames.getMissionName(mission_idx));
+		// Caps the count after the tickets change, before the buttons are set from it. Example:
+		// count 15 with 8 tickets becomes 8.
+		raidsCount = Math.Min(raidsCount, maxRaidsCount);
 		btn_ok.setInteractive(hasEnoughRaidTickets);
 		btn_add_raids_count.setInteractive(hasVipForCountChange && canIncrementRaidsCount);
 		btn_minus_raids_count.setInteractive(hasVipForCountChange && canDecrementRaidsCount);
 		btn_do_raids_1.setInteractive(isBtnInteractive(BTN_DO_RAIDS_1_CNT));
 		btn_do_raids_2.setInteractive(isBtnInteractive(maxRaidsCount));
 		tacui.setRaidTickets();
-		// Caps the count after the tickets change. Example: count 15 with 8 tickets becomes 8.
-		raidsCount = Math.Min(raidsCount, maxRaidsCount);
 	}
 
 	/// <summary>

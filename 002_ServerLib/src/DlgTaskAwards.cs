@@ -130,13 +130,14 @@ public class DlgTaskAwards : DlgBase {
     void onAwardsGot(AwardId award_id, byte award_level, int unit_user_id) {
         ClientEventManagerAwards.onAwardsGot -= onAwardsGot;
 
+        wait_time = 0f;
         tweenResources(show_award_0, award_item_0, unit_user_id);
         tweenResources(show_award_1, award_item_1, unit_user_id);
         tweenResources(show_award_2, award_item_2, unit_user_id);
 
-        // wait_time holds the longest reward animation but the close delay is fixed at
+        // The dialog closes once the longest reward animation has ended, and not before
         // WAIT_BEFORE_CLOSE.
-        StartCoroutine(TweenUI.waitAndDo(WAIT_BEFORE_CLOSE, closeDlg));
+        StartCoroutine(TweenUI.waitAndDo(Mathf.Max(WAIT_BEFORE_CLOSE, wait_time), closeDlg));
     }
 
     void tweenResources(bool show_award, AwardItemUI award_item, int unit_user_id) {

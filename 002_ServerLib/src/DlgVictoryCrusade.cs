@@ -67,9 +67,9 @@ public class DlgVictoryCrusade : DlgVictoryBase {
         if (viewer_unit_num != -1) {
             gl_crusade_avas.updatePos(viewer_unit_num, false);
         }
-        // Buttons appear one DELAY_TIME before the last avatar's reveal time; with three avatars
-        // (index 2) that is 3*DELAY_TIME + ANIM_TIME.
-        float btns_delay_time = viewer_unit_num * DELAY_TIME + DELAY_TIME + ANIM_TIME;
+        // Buttons appear with the last avatar's reveal; with three avatars (index 2) that is
+        // 4*DELAY_TIME + ANIM_TIME.
+        float btns_delay_time = (viewer_unit_num + 1) * DELAY_TIME + DELAY_TIME + ANIM_TIME;
 		StartCoroutine(TweenUI.setActiveObj(go_btns_cont, true, btns_delay_time));
     }
 

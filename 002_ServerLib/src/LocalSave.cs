@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Static wrapper over PlayerPrefs that holds every device-side setting under its own key. Nothing
@@ -105,15 +106,15 @@ public class LocalSave : MonoBehaviour
         get
         {
             DateTime val_time = new DateTime();
-            DateTime.TryParse(PlayerPrefs.GetString(TIME_OF_NEXT_DAY), out val_time);
+            DateTime.TryParse(PlayerPrefs.GetString(TIME_OF_NEXT_DAY), CultureInfo.InvariantCulture, DateTimeStyles.None, out val_time);
             return val_time;
         }
 
         set
         {
-            // ToString() uses the current culture. If the device culture changes between the write
-            // and the read, TryParse can fail and fall back to DateTime.MinValue.
-            PlayerPrefs.SetString(TIME_OF_NEXT_DAY, value.ToString());
+            // Written and read in the invariant culture, so a change of the device culture between
+            // the write and the read changes nothing.
+            PlayerPrefs.SetString(TIME_OF_NEXT_DAY, value.ToString(CultureInfo.InvariantCulture));
         }
     }
 
