@@ -70,7 +70,7 @@ namespace Tests
                 find("Missions/Mission1_2").GetComponent<MissionScript>().onColliderClick();
                 frames(() => find("Dlg/DlgPrepareBattle 1") != null);
                 tap("Dlg/DlgPrepareBattle 1/btn_ok");
-                frames(() => find("Battle/Units/Unit1/TextState") != null && text("Battle/State/tmStateMain") == "Manual battle");
+                frames(() => find("Battle/Units/Unit1/TextState") != null && text("Battle/State/tmStateMain") == "Your hit");
                 BattleProcessor battle = CurState.cur_battle_processor;
                 // the hero's hit, then the enemy's
                 Assert.Contains("ServerBattle.makeHit( target_idx 1 )", log(() => tap("Battle/Units/Unit1")));
@@ -175,7 +175,7 @@ namespace Tests
 
         static void endBattle(string menu_btn)
         {
-            frames(() => find("Battle/State/tmStateMain") != null && text("Battle/State/tmStateMain") == "Manual battle");
+            frames(() => find("Battle/State/tmStateMain") != null && text("Battle/State/tmStateMain") == "Your hit");
             tap("Battle/BtnMenuBattle");
             tap("Dlg/DlgBattleMenu 1/" + menu_btn);
         }

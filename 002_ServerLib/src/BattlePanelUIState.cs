@@ -100,15 +100,15 @@ public class BattlePanelUIState : MonoBehaviour {
     }
 
     void setTextStateMain() {
-        // A running scale pulse is stopped and the scale reset first, so a new text never starts
-        // at a leftover scale.
+        // A running typewriter or scale pulse is stopped and the scale reset first, so a new text
+        // never starts at a leftover scale or is overwritten by an older text.
         stopCoroutineStateMain();
 
         // The tween only runs on an object active in the hierarchy with time running;
         // StartCoroutine fails on an inactive hierarchy, and a time scale at or near zero would
         // stall the tween, so the text is set at once instead.
         if (gameObject.activeInHierarchy && Time.timeScale > 0.1f) {
-            StartCoroutine(TweenUI.tweenTypewriter(tmStateMain, textStateMain, 0.001f, 0, tuneTextStateMain));
+            state_main_coroutine = StartCoroutine(TweenUI.tweenTypewriter(tmStateMain, textStateMain, 0.001f, 0, tuneTextStateMain));
         } else {
             tmStateMain.text = textStateMain;
         }
@@ -127,8 +127,8 @@ public class BattlePanelUIState : MonoBehaviour {
     }
 
     /// <summary>
-    /// Pulses the scale 1 to 1.4 and back after the typewriter ends; the handle is kept so the next
-    /// text change can cancel it.
+    /// Pulses the scale 1 to 1.4 and back after the typewriter ends; the handle, first the
+    /// typewriter's and then the pulse's, is kept so the next text change can cancel it.
     /// </summary>
     void tuneTextStateMain() { state_main_coroutine = StartCoroutine(TweenUI.scaleOriginalToNewAndBack(tmStateMain.gameObject, 1f, 1.4f, 0.15f, 0.2f)); }
 
