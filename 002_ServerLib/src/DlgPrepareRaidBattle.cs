@@ -222,7 +222,8 @@ public class DlgPrepareRaidBattle : DlgBase {
 			Managers.dlgManager().AddDlgNeedVip(VIP_LEVEL_FOR_COUNT_CHANGE, DialogsS.DLG_PREPARE_RAID_BATTLE_RAIDS_COUNT_MISSING_VIP, DlgNeedMoney.VipDlgId.DEFAULT);
 			return;
 		}
-		if (raidsCount <= 0 || currentRaidTickets < raidsCount) {
+		int raids_count = uiitem == btn_do_raids_1.uiItem ? BTN_DO_RAIDS_1_CNT : maxRaidsCount;
+		if (raids_count <= 0 || currentRaidTickets < raids_count) {
 			Managers.tipManager().AddTooltipInfo(DialogsS.DLG_PREPARE_RAID_BATTLE_RAIDS_COUNT_MISSING_TICKETS, uiitem);
 			return;
 		}
