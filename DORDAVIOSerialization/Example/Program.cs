@@ -5,7 +5,7 @@ using DORDAVIO.Serialization.Universal;
 using DORDAVIO.Serialization.XML;
 
 // Example of the library: a binary round trip of an object graph, then a language file written,
-// read back and merged. Usage: dotnet run --project 001_DORDAVIOSerialization/Example [xml file]
+// read back and merged. Usage: dotnet run --project DORDAVIOSerialization/Example [xml file]
 enum Language { EN, RU }
 
 [Serializable]
