@@ -39,8 +39,7 @@ namespace DORDAVIO.Serialization.Universal {
 				return null;
 			}
 			if(cr1.is_simple) {
-				dobj = cr1.ReadSimpleValue(reader);
-				return dobj;
+				return cr1.ReadSimpleValue(reader);
 			} else if(cr1.is_custom_class_starter || cr1.is_generic_class_starter) {
 				//read custom class
 				if(cr1.type == null) {
@@ -234,7 +233,7 @@ namespace DORDAVIO.Serialization.Universal {
 					case ReflectionSerializer.CLASSES.CHAR:
 						return reader.ReadChar();
 					case ReflectionSerializer.CLASSES.DECIMAL:
-						return (decimal)reader.ReadDecimal();
+						return reader.ReadDecimal();
 					case ReflectionSerializer.CLASSES.ENUM:
 						if(type != null) { return Enum.ToObject(type, reader.ReadInt32()); }
 						break;

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Reflection;
 
 namespace DORDAVIO.Serialization.Universal
@@ -152,8 +151,7 @@ namespace DORDAVIO.Serialization.Universal
             // Byte arrays are written as one raw block instead of per-element records.
             if (type == typeof(byte[]))
             {
-                var byte_array = (byte[])obj;
-                writer.Write(byte_array);
+                writer.Write((byte[])obj);
             }
             else
                 for (int i = 0; i < arr.Length; ++i)
@@ -175,7 +173,7 @@ namespace DORDAVIO.Serialization.Universal
 
             if (type.IsArray)
             {
-                write_array(obj, type, deep_copy || type.IsDeepCopied(), field_name);
+                write_array(obj, type, deep_copy, field_name);
                 return;
             }
 
@@ -191,7 +189,7 @@ namespace DORDAVIO.Serialization.Universal
                 return;
             }
 
-            var fields = type.GetAllFields().ToArray();
+            var fields = type.GetAllFields();
             bool have_to_serialize_all_fields = type.HaveToSerializeAllFields();
 
             foreach (var field in fields)
@@ -215,7 +213,7 @@ namespace DORDAVIO.Serialization.Universal
                         // through write_obj, avoiding a second null and array check.
                         if (serialize_object_type.IsPrimitive || serialize_object_type == typeof(string) || serialize_object_type.IsEnum)
                         {
-                            write_type(serialize_object.GetType());
+                            write_type(serialize_object_type);
                             writer.Write(field.GetSerializeName());
                             write_value(serialize_object);
                             continue;

@@ -236,8 +236,7 @@ namespace DORDAVIO.Serialization.XML
 
 			public IEnumerable<MergeTextNodes> enumerateConflicts()
 			{
-				var iter = child_statuses.SelectMany(st => st.enumerateConflicts());
-				return iter;
+				return child_statuses.SelectMany(st => st.enumerateConflicts());
 			}
 
 			public IEnumerable<MergeTextNodes> enumerateChanges()
@@ -290,10 +289,8 @@ namespace DORDAVIO.Serialization.XML
 		{
 			// Nodes without an attribute collection, such as text nodes, match on name alone.
 			if (a.Attributes == null || b.Attributes == null) return true;
-			XmlNode am;
-			XmlNode bm;
-			am = a.Attributes.GetNamedItem("id");
-			bm = b.Attributes.GetNamedItem("id");
+			XmlNode am = a.Attributes.GetNamedItem(Consts.ID_ATTR);
+			XmlNode bm = b.Attributes.GetNamedItem(Consts.ID_ATTR);
 			// Two elements with no id both match; an id on one side only never matches.
 			if (am == null && bm == null) return true;
 			if (am == null || bm == null || am.Value != bm.Value) return false;

@@ -31,7 +31,7 @@ namespace DORDAVIO.Serialization.XML {
 			}
 			Type type = obj is Type ? (Type)obj : obj.GetType();
 
-			if(node.Attributes.GetNamedItem("is_array")!=null) {
+			if(node.Attributes.GetNamedItem(Consts.ARRAY_ATTR)!=null) {
 				if(type.IsArray)
 					readArray(node, obj);
 				return;
@@ -113,13 +113,13 @@ namespace DORDAVIO.Serialization.XML {
 				return;
 			}
 
-			var childs = node.ChildNodes.FindAll(n => n.Attributes != null && n.Attributes.GetNamedItem("id") != null);
+			var childs = node.ChildNodes.FindAll(n => n.Attributes != null && n.Attributes.GetNamedItem(Consts.ID_ATTR) != null);
 			foreach(object array_object in array) {
 				if(array_object == null) {
 					continue;
 				}
 				string id = Convert.ToString( id_prop.GetValue(array_object,null));
-				XmlNode child_fit = childs.Find(n => n.Attributes.GetNamedItem("id").Value == id);
+				XmlNode child_fit = childs.Find(n => n.Attributes.GetNamedItem(Consts.ID_ATTR).Value == id);
 				if(child_fit != null) {
 					readObj(child_fit, array_object);
 				}

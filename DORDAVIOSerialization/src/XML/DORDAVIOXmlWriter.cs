@@ -27,12 +27,12 @@ namespace DORDAVIO.Serialization.XML {
 			doc = new XmlDocument();
 			lang_to_write = Enum.GetName(languages_enum, current_lang);
 			lang_names = Enum.GetNames(languages_enum);
-			doc.AppendChild(doc.CreateElement("ROOT"));
+			doc.AppendChild(doc.CreateElement(Consts.ROOT_NAME));
 		}
 		public DORDAVIOXmlWriter()
 		{
 			doc=new XmlDocument();
-			doc.AppendChild(doc.CreateElement("ROOT"));
+			doc.AppendChild(doc.CreateElement(Consts.ROOT_NAME));
 		}
 		public void Merge(string file_name, bool override_conflicts = false)
 		{
@@ -85,7 +85,7 @@ namespace DORDAVIO.Serialization.XML {
 						}
 						foreach(Match ins in primary_ins) {
 							if(!inner.InnerText.Contains(ins.Value)) {
-								inner.InnerText = inner.InnerText = inner.InnerText + ins.Value;
+								inner.InnerText += ins.Value;
 							}
 						}
 					}
@@ -134,7 +134,7 @@ namespace DORDAVIO.Serialization.XML {
 				if(serialized != null) {
 					node.AppendChild(serialized);
 					if(id_prop != null) {
-						var id_att = doc.CreateAttribute("id");
+						var id_att = doc.CreateAttribute(Consts.ID_ATTR);
 						id_att.Value = Convert.ToString(id_prop.GetValue(o,null));
 						serialized.Attributes.Append(id_att);
 					}
@@ -143,10 +143,10 @@ namespace DORDAVIO.Serialization.XML {
 			}
 			if(node.ChildNodes.Count == 0)
 				return null;
-			var att = doc.CreateAttribute("is_array");
+			var att = doc.CreateAttribute(Consts.ARRAY_ATTR);
 			node.Attributes.Append(att);
 			if(id_prop != null) {
-				var att1 = doc.CreateAttribute("elements_has_id");
+				var att1 = doc.CreateAttribute(Consts.ELEMENTS_HAS_IDS);
 				node.Attributes.Append(att1);
 			}
 			return node;
@@ -170,7 +170,7 @@ namespace DORDAVIO.Serialization.XML {
 				id_prop = props.FirstOrDefault(p => p.Name == Consts.ID_ATTR || p.Name == Consts.FULL_ID_ATTR);
 			}
 			if(id_prop != null) {
-				var id_att = doc.CreateAttribute("id");
+				var id_att = doc.CreateAttribute(Consts.ID_ATTR);
 				id_att.Value = Convert.ToString(id_prop.GetValue(obj, null));
 				node.Attributes.Append(id_att);
 			}
@@ -262,15 +262,15 @@ namespace DORDAVIO.Serialization.XML {
 		}
 		public static bool IsChanged(this XmlNode node)
 		{
-			return hasCustomXMLAttribute(node, "changed");
+			return hasCustomXMLAttribute(node, Consts.CHANGED_ELEMENT);
 		}
 		public static void SetChanged(this XmlNode node, bool value)
 		{
-			setCustomXMLAttribute(node, value, "changed");
+			setCustomXMLAttribute(node, value, Consts.CHANGED_ELEMENT);
 		}
 		public static void RemoveAllChangedAttributes(this XmlNode node)
 		{
-			setCustomXMLAttribute(node, false, "changed");
+			setCustomXMLAttribute(node, false, Consts.CHANGED_ELEMENT);
 			foreach(XmlNode n in node.ChildNodes) {
 				n.RemoveAllChangedAttributes();
 			}
@@ -287,11 +287,11 @@ namespace DORDAVIO.Serialization.XML {
 		}
 		public static bool HasLang(this XmlNode node)
 		{
-			return hasCustomXMLAttribute(node, "has_lang");
+			return hasCustomXMLAttribute(node, Consts.HAS_LANG);
 		}
 		public static void SetHasLang(this XmlNode node, bool value)
 		{
-			setCustomXMLAttribute(node, value, "has_lang");
+			setCustomXMLAttribute(node, value, Consts.HAS_LANG);
 		}
 		public static XmlNode Find(this XmlNodeList list, Predicate<XmlNode> match)
 		{
