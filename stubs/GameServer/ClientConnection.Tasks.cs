@@ -69,8 +69,8 @@ public partial class ClientConnection
     {
         foreach (var a in awards)
         {
-            if (a.type == 1) Program.state.viewer.gold += a.count;
-            if (a.type == 2) Program.state.viewer.crystals += a.count;
+            if (a.type == (byte)TaskAwardType.TAT_GOLD) Program.state.viewer.gold += a.count;
+            if (a.type == (byte)TaskAwardType.TAT_CRYSTAL) Program.state.viewer.crystals += a.count;
         }
         sendMoney();
     }
