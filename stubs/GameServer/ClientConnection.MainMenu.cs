@@ -106,7 +106,7 @@ public partial class ClientConnection
         byte stone = body[0], count = body[1];
         if (works.list.Count >= works.slots || stone >= stones.Count || stones[stone] < count)
         {
-            sendError("no free slot or not enough stones");
+            logRefused("no free slot or not enough stones");
             return;
         }
         stones[stone] -= count;
@@ -120,7 +120,7 @@ public partial class ClientConnection
     void onSpeedUpWork(byte[] body)
     {
         var work = Program.state.viewer.works.list.Find(w => w.id == BitConverter.ToInt32(body, 0));
-        if (work == null) { sendError("no such work"); return; }
+        if (work == null) { logRefused("no such work"); return; }
         work.done_time = curTime();
         send((ushort)CommandFromServer.WORK_SPEED_UP, workBytes(work));
     }
@@ -130,7 +130,7 @@ public partial class ClientConnection
     {
         var v = Program.state.viewer;
         var work = v.works.list.Find(w => w.id == BitConverter.ToInt32(body, 0));
-        if (work == null || work.done_time > curTime()) { sendError("the work is not done"); return; }
+        if (work == null || work.done_time > curTime()) { logRefused("the work is not done"); return; }
         v.works.list.Remove(work);
         v.stones[work.stone] += work.count;
         sendStones();
@@ -153,7 +153,7 @@ public partial class ClientConnection
         send((ushort)CommandFromServer.DAILY_QUEST_ALL_INFO, bytes);
     }
 
-    void sendError(string message)
+    void logRefused(string message)
     {
         log("refused: {0}", message);
     }
