@@ -6,11 +6,11 @@ using UnityEngine;
 
 public static class PoolManager
 {
-    public static readonly SpawnPools Pools = new SpawnPools();
+    public static readonly SpawnPoolsDict Pools = new SpawnPoolsDict();
 }
 
 // The pools of the missing scene: each name gets its pool object on first use.
-public sealed class SpawnPools
+public sealed class SpawnPoolsDict
 {
     readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
 
