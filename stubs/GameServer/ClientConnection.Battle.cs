@@ -62,11 +62,11 @@ public partial class ClientConnection
 
     partial void addBattleHandlers()
     {
-        handlers[(int)CommandFromClient.START_MISSION_BATTLE] = b => startBattle(BattleType.MISSION_BATTLE, battles.missions.Find(m => m.map == b[0] && m.mission == b[1]));
-        handlers[(int)CommandFromClient.START_BOSS_BATTLE] = b => startBattle(BattleType.BOSS_BATTLE, battles.boss);
-        handlers[(int)CommandFromClient.START_CRUSADE_BATTLE] = b => startBattle(BattleType.CRUSADE_BATTLE, battles.crusade);
+        handlers[(int)CommandFromClient.START_MISSION_BATTLE] = body => startBattle(BattleType.MISSION_BATTLE, battles.missions.Find(m => m.map == body[0] && m.mission == body[1]));
+        handlers[(int)CommandFromClient.START_BOSS_BATTLE] = body => startBattle(BattleType.BOSS_BATTLE, battles.boss);
+        handlers[(int)CommandFromClient.START_CRUSADE_BATTLE] = body => startBattle(BattleType.CRUSADE_BATTLE, battles.crusade);
         handlers[(int)CommandFromClient.RAID_MISSION_BATTLE] = onRaid;
-        handlers[(int)CommandFromClient.BOSSES_PRIZE_REQUEST] = b =>
+        handlers[(int)CommandFromClient.BOSSES_PRIZE_REQUEST] = body =>
         {
             battles.boss_prizes_today++;
             var prize = battles.boss_prizes.Find(p => p.wins == battles.bosses_won);
@@ -79,35 +79,35 @@ public partial class ClientConnection
             boss_next_prize_time = MyTime.curTime + 36000;
             sendBossesInfo();
         };
-        handlers[(int)CommandFromClient.SET_CRUSADE_BRIGADE] = b =>
+        handlers[(int)CommandFromClient.SET_CRUSADE_BRIGADE] = body =>
         {
-            var r = new MyBinaryReader(b);
+            var reader = new MyBinaryReader(body);
             battles.crusade_brigade.Clear();
-            for (int i = r.ReadByte(); i > 0; i--) battles.crusade_brigade.Add(r.ReadInt16());
+            for (int i = reader.ReadByte(); i > 0; i--) battles.crusade_brigade.Add(reader.ReadInt16());
             sendCrusade();
         };
         handlers[(int)BattleCommandFromClient.BSERVER_HANDSHAKE] = onBattleHandshake;
-        handlers[(int)BattleCommandFromClient.CLIENT_IS_READY_FOR_BATTLE] = b =>
+        handlers[(int)BattleCommandFromClient.CLIENT_IS_READY_FOR_BATTLE] = body =>
         {
             send((ushort)BattleCommandFromServer.ALL_PLAYERS_READY, new byte[] { battle.cur });
             send((ushort)BattleCommandFromServer.BATTLE_ROUND_NUM, new byte[] { battle.round });
         };
-        handlers[(int)BattleCommandFromClient.BATTLE_MAKE_HIT] = b => hit(b[0]);
+        handlers[(int)BattleCommandFromClient.BATTLE_MAKE_HIT] = body => hit(body[0]);
         handlers[(int)BattleCommandFromClient.BATTLE_USE_SKILL] = onUseSkill;
-        handlers[(int)BattleCommandFromClient.SET_AUTOBATTLE] = b =>
+        handlers[(int)BattleCommandFromClient.SET_AUTOBATTLE] = body =>
         {
-            battle.autobattle = b[0] == 1;
-            send((ushort)BattleCommandFromServer.BATTLE_AUTOBATTLE_MODE, new byte[] { b[0] });
+            battle.autobattle = body[0] == 1;
+            send((ushort)BattleCommandFromServer.BATTLE_AUTOBATTLE_MODE, new byte[] { body[0] });
             if (battle.autobattle && !battle.busy) hit((byte)living(false));
         };
-        handlers[(int)BattleCommandFromClient.HIT_ANIMATION_ENDED] = b =>
+        handlers[(int)BattleCommandFromClient.HIT_ANIMATION_ENDED] = body =>
         {
             battle.busy = false;
             nextTurn();
         };
-        handlers[(int)BattleCommandFromClient.BATTLE_SURRENDER] = b => endBattle(false);
-        handlers[(int)BattleCommandFromClient.BATTLE_ESCAPE] = b => endBattle(false);
-        handlers[(int)BattleCommandFromClient.BATTLE_FAST_END] = b => endBattle(true);
+        handlers[(int)BattleCommandFromClient.BATTLE_SURRENDER] = body => endBattle(false);
+        handlers[(int)BattleCommandFromClient.BATTLE_ESCAPE] = body => endBattle(false);
+        handlers[(int)BattleCommandFromClient.BATTLE_FAST_END] = body => endBattle(true);
     }
 
     partial void sendBattleData()
@@ -218,21 +218,21 @@ public partial class ClientConnection
     // Body: type, battle id, map, mission, the battle server's host and port.
     void startBattle(BattleType type, MissionState mission)
     {
-        var b = new Battle { type = type, mission = mission, main = this };
+        var new_battle = new Battle { type = type, mission = mission, main = this };
         var brigade = type == BattleType.CRUSADE_BATTLE
             ? hero.units.FindAll(u => battles.crusade_brigade.Contains((short)u.hero) && !battles.crusade_dead.Contains(u.hero))
             : hero.units.FindAll(u => u.pos >= 0);
-        b.units.AddRange(brigade);
-        foreach (var e in mission.enemies) b.units.Add(enemy(e));
+        new_battle.units.AddRange(brigade);
+        foreach (var e in mission.enemies) new_battle.units.Add(enemy(e));
         lock (battle_sync)
         {
-            b.id = ++last_battle_id;
-            last_battle = b;
+            new_battle.id = ++last_battle_id;
+            last_battle = new_battle;
         }
         if (type == BattleType.MISSION_BATTLE) sendEnergySpent(brigade);
         var data = new ByteArray();
         data.writeByte((byte)type);
-        data.writeInt(b.id);
+        data.writeInt(new_battle.id);
         data.writeByte(mission.map);
         data.writeByte(mission.mission);
         data.writeString(Program.public_host);
@@ -357,8 +357,8 @@ public partial class ClientConnection
         byte target = reader.ReadByte();
         short id = reader.ReadInt16();
         var caster = battle.units[battle.cur];
-        var s = hero.skills.Find(x => x.id == id);
-        var item = new SkillItem { skill_item_id = (SkillItemId)id, initial_value = s.value, value_step = s.value_step, mana_to_use = s.mana };
+        var skill = hero.skills.Find(x => x.id == id);
+        var item = new SkillItem { skill_item_id = (SkillItemId)id, initial_value = skill.value, value_step = skill.value_step, mana_to_use = skill.mana };
         short level = caster.skills.Find(x => x.id == id).level;
         int value = (int)item.getValue(level);
         takeHealth(target, (battle.units[target].id != 0) == (caster.id != 0) ? -value : value);
