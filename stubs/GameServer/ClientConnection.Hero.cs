@@ -149,12 +149,12 @@ public partial class ClientConnection
         data.writeByte(u.runes);
         var total = totalStats(u);
         data.writeUnsignedLong(power(total));
-        foreach (var b in new[] { new[] { 0, 6 }, new[] { 7, 12 }, new[] { 13, 17 } })
+        foreach (var block in new[] { new[] { 0, 6 }, new[] { 7, 12 }, new[] { 13, 17 } })
         {
-            data.writeByte((byte)(b[1] - b[0] + 1));
-            for (int i = b[0]; i <= b[1]; i++)
+            data.writeByte((byte)(block[1] - block[0] + 1));
+            for (int i = block[0]; i <= block[1]; i++)
             {
-                data.writeByte((byte)(i - b[0]));
+                data.writeByte((byte)(i - block[0]));
                 data.writeUnsignedShort((ushort)total.getStat((StatsType)i));
             }
         }
