@@ -22,7 +22,7 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 
-        public override string ToString() { return "(" + Vector3.F(x) + ", " + Vector3.F(y) + ")"; }
+        public override string ToString() { return "(" + Vector3.OneDecimal(x) + ", " + Vector3.OneDecimal(y) + ")"; }
     }
 
     public struct Vector3
@@ -47,9 +47,9 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
-        public override string ToString() { return "(" + F(x) + ", " + F(y) + ", " + F(z) + ")"; }
+        public override string ToString() { return "(" + OneDecimal(x) + ", " + OneDecimal(y) + ", " + OneDecimal(z) + ")"; }
 
-        internal static string F(float f) { return f.ToString("F1", CultureInfo.InvariantCulture); }
+        internal static string OneDecimal(float f) { return f.ToString("F1", CultureInfo.InvariantCulture); }
     }
 
     public struct Quaternion
@@ -71,7 +71,7 @@ namespace UnityEngine
             };
         }
 
-        public override string ToString() { return "(" + Vector3.F(x) + ", " + Vector3.F(y) + ", " + Vector3.F(z) + ", " + Vector3.F(w) + ")"; }
+        public override string ToString() { return "(" + Vector3.OneDecimal(x) + ", " + Vector3.OneDecimal(y) + ", " + Vector3.OneDecimal(z) + ", " + Vector3.OneDecimal(w) + ")"; }
     }
 
     public struct Color
