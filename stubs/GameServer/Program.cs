@@ -45,8 +45,7 @@ public static class Program
         int next_id = 1;
         while (true)
         {
-            var sock = listener.AcceptSocket();
-            var conn = new ClientConnection(next_id++, sock);
+            var conn = new ClientConnection(next_id++, listener.AcceptSocket());
             lock (clients) clients.Add(conn);
             var thread = new Thread(() =>
             {
