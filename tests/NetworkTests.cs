@@ -58,22 +58,21 @@ namespace Tests
             {
                 List<ServerInfo> list = null;
                 ClientEventManagerMain.onServerInfosReceived = l => list = l;
-                byte[] reply = LoopbackServer.frame((ushort)CommandFromServer.ALL_MAIN_SERVER_INFO, serverList(1, (1, 3, ServerInfo.ServerStatus.NORMAL, true)));
-                server.send(reply);
+                server.send(LoopbackServer.frame((ushort)CommandFromServer.ALL_MAIN_SERVER_INFO, serverList(1, (1, 3, ServerInfo.ServerStatus.NORMAL, true))));
                 LoopbackServer.waitFor(() => list != null);
                 Assert.Equal("Server 1", list.Single().server_name);
                 Assert.Equal("EU", list.Single().firstSupportedRegion);
 
                 // long, without a debug index, two commands in one receive
                 list = null;
-                var two = serverList(1, Enumerable.Range(1, 200).Select(i => (i, i, ServerInfo.ServerStatus.NORMAL, true)).ToArray());
+                var list_of_200 = serverList(1, Enumerable.Range(1, 200).Select(i => (i, i, ServerInfo.ServerStatus.NORMAL, true)).ToArray());
                 server.send(LoopbackServer.frame((ushort)CommandForAll.ENABLE_GUI, new byte[0], false, false)
-                    .Concat(LoopbackServer.frame((ushort)CommandFromServer.ALL_MAIN_SERVER_INFO, two, true, false)).ToArray());
+                    .Concat(LoopbackServer.frame((ushort)CommandFromServer.ALL_MAIN_SERVER_INFO, list_of_200, true, false)).ToArray());
                 LoopbackServer.waitFor(() => list != null);
                 // two commands sent one right after the other
                 list = null;
                 server.send(LoopbackServer.frame((ushort)CommandForAll.ENABLE_GUI, new byte[0]));
-                server.send(LoopbackServer.frame((ushort)CommandFromServer.ALL_MAIN_SERVER_INFO, two));
+                server.send(LoopbackServer.frame((ushort)CommandFromServer.ALL_MAIN_SERVER_INFO, list_of_200));
                 LoopbackServer.waitFor(() => list != null);
                 Assert.Equal(200, list.Count);
 
