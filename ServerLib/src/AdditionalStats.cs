@@ -1,6 +1,5 @@
 public class AdditionalStats : IStats
 {
-    // Fields
     public ushort agility;
     
     public ushort vamp;
@@ -13,7 +12,6 @@ public class AdditionalStats : IStats
     
     public ushort mregen;
 
-    // Methods
     public void fromBytesCompact(MyBinaryReader bytes)
     {
         // Compact layout is a count byte, then count pairs of an id byte and a ushort value. Stats
@@ -92,7 +90,6 @@ public class AdditionalStats : IStats
         };
     }
 
-    // Properties
     public StatsType firstStat
     {
         get { return StatsType.AGILITY; }
@@ -103,7 +100,6 @@ public class AdditionalStats : IStats
         get { return StatsType.MANA_REGEN; }
     }
 
-    // Methods
     public int getStat(StatsType stat_type)
     {
         switch (stat_type)

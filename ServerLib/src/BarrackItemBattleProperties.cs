@@ -1,6 +1,5 @@
 public class BarrackItemBattleProperties
 {
-    // Fields
     private const byte IS_FAR = 1;
     
     private const byte IS_MULTIPLE = 2;
@@ -13,7 +12,6 @@ public class BarrackItemBattleProperties
     
     public byte flags;
 
-    // Methods
     public void fromBytes(MyBinaryReader bytes)
     {
         // Record is 4 bytes, read as a 2-byte immunity mask, an attack type byte and a flags byte.
@@ -42,7 +40,6 @@ public class BarrackItemBattleProperties
         return result;
     }
 
-    // Properties
     public bool isHealer
     {
         get { return this.attack_type == AttackType.ATTACK_TYPE_HEALING; }

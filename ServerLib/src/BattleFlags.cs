@@ -3,7 +3,6 @@
 /// </summary>
 public class BattleFlags
 {
-    // Fields
     public const byte BF_AUTO_BATTLE = 1;
     
     public const byte BF_FAST_BATTLE = 2;
