@@ -51,28 +51,28 @@ public class StatsController
 	/// base, plus team auras when use_brigade_aura). E.g. base 100, total 130, aura 5 gives 100 and
 	/// +35.
 	/// </summary>
-	private static List<StatsExpanded> getAllUnitStats(ItemAllStats total_stats, BarrackItemId barrak_item_id, short level, byte color_level, bool use_brigade_aura, MainStats souls_added_stats, ItemAllStats inserted_runes_stats)
+	private static List<StatsExpanded> getAllUnitStats(ItemAllStats total_stats, BarrackItemId barrack_item_id, short level, byte color_level, bool use_brigade_aura, MainStats souls_added_stats, ItemAllStats inserted_runes_stats)
 	{
 		List<StatsExpanded> list = new List<StatsExpanded>();
 		// Auras are summed over the viewer's brigade, whatever unit is passed in.
 		ItemAllStats allBrigadeAuraAddedStats = StatsController.getAllBrigadeAuraAddedStats(GlobalCache.p_viewer.allBrigadeUnits());
-		List<StatsExpanded> statsExpandedByStats = StatsController.getStatsExpandedByStats(UnitsModel.getHeroBaseStats(barrak_item_id, level, color_level));
-		List<StatsExpanded> statsExpandedByStats2 = StatsController.getStatsExpandedByStats(souls_added_stats);
-		List<StatsExpanded> statsExpandedByStats3 = StatsController.getStatsExpandedByStats(inserted_runes_stats);
-		List<StatsExpanded> one = StatsController.mergeStats(statsExpandedByStats3, StatsController.mergeStats(statsExpandedByStats, statsExpandedByStats2));
+		List<StatsExpanded> heroBaseStats = StatsController.getStatsExpandedByStats(UnitsModel.getHeroBaseStats(barrack_item_id, level, color_level));
+		List<StatsExpanded> soulsStats = StatsController.getStatsExpandedByStats(souls_added_stats);
+		List<StatsExpanded> runesStats = StatsController.getStatsExpandedByStats(inserted_runes_stats);
+		List<StatsExpanded> baseStats = StatsController.mergeStats(runesStats, StatsController.mergeStats(heroBaseStats, soulsStats));
 		// Walks every stat type from HEALTH to VAMP_AURA in enum order, relying on that range
 		// being contiguous.
 		for (StatsType statsType = StatsType.HEALTH; statsType <= StatsType.VAMP_AURA; statsType += 1)
 		{
-			int num = StatsController.getStatValueOrigin(statsType, one);
+			int baseValue = StatsController.getStatValueOrigin(statsType, baseStats);
 			// getStatValueOrigin returns stored units (tenths for float stats), so this
 			// subtraction matches total_stats units.
-			int num2 = StatsController.getStatValue(statsType, total_stats) - num;
+			int bonusValue = StatsController.getStatValue(statsType, total_stats) - baseValue;
 			if (use_brigade_aura)
 			{
-				num2 += StatsController.getStatValue(statsType, allBrigadeAuraAddedStats);
+				bonusValue += StatsController.getStatValue(statsType, allBrigadeAuraAddedStats);
 			}
-			StatsExpanded statsExpanded = new StatsExpanded(StatsController.getStatName(statsType), num, num2, statsType);
+			StatsExpanded statsExpanded = new StatsExpanded(StatsController.getStatName(statsType), baseValue, bonusValue, statsType);
 			// Main stats are listed even at zero; other stats only when non-zero.
 			if (statsExpanded.value != 0f || statsExpanded.value_bonus != 0f || StatsController.isStatsMain(statsType))
 			{
@@ -88,16 +88,15 @@ public class StatsController
 	private static List<StatsExpanded> getAllUnitStats(ItemAllStats total_all_stats, bool use_brigade_aura)
 	{
 		List<StatsExpanded> list = new List<StatsExpanded>();
-		List<UnitHero> list2 = GlobalCache.p_viewer.allBrigadeUnits();
-		ItemAllStats allBrigadeAuraAddedStats = StatsController.getAllBrigadeAuraAddedStats(list2);
+		ItemAllStats allBrigadeAuraAddedStats = StatsController.getAllBrigadeAuraAddedStats(GlobalCache.p_viewer.allBrigadeUnits());
 		for (StatsType statsType = StatsType.HEALTH; statsType <= StatsType.VAMP_AURA; statsType += 1)
 		{
-			int num = StatsController.getStatValue(statsType, total_all_stats);
+			int value = StatsController.getStatValue(statsType, total_all_stats);
 			if (use_brigade_aura)
 			{
-				num += StatsController.getStatValue(statsType, allBrigadeAuraAddedStats);
+				value += StatsController.getStatValue(statsType, allBrigadeAuraAddedStats);
 			}
-			StatsExpanded statsExpanded = new StatsExpanded(StatsController.getStatName(statsType), num, 0, statsType);
+			StatsExpanded statsExpanded = new StatsExpanded(StatsController.getStatName(statsType), value, 0, statsType);
 			if (statsExpanded.value != 0f || statsExpanded.value_bonus != 0f || StatsController.isStatsMain(statsType))
 			{
 				list.Add(statsExpanded);
@@ -135,11 +134,11 @@ public class StatsController
 		List<StatsExpanded> list = new List<StatsExpanded>(one);
 		foreach (StatsExpanded x in two)
 		{
-			int num = list.FindIndex((StatsExpanded i) => i.stats_type == x.stats_type);
-			if (num > -1)
+			int idx = list.FindIndex((StatsExpanded i) => i.stats_type == x.stats_type);
+			if (idx > -1)
 			{
-				list.ElementAt(num).value += x.value;
-				list.ElementAt(num).value_bonus += x.value_bonus;
+				list.ElementAt(idx).value += x.value;
+				list.ElementAt(idx).value_bonus += x.value_bonus;
 			}
 			else
 			{
@@ -157,24 +156,24 @@ public class StatsController
 	private static ItemAllStats getAllBrigadeAuraAddedStats(List<UnitHero> brigade_hero)
 	{
 		ItemAllStats itemAllStats = new ItemAllStats();
-		ushort num = 0;
-		ushort num2 = 0;
-		ushort num3 = 0;
-		ushort num4 = 0;
-		ushort num5 = 0;
+		ushort healthRegenAura = 0;
+		ushort manaRegenAura = 0;
+		ushort damageAura = 0;
+		ushort armorAura = 0;
+		ushort vampAura = 0;
 		for (int i = 0; i < brigade_hero.Count; i++)
 		{
-			num += StatsController.getStatValueUshort(StatsType.HEALTH_REGEN_AURA, brigade_hero[i].totalStats);
-			num2 += StatsController.getStatValueUshort(StatsType.MANA_REGEN_AURA, brigade_hero[i].totalStats);
-			num3 += StatsController.getStatValueUshort(StatsType.DAMAGE_AURA, brigade_hero[i].totalStats);
-			num4 += StatsController.getStatValueUshort(StatsType.ARMOR_AURA, brigade_hero[i].totalStats);
-			num5 += StatsController.getStatValueUshort(StatsType.VAMP_AURA, brigade_hero[i].totalStats);
+			healthRegenAura += StatsController.getStatValueUshort(StatsType.HEALTH_REGEN_AURA, brigade_hero[i].totalStats);
+			manaRegenAura += StatsController.getStatValueUshort(StatsType.MANA_REGEN_AURA, brigade_hero[i].totalStats);
+			damageAura += StatsController.getStatValueUshort(StatsType.DAMAGE_AURA, brigade_hero[i].totalStats);
+			armorAura += StatsController.getStatValueUshort(StatsType.ARMOR_AURA, brigade_hero[i].totalStats);
+			vampAura += StatsController.getStatValueUshort(StatsType.VAMP_AURA, brigade_hero[i].totalStats);
 		}
-		itemAllStats.additional_stats.hregen = num;
-		itemAllStats.additional_stats.mregen = num2;
-		itemAllStats.additional_stats.vamp = num5;
-		itemAllStats.main_stats.damage = num3;
-		itemAllStats.main_stats.armor = num4;
+		itemAllStats.additional_stats.hregen = healthRegenAura;
+		itemAllStats.additional_stats.mregen = manaRegenAura;
+		itemAllStats.additional_stats.vamp = vampAura;
+		itemAllStats.main_stats.damage = damageAura;
+		itemAllStats.main_stats.armor = armorAura;
 		return itemAllStats;
 	}
 
@@ -207,12 +206,12 @@ public class StatsController
 			{
 				// total_value is in display units; float stats are scaled back to stored tenths,
 				// e.g. 12.5 becomes 125.
-				float num = current.total_value;
+				float value = current.total_value;
 				if (StatsController.isStatFloat(stats_type))
 				{
-					num *= 10f;
+					value *= 10f;
 				}
-				return (int)Math.Round((double)num, 0);
+				return (int)Math.Round(value, 0);
 			}
 		}
 		return 0;
@@ -223,10 +222,7 @@ public class StatsController
 		// An out-of-range type logs an error and yields 0 instead of throwing.
 		if (stat_type < item_stats.firstStat || stat_type > item_stats.lastStat)
 		{
-			Dbg.logErr("StatsController.getStatValue()   incorrect stat_type {0}", new object[]
-			{
-				stat_type
-			});
+			Dbg.logErr("StatsController.getStatValue()   incorrect stat_type {0}", stat_type);
 			return 0;
 		}
 		return item_stats.getStat(stat_type);
@@ -308,10 +304,7 @@ public class StatsController
 			break;
 		// Unknown types log an error and get an empty title.
 		default:
-			Dbg.logErr("StatsController.getName()   incorrect stats_type {0}", new object[]
-			{
-				stats_type
-			});
+			Dbg.logErr("StatsController.getName()   incorrect stats_type {0}", stats_type);
 			result = string.Empty;
 			break;
 		}
