@@ -68,8 +68,8 @@ public class StatsExpanded
 	public StatsExpanded(string title, int value, int value_bonus, StatsType stats_type)
 	{
 		this.title = title;
-		this.value = (float)value;
-		this.value_bonus = (float)value_bonus;
+		this.value = value;
+		this.value_bonus = value_bonus;
 		this.stats_type = stats_type;
 		// Float stats are divided by 10, so 125 becomes 12.5.
 		if (StatsController.isStatFloat(stats_type))
@@ -89,8 +89,8 @@ public class StatsExpanded
 	public StatsExpanded(int value, int value_bonus, StatsType stats_type)
 	{
 		this.title = StatsController.getStatName(stats_type);
-		this.value = (float)value;
-		this.value_bonus = (float)value_bonus;
+		this.value = value;
+		this.value_bonus = value_bonus;
 		this.stats_type = stats_type;
 		if (StatsController.isStatFloat(stats_type))
 		{
@@ -107,6 +107,6 @@ public class StatsExpanded
 	private static float toPersent(int points)
 	{
 		// Divides by ten and then rounds to two decimals.
-		return (float)Math.Round((double)points / 10.0, 2);
+		return (float)Math.Round(points / 10.0, 2);
 	}
 }
