@@ -659,21 +659,21 @@ public class RuneSetsIds
 	public NeededRunesForLevel neededRunesForLevel( byte level )
 	{
 		// A level outside 1..10 looks up set id 0.
-		short ll = 0;
+		short runes_set_id = 0;
 		switch (level) {
-			case 1: ll = runeset_id_for_1_lvl; break;
-			case 2: ll = runeset_id_for_2_lvl; break;
-			case 3: ll = runeset_id_for_3_lvl; break;
-			case 4: ll = runeset_id_for_4_lvl; break;
-			case 5: ll = runeset_id_for_5_lvl; break;
-			case 6: ll = runeset_id_for_6_lvl; break;
-			case 7: ll = runeset_id_for_7_lvl; break;
-			case 8: ll = runeset_id_for_8_lvl; break;
-			case 9: ll = runeset_id_for_9_lvl; break;
-			case 10: ll = runeset_id_for_10_lvl; break;
+			case 1: runes_set_id = runeset_id_for_1_lvl; break;
+			case 2: runes_set_id = runeset_id_for_2_lvl; break;
+			case 3: runes_set_id = runeset_id_for_3_lvl; break;
+			case 4: runes_set_id = runeset_id_for_4_lvl; break;
+			case 5: runes_set_id = runeset_id_for_5_lvl; break;
+			case 6: runes_set_id = runeset_id_for_6_lvl; break;
+			case 7: runes_set_id = runeset_id_for_7_lvl; break;
+			case 8: runes_set_id = runeset_id_for_8_lvl; break;
+			case 9: runes_set_id = runeset_id_for_9_lvl; break;
+			case 10: runes_set_id = runeset_id_for_10_lvl; break;
 		}
 		
-		return GlobalCache.getNeededRunesForLevel( ll );
+		return GlobalCache.getNeededRunesForLevel( runes_set_id );
 	} // neededRunesForLevel
 } // RuneSetsIds
 	
