@@ -19,14 +19,14 @@ public class TestBaseShaders : MonoBehaviour
 	{
 		for (int i = 0; i < base.transform.childCount; i++)
 		{
-			GameObject gameObject = base.transform.GetChild(i).gameObject;
-			if (gameObject != null)
+			GameObject child = base.transform.GetChild(i).gameObject;
+			if (child != null)
 			{
-				MeshRenderer[] componentsInChildren = gameObject.GetComponentsInChildren<MeshRenderer>();
-				for (int j = 0; j < componentsInChildren.Length; j++)
+				MeshRenderer[] meshRenderers = child.GetComponentsInChildren<MeshRenderer>();
+				for (int j = 0; j < meshRenderers.Length; j++)
 				{
-					componentsInChildren[j].tag = "Static";
-					this.mr.Add(componentsInChildren[j]);
+					meshRenderers[j].tag = "Static";
+					this.mr.Add(meshRenderers[j]);
 				}
 			}
 		}
@@ -54,15 +54,15 @@ public class TestBaseShaders : MonoBehaviour
 	private void OnGUI()
 	{
 		// Buttons form a column at x = id*75: Init, Original, CritX8.
-		if (UnityEngine.GUI.Button(new Rect((float)(this.id * 75), 75f, 75f, 75f), "Init"))
+		if (UnityEngine.GUI.Button(new Rect(this.id * 75, 75f, 75f, 75f), "Init"))
 		{
 			this.Init();
 		}
-		if (UnityEngine.GUI.Button(new Rect((float)(this.id * 75), 150f, 75f, 75f), "Original"))
+		if (UnityEngine.GUI.Button(new Rect(this.id * 75, 150f, 75f, 75f), "Original"))
 		{
 			this.setOriginal();
 		}
-		if (UnityEngine.GUI.Button(new Rect((float)(this.id * 75), 225f, 75f, 75f), "CritX8"))
+		if (UnityEngine.GUI.Button(new Rect(this.id * 75, 225f, 75f, 75f), "CritX8"))
 		{
 			this.setCritX8();
 		}

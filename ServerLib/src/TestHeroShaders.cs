@@ -21,19 +21,19 @@ public class TestHeroShaders : MonoBehaviour
 	{
 		for (int i = 0; i < base.transform.childCount; i++)
 		{
-			CharacterAnimCoef componentInChildren = base.transform.GetChild(i).GetComponentInChildren<CharacterAnimCoef>();
-			if (componentInChildren != null)
+			CharacterAnimCoef animCoef = base.transform.GetChild(i).GetComponentInChildren<CharacterAnimCoef>();
+			if (animCoef != null)
 			{
-				GameObject gameObject = componentInChildren.gameObject;
-				SkinnedMeshRenderer[] componentsInChildren = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
-				MeshRenderer[] componentsInChildren2 = gameObject.GetComponentsInChildren<MeshRenderer>();
-				for (int j = 0; j < componentsInChildren.Length; j++)
+				GameObject model = animCoef.gameObject;
+				SkinnedMeshRenderer[] skinnedRenderers = model.GetComponentsInChildren<SkinnedMeshRenderer>();
+				MeshRenderer[] meshRenderers = model.GetComponentsInChildren<MeshRenderer>();
+				for (int j = 0; j < skinnedRenderers.Length; j++)
 				{
-					this.smr.Add(componentsInChildren[j]);
+					this.smr.Add(skinnedRenderers[j]);
 				}
-				for (int k = 0; k < componentsInChildren2.Length; k++)
+				for (int k = 0; k < meshRenderers.Length; k++)
 				{
-					this.mr.Add(componentsInChildren2[k]);
+					this.mr.Add(meshRenderers[k]);
 				}
 			}
 		}
@@ -47,9 +47,9 @@ public class TestHeroShaders : MonoBehaviour
 		}
 		// Skinned renderers are kept in their own list; both lists must be swapped to change the
 		// whole hero.
-		foreach (SkinnedMeshRenderer current2 in this.smr)
+		foreach (SkinnedMeshRenderer skinned in this.smr)
 		{
-			current2.material.shader = this.shader_original;
+			skinned.material.shader = this.shader_original;
 		}
 	}
 
@@ -59,24 +59,24 @@ public class TestHeroShaders : MonoBehaviour
 		{
 			current.material.shader = this.shader_critx8;
 		}
-		foreach (SkinnedMeshRenderer current2 in this.smr)
+		foreach (SkinnedMeshRenderer skinned in this.smr)
 		{
-			current2.material.shader = this.shader_critx8;
+			skinned.material.shader = this.shader_critx8;
 		}
 	}
 
 	private void OnGUI()
 	{
 		// Same column layout as TestBaseShaders; a distinct id keeps the columns apart.
-		if (UnityEngine.GUI.Button(new Rect((float)(this.id * 75), 75f, 75f, 75f), "Init"))
+		if (UnityEngine.GUI.Button(new Rect(this.id * 75, 75f, 75f, 75f), "Init"))
 		{
 			this.Init();
 		}
-		if (UnityEngine.GUI.Button(new Rect((float)(this.id * 75), 150f, 75f, 75f), "Original"))
+		if (UnityEngine.GUI.Button(new Rect(this.id * 75, 150f, 75f, 75f), "Original"))
 		{
 			this.setOriginal();
 		}
-		if (UnityEngine.GUI.Button(new Rect((float)(this.id * 75), 225f, 75f, 75f), "CritX8"))
+		if (UnityEngine.GUI.Button(new Rect(this.id * 75, 225f, 75f, 75f), "CritX8"))
 		{
 			this.setCritX8();
 		}

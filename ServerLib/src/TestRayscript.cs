@@ -15,21 +15,21 @@ public class TestRayscript : MonoBehaviour
 	public void onDown()
 	{
 		Dbg.log("TestRayscript.onDown()", true);
-		tk2dSlicedSprite[] componentsInChildren = base.gameObject.GetComponentsInChildren<tk2dSlicedSprite>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		tk2dSlicedSprite[] sprites = base.gameObject.GetComponentsInChildren<tk2dSlicedSprite>();
+		for (int i = 0; i < sprites.Length; i++)
 		{
 			// Darkens every child sliced sprite to 30% while pressed; onUp restores white.
-			componentsInChildren[i].color = new Color(0.3f, 0.3f, 0.3f);
+			sprites[i].color = new Color(0.3f, 0.3f, 0.3f);
 		}
 	}
 
 	public void onUp()
 	{
 		Dbg.log("TestRayscript.onUp()", true);
-		tk2dSlicedSprite[] componentsInChildren = base.gameObject.GetComponentsInChildren<tk2dSlicedSprite>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		tk2dSlicedSprite[] sprites = base.gameObject.GetComponentsInChildren<tk2dSlicedSprite>();
+		for (int i = 0; i < sprites.Length; i++)
 		{
-			componentsInChildren[i].color = new Color(1f, 1f, 1f);
+			sprites[i].color = new Color(1f, 1f, 1f);
 		}
 	}
 
