@@ -14,10 +14,7 @@ public static class TimeStringFormatFactory
 	{
 		if (ts.Hours > 0)
 		{
-			Dbg.logErr("Use getHoursTimer func, ts.Hours {0} > 0 !", new object[]
-			{
-				ts.Hours
-			});
+			Dbg.logErr("Use getHoursTimer func, ts.Hours {0} > 0 !", ts.Hours);
 		}
 		return string.Format(format, ts.Minutes, ts.Seconds);
 	}
@@ -46,7 +43,7 @@ public static class TimeStringFormatFactory
 	public static string timeFromDeciseconds(ulong total_deciseconds)
 	{
 		// Deciseconds to seconds: 125 becomes 12.5 s; the fraction does not appear in the text.
-		return TimeStringFormatFactory.getTextFormatTime(TimeSpan.FromSeconds((double)total_deciseconds * 0.1));
+		return TimeStringFormatFactory.getTextFormatTime(TimeSpan.FromSeconds(total_deciseconds * 0.1));
 	}
 
 	public static string timeFromSeconds(double total_seconds)
@@ -67,7 +64,7 @@ public static class TimeStringFormatFactory
 		}
 		if (ts.Seconds >= 1)
 		{
-			text = string.Format("{0} {1}", TimeStringFormatFactory.getSeconds((double)ts.Seconds), text);
+			text = string.Format("{0} {1}", TimeStringFormatFactory.getSeconds(ts.Seconds), text);
 		}
 		if (ts.TotalMinutes < 1.0)
 		{
@@ -75,7 +72,7 @@ public static class TimeStringFormatFactory
 		}
 		if (ts.Minutes >= 1)
 		{
-			text = string.Format("{0} {1}", TimeStringFormatFactory.getMinutes((double)ts.Minutes), text);
+			text = string.Format("{0} {1}", TimeStringFormatFactory.getMinutes(ts.Minutes), text);
 		}
 		if (ts.TotalHours < 1.0)
 		{
@@ -83,7 +80,7 @@ public static class TimeStringFormatFactory
 		}
 		if (ts.Hours >= 1)
 		{
-			text = string.Format("{0} {1}", TimeStringFormatFactory.getHours((double)ts.Hours), text);
+			text = string.Format("{0} {1}", TimeStringFormatFactory.getHours(ts.Hours), text);
 		}
 		if (ts.TotalDays < 1.0)
 		{
@@ -91,29 +88,29 @@ public static class TimeStringFormatFactory
 		}
 		if (ts.Days >= 1)
 		{
-			text = string.Format("{0} {1}", TimeStringFormatFactory.getDays((double)ts.Days), text);
+			text = string.Format("{0} {1}", TimeStringFormatFactory.getDays(ts.Days), text);
 		}
 		return text;
 	}
 
 	public static string getDays(double cnt)
 	{
-		return TimeStringFormatFactory.getTimeFormat(cnt, new Func<int, string>(CommonUIFuncs.daysTxt));
+		return TimeStringFormatFactory.getTimeFormat(cnt, CommonUIFuncs.daysTxt);
 	}
 
 	public static string getHours(double cnt)
 	{
-		return TimeStringFormatFactory.getTimeFormat(cnt, new Func<int, string>(CommonUIFuncs.hoursTxt));
+		return TimeStringFormatFactory.getTimeFormat(cnt, CommonUIFuncs.hoursTxt);
 	}
 
 	public static string getMinutes(double cnt)
 	{
-		return TimeStringFormatFactory.getTimeFormat(cnt, new Func<int, string>(CommonUIFuncs.minutesTxt));
+		return TimeStringFormatFactory.getTimeFormat(cnt, CommonUIFuncs.minutesTxt);
 	}
 
 	public static string getSeconds(double cnt)
 	{
-		return TimeStringFormatFactory.getTimeFormat(cnt, new Func<int, string>(CommonUIFuncs.secondsTxt));
+		return TimeStringFormatFactory.getTimeFormat(cnt, CommonUIFuncs.secondsTxt);
 	}
 
 	private static string getTimeFormat(double cnt, Func<int, string> func)
@@ -125,9 +122,8 @@ public static class TimeStringFormatFactory
 
 	public static string getTimeHours(byte hour)
 	{
-		LanguageCode language = LocalSave.language;
 		// Only Russian uses the 24-hour form; every other language gets am/pm.
-		if (language != LanguageCode.RU)
+		if (LocalSave.language != LanguageCode.RU)
 		{
 			return TimeStringFormatFactory.getTime12HoursFormat(hour);
 		}
