@@ -23,18 +23,18 @@ public class URLClass
 	/// </summary>
 	public void switchServer()
 	{
-		int num = this.getNumberOfServer();
+		int serverIdx = this.getNumberOfServer();
 		// A URL on no listed server is kept as it is.
-		if (num == -1)
+		if (serverIdx == -1)
 		{
 			return;
 		}
-		num++;
-		if (num >= this.serverList.Count)
+		serverIdx++;
+		if (serverIdx >= this.serverList.Count)
 		{
-			num = 0;
+			serverIdx = 0;
 		}
-		this.string_url = this.serverList[num] + this.urlWithoutServer;
+		this.string_url = this.serverList[serverIdx] + this.urlWithoutServer;
 	}
 
 	public int getNumberOfServer()
@@ -53,7 +53,7 @@ public class URLClass
 		// -1 means no listed server prefixes the URL.
 		if (result == -1)
 		{
-			Dbg.logErr("URLClass.getNumberOfServer()   Server in Url not found", new object[0]);
+			Dbg.logErr("URLClass.getNumberOfServer()   Server in Url not found");
 		}
 		return result;
 	}
