@@ -39,7 +39,7 @@ public class WorkshopPanelUI : MonoBehaviour
         
         add_work_ui = GetComponentInChildren<AddWorkUI>();
         
-        go_arrows_cont.transform.Find("NextItem").GetComponent<tk2dUIItem>().OnDown += onDownkNext;
+        go_arrows_cont.transform.Find("NextItem").GetComponent<tk2dUIItem>().OnDown += onDownNext;
         go_arrows_cont.transform.Find("PrevItem").GetComponent<tk2dUIItem>().OnDown += onDownPrev;
 
         // The inactive children are included so all eight stones are found even while hidden; the
@@ -217,7 +217,7 @@ public class WorkshopPanelUI : MonoBehaviour
         changeSelectedStone();
     }
 
-    void onDownkNext()
+    void onDownNext()
     {
         stone_items[selected_number].tweenToOriginal();
 
