@@ -47,9 +47,8 @@ namespace ServerLib
         /// </summary>
         internal static int AdditionalHeaderLength(this UInt16 command)
         {
-            var res = (IsLongCommand(command) ? 4 : 2) +
-                      (HasDebugIdx(command) ? 4 : 0);
-            return res;
+            return (IsLongCommand(command) ? 4 : 2) +
+                   (HasDebugIdx(command) ? 4 : 0);
         }
     }
 }

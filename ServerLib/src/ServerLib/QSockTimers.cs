@@ -109,7 +109,7 @@ namespace ServerLib
         {
             this.global_timer.AutoReset = true;
             this.global_timer.Interval = 50;
-            this.global_timer.Elapsed += new ElapsedEventHandler(globalTimerTick);
+            this.global_timer.Elapsed += globalTimerTick;
         }
         /// <summary>
         /// Runs on a thread-pool thread, so disconnect_request handlers must not touch Unity
@@ -148,9 +148,9 @@ namespace ServerLib
                         lock (lock_sent_commands)
                         {
                             Dbg.logFormat("QSockTimers.globalTimerTick()   qsock {0}   lock_entered", qsock_id);
-                            foreach (ushort s in sent_commands)
+                            foreach (ushort command in sent_commands)
                             {
-                                Dbg.logWarning("   command {0}", s);
+                                Dbg.logWarning("   command {0}", command);
                             }
                         }
                         Dbg.logFormat("QSockTimers.globalTimerTick()   qsock {0}   lock_left", qsock_id);
