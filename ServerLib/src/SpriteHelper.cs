@@ -23,7 +23,7 @@ public class SpriteHelper : SingletonMonoBehaviour<SpriteHelper>
         sprite.SetSprite(sprite_name);
     }
 
-    // Shop: a hero's avatar.
+    // A hero's avatar.
     public void setSpriteAvaFromBIId(tk2dSlicedSprite sprite, BarrackItemId barrack_item_id)
     {
         sprite.SetSprite("Ava_" + barrack_item_id);

@@ -49,7 +49,7 @@ public class TipManager : SingletonMonoBehaviour<TipManager>
             tip.closeTip();
     }
 
-    // Battles: a tip that stays until closed, at a place.
+    // A tip that stays until closed, at a place.
     public void AddTooltipInfoStatic(string descr, Vector3 pos)
     {
         Dbg.logFormat("TipManager.AddTooltipInfoStatic( {0} )", descr);

@@ -110,7 +110,7 @@ public static class TweenUI
         if (on_done != null) on_done();
     }
 
-    // Battles: bars, numbers and typed texts.
+    // Bars, numbers and typed texts.
     public static IEnumerator tweenBar(tk2dSlicedSprite spr, float from, float to, float duration, float delay)
     {
         spr.dimensions = new Vector2(from, spr.dimensions.y);

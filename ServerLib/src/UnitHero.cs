@@ -13,7 +13,7 @@ public class UnitHero : BasicUnitData
     public ItemAllStats total_stats = new ItemAllStats();
     public SoulsInStats souls_in_stats = new SoulsInStats();
     public List<UnitSkill> skills = new List<UnitSkill>();
-    // Battles: the energy for mission battles (UNIT_ENERGY), its items.
+    // The energy for mission battles (UNIT_ENERGY), and its items.
     public byte energy;
     public BattleItemsHolder items_holder = new BattleItemsHolder();
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// </summary>
 public static class UnitsModel
 {
-    // Battles: a mission battle takes one energy of each brigade hero (UNIT_ENERGY).
+    // A mission battle takes one energy of each brigade hero (UNIT_ENERGY).
     public const byte MISSION_BATTLE_ENERGY = 1;
     public static int energy_restore_seconds = 60;
 
@@ -24,7 +24,7 @@ public static class UnitsModel
         return canRunesInsetCount(unit) > 0 || SoulModel.soulsCount(unit.barrackItemId) > 0;
     }
 
-    // Hero screen: what a hero can do now, and the requests that do it.
+    // What a hero can do now, and the requests that do it.
     public enum SkillUpState { CAN, NOT_ENOUGH_LEVEL, NOT_ENOUGH_GOLD, NOT_ENOUGH_SKILL_UP_POINTS }
 
     /// <summary>

@@ -10,7 +10,7 @@ public class UpPanel : SingletonMonoBehaviour<UpPanel>
         return gameObject;
     }
 
-    // Battles: where got crystals fly, and the count shown after.
+    // Where got crystals fly, and the count shown after.
     public Vector3 getCrystalPos() { return transform.position; }
     public void tuneCrystal() { Dbg.logFormat("UpPanel.tuneCrystal()   crystals {0}", GlobalCache.p_viewer.money.crystals); }
 }

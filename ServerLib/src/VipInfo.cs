@@ -5,7 +5,7 @@ public class VipInfo
 {
     public byte vip_level;
 
-    // Shop: the VIP points (THE_VIP) and the chests the level allows a day.
+    // The VIP points (THE_VIP) and the chests the level allows a day.
     public int vip_points;
 
     public int maxCrystalChestsPerDay() { return VipModel.crystal_chests_per_day[vip_level]; }

@@ -3,7 +3,7 @@
 /// </summary>
 public static class VipModel
 {
-    // Shop: per VIP level (THE_VIP) the points it needs, the crystal and gem chests
+    // Per VIP level (THE_VIP) the points it needs, the crystal and gem chests
     // it allows a day and its crystal bonus in percent.
     public static System.Collections.Generic.List<int> points_for_level = new System.Collections.Generic.List<int>();
     public static System.Collections.Generic.List<int> crystal_chests_per_day = new System.Collections.Generic.List<int>();

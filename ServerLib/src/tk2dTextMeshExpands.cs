@@ -21,13 +21,13 @@ public static class tk2dTextMeshExpands
         tm.text = string.Format(format, string.Format("^{0}{1}^{2}", (int)gradient, value, tm.textureGradient));
     }
 
-    // Shop: arg0 into format's "{0}", value into "{1}" in the gradient's colour.
+    // Puts arg0 into format's "{0}", value into "{1}" in the gradient's colour.
     public static void textWith2Colors(this tk2dTextMesh tm, string format, object arg0, TextGradient gradient, string value)
     {
         tm.text = string.Format(format, arg0, string.Format("^{0}{1}^{2}", (int)gradient, value, tm.textureGradient));
     }
 
-    // Hero screen: text that would be scaled down to fit max_height.
+    // Text that would be scaled down to fit max_height.
     public static void scaledManyLineText(this tk2dTextMesh tm, string text, float max_height)
     {
         tm.text = text;
