@@ -7,7 +7,7 @@ public static class CommonFuncsView
 {
     public static float dpi { get { return Screen.dpi; } }
 
-    // Shop: a screen wider than 16:10.
+    // A screen wider than 16:10.
     public static bool isScreenWide { get { return (float)Screen.width / Screen.height > 1.6f; } }
 
     public static Vector2 halfScreenSize { get { return new Vector2(Screen.width / 2f, Screen.height / 2f); } }

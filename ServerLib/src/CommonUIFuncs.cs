@@ -24,7 +24,7 @@ public static class CommonUIFuncs
     }
 
     public static string crystalsTxt(int cnt) { return BaseS.CRYSTALS; }
-    // Shop: a price in dollars and a VIP level's name.
+    // A price in dollars and a VIP level's name.
     public static string getBankUsdFormat(float usd)
     {
         return string.Format(System.Globalization.CultureInfo.InvariantCulture, "${0:0.00}", usd);

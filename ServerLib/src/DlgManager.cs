@@ -96,7 +96,7 @@ public class DlgManager : SingletonMonoBehaviour<DlgManager>
         addDlg<DlgChat>();
     }
 
-    // Hero screen: the dialogs it opens; the tutorial hears of each.
+    // The hero screen's dialogs; the tutorial hears of each.
     T addDlgShown<T>() where T : DlgBase
     {
         T dlg = addDlg<T>();
@@ -133,7 +133,7 @@ public class DlgManager : SingletonMonoBehaviour<DlgManager>
         addDlgShown<DlgNeedMoney>().initNeedVip(vip_level, subtitle, vip_dlg_id);
     }
 
-    // Battles: the battles' dialogs. A missing prefab's blank stand-in gets once the
+    // The battles' dialogs. A missing prefab's blank stand-in gets once the
     // components its dialog looks for among its children: the teams' slots (five each), the stars,
     // the tickets, the crusade's avatars and the reserve slot's prefab.
     static Transform battlePrefab(string dlg_name, Action<Transform> fill)
@@ -218,7 +218,7 @@ public class DlgManager : SingletonMonoBehaviour<DlgManager>
     /// Hides the dialogs to go to another place.
     /// </summary>
     public void hideAllDlg() { CloseAllDlg(); }
-    // Shop: the bank's dialogs. Their prefabs are missing; each blank stand-in gets once
+    // The bank's dialogs. Their prefabs are missing; each blank stand-in gets once
     // what its dialog finds in it: the offers' tabs and items (the items a dialog does not fill
     // name their product), the arrows that page through them, the goods' rows and the heroes.
     static Transform bankPrefab(string name, out bool is_new)
@@ -297,7 +297,7 @@ public class DlgManager : SingletonMonoBehaviour<DlgManager>
         addDlgShown<DlgVipLevelChanged>();
     }
 
-    // Tasks: the tasks' and awards' dialogs. A missing prefab's blank stand-in gets once
+    // The tasks' and awards' dialogs. A missing prefab's blank stand-in gets once
     // the lists and tabs its dialog looks for among its children.
     public void addDlgTasks()
     {

@@ -21,11 +21,9 @@ public class DlgTaskMission : DlgBase {
 	tk2dUIScrollableArea scroll;
 	GridLayout gl_award;
 
-	//---VARS---
 	MissionId mission_idx;
 	TaskMissionDoneInfo m_state;
 
-	//---BASIS---
 	protected override void Awake() {
 		Transform t_content = transform.Find("ContentDlg");
 		need_rune_item = t_content.Find("ContentDesc/ContentNeededRune").GetComponentInChildren<RuneItemUI>();
@@ -45,7 +43,6 @@ public class DlgTaskMission : DlgBase {
 		base.Awake();	
 	}
 
-	//---EVENTS---
 	public void init(TaskMissionDoneInfo m_state){
 		this.m_state = m_state;
 
@@ -177,7 +174,6 @@ public class DlgTaskMission : DlgBase {
 		Managers.dlgManager().addDlgAwardTaskMission(m_state);
 	}
 
-	//---OTHER---
 	public override void closeDlg() {
 		despawnItems(gl_award);
 		base.closeDlg();

@@ -7,7 +7,7 @@ using UnityEngine;
 public class GridLayout : MonoBehaviour
 {
     public float step_y = 100f;
-    // Battles: the children laid out, all of them or the first count + 1.
+    // The children laid out, all of them or the first count + 1.
     public List<Transform> child_list = new List<Transform>();
 
     /// <summary>
@@ -29,7 +29,7 @@ public class GridLayout : MonoBehaviour
             scroll.Value = 0f;
     }
 
-    // Hero screen: content for count + 1 rows.
+    // Content for count + 1 rows.
     public void setContentLength(tk2dUIScrollableArea scroll, int last_idx)
     {
         scroll.ContentLength = step_y * (last_idx + 1);

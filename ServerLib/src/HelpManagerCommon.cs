@@ -13,6 +13,6 @@ public static class HelpManagerCommon
         return GlobalCache.p_viewer.units.Exists(u => u.inBrigade == in_brigade && u.isMelee == is_melee && UnitsModel.canUnitBeUpgradedBySkills(u));
     }
 
-    // Battles: the help of a mission not yet passed; none is written for any.
+    // The help of a mission not yet passed; none is written for any.
     public static string getHelpStringByMissionIdx(MissionId mission_id) { return null; }
 }
