@@ -87,11 +87,10 @@ public class DlgTaskMission : DlgBase {
 	/// </summary>
 	void drawAwards() {
 		foreach (TaskAwardBase award in m_state.taskAwards) {
-			ItemsUIIds item_id = ItemsUIIds.AWARD_BASE_ITEM;
-			Transform item_tr = spawnItem(item_id, gl_award.transform).transform;
+			Transform item_tr = spawnItem(ItemsUIIds.AWARD_BASE_ITEM, gl_award.transform).transform;
 
-			AwardBaseUI avaItem = item_tr.GetComponent<AwardBaseUI>();
-			avaItem.initAward(award);
+			AwardBaseUI award_ui = item_tr.GetComponent<AwardBaseUI>();
+			award_ui.initAward(award);
 		}
 		gl_award.updatePosAndContentLength(scroll);
 	}

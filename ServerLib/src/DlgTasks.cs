@@ -33,7 +33,7 @@ public class DlgTasks : DlgBase {
         init();
     }
 
-    void onAwardsGot(AwardId award_id, byte award_level, int unit_which_getting) {
+    void onAwardsGot(AwardId award_id, byte award_level, int unit_user_id) {
         init();
     }
 

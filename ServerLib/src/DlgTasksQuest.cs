@@ -69,7 +69,7 @@ public class DlgTasksQuest : DlgBase {
         init(tb_group.SelectedIndex);
     }
 
-    void onAwardsGot(AwardId award_id, byte award_level, int unit_which_getting) {
+    void onAwardsGot(AwardId award_id, byte award_level, int unit_user_id) {
         init(tb_group.SelectedIndex);
     }
 
@@ -85,14 +85,12 @@ public class DlgTasksQuest : DlgBase {
         if (select_tab == 0) {
             tasks_content_daily.init(GlobalCache.p_viewer.awards_info.doneDailyTasks(), GlobalCache.p_viewer.awards_info.todoDailyTasks());
             sign_icon_daily.initSignIcon(false);
-            bool flag = GlobalCache.p_viewer.awards_info.hasDoneWeeklyTasks();
-            sign_icon_weekly.initSignIcon(flag);
+            sign_icon_weekly.initSignIcon(GlobalCache.p_viewer.awards_info.hasDoneWeeklyTasks());
         }
         else if (select_tab == 1) {
             tasks_content_weekly.init(GlobalCache.p_viewer.awards_info.doneWeeklyTasks(), GlobalCache.p_viewer.awards_info.todoWeeklyTasks());
             sign_icon_weekly.initSignIcon(false);
-            bool flag = GlobalCache.p_viewer.awards_info.hasDoneDailyTasks();
-            sign_icon_daily.initSignIcon(flag);
+            sign_icon_daily.initSignIcon(GlobalCache.p_viewer.awards_info.hasDoneDailyTasks());
         }
     }
 
