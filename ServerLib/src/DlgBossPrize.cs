@@ -104,9 +104,9 @@ public class DlgBossPrize : DlgBase {
 	}
 
     void animateGetPrize() {
-        TweenUIResources aa = TweenUIResourcesManagerUI.getFreeTweenResources();
-        aa.setSetting(crystal_sprite, 0.5f, 0.1f, 0.3f, -2, 0.5f, 1.1f);
-        aa.tweenCrystal(BossesModel.getAwardValue(bosses_won_count), Managers.upPanel().getCrystalPos(),
+        TweenUIResources tween_resources = TweenUIResourcesManagerUI.getFreeTweenResources();
+        tween_resources.setSetting(crystal_sprite, 0.5f, 0.1f, 0.3f, -2, 0.5f, 1.1f);
+        tween_resources.tweenCrystal(BossesModel.getAwardValue(bosses_won_count), Managers.upPanel().getCrystalPos(),
                         Managers.upPanel().tuneCrystal);
     }
 

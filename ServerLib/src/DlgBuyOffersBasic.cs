@@ -160,7 +160,7 @@ public class DlgBuyOffersBasic : DlgBankBase
     private BuyOffersTabs getPrevActiveTab(BuyOffersTabs cur_tab)
     {
         BuyOffersTabs tab = BuyOffersTabs.BasicOffers;
-        if (((int)cur_tab) != 0)
+        if (cur_tab != BuyOffersTabs.FirstTab)
             tab = cur_tab - 1;
         else
             tab = BuyOffersTabs.ExpensiveHotOffers;
