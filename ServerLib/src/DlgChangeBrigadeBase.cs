@@ -63,11 +63,11 @@ public abstract class DlgChangeBrigadeBase : DlgBase
             acb.GetComponent<DownPositionComponent>().onDown += onDownAcb;
 
         brigade_uhs = new UnitHero[brigade_acbs.Length];
-        tk2dSlicedSprite tss = drag_component.GetComponent<tk2dSlicedSprite>();
+        tk2dSlicedSprite drag_sprite = drag_component.GetComponent<tk2dSlicedSprite>();
         // Half the slot width plus half the dragged avatar width, both scaled: the two overlap
         // within this reach on each axis. Needs at least one team slot.
-        min_dist_to_change_acb = tss.dimensions.x * brigade_acbs[0].transform.localScale.x / 2f
-                               + tss.dimensions.x * tss.transform.localScale.x / 2;
+        min_dist_to_change_acb = drag_sprite.dimensions.x * brigade_acbs[0].transform.localScale.x / 2f
+                               + drag_sprite.dimensions.x * drag_sprite.transform.localScale.x / 2;
 		
         // A finger must move at least 8 pixels, or a tenth of an inch on dense screens, before a
         // press turns into a drag.
@@ -174,9 +174,9 @@ public abstract class DlgChangeBrigadeBase : DlgBase
         drawTeamPower();
     }
 
-    protected virtual bool canBarrackItemIdFight(BarrackItemId barrackItem_id)
+    protected virtual bool canBarrackItemIdFight(BarrackItemId barrack_item_id)
     {
-        return barrackItem_id != BarrackItemId.NO_HERO_ID;
+        return barrack_item_id != BarrackItemId.NO_HERO_ID;
     }
 
     protected virtual void drawAvaContentBase(AvaContentBase acb, UnitHero uh)

@@ -45,9 +45,9 @@ public class DlgChangeCrusadeBrigade : DlgChangeBrigadeBase {
         reserve_uhs.Sort(CrusadeBarracksComparer.Instance.Compare);
     }
 
-    override protected bool canBarrackItemIdFight(BarrackItemId barrackItem_id) {
-        return base.canBarrackItemIdFight(barrackItem_id) 
-            && CrusadeModel.isUnitStateAlive(barrackItem_id);
+    override protected bool canBarrackItemIdFight(BarrackItemId barrack_item_id) {
+        return base.canBarrackItemIdFight(barrack_item_id) 
+            && CrusadeModel.isUnitStateAlive(barrack_item_id);
     }
 
     override protected void drawAvaContentBase(AvaContentBase acb, UnitHero uh) {
@@ -87,7 +87,7 @@ public class DlgChangeCrusadeBrigade : DlgChangeBrigadeBase {
     /// Crusade progress or the daily start count changed underneath the dialog, so it closes
     /// instead of showing stale state.
     /// </summary>
-    void onCrusadeWonCount(byte crusade_idx) {
+    void onCrusadeWonCount(byte won_count) {
         closeDlg();
     }
 

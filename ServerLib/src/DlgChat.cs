@@ -404,11 +404,11 @@ public class DlgChat : DlgBase
         {
             // Changing the size with anchors can shift the position, so the position is saved and
             // restored.
-            var v = rect_transform.anchoredPosition3D;
-            var b = tm.GetEstimatedMeshBoundsForString(tm.text);
-            rect_transform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, b.size.x);
-            rect_transform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, b.size.y);
-            rect_transform.anchoredPosition3D = v;
+            var anchored_position = rect_transform.anchoredPosition3D;
+            var bounds = tm.GetEstimatedMeshBoundsForString(tm.text);
+            rect_transform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, bounds.size.x);
+            rect_transform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, bounds.size.y);
+            rect_transform.anchoredPosition3D = anchored_position;
             resized = true;
         }
 
@@ -422,14 +422,14 @@ public class DlgChat : DlgBase
             return;
         }
 
-        var bc = rect_transform.GetComponent<BoxCollider>();
-        if (bc)
+        var box_collider = rect_transform.GetComponent<BoxCollider>();
+        if (box_collider)
         {
-            var r = rect_transform.rect;
-            bc.size = new Vector3(r.width, r.height);
+            var rect = rect_transform.rect;
+            box_collider.size = new Vector3(rect.width, rect.height);
             // Moves the collider's centre by the pivot offset; with pivot (0, 1), width 40 and
             // height 20, the centre is (20, -10).
-            bc.center = new Vector3(r.width * (0.5f - rect_transform.pivot.x), r.height * (0.5f - rect_transform.pivot.y));
+            box_collider.center = new Vector3(rect.width * (0.5f - rect_transform.pivot.x), rect.height * (0.5f - rect_transform.pivot.y));
         }
     }
 
@@ -470,21 +470,21 @@ public class DlgChat : DlgBase
 
     void addMessage(ChatMessage message)
     {
-        var mr = spawnItem(ItemsUIIds.CHAT_MESSAGE_ELEMENT, cmg_messages_grid.transform)
+        var message_element = spawnItem(ItemsUIIds.CHAT_MESSAGE_ELEMENT, cmg_messages_grid.transform)
             .GetComponent<ChatMessageElementUI>();
-        mr.init(message, onMessageClicked);
-        cmg_messages_grid.addElement(mr);
+        message_element.init(message, onMessageClicked);
+        cmg_messages_grid.addElement(message_element);
     }
 
     void updateChannels()
     {
-        var ch = getCurViewChannels();
+        var channels = getCurViewChannels();
 
         despawnItems(gl_channels_content);
-        foreach (var c in ch)
+        foreach (var channel in channels)
         {
-            var cch = spawnItem(ItemsUIIds.CHAT_CHANNEL_ELEMENT, gl_channels_content.transform).GetComponent<ChatChannelElementUI>();
-            cch.init(c, onChannelClicked);
+            var channel_element = spawnItem(ItemsUIIds.CHAT_CHANNEL_ELEMENT, gl_channels_content.transform).GetComponent<ChatChannelElementUI>();
+            channel_element.init(channel, onChannelClicked);
         }
 
         gl_channels_content.updatePosAndContentLength(sa_channels, true);
@@ -561,10 +561,10 @@ public class DlgChat : DlgBase
 
         // Switches only when the current view is global, so a private conversation stays open
         // after a language change.
-        var curl = GlobalCache.chat_person.switchGlobalChannel(LocalSave.language);
+        var global_channel = GlobalCache.chat_person.switchGlobalChannel(LocalSave.language);
         if (cur_channel == null || cur_channel.isGlobal)
         {
-            switchChannel(curl);
+            switchChannel(global_channel);
         }
     }
 
