@@ -151,11 +151,11 @@ public class DlgChooseServer : DlgBase
         recommended_cs_ui.setRecommended(true);
     }
     
-    private void setNewSelectedInfoServerItemUI(ChooseServerUI last_selected_isi_ui, int server_id)
+    private void setNewSelectedInfoServerItemUI(ChooseServerUI cs_ui, int server_id)
     {
         if (selected_cs_ui != null)
             selected_cs_ui.showUnselected(false);
-        selected_cs_ui = last_selected_isi_ui;
+        selected_cs_ui = cs_ui;
         selected_cs_ui.showUnselected(true);
         chosen_server_id = server_id;
         btn_ok.setInteractive(true);
@@ -165,8 +165,7 @@ public class DlgChooseServer : DlgBase
     {
         ServerInfo si = Array.Find(obtained_server_infos, server_info => server_info.server_id == server_id);
         // If no server matches, Find returns null and IndexOf gives -1.
-        int si_index = Array.IndexOf(obtained_server_infos, si);
-        return si_index;
+        return Array.IndexOf(obtained_server_infos, si);
     }
 
     private ChooseServerUI getChooseServerUIByServerId(ushort server_id)
@@ -174,8 +173,7 @@ public class DlgChooseServer : DlgBase
         int si_index = getIndexByServerId(server_id);
         if (si_index == -1)
             return null;
-        ChooseServerUI choose_server_ui = cs_uis[si_index];
-        return choose_server_ui;
+        return cs_uis[si_index];
     }
 
     private void onClickBtnOk()

@@ -110,7 +110,7 @@ public class DlgPrepareBattle : DlgBase {
 		Array.ForEach(ava_content_team_0, x => x.setNotActive());
 
 		var has_needed_level = GlobalCache.p_viewer.hasNeededLevel(7);
-		for(int idx = 0, idxv = viewer_units.Count; idx < idxv; idx++) {
+		for(int idx = 0, units_count = viewer_units.Count; idx < units_count; idx++) {
 			UnitHero unit = viewer_units[idx];
 			if((unit == null) || (unit.inBrigade == false))
 				continue;
@@ -129,8 +129,7 @@ public class DlgPrepareBattle : DlgBase {
 			// posInBrigade is used directly as an index into the slot array, so it must lie
 			// between 0 and the number of team-0 slots minus 1.
 			sbyte pos_in_brigade = (sbyte)unit.basic_data.posInBrigade;
-			var ava_content = ava_content_team_0[pos_in_brigade];
-			ava_content.initUnitHero(unit);
+			ava_content_team_0[pos_in_brigade].initUnitHero(unit);
 			team_0_total_power += unit.totalPower;
 		}
 		power_stats_0.initPowerStats(DialogsS.DLG_PREPARE_BATTLE_TEAM_POWER_TITLE, string.Format("{0}", team_0_total_power));
@@ -139,15 +138,14 @@ public class DlgPrepareBattle : DlgBase {
 	void initTeam1(){
 		var mission_units = m_state.fightMission.units;
 		Array.ForEach(ava_content_team_1, x => x.setNotActive());
-		for(int idx = 0, idxv = mission_units.Count; idx < idxv; idx++) {
+		for(int idx = 0, units_count = mission_units.Count; idx < units_count; idx++) {
 			MissionUnit unit = mission_units[idx];
 			if(unit == null)
 				continue;
 			// unitPos is cast to sbyte and used as a slot index, so it must be a valid team-1 slot
 			// position.
 			sbyte pos_in_team = (sbyte)unit.unitPos;
-			var avatar_content = ava_content_team_1[pos_in_team];
-			avatar_content.initMissionUnit(unit);
+			ava_content_team_1[pos_in_team].initMissionUnit(unit);
 		}
 		// The enemy's power comes from m_state.unitsTotalPower; it is not summed from the listed
 		// units the way team 0's is.

@@ -31,7 +31,7 @@ public class DlgPrepareRaidBattle : DlgBase {
 	MissionId mission_idx;
 	FightMissionDoneInfo m_state;
 
-	TicketAvaCountUI tacui;
+	TicketAvaCountUI ticket_ava_count_ui;
 	bool is_started = false;
     #region Init
 
@@ -43,7 +43,7 @@ public class DlgPrepareRaidBattle : DlgBase {
 		btn_do_raids_1 = t_content.Find("CountContent/BtnDoRaids1").GetComponent<ButtonScript>();
 		btn_do_raids_2 = t_content.Find("CountContent/BtnDoRaids2").GetComponent<ButtonScript>();
 		txt_raid_tickets_cnt_title = t_content.Find("TextRaidTicketsCountTitile").GetComponent<tk2dTextMesh>();
-		tacui = GetComponentInChildren<TicketAvaCountUI>();
+		ticket_ava_count_ui = GetComponentInChildren<TicketAvaCountUI>();
 		txt_raids_cnt = t_content.Find("CountContent/CountSelector/TextRaidsCount").GetComponent<tk2dTextMesh>();
 		txt_raids_cnt_title = t_content.Find("CountContent/CountSelector/TextRaidsCountTitle").GetComponent<tk2dTextMesh>();
 		txt_raid_description = t_content.Find("RaidDescriptionContent/DescriptionText").GetComponent<tk2dTextMesh>();
@@ -111,7 +111,7 @@ public class DlgPrepareRaidBattle : DlgBase {
 		btn_minus_raids_count.setInteractive(hasVipForCountChange && canDecrementRaidsCount);
 		btn_do_raids_1.setInteractive(isBtnInteractive(BTN_DO_RAIDS_1_CNT));
 		btn_do_raids_2.setInteractive(isBtnInteractive(maxRaidsCount));
-		tacui.setRaidTickets();
+		ticket_ava_count_ui.setRaidTickets();
 	}
 
 	/// <summary>

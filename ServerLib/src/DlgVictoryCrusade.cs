@@ -52,13 +52,11 @@ public class DlgVictoryCrusade : DlgVictoryBase {
                 // rather than read.
                 if (bu != null && idx < units_result.Count) {
                     ++viewer_unit_num;
-                    UnitResult ur = units_result[idx];
                     AvaContentCrusade ava = crusade_avas[viewer_unit_num];
                     // Staggered reveal: with viewer_unit_num 0, 1, 2 the avatars appear after 2, 3
                     // and 4 DELAY_TIME plus ANIM_TIME.
                     float delay_time = (viewer_unit_num + 1) * DELAY_TIME + DELAY_TIME + ANIM_TIME;
-                    UnitHero unit = GlobalCache.p_viewer.findUnit(bu.unitUserId);
-                    ava.setUnitHero(unit);
+                    ava.setUnitHero(GlobalCache.p_viewer.findUnit(bu.unitUserId));
                     StartCoroutine(TweenUI.waitTimeAndDoFuncWithParams(delay_time, animateAva, ava.gameObject));
                 }
             }
@@ -89,10 +87,10 @@ public class DlgVictoryCrusade : DlgVictoryBase {
 		tm_advices.gameObject.SetActive(true);
         tm_result.gameObject.SetActive(true);
         tm_result.text = DialogsS.ADVICE_DEFEAT_MAKE_HEROES_STRONG;
-		HumanPerson viewer_bot = GlobalCache.p_viewer;
-		MoneyInfo money = viewer_bot.money;		
-        tm_advices.text = AdvicesFactory.defeatAdvice(viewer_bot.getLevel, 
-                                                      viewer_bot.brigadeUnitsCount, 
+		HumanPerson viewer = GlobalCache.p_viewer;
+		MoneyInfo money = viewer.money;		
+        tm_advices.text = AdvicesFactory.defeatAdvice(viewer.getLevel, 
+                                                      viewer.brigadeUnitsCount, 
                                                       money.gold_money,
                                                       money.crystal_money);
     }

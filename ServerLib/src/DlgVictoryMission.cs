@@ -97,10 +97,10 @@ public class DlgVictoryMission : DlgVictoryBase {
     void showPrizes(BattleAwards battle_awards) {
         scroll.gameObject.SetActive(true);
         // One award item per mission award is spawned into the grid; closeThisDlg despawns them.
-        foreach (TaskAwardBase tab in battle_awards.mission_awards) {
+        foreach (TaskAwardBase award in battle_awards.mission_awards) {
             GameObject ab_go = spawnItem(ItemsUIIds.AWARD_BASE_ITEM, gl_award.transform);
             AwardBaseUI award_ui = ab_go.GetComponent<AwardBaseUI>();
-            award_ui.initAward(tab, 0);
+            award_ui.initAward(award, 0);
         }
         gl_award.updatePosAndContentLength(scroll, true);
         // Counts grid children after layout; with no awards the "no prize" text replaces the
@@ -111,16 +111,16 @@ public class DlgVictoryMission : DlgVictoryBase {
     }
 
     void showLosingContent() {
-        HumanPerson viewer_bot = GlobalCache.p_viewer;
-        MoneyInfo money = viewer_bot.money;
+        HumanPerson viewer = GlobalCache.p_viewer;
+        MoneyInfo money = viewer.money;
         // Stays null unless a first-time mission help string is used; null or empty falls back to
         // generic defeat advice.
         string first_mission_advice = null;
         if (CurState.cur_battle_base.isMission) {
             MissionId mission_id = ((BattleMission)CurState.cur_battle_base).mission_id;
             if (MissionModel.isFightMissionPassedAtLeastOnce(mission_id.map_id, mission_id.mission_id)) {
-                tm_advices.text = AdvicesFactory.defeatAdvice(viewer_bot.getLevel, 
-                                                              viewer_bot.brigadeUnitsCount, 
+                tm_advices.text = AdvicesFactory.defeatAdvice(viewer.getLevel, 
+                                                              viewer.brigadeUnitsCount, 
                                                               money.gold_money,
                                                               money.crystal_money);
             } else {
@@ -129,8 +129,8 @@ public class DlgVictoryMission : DlgVictoryBase {
             }
         }
         if (string.IsNullOrEmpty(first_mission_advice)) {
-            tm_advices.text = AdvicesFactory.defeatAdvice(viewer_bot.getLevel, 
-                                                          viewer_bot.brigadeUnitsCount, 
+            tm_advices.text = AdvicesFactory.defeatAdvice(viewer.getLevel, 
+                                                          viewer.brigadeUnitsCount, 
                                                           money.gold_money,
                                                           money.crystal_money);
         }
