@@ -84,9 +84,9 @@ public class DlgManager : SingletonMonoBehaviour<DlgManager>
         {
             prefab.Find("ContentDlg/ScrollRectMessages/contentContainer").gameObject.AddComponent<ChatMessagesGrid>();
             for (int i = 1; i <= 5; ++i)
-                foreach (string rows in new[] { "go_mentioned_persons/Person ", "go_mentioned_persons_in_sending_message/Person " })
+                foreach (string row_path in new[] { "go_mentioned_persons/Person ", "go_mentioned_persons_in_sending_message/Person " })
                 {
-                    GameObject go_row = prefab.Find(rows + i).gameObject;
+                    GameObject go_row = prefab.Find(row_path + i).gameObject;
                     go_row.AddComponent<RectTransform>();
                     go_row.AddComponent<ChatMentionedPersonElementUI>();
                 }

@@ -20,17 +20,17 @@ public class GetNormalizedVector : MonoBehaviour
 	public void setActiveGO()
 	{
 		this.active = !this.active;
-		Vector3 vector = this.go.transform.eulerAngles.normalized;
+		Vector3 normalized_angles = this.go.transform.eulerAngles.normalized;
 		Dbg.log("localPosition.localRotation: " + this.go.transform.localRotation, true);
 		Dbg.log("localPosition.rotation: " + this.go.transform.rotation, true);
-		Dbg.log("localPosition.Normalize: " + vector, true);
+		Dbg.log("localPosition.Normalize: " + normalized_angles, true);
 	}
 
 	private void OnGUI()
 	{
 		// Buttons stack down the screen 75 pixels per id, so each instance needs its own id to
 		// avoid overlapping.
-		if (!UnityEngine.GUI.Button(new Rect(0f, (float)(this.id * 75), 75f, 75f), string.Concat(new object[]
+		if (!UnityEngine.GUI.Button(new Rect(0f, this.id * 75, 75f, 75f), string.Concat(new object[]
 		{
 			this.btn_name,
 			": ",

@@ -80,19 +80,17 @@ public class InSearchInfo
         if (!isIdxAndWeightCorrect(idx, rate))
             return -1;
 
-        ulong ul = bits[idx];
+        ulong word = bits[idx];
 
         // An empty word is skipped without scanning its bits.
-        if (ul == 0)
+        if (word == 0)
         {
             return nearestBelow(idx-1, 63);
         }
 
         for (int i = rate; i >= 0; --i)
         {
-            bool is_set = isSet(ul, i);
-
-            if (!is_set) continue;
+            if (!isSet(word, i)) continue;
 
             return idx * BITS_IN_ULONG + i;
         }
@@ -105,18 +103,16 @@ public class InSearchInfo
         if (!isIdxAndWeightCorrect(idx, rate))
             return -1;
 
-        ulong ul = bits[idx];
+        ulong word = bits[idx];
 
-        if (ul == 0)
+        if (word == 0)
         {
             return nearestAbove(idx+1, 0);
         }
 
         for (int i = rate; i < BITS_IN_ULONG; ++i)
         {
-            bool is_set = isSet(ul, i);
-
-            if (!is_set) continue;
+            if (!isSet(word, i)) continue;
 
             return idx * BITS_IN_ULONG + i;
         }
@@ -135,10 +131,10 @@ public class InSearchInfo
         return true;
     }
 
-    static bool isSet(ulong ul, int rate)
+    static bool isSet(ulong word, int rate)
     {
         // The mask is built from 1L, so bit 63 is tested correctly; a 32-bit literal would wrap
         // the shift.
-        return !(0 == ((long)ul & (1L << rate)));
+        return !(0 == ((long)word & (1L << rate)));
     }
 }
