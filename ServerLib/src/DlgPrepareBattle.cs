@@ -19,7 +19,7 @@ public class DlgPrepareBattle : DlgBase {
 
 	BattleMissionEntrance battle_mission_entrance;
 
-	MissionId mission_idx;
+	MissionId mission_id;
 
 	FightMissionDoneInfo m_state;
 
@@ -61,20 +61,20 @@ public class DlgPrepareBattle : DlgBase {
 
 	/// <summary>
 	/// Must be called before the dialog is shown again; reInit reads m_state.fightMission and
-	/// mission_idx.
+	/// mission_id.
 	/// </summary>
 	public void initPrepareBattle(FightMissionDoneInfo m_state) {
 
 		this.m_state = m_state;
 
-		mission_idx = m_state.getMissionId();
+		mission_id = m_state.getMissionId();
 
 		Dbg.logFormat("DlgPrepareBattle.initPrepareBattle( map_id {0}, mission_id {1} )"
-						, mission_idx.map_id, mission_idx.mission_id
+						, mission_id.map_id, mission_id.mission_id
 					);
 
-		setTitle(MissionNames.getMissionName(mission_idx));
-		var is_visible_stars = MissionModel.hasMissionStars(mission_idx);
+		setTitle(MissionNames.getMissionName(mission_id));
+		var is_visible_stars = MissionModel.hasMissionStars(mission_id);
 		mission_star_ui.gameObject.SetActive(is_visible_stars);
 		if (is_visible_stars) {
 			mission_star_ui.setStars(m_state.view_stars, true);
@@ -91,7 +91,7 @@ public class DlgPrepareBattle : DlgBase {
 		initialize_dlg = true;
 	}
     #endregion Init
-    public byte getMissionId { get { return mission_idx.mission_id; } }
+    public byte getMissionId { get { return mission_id.mission_id; } }
 
 	/// <summary>
 	/// Rebuilds both teams and the battle button's state; show_has_free_slots_tip is false on timed
@@ -100,7 +100,7 @@ public class DlgPrepareBattle : DlgBase {
 	void reInit(bool show_has_free_slots_tip = true) {
 		initTeam0(show_has_free_slots_tip);
 		initTeam1();
-		btn_ok.setInteractive(MissionModel.canStartFightMission(mission_idx.map_id, mission_idx.mission_id));
+		btn_ok.setInteractive(MissionModel.canStartFightMission(mission_id.map_id, mission_id.mission_id));
 	}
 
 	void initTeam0(bool show_has_free_slots_tip = true) {
@@ -155,16 +155,16 @@ public class DlgPrepareBattle : DlgBase {
     #region Handler
     void onClickBtnBrigade() {
 		Managers.dlgManager().hideAllDlg();
-		Managers.brigadePanel().setFromMissionBattle(mission_idx.map_id, mission_idx.mission_id);
+		Managers.brigadePanel().setFromMissionBattle(mission_id.map_id, mission_id.mission_id);
 		Managers.scnManager().setViewScene(SceneLocationId.LOC_BRIGADE, SceneLocationId.LOC_MISSIONS);
 	}
 
 	void onDownUIItemBtnOk(tk2dUIItem uiitem) {
-		battle_mission_entrance.showWhyCantStartBattle(mission_idx.map_id, uiitem);
+		battle_mission_entrance.showWhyCantStartBattle(mission_id.map_id, uiitem);
 	}
 
 	void onClickBtnBattle() {
-		battle_mission_entrance.startFightMission(mission_idx.map_id, mission_idx.mission_id);
+		battle_mission_entrance.startFightMission(mission_id.map_id, mission_id.mission_id);
 	}
 	#endregion Handler
     void tuneEnergyInfos() {

@@ -28,7 +28,7 @@ public class DlgPrepareRaidBattle : DlgBase {
 	tk2dTextMesh txt_raids_cnt_title;
 	tk2dTextMesh txt_raid_description;
 
-	MissionId mission_idx;
+	MissionId mission_id;
 	FightMissionDoneInfo m_state;
 
 	TicketAvaCountUI ticket_ava_count_ui;
@@ -67,10 +67,10 @@ public class DlgPrepareRaidBattle : DlgBase {
 	public void initPrepareRaidBattle(FightMissionDoneInfo m_state) {
 		this.m_state = m_state;
 
-		mission_idx = m_state.getMissionId();
+		mission_id = m_state.getMissionId();
 
 		Dbg.logFormat("DlgPrepareRaidBattle.initPrepareRaidBattle( map_id {0}, mission_id {1} )"
-						, mission_idx.map_id, mission_idx.mission_id
+						, mission_id.map_id, mission_id.mission_id
 					);
 
 		updateContent();
@@ -101,8 +101,8 @@ public class DlgPrepareRaidBattle : DlgBase {
 	}
 	
 	void updateContent(){
-		if(mission_idx != null)
-			setTitle(MissionNames.getMissionName(mission_idx));
+		if(mission_id != null)
+			setTitle(MissionNames.getMissionName(mission_id));
 		// Caps the count after the tickets change, before the buttons are set from it. Example:
 		// count 15 with 8 tickets becomes 8.
 		raidsCount = Math.Min(raidsCount, maxRaidsCount);

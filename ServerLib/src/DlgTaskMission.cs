@@ -21,7 +21,7 @@ public class DlgTaskMission : DlgBase {
 	tk2dUIScrollableArea scroll;
 	GridLayout gl_award;
 
-	MissionId mission_idx;
+	MissionId mission_id;
 	TaskMissionDoneInfo m_state;
 
 	protected override void Awake() {
@@ -46,13 +46,13 @@ public class DlgTaskMission : DlgBase {
 	public void init(TaskMissionDoneInfo m_state){
 		this.m_state = m_state;
 
-		mission_idx = m_state.getMissionId();
+		mission_id = m_state.getMissionId();
 
 		Dbg.logFormat("DlgTaskMission.init( map_id {0}, mission_id {1} )", 
-				mission_idx.map_id, mission_idx.mission_id);
+				mission_id.map_id, mission_id.mission_id);
 
-		setTitle(MissionNames.getMissionName(mission_idx));
-		setSubtitle(MissionNames.getMissionDescr(mission_idx));
+		setTitle(MissionNames.getMissionName(mission_id));
+		setSubtitle(MissionNames.getMissionDescr(mission_id));
 
 		RuneItem rune_item = GlobalCache.getRuneItem(m_state.neededRuneItemId);
 		int needed_count = m_state.neededCount;
@@ -101,14 +101,14 @@ public class DlgTaskMission : DlgBase {
 		bs_get_prises.gameObject.SetActive(false);
 		// Exactly one of the three buttons ends up visible. If the task can be opened and the
 		// requirements are already met, it is opened at once.
-		if (MissionModel.canOpenTaskMission(mission_idx.map_id, mission_idx.mission_id)) {
+		if (MissionModel.canOpenTaskMission(mission_id.map_id, mission_id.mission_id)) {
 			btn_ok.gameObject.SetActive(true);
 			tm_state_task.text = DialogsS.DLG_TASK_MISSION_TM_STATE_GET_THE_TASK;
-			if (MissionModel.hasViewerTaskRequirements(mission_idx.map_id, mission_idx.mission_id)) {
+			if (MissionModel.hasViewerTaskRequirements(mission_id.map_id, mission_id.mission_id)) {
 				onClickGetTask();
 			}
 		} else {
-			if (MissionModel.canGetTaskMissionAward(mission_idx.map_id, mission_idx.mission_id)) {
+			if (MissionModel.canGetTaskMissionAward(mission_id.map_id, mission_id.mission_id)) {
 				bs_get_prises.gameObject.SetActive(true);
 				tm_state_task.text = DialogsS.DLG_TASK_MISSION_TM_STATE_MISSION_DONE;
 			} else {
@@ -123,10 +123,10 @@ public class DlgTaskMission : DlgBase {
 	/// </summary>
 	void onClickGetTask() {
 		ClientEventManagerMissions.onTaskMissionOpened += onTaskMissionOpened;
-		MissionModel.openTaskMission(mission_idx);
+		MissionModel.openTaskMission(mission_id);
 	}
 
-	void onTaskMissionOpened(MissionId mission_idx) {
+	void onTaskMissionOpened(MissionId mission_id) {
 		ClientEventManagerMissions.onTaskMissionOpened -= onTaskMissionOpened;
 		setTaskState();
 	}
@@ -136,7 +136,7 @@ public class DlgTaskMission : DlgBase {
 	/// tap sends no second request.
 	/// </summary>
 	void onClickGetPrizes() {
-		if (MissionModel.getTaskMissionAward(mission_idx)) {
+		if (MissionModel.getTaskMissionAward(mission_id)) {
 			ClientEventManagerMissions.onTaskMissionAwardGot += onTaskMissionAwardGot;
 			if (m_state.hasShopItemAward)
 				ClientEventManagerInventory.onNewUserItem += onNewUserItemOnUnit;
@@ -144,7 +144,7 @@ public class DlgTaskMission : DlgBase {
 		}
 	}
 
-	void onTaskMissionAwardGot(MissionId mission_idx) {
+	void onTaskMissionAwardGot(MissionId mission_id) {
 		ClientEventManagerMissions.onTaskMissionAwardGot -= onTaskMissionAwardGot;
 		// With a shop-item award, onNewUserItemOnUnit closes the dialog once the item has arrived
 		// on a unit.
