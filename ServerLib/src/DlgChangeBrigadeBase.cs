@@ -35,7 +35,7 @@ public abstract class DlgChangeBrigadeBase : DlgBase
 		
     private float min_dist_to_change_acb;
     private float min_drag_dist;
-    private bool is_drag_into_brigade = false;
+    private bool is_drag_into_reserve = false;
     private bool is_scrollable = true;
 
     protected bool is_down_acb_team_acb;
@@ -308,9 +308,9 @@ public abstract class DlgChangeBrigadeBase : DlgBase
         if (is_down_acb_team_acb && Mathf.Abs(scroll_pos.x - cur_finger_pos.x) < scroll_dim.x
                                  && Mathf.Abs(scroll_pos.y - cur_finger_pos.y) < scroll_dim.y)
         {
-            if (!is_drag_into_brigade)
+            if (!is_drag_into_reserve)
             {
-                is_drag_into_brigade = true;
+                is_drag_into_reserve = true;
                 noTeamTarget();
                 highlight_reserve.gameObject.SetActive(true);
                 highlight_reserve.color = CommonFuncsView.hexToColor("00FFFFFF");
@@ -320,7 +320,7 @@ public abstract class DlgChangeBrigadeBase : DlgBase
         }
         else
         {
-            is_drag_into_brigade = false;
+            is_drag_into_reserve = false;
             highlight_reserve.color = CommonFuncsView.hexToColor("FFFFFFFF");
         }
         int new_team_target_index = NO_TARGET_TEAM_INDEX;
@@ -390,7 +390,7 @@ public abstract class DlgChangeBrigadeBase : DlgBase
         // A team target wins over a reserve drop; releasing elsewhere changes nothing.
         if (target_team_index != NO_TARGET_TEAM_INDEX)
             changeBrigade();
-        else if (is_drag_into_brigade)
+        else if (is_drag_into_reserve)
             putToReserve();
     }
 
@@ -448,7 +448,7 @@ public abstract class DlgChangeBrigadeBase : DlgBase
         brigade_uhs[down_index] = null;
         down_acb.setNotActive();
         setReserve();
-        is_drag_into_brigade = false;
+        is_drag_into_reserve = false;
         drawTeamPower();
     }
 

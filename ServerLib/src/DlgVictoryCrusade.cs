@@ -40,13 +40,13 @@ public class DlgVictoryCrusade : DlgVictoryBase {
         // mid-animation.
         go_btns_cont.SetActive(false);
 
-        BattleUnitsHolder uhs = CurState.cur_battle_processor.units_order;
+        BattleUnitsHolder units_order = CurState.cur_battle_processor.units_order;
         sbyte viewer_unit_num = -1;
         // Hide all avatars again so ones left over from the previous battle do not stay visible
         // when this squad is smaller.
         Array.ForEach(crusade_avas, delegate(AvaContentCrusade x) { x.gameObject.SetActive(false); });
-        for (byte idx = 0; idx < uhs.Count; ++idx) {
-            BattleUnit bu = uhs[idx];
+        for (byte idx = 0; idx < units_order.Count; ++idx) {
+            BattleUnit bu = units_order[idx];
             if (BattleModel.isInViewerTeam(bu.teamIdx)) {
                 // units_result is indexed by battle order, so an index past its end is skipped
                 // rather than read.
