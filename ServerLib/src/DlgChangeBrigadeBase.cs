@@ -35,7 +35,7 @@ public abstract class DlgChangeBrigadeBase : DlgBase
 		
     private float min_dist_to_change_acb;
     private float min_drag_dist;
-    private bool is_drag_into_brigade = false;
+    private bool is_drag_into_reserve = false;
     private bool is_scrollable = true;
 
     protected bool is_down_acb_team_acb;
@@ -63,11 +63,11 @@ public abstract class DlgChangeBrigadeBase : DlgBase
             acb.GetComponent<DownPositionComponent>().onDown += onDownAcb;
 
         brigade_uhs = new UnitHero[brigade_acbs.Length];
-        tk2dSlicedSprite tss = drag_component.GetComponent<tk2dSlicedSprite>();
+        tk2dSlicedSprite drag_sprite = drag_component.GetComponent<tk2dSlicedSprite>();
         // Half the slot width plus half the dragged avatar width, both scaled: the two overlap
         // within this reach on each axis. Needs at least one team slot.
-        min_dist_to_change_acb = tss.dimensions.x * brigade_acbs[0].transform.localScale.x / 2f
-                               + tss.dimensions.x * tss.transform.localScale.x / 2;
+        min_dist_to_change_acb = drag_sprite.dimensions.x * brigade_acbs[0].transform.localScale.x / 2f
+                               + drag_sprite.dimensions.x * drag_sprite.transform.localScale.x / 2;
 		
         // A finger must move at least 8 pixels, or a tenth of an inch on dense screens, before a
         // press turns into a drag.
@@ -174,9 +174,9 @@ public abstract class DlgChangeBrigadeBase : DlgBase
         drawTeamPower();
     }
 
-    protected virtual bool canBarrackItemIdFight(BarrackItemId barrackItem_id)
+    protected virtual bool canBarrackItemIdFight(BarrackItemId barrack_item_id)
     {
-        return barrackItem_id != BarrackItemId.NO_HERO_ID;
+        return barrack_item_id != BarrackItemId.NO_HERO_ID;
     }
 
     protected virtual void drawAvaContentBase(AvaContentBase acb, UnitHero uh)
@@ -308,9 +308,9 @@ public abstract class DlgChangeBrigadeBase : DlgBase
         if (is_down_acb_team_acb && Mathf.Abs(scroll_pos.x - cur_finger_pos.x) < scroll_dim.x
                                  && Mathf.Abs(scroll_pos.y - cur_finger_pos.y) < scroll_dim.y)
         {
-            if (!is_drag_into_brigade)
+            if (!is_drag_into_reserve)
             {
-                is_drag_into_brigade = true;
+                is_drag_into_reserve = true;
                 noTeamTarget();
                 highlight_reserve.gameObject.SetActive(true);
                 highlight_reserve.color = CommonFuncsView.hexToColor("00FFFFFF");
@@ -320,7 +320,7 @@ public abstract class DlgChangeBrigadeBase : DlgBase
         }
         else
         {
-            is_drag_into_brigade = false;
+            is_drag_into_reserve = false;
             highlight_reserve.color = CommonFuncsView.hexToColor("FFFFFFFF");
         }
         int new_team_target_index = NO_TARGET_TEAM_INDEX;
@@ -390,7 +390,7 @@ public abstract class DlgChangeBrigadeBase : DlgBase
         // A team target wins over a reserve drop; releasing elsewhere changes nothing.
         if (target_team_index != NO_TARGET_TEAM_INDEX)
             changeBrigade();
-        else if (is_drag_into_brigade)
+        else if (is_drag_into_reserve)
             putToReserve();
     }
 
@@ -448,7 +448,7 @@ public abstract class DlgChangeBrigadeBase : DlgBase
         brigade_uhs[down_index] = null;
         down_acb.setNotActive();
         setReserve();
-        is_drag_into_brigade = false;
+        is_drag_into_reserve = false;
         drawTeamPower();
     }
 

@@ -19,7 +19,7 @@ public class DlgPrepareBattle : DlgBase {
 
 	BattleMissionEntrance battle_mission_entrance;
 
-	MissionId mission_idx;
+	MissionId mission_id;
 
 	FightMissionDoneInfo m_state;
 
@@ -61,20 +61,20 @@ public class DlgPrepareBattle : DlgBase {
 
 	/// <summary>
 	/// Must be called before the dialog is shown again; reInit reads m_state.fightMission and
-	/// mission_idx.
+	/// mission_id.
 	/// </summary>
 	public void initPrepareBattle(FightMissionDoneInfo m_state) {
 
 		this.m_state = m_state;
 
-		mission_idx = m_state.getMissionId();
+		mission_id = m_state.getMissionId();
 
 		Dbg.logFormat("DlgPrepareBattle.initPrepareBattle( map_id {0}, mission_id {1} )"
-						, mission_idx.map_id, mission_idx.mission_id
+						, mission_id.map_id, mission_id.mission_id
 					);
 
-		setTitle(MissionNames.getMissionName(mission_idx));
-		var is_visible_stars = MissionModel.hasMissionStars(mission_idx);
+		setTitle(MissionNames.getMissionName(mission_id));
+		var is_visible_stars = MissionModel.hasMissionStars(mission_id);
 		mission_star_ui.gameObject.SetActive(is_visible_stars);
 		if (is_visible_stars) {
 			mission_star_ui.setStars(m_state.view_stars, true);
@@ -91,7 +91,7 @@ public class DlgPrepareBattle : DlgBase {
 		initialize_dlg = true;
 	}
     #endregion Init
-    public byte getMissionId { get { return mission_idx.mission_id; } }
+    public byte getMissionId { get { return mission_id.mission_id; } }
 
 	/// <summary>
 	/// Rebuilds both teams and the battle button's state; show_has_free_slots_tip is false on timed
@@ -100,7 +100,7 @@ public class DlgPrepareBattle : DlgBase {
 	void reInit(bool show_has_free_slots_tip = true) {
 		initTeam0(show_has_free_slots_tip);
 		initTeam1();
-		btn_ok.setInteractive(MissionModel.canStartFightMission(mission_idx.map_id, mission_idx.mission_id));
+		btn_ok.setInteractive(MissionModel.canStartFightMission(mission_id.map_id, mission_id.mission_id));
 	}
 
 	void initTeam0(bool show_has_free_slots_tip = true) {
@@ -110,7 +110,7 @@ public class DlgPrepareBattle : DlgBase {
 		Array.ForEach(ava_content_team_0, x => x.setNotActive());
 
 		var has_needed_level = GlobalCache.p_viewer.hasNeededLevel(7);
-		for(int idx = 0, idxv = viewer_units.Count; idx < idxv; idx++) {
+		for(int idx = 0, units_count = viewer_units.Count; idx < units_count; idx++) {
 			UnitHero unit = viewer_units[idx];
 			if((unit == null) || (unit.inBrigade == false))
 				continue;
@@ -129,8 +129,7 @@ public class DlgPrepareBattle : DlgBase {
 			// posInBrigade is used directly as an index into the slot array, so it must lie
 			// between 0 and the number of team-0 slots minus 1.
 			sbyte pos_in_brigade = (sbyte)unit.basic_data.posInBrigade;
-			var ava_content = ava_content_team_0[pos_in_brigade];
-			ava_content.initUnitHero(unit);
+			ava_content_team_0[pos_in_brigade].initUnitHero(unit);
 			team_0_total_power += unit.totalPower;
 		}
 		power_stats_0.initPowerStats(DialogsS.DLG_PREPARE_BATTLE_TEAM_POWER_TITLE, string.Format("{0}", team_0_total_power));
@@ -139,15 +138,14 @@ public class DlgPrepareBattle : DlgBase {
 	void initTeam1(){
 		var mission_units = m_state.fightMission.units;
 		Array.ForEach(ava_content_team_1, x => x.setNotActive());
-		for(int idx = 0, idxv = mission_units.Count; idx < idxv; idx++) {
+		for(int idx = 0, units_count = mission_units.Count; idx < units_count; idx++) {
 			MissionUnit unit = mission_units[idx];
 			if(unit == null)
 				continue;
 			// unitPos is cast to sbyte and used as a slot index, so it must be a valid team-1 slot
 			// position.
 			sbyte pos_in_team = (sbyte)unit.unitPos;
-			var avatar_content = ava_content_team_1[pos_in_team];
-			avatar_content.initMissionUnit(unit);
+			ava_content_team_1[pos_in_team].initMissionUnit(unit);
 		}
 		// The enemy's power comes from m_state.unitsTotalPower; it is not summed from the listed
 		// units the way team 0's is.
@@ -157,16 +155,16 @@ public class DlgPrepareBattle : DlgBase {
     #region Handler
     void onClickBtnBrigade() {
 		Managers.dlgManager().hideAllDlg();
-		Managers.brigadePanel().setFromMissionBattle(mission_idx.map_id, mission_idx.mission_id);
+		Managers.brigadePanel().setFromMissionBattle(mission_id.map_id, mission_id.mission_id);
 		Managers.scnManager().setViewScene(SceneLocationId.LOC_BRIGADE, SceneLocationId.LOC_MISSIONS);
 	}
 
 	void onDownUIItemBtnOk(tk2dUIItem uiitem) {
-		battle_mission_entrance.showWhyCantStartBattle(mission_idx.map_id, uiitem);
+		battle_mission_entrance.showWhyCantStartBattle(mission_id.map_id, uiitem);
 	}
 
 	void onClickBtnBattle() {
-		battle_mission_entrance.startFightMission(mission_idx.map_id, mission_idx.mission_id);
+		battle_mission_entrance.startFightMission(mission_id.map_id, mission_id.mission_id);
 	}
 	#endregion Handler
     void tuneEnergyInfos() {

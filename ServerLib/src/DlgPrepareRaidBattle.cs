@@ -28,10 +28,10 @@ public class DlgPrepareRaidBattle : DlgBase {
 	tk2dTextMesh txt_raids_cnt_title;
 	tk2dTextMesh txt_raid_description;
 
-	MissionId mission_idx;
+	MissionId mission_id;
 	FightMissionDoneInfo m_state;
 
-	TicketAvaCountUI tacui;
+	TicketAvaCountUI ticket_ava_count_ui;
 	bool is_started = false;
     #region Init
 
@@ -43,7 +43,7 @@ public class DlgPrepareRaidBattle : DlgBase {
 		btn_do_raids_1 = t_content.Find("CountContent/BtnDoRaids1").GetComponent<ButtonScript>();
 		btn_do_raids_2 = t_content.Find("CountContent/BtnDoRaids2").GetComponent<ButtonScript>();
 		txt_raid_tickets_cnt_title = t_content.Find("TextRaidTicketsCountTitile").GetComponent<tk2dTextMesh>();
-		tacui = GetComponentInChildren<TicketAvaCountUI>();
+		ticket_ava_count_ui = GetComponentInChildren<TicketAvaCountUI>();
 		txt_raids_cnt = t_content.Find("CountContent/CountSelector/TextRaidsCount").GetComponent<tk2dTextMesh>();
 		txt_raids_cnt_title = t_content.Find("CountContent/CountSelector/TextRaidsCountTitle").GetComponent<tk2dTextMesh>();
 		txt_raid_description = t_content.Find("RaidDescriptionContent/DescriptionText").GetComponent<tk2dTextMesh>();
@@ -67,10 +67,10 @@ public class DlgPrepareRaidBattle : DlgBase {
 	public void initPrepareRaidBattle(FightMissionDoneInfo m_state) {
 		this.m_state = m_state;
 
-		mission_idx = m_state.getMissionId();
+		mission_id = m_state.getMissionId();
 
 		Dbg.logFormat("DlgPrepareRaidBattle.initPrepareRaidBattle( map_id {0}, mission_id {1} )"
-						, mission_idx.map_id, mission_idx.mission_id
+						, mission_id.map_id, mission_id.mission_id
 					);
 
 		updateContent();
@@ -101,8 +101,8 @@ public class DlgPrepareRaidBattle : DlgBase {
 	}
 	
 	void updateContent(){
-		if(mission_idx != null)
-			setTitle(MissionNames.getMissionName(mission_idx));
+		if(mission_id != null)
+			setTitle(MissionNames.getMissionName(mission_id));
 		// Caps the count after the tickets change, before the buttons are set from it. Example:
 		// count 15 with 8 tickets becomes 8.
 		raidsCount = Math.Min(raidsCount, maxRaidsCount);
@@ -111,7 +111,7 @@ public class DlgPrepareRaidBattle : DlgBase {
 		btn_minus_raids_count.setInteractive(hasVipForCountChange && canDecrementRaidsCount);
 		btn_do_raids_1.setInteractive(isBtnInteractive(BTN_DO_RAIDS_1_CNT));
 		btn_do_raids_2.setInteractive(isBtnInteractive(maxRaidsCount));
-		tacui.setRaidTickets();
+		ticket_ava_count_ui.setRaidTickets();
 	}
 
 	/// <summary>
