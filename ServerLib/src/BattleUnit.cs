@@ -189,6 +189,6 @@ public class BattleUnit
 
 		public bool				hasMissionAwards { get { return battle_awards.Count > 0; } }
 
-		// Battles: what the unit did, for the statistics bars.
+		// What the unit did, for the statistics bars.
 		public UnitAfterBattleStatistics afterBattleStatistics { get { return after_battle_statistics; } }
 }

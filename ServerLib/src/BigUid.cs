@@ -20,7 +20,7 @@ public class BigUid
         return uid.ToString();
     }
 
-    // Battles: a unit's owner is compared with the viewer by its id.
+    // A unit's owner is compared with the viewer by its id.
     public static bool operator ==(BigUid a, BigUid b) { return ReferenceEquals(a, b) || (!ReferenceEquals(a, null) && !ReferenceEquals(b, null) && a.uid == b.uid); }
     public static bool operator !=(BigUid a, BigUid b) { return !(a == b); }
     public override bool Equals(object obj) { return obj is BigUid && ((BigUid)obj).uid == uid; }

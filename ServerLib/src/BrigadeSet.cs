@@ -25,7 +25,7 @@ public class BrigadeSet
             bytes.writeShort((short)id);
     }
 
-    // Battles: the crusade's brigade from its heroes or ids, and read (CRUSADE_PLAYER_BRIGADE)
+    // The crusade's brigade from its heroes or ids, and read (CRUSADE_PLAYER_BRIGADE)
     // in toBytes' layout.
     public void setBrigade(BarrackItemId[] ids) { barrack_ids = (BarrackItemId[])ids.Clone(); }
     public void setBrigade(UnitHero[] uhs) { for (int i = 0; i < barrack_ids.Length; ++i) barrack_ids[i] = uhs[i] == null ? BarrackItemId.NO_HERO_ID : uhs[i].barrack_item_id; }

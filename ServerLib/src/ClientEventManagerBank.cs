@@ -8,7 +8,7 @@ public static class ClientEventManagerBank
     public static Action onSubscriptions;
     public static Action<int, int, short> onSubscriptionsBonusesInfo;
 
-    // Shop: the offers and the viewer's VIP and chests changed.
+    // The offers and the viewer's VIP and chests changed.
     public static Action onOffers;
     public static Action onChestPrizeInfo;
 }

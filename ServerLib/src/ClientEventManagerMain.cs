@@ -16,7 +16,7 @@ public static class ClientEventManagerMain
     public static Action onBonusPointsReceived;
     public static Action<string, ushort> onPlayerName;
 
-    // Hero screen: the viewer's money.
+    // The viewer's money.
     public static Action<MoneyInfo> onViewerMoney = delegate { };
 
     public static Action onPersonTicketsInfo;

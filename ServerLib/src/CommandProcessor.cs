@@ -158,7 +158,7 @@ public static class CommandProcessor
             case CommandFromServer.CHAT_SERVER_INFO:
                 ChatModel.onChatServerInfo(bytes.ReadString(), bytes.ReadUInt16());
                 break;
-            // Hero screen: the catalogue, the viewer's units, runes, souls, skill points,
+            // The catalogue, the viewer's units, runes, souls, skill points,
             // money and tutorial step, and the replies to its requests.
             case CommandFromServer.ALL_STATIC_DATA:
                 GlobalCache.staticDataFromBytes(bytes);
@@ -239,7 +239,7 @@ public static class CommandProcessor
                 });
                 break;
             }
-            // Battles: missions, energy, tickets, VIP, a battle's start and result, raids,
+            // Missions, energy, tickets, VIP, a battle's start and result, raids,
             // bosses and the crusade.
             case CommandFromServer.ALL_VIEWER_MISSIONS:
                 for (int i = bytes.ReadUInt16(); i > 0; i--)
@@ -248,7 +248,7 @@ public static class CommandProcessor
                     info.fromBytes(bytes);
                     GlobalCache.p_viewer.setMissionDoneInfo(info);
                 }
-                // Tasks: then the task missions, a UInt16 count and each.
+                // Then the task missions, a UInt16 count and each.
                 for (int i = bytes.ReadUInt16(); i > 0; i--)
                 {
                     TaskMissionDoneInfo info = new TaskMissionDoneInfo();
@@ -355,7 +355,7 @@ public static class CommandProcessor
                 GlobalCache.p_viewer.crusade.crusades_started_today = bytes.ReadByte();
                 ClientEventManagerBase.invoke(ClientEventManagerCrusade.onCrusadesStartedToday, GlobalCache.p_viewer.crusade.crusades_started_today);
                 break;
-            // Shop: VIP, the bank's offers and subscriptions, payments and chests.
+            // VIP, the bank's offers and subscriptions, payments and chests.
             case CommandFromServer.THE_VIP:
                 VipModel.fromBytes(bytes);
                 break;
@@ -385,7 +385,7 @@ public static class CommandProcessor
                 GlobalCache.p_viewer.chest_prize.fromBytes(bytes);
                 raise(ClientEventManagerBank.onChestPrizeInfo);
                 break;
-            // Tasks: the viewer's awards, a task's value, level done and award got, and
+            // The viewer's awards, a task's value, level done and award got, and
             // the task missions' replies.
             case CommandFromServer.USER_AWARDS:
                 GlobalCache.p_viewer.awards_info.fromBytes(bytes);
@@ -523,7 +523,7 @@ public static class CommandProcessor
     }
 
     /// <summary>
-    /// Battles: the battle server's commands, read on the main thread (the battle's screens
+    /// The battle server's commands, read on the main thread (the battle's screens
     /// read its units every frame). A hit or skill is the attacker's index and each changed unit's
     /// index and state.
     /// </summary>
