@@ -45,16 +45,16 @@ public static class CommonFuncs
     public static int ulongToInt(ulong value)
     {
         // Capping at int.MaxValue keeps Convert.ToInt32 from throwing on large values.
-        if (value >= 2147483647uL)
+        if (value >= int.MaxValue)
         {
-            return 2147483647;
+            return int.MaxValue;
         }
         return System.Convert.ToInt32(value);
     }
 
     public static byte intToByte(int value)
     {
-        if (value >= 255)
+        if (value >= byte.MaxValue)
         {
             return byte.MaxValue;
         }
@@ -63,9 +63,9 @@ public static class CommonFuncs
 
     public static void Swap<T>(ref T lhs, ref T rhs)
     {
-        T val = lhs;
+        T tmp = lhs;
         lhs = rhs;
-        rhs = val;
+        rhs = tmp;
     }
 
     public static ulong ulongHashFromString(string str, SocialNetworkType social_network_type)
