@@ -15,9 +15,8 @@ public static class BossDescrFactory {
 			                          Bosses.BOSSES_GOLD_PRIZES[i]);
         }
 		// Tiers are joined by commas with the last ending in "!", which needs exactly six descrs.
-		string prize_descr = String.Format("{0}\n{1},\n{2},\n{3},\n{4},\n{5},\n{6}!", 
+		return String.Format("{0}\n{1},\n{2},\n{3},\n{4},\n{5},\n{6}!", 
                                            DialogsS.DLG_BOSS_PRIZE_DESCR,
 		        	                   descrs[0], descrs[1], descrs[2], descrs[3], descrs[4], descrs[5]);
-		return prize_descr;	
 	}
 }

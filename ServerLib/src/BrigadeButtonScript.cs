@@ -19,7 +19,7 @@ public class BrigadeButtonScript : ButtonScript {
         SkyViewEventManager.onChangeSkillPointsFromZero += onChangeSkillPointsFromZero;
     }
 
-    void OnEnable() { checkSighIcon(); }
+    void OnEnable() { checkSignIcon(); }
     #endregion unity mono method
 
     /// <summary>
@@ -33,13 +33,13 @@ public class BrigadeButtonScript : ButtonScript {
         var stdr_clr_hex = "2E5B88FF"; var act_clr_hex = "6193F5FF";
         var stdr_clr = CommonFuncsView.hexToColor(stdr_clr_hex); var act_clr = CommonFuncsView.hexToColor(act_clr_hex);
         fon.color = is_active ? act_clr : stdr_clr;
-        checkSighIcon();
+        checkSignIcon();
     }
 
     /// <summary>
     /// A selected tab never shows the sign.
     /// </summary>
-    void checkSighIcon() { sign_icon.initSignIcon(is_active ? false : UnitsModel.canImproveReserveUnits(is_melee)); }
+    void checkSignIcon() { sign_icon.initSignIcon(is_active ? false : UnitsModel.canImproveReserveUnits(is_melee)); }
 
-    void onChangeSkillPointsFromZero() { checkSighIcon(); }
+    void onChangeSkillPointsFromZero() { checkSignIcon(); }
 }

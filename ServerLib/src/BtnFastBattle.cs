@@ -22,8 +22,7 @@ public class BtnFastBattle : MonoBehaviour {
     void onBtnClick() {
         // The local flag is only flipped when BattleModel accepts the change, so a refused request
         // leaves the icon as it was.
-        var is_auto = BattleModel.setAutobattle(!is_auto_battle);
-        if (is_auto) {
+        if (BattleModel.setAutobattle(!is_auto_battle)) {
             is_auto_battle = !is_auto_battle;
             setBtnAutoFight(is_auto_battle);
         }

@@ -20,11 +20,11 @@ public class BtnHelpChapterUI : MonoBehaviour
         SkyViewEventManager.onChangeLanguage += onChangeLanguage;
     }
 
-    public void init(HelpChapterId chapter_id, IconBtnsName ibn)
+    public void init(HelpChapterId chapter_id, IconBtnsName icon_name)
     {
         this.chapter_id = chapter_id;
 
-        Managers.spriteHelper().setSpriteIconById(ss_ava, ibn);
+        Managers.spriteHelper().setSpriteIconById(ss_ava, icon_name);
         tk2dTextMeshExpands.scaledOneLineText(tm_title, HelpStrings.getChapterTitleById(chapter_id));
     }
 
