@@ -17,10 +17,10 @@ public class AwardInfoForOrder
     
     public void updateAwardInfo()
     {
-        var a = GlobalCache.p_viewer.awards_info;
+        var awards_info = GlobalCache.p_viewer.awards_info;
         
-        award_level_done = a.awardLevelDone( award_id );
-        award_level_got = a.awardLevelGot( award_id );
+        award_level_done = awards_info.awardLevelDone( award_id );
+        award_level_got = awards_info.awardLevelGot( award_id );
     }
 
     public void updateAwardInfoLevelDone( byte award_level_done )

@@ -286,16 +286,12 @@ public class AwardsInfo
 
     public byte awardLevelDone(AwardId award_id)
     {
-        SixAwardsHolder h = getSixAwardsHolderByAwardId(award_id);
-
-        return h.awardLevelDone(award_id);
+        return getSixAwardsHolderByAwardId(award_id).awardLevelDone(award_id);
     }
 
     public byte awardLevelGot(AwardId award_id)
     {
-        SixAwardsHolder h = getSixAwardsHolderByAwardId(award_id);
-
-        return h.awardLevelGot(award_id);
+        return getSixAwardsHolderByAwardId(award_id).awardLevelGot(award_id);
     }
 
     /// <summary>
@@ -306,8 +302,7 @@ public class AwardsInfo
     {
         Dbg.logFormat("AwardsInfo.setTaskDone( award_id {0}, new_award_level {1} )", award_id, new_award_level);
 
-        SixAwardsHolder h = getSixAwardsHolderByAwardId(award_id);
-        h.setTaskDone(award_id, new_award_level);
+        getSixAwardsHolderByAwardId(award_id).setTaskDone(award_id, new_award_level);
 
         // Every order is told, because an id may appear in any of the lists.
         simple_tasks_order.updateAwardInfoLevelDone(award_id, new_award_level);
@@ -318,8 +313,7 @@ public class AwardsInfo
     public void setAwardsGot(AwardId award_id, byte award_level)
     {
         Dbg.logFormat("AwardsInfo.setAwardsGot( award_id {0}, new_award_level {1} )", award_id, award_level);
-        SixAwardsHolder h = getSixAwardsHolderByAwardId(award_id);
-        h.setAwardsGot(award_id, award_level);
+        getSixAwardsHolderByAwardId(award_id).setAwardsGot(award_id, award_level);
 
         simple_tasks_order.updateAwardInfoLevelGot(award_id, award_level);
         daily_tasks_order.updateAwardInfoLevelGot(award_id, award_level);
@@ -544,8 +538,8 @@ public class AwardsInfo
     public TimeSpan timeToResetofWeeklyTasks()
     {
         DateTime next_day = MyTime.timeOfNextDay();
-        DayOfWeek cur_day = next_day.DayOfWeek;
-        int dt = 1 - (int)cur_day;
+        DayOfWeek next_day_of_week = next_day.DayOfWeek;
+        int dt = (int)DayOfWeek.Monday - (int)next_day_of_week;
         if (dt < 0)
             dt += 7;
 

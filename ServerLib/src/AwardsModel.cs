@@ -24,8 +24,8 @@ public static class AwardsModel
 
     public static bool canGetAward(AwardId award_id, byte level)
     {
-        AwardsInfo a = GlobalCache.p_viewer.awards_info;
-        return level == a.awardLevelGot(award_id) + 1 && level <= a.awardLevelDone(award_id);
+        AwardsInfo awards_info = GlobalCache.p_viewer.awards_info;
+        return level == awards_info.awardLevelGot(award_id) + 1 && level <= awards_info.awardLevelDone(award_id);
     }
 
     /// <summary>
