@@ -48,17 +48,17 @@ public class ChatMessage
 						violet_private_tag = "^cf0ff";// метка приватного сообщения
 			// Each mention is prepended, so the last mention in the list shows first; the private
 			// tag is added last and ends up leading.
-			var r = msg_text;
+			var text = msg_text;
 			foreach ( ChatPersonInfo chat_person_info in mentioned_persons.chatPersons )
 			{
-				r = string.Format("{0}{1}^cffff, {2}", chat_person_info.isMe ? blue_my_tag : red_not_my_tag, chat_person_info.nickName, r);
+				text = string.Format("{0}{1}^cffff, {2}", chat_person_info.isMe ? blue_my_tag : red_not_my_tag, chat_person_info.nickName, text);
 			}
 
 			if(messageType == MessageType.PRIVATE_RECEIVED)
-				r = string.Format("{0}{1}^cffff, {2}", violet_private_tag, GlobalCache.chat_person.chat_person_info.nickName, r); // приватная метка к себе
+				text = string.Format("{0}{1}^cffff, {2}", violet_private_tag, GlobalCache.chat_person.chat_person_info.nickName, text); // приватная метка к себе
 			if(messageType == MessageType.PRIVATE_SENT)
-				r = string.Format("{0}{1}^cffff, {2}", violet_private_tag, targetPersonInfo.nickName, r); // приватная метка от себя
-			return r;
+				text = string.Format("{0}{1}^cffff, {2}", violet_private_tag, targetPersonInfo.nickName, text); // приватная метка от себя
+			return text;
 		}
 	}
 

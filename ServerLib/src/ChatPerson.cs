@@ -114,9 +114,9 @@ public class ChatPerson
 			channels.Remove(chat_channel);
 	}
 
-	public void privateMessageSent(ChatMessage cm)
+	public void privateMessageSent(ChatMessage chat_message)
 	{
-		sent_private_messages.Add(cm);
+		sent_private_messages.Add(chat_message);
 	}
 
 	public List<IChatChannel> getViewChannels()
@@ -125,11 +125,11 @@ public class ChatPerson
 		res.AddRange(channels.ToArray());
 
 		// One PrivateChannel per peer id; the first ChatPersonInfo seen supplies the nickname.
-		foreach (var ci in received_private_messages.Select(x=>x.targetPersonInfo). // взять ченелы
+		foreach (var person_info in received_private_messages.Select(x=>x.targetPersonInfo). // взять ченелы
 			                                         Concat(sent_private_messages.Select(x=>x.targetPersonInfo)).
 		                                             GroupBy(x=>x.personId).Select(x=>x.First ())) // выборка уникальных
 		{
-			res.Add(new PrivateChannel(ci));
+			res.Add(new PrivateChannel(person_info));
 		}
 
 		return res;

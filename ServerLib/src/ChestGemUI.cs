@@ -16,7 +16,7 @@ public class ChestGemUI : ChestPrizeBaseUI
         {
             setFreeDesc(DialogsS.DLG_CHEST_PRIZE_FREE_CHANCE);
             setBtnNameFree();
-            sePriceFree();
+            setPriceFree();
             setButtonActive(false);
             setActiveParticles(false);
 

@@ -67,7 +67,7 @@ public abstract class ChestPrizeBaseUI : MonoBehaviour
 
     protected virtual void setFree()
     {
-        sePriceFree();
+        setPriceFree();
         setButtonActive(true);
         setActiveParticles(true);
         setNoTime();
@@ -80,7 +80,7 @@ public abstract class ChestPrizeBaseUI : MonoBehaviour
     protected void setActiveParticles(bool is_active) { go_particles.SetActive(is_active); }
     protected void setFreeDesc(string desc) { tm_desc.text = desc; }
     protected void setEmptyDesc() { tm_desc.text = string.Empty; }
-    protected void sePriceFree() { tm_price.text = DialogsS.DLG_CHEST_PRIZE_PRICE_FREE; }
+    protected void setPriceFree() { tm_price.text = DialogsS.DLG_CHEST_PRIZE_PRICE_FREE; }
     protected void setNoTime() { tm_time.gameObject.SetActive(false); }
 
     /// <summary>

@@ -22,20 +22,20 @@ public class ChestSoulItemUI : MonoBehaviour
 		ui_item.OnDown += onDown;
 	}
 
-	public void init(BarrackItemId barrack_item_id, int rune_count)
+	public void init(BarrackItemId barrack_item_id, int soul_count)
 	{
 		this.barrack_item_id = barrack_item_id;
 
 		soul_ava.initAva(barrack_item_id);
 
-		tm_count.text = string.Format("x{0}", rune_count);
+		tm_count.text = string.Format("x{0}", soul_count);
 	}
 
 	void onDown()
 	{
-		InfoStrings ist = HeroStrings.getHeroInfo(barrack_item_id);
+		InfoStrings hero_info = HeroStrings.getHeroInfo(barrack_item_id);
 		
-		Managers.tipManager().AddTooltipInfo(string.Format(DialogsS.TOOLTIP_SOUL_PREPARED_BATTLE_2, ist.descr, ist.name), ui_item);
+		Managers.tipManager().AddTooltipInfo(string.Format(DialogsS.TOOLTIP_SOUL_PREPARED_BATTLE_2, hero_info.descr, hero_info.name), ui_item);
 	}
 
 

@@ -136,10 +136,10 @@ public class ChooseServerUI : MonoBehaviour
 		}
 	}
 
-	private void setStatus(string str_status = "", TextGradient tg = TextGradient.WHITE, bool can_connect = true)
+	private void setStatus(string str_status = "", TextGradient text_gradient = TextGradient.WHITE, bool can_connect = true)
 	{
 		tk2dTextMeshExpands.scaledOneLineText(tm_type, str_status);
-		tm_type.textureGradient = (int)tg;
+		tm_type.textureGradient = (int)text_gradient;
 
 		this.can_connect = can_connect;
 	}
