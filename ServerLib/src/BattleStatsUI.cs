@@ -16,10 +16,10 @@ public class BattleStatsUI : MonoBehaviour {
 	public void showStats(int damage_made, int damage_received, int max_damage, int max_damage_received) {
 		// Displays are activated first so the tweens and bars run on visible objects.
 		setActive();
-		float tm = calcTime(damage_made, max_damage);
-		float tr = calcTime(damage_received, max_damage_received);
-		StartCoroutine(TweenUI.tweenNumber(tm_damage_made, START_VAL, damage_made, tm, DELAYED_START));
-		StartCoroutine(TweenUI.tweenNumber(tm_damage_received, START_VAL, damage_received, tr, DELAYED_START));
+		float time_made = calcTime(damage_made, max_damage);
+		float time_received = calcTime(damage_received, max_damage_received);
+		StartCoroutine(TweenUI.tweenNumber(tm_damage_made, START_VAL, damage_made, time_made, DELAYED_START));
+		StartCoroutine(TweenUI.tweenNumber(tm_damage_received, START_VAL, damage_received, time_received, DELAYED_START));
 		
 		damage_made_bar.setBar(damage_made, max_damage, 100, 1f, 1f, 0f);
 		damage_received_bar.setBar(damage_received, max_damage_received, 100, 1f, 1f, 0f);
@@ -34,7 +34,7 @@ public class BattleStatsUI : MonoBehaviour {
 		if(max_val == 0) {
 			max_val = 1;
 		}
-		return MAX_TIME * ((float)val / (float)max_val);
+		return MAX_TIME * ((float)val / max_val);
 	}
 
 	public void setActive() {

@@ -155,10 +155,10 @@ public class BattleUnit
 		/// Zero max health gives 0 rather than a division by zero, for example before readState has
 		/// supplied the maxima.
 		/// </summary>
-		public float			curHealthRatio { get { return state.max_health>0 ? ((float)state.cur_health/(float)state.max_health) : 0f; } }
+		public float			curHealthRatio { get { return state.max_health>0 ? ((float)state.cur_health/state.max_health) : 0f; } }
 		public int				curMana { get { return state.cur_mana; } }
 		public int				maxMana { get { return state.max_mana; } }
-		public float			curManaRatio { get { return state.max_mana>0 ? ((float)state.cur_mana/(float)state.max_mana) : 0f; } }
+		public float			curManaRatio { get { return state.max_mana>0 ? ((float)state.cur_mana/state.max_mana) : 0f; } }
 		public bool				wasMiss { get { return state.wasMiss; } }
 		public bool				wasImmuneHit { get { return state.wasImmuneHit; } }
 		public bool				wasPoison { get { return state.wasPoison; } }
