@@ -288,16 +288,16 @@ public static class CommandProcessor
             {
                 // battle id, type, map and mission, then the battle server's host and port
                 BattleType battle_type = (BattleType)bytes.ReadByte();
-                BattleBase bb = battle_type == BattleType.MISSION_BATTLE ? new BattleMission() : new BattleBase();
-                bb.battle_type = battle_type;
-                bb.battle_id = bytes.ReadInt32();
+                BattleBase battle_base = battle_type == BattleType.MISSION_BATTLE ? new BattleMission() : new BattleBase();
+                battle_base.battle_type = battle_type;
+                battle_base.battle_id = bytes.ReadInt32();
                 MissionId mission_id = new MissionId(bytes.ReadByte(), bytes.ReadByte());
-                if (bb.isMission) ((BattleMission)bb).mission_id = mission_id;
+                if (battle_base.isMission) ((BattleMission)battle_base).mission_id = mission_id;
                 string host = bytes.ReadString();
                 ushort port = bytes.ReadUInt16();
                 ClientEventManagerBase.invoke(() =>
                 {
-                    CurState.cur_battle_base = bb;
+                    CurState.cur_battle_base = battle_base;
                     CurState.autobattle_mode = false;
                 });
                 BattleModel.joining_battle = true;
