@@ -63,7 +63,7 @@ public class ChestCrystalUI : ChestPrizeBaseUI
         return chest_prize.hasFreeCrystalChest();
     }
 
-    protected sealed override void onBuyDown(tk2dUIItem obj)
+    protected sealed override void onBuyDown(tk2dUIItem uiitem)
     {
         drawWhatsNeedCrystal(true, has_vip);
     }
