@@ -6,7 +6,7 @@ using static Tests.StartTests;
 namespace Tests
 {
     /// <summary>
-    /// Battles: a mission's prepare dialog, its battle on the battle server stand-in and
+    /// A mission's prepare dialog, its battle on the battle server stand-in and
     /// its result, and raids; the boss rules, battle and prize; the crusade's brigade, its battle and its end.
     /// </summary>
     [Collection("game")]

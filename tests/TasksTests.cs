@@ -6,7 +6,7 @@ using static Tests.StartTests;
 namespace Tests
 {
     /// <summary>
-    /// Tasks: new awards, the tasks and quests, a task's awards and the task missions, on
+    /// New awards, the tasks and quests, a task's awards and the task missions, on
     /// the server stand-in's tasks data. Each test gets its own award or mission.
     /// </summary>
     [Collection("game")]

@@ -232,7 +232,7 @@ public class Starter : MonoBehaviour
     }
 
     /// <summary>
-    /// Hero screen: the place of its parts (stats, runes, skills, souls, avatar, model) and
+    /// The hero screen's place with its parts (stats, runes, skills, souls, avatar, model) and
     /// its buttons (children named after CharEditPanel's fields, which find them), made inactive so the
     /// parts wake when it is first shown; MainMenu/Heroes goes there.
     /// </summary>
@@ -309,7 +309,7 @@ public class Starter : MonoBehaviour
     }
 
     /// <summary>
-    /// Battles: the battle's place (its panel's state lines, statistics, skills, units and
+    /// The battle's place (its panel's state lines, statistics, skills, units and
     /// buttons), the brigade's place, the missions on the missions place (a tap opens the prepare
     /// dialog, its Raid child the raid dialog), the boss entrance and rules on the main map, and the
     /// crusade brigade's button on the crusade place.
@@ -391,7 +391,7 @@ public class Starter : MonoBehaviour
     }
 
     /// <summary>
-    /// Shop: no file opens the bank, the limited offer or the chests; MainMenu/Bank and
+    /// No file opens the bank, the limited offer or the chests; MainMenu/Bank and
     /// MainMenu/LimitedOffer open their dialogs, MainMenu/Chests holds the three chests.
     /// </summary>
     private void createShop(GameObject go_menu)
@@ -409,7 +409,7 @@ public class Starter : MonoBehaviour
     }
 
     /// <summary>
-    /// Tasks: no file opens the tasks, the quests or the new awards; MainMenu/Tasks,
+    /// No file opens the tasks, the quests or the new awards; MainMenu/Tasks,
     /// MainMenu/Quests and MainMenu/NewAwards open them. Each task mission is a mission on the
     /// missions place (Missions/Mission1_3, ...) that opens its dialog.
     /// </summary>

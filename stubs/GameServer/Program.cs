@@ -39,7 +39,7 @@ public static class Program
 
         // The chat server the client is sent to after the viewer's data (CHAT_SERVER_INFO).
         ChatServer.start(intSetting("CHAT_SERVER_PORT", port + 1), ping_seconds);
-        // Battles: the battle server BATTLE_BASE_INFO names.
+        // The battle server BATTLE_BASE_INFO names.
         ClientConnection.startBattleServer(intSetting("BATTLE_SERVER_PORT", port + 2));
 
         int next_id = 1;

@@ -106,7 +106,7 @@ public class ChatState
     public List<ChatMessageState> private_messages { get; set; } = new List<ChatMessageState>();
 }
 
-// Hero screen: the catalogue and the viewer's heroes, runes, souls and skill points.
+// The catalogue and the viewer's heroes, runes, souls and skill points.
 // Stats are 7 main stats (health, mana, damage, armor, accuracy, initiative, magic armor) or maps
 // from a StatsType number to a value.
 public class SkillState
@@ -187,7 +187,7 @@ public class HeroState
     public List<UnitState> units { get; set; }
 }
 
-// Battles: the missions (their enemies, result and awards), the heroes' energy, raid
+// The missions (their enemies, result and awards), the heroes' energy, raid
 // tickets, VIP, bosses and crusade.
 public class EnemyState
 {
@@ -252,7 +252,7 @@ public class UnitItemsState
     public List<short> items { get; set; } = new List<short>();
 }
 
-// Shop: the viewer's VIP, the bank's products, what is bought, the sales' and
+// The viewer's VIP, the bank's products, what is bought, the sales' and
 // subscriptions' time left (minutes from the start), the chests and the prices of shop items.
 public class VipLevelState
 {
@@ -300,7 +300,7 @@ public class ShopState
     public Dictionary<string, int> shop_item_prices { get; set; } = new Dictionary<string, int>();
 }
 
-// Tasks: the awards' task values and levels done and got (award id: [done, got]), each
+// The awards' task values and levels done and got (award id: [done, got]), each
 // award level's need and awards, and the task missions (the rune and count they need, their awards).
 public class AwardLevelState
 {
