@@ -24,10 +24,10 @@ public class AddWorkUI : MonoBehaviour
 
     public void open(StoneType stone_type)
     {
-        other(stone_type);
+        setStoneType(stone_type);
     }
 
-    public void other(StoneType stone_type)
+    public void setStoneType(StoneType stone_type)
     {
         this.stone_type = stone_type;
         tm_stone.text = string.Format(WorkshopS.STONE_COUNT, (byte)stone_type, GlobalCache.p_viewer.stones_info.getStoneCount(stone_type));

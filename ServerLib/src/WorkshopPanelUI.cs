@@ -145,7 +145,7 @@ public class WorkshopPanelUI : MonoBehaviour
         else
         {
             stone_items[selected_number].tweenToOriginal();
-            add_work_ui.other(stone_type);
+            add_work_ui.setStoneType(stone_type);
         }
 
         // The index is stored before the raise so the arrows and revert act on this stone.
@@ -232,7 +232,7 @@ public class WorkshopPanelUI : MonoBehaviour
         WorkShopStoneUI selected_stone = stone_items[selected_number];
         selected_stone.tweenToSelected();
 
-        add_work_ui.other(selected_stone.stoneType);
+        add_work_ui.setStoneType(selected_stone.stoneType);
     }
 
 
