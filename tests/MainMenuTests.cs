@@ -88,10 +88,10 @@ namespace Tests
             tap("MainMenu/Workshop/Stones/Stone0");
             tap("MainMenu/Workshop/AddWork/BtnAddWork");
             // the slots show again once the work is added
-            Func<string, string> todo = stone => Array.Find(find("MainMenu/Workshop/ContentSlots")?.GetComponentsInChildren<tk2dTextMesh>() ?? new tk2dTextMesh[0], t => t.text.StartsWith(stone + ": 0"))?.transform.parent.name;
-            frames(() => todo("Stone 0") != null);
+            Func<string, string> running_slot = stone => Array.Find(find("MainMenu/Workshop/ContentSlots")?.GetComponentsInChildren<tk2dTextMesh>() ?? new tk2dTextMesh[0], t => t.text.StartsWith(stone + ": 0"))?.transform.parent.name;
+            frames(() => running_slot("Stone 0") != null);
             Assert.Equal(stones - 1, GlobalCache.p_viewer.stones_info.getStoneCount(StoneType.STONE_TYPE_0));
-            string path = slots + todo("Stone 0");
+            string path = slots + running_slot("Stone 0");
             Assert.Equal("Speed up", text(path + "/BtnAction/btn_name"));
             tap(path + "/BtnAction");
             frames(() => text(path + "/TextState") == "Stone 0: done");
@@ -105,8 +105,8 @@ namespace Tests
             {
                 tap("MainMenu/Workshop/Stones/Stone3");
                 tap("MainMenu/Workshop/AddWork/BtnAddWork");
-                frames(() => todo("Stone 3") != null);
-                path = slots + todo("Stone 3");
+                frames(() => running_slot("Stone 3") != null);
+                path = slots + running_slot("Stone 3");
                 System.Threading.Thread.Sleep(1000);
                 EngineLoop.Step(1f);
                 Assert.NotEqual("Stone 3: 00 : 00 : 03", text(path + "/TextState"));
