@@ -25,12 +25,7 @@ public class GUISetActiveGO : MonoBehaviour
 	private void OnGUI()
 	{
 		// Buttons stack vertically at id*75 pixels; give each instance a distinct id.
-		if (!UnityEngine.GUI.Button(new Rect(0f, this.id * 75, 75f, 75f), string.Concat(new object[]
-		{
-			this.btn_name,
-			": ",
-			this.active
-		})))
+		if (!UnityEngine.GUI.Button(new Rect(0f, this.id * 75, 75f, 75f), this.btn_name + ": " + this.active))
 		{
 			return;
 		}

@@ -30,12 +30,7 @@ public class GetNormalizedVector : MonoBehaviour
 	{
 		// Buttons stack down the screen 75 pixels per id, so each instance needs its own id to
 		// avoid overlapping.
-		if (!UnityEngine.GUI.Button(new Rect(0f, this.id * 75, 75f, 75f), string.Concat(new object[]
-		{
-			this.btn_name,
-			": ",
-			this.active
-		})))
+		if (!UnityEngine.GUI.Button(new Rect(0f, this.id * 75, 75f, 75f), this.btn_name + ": " + this.active))
 		{
 			return;
 		}
