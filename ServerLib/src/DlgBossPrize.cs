@@ -24,7 +24,7 @@ public class DlgBossPrize : DlgBase {
 		setClosePosition(Vector3.zero);
 		btn_cancel.action_click += onClickCloseDlg;
 		btn_ok.action_click += onClickGetPrize;
-		base.Awake();;
+		base.Awake();
 	}
 	
 	public void initBossPrize(byte bosses_won_count) {

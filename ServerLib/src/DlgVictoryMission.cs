@@ -21,7 +21,6 @@ public class DlgVictoryMission : DlgVictoryBase {
     override protected void Awake() {
         mission_star_ui = transform.Find("ContentDlg/MissionStars").GetComponent<MissionStarUI>();
         mission_points_bar = transform.Find("ContentDlg/MissionPointsBar").GetComponent<PointsBarUI>();
-;
         tm_prizes_title = transform.Find("ContentDlg/ContentPrize/TextTitlePrize").GetComponent<tk2dTextMesh>();
         tm_no_prize = transform.Find("ContentDlg/ContentPrize/TextPrizeAdvices").GetComponent<tk2dTextMesh>();
         tm_advices = transform.Find("ContentDlg/ContentDefeat/TextPrizeAdvices").GetComponent<tk2dTextMesh>();
