@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Rotate3DChar : MonoBehaviour
 {
-    private const string UI_LAYER_ID = "Default";
+    private const string DEFAULT_LAYER_ID = "Default";
     private const float STANDART_Y_ROTATION_HERO_3D = 10f;
     private const float STANDART_Y_ROTATION_HERO_REVERT = -190f;
     public GameObject this_dlg;             // Диалоговое окно
@@ -187,7 +187,7 @@ public class Rotate3DChar : MonoBehaviour
         bac.setColliderState(false);
     }
 
-    private void set3DCharLayer(GameObject char3D, string layer_id = UI_LAYER_ID)
+    private void set3DCharLayer(GameObject char3D, string layer_id = DEFAULT_LAYER_ID)
     {
         if (char3D != null)
         {
@@ -198,7 +198,7 @@ public class Rotate3DChar : MonoBehaviour
     public void set3DHeroRenderCamera(bool is_2d_camera)
     {
         // The 2D camera draws the "UI" layer; otherwise the model goes back to the default layer.
-        set3DCharLayer(char3D, is_2d_camera?"UI":Rotate3DChar.UI_LAYER_ID);
+        set3DCharLayer(char3D, is_2d_camera?"UI":Rotate3DChar.DEFAULT_LAYER_ID);
     }
 
     /// <summary>
