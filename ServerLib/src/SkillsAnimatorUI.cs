@@ -62,9 +62,9 @@ public class SkillsAnimatorUI : MonoBehaviour {
         // Shifts the target x by half the gap between the 960 design width and the actual 2D
         // width; with a width of 800, x becomes -230 + 80 = -150. Only x is overwritten, y and z
         // keep their inspector values.
-        int half_desing_width = -230;
+        int half_design_width = -230;
         int panel_margin = Mathf.RoundToInt((960f  - CommonFuncsView.size_2d.width) / 2f);
-        int posX = half_desing_width + panel_margin;
+        int posX = half_design_width + panel_margin;
 		for (int i = 0; i < finish_pos.Count; i++)
 		{
 			Vector3 pos = finish_pos[i];

@@ -37,7 +37,7 @@ public class SkillsPartUI : MonoBehaviour
 		
 		findSkillUp();
 		
-		updatePosiztion();
+		updatePosition();
 
 		SkyViewEventManager.onChangeSkillPointsFromZero += 		onChangeSkillPointsFromZero;
 		
@@ -85,7 +85,7 @@ public class SkillsPartUI : MonoBehaviour
         }
 	}
 
-    private void updatePosiztion()
+    private void updatePosition()
     {
         int   start_position = -300;
         Vector3 position       = scroll.transform.localPosition;
