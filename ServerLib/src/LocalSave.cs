@@ -89,7 +89,7 @@ public class LocalSave : MonoBehaviour
 
         set
         {
-            PlayerPrefs.SetInt(LANGUAGE_NAME, (int)(byte)value);
+            PlayerPrefs.SetInt(LANGUAGE_NAME, (byte)value);
         }
     }
 
@@ -234,7 +234,7 @@ public class LocalSave : MonoBehaviour
 
         set
         {
-            PlayerPrefs.SetInt(QUALITY_MODE_NAME, (int)(byte)value);
+            PlayerPrefs.SetInt(QUALITY_MODE_NAME, (byte)value);
         }
     }
 
@@ -251,7 +251,7 @@ public class LocalSave : MonoBehaviour
 
         set
         {
-            PlayerPrefs.SetInt(QUALITY_BUNDLE_NAME, (int)(byte)value);
+            PlayerPrefs.SetInt(QUALITY_BUNDLE_NAME, (byte)value);
         }
     }
 

@@ -38,7 +38,7 @@ public class ServerUnits
         bytes.writeInt(unit_user_id);
         // The count byte is written before the index, so this payload has the same layout as
         // insertRunes with one element.
-        bytes.writeByte((byte)1);           // runeset_idx.size()
+        bytes.writeByte(1);           // runeset_idx.size()
         bytes.writeByte(runeset_idx);
         return Send.call(CommandFromClient.INSERT_RUNES, bytes);
     }

@@ -21,14 +21,14 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 				{
 					typeof(T)
 				});
-				return (T)((object)null);
+				return null;
 			}
 			T result;
 			lock (SingletonMonoBehaviour<T>.lock_obj)
 			{
 				if (SingletonMonoBehaviour<T>.instance == null)
 				{
-					SingletonMonoBehaviour<T>.instance = (T)((object)UnityEngine.Object.FindObjectOfType(typeof(T)));
+					SingletonMonoBehaviour<T>.instance = (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 					// With duplicates, the first one found is cached and returned; only an error
 					// is logged.
 					if (UnityEngine.Object.FindObjectsOfType(typeof(T)).Length > 1)
