@@ -109,14 +109,14 @@ public class ParamsUperBySoulUI : MonoBehaviour
 		
 		Vector3 to_pos = tk_value.transform.position;
 
-		float ddd = animate_time * 2/3;
+		float move_time = animate_time * 2/3;
 
 
 		// Runs on the shared manager so the tweens survive if this object is disabled.
-		TweenUIResourcesManagerUI.instanse.StartCoroutine(TweenUI.moveDuplicate(go_copy, go_copy.transform.position, to_pos, ddd, 0, true, null));
+		TweenUIResourcesManagerUI.instanse.StartCoroutine(TweenUI.moveDuplicate(go_copy, go_copy.transform.position, to_pos, move_time, 0, true, null));
 
 
-		TweenUIResourcesManagerUI.instanse.StartCoroutine(TweenUI.scaleOriginalToNewAndBack(tk_value.gameObject, 1f, 1.8f, animate_time/6, animate_time/6, ddd, 0, null));
+		TweenUIResourcesManagerUI.instanse.StartCoroutine(TweenUI.scaleOriginalToNewAndBack(tk_value.gameObject, 1f, 1.8f, animate_time/6, animate_time/6, move_time, 0, null));
 
 	}
 

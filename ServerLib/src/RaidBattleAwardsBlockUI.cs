@@ -64,10 +64,10 @@ public class RaidBattleAwardsBlockUI : MonoBehaviour {
     /// another result.
     /// </summary>
     void showPrizes(IEnumerable<TaskAwardBase> battle_awards) {
-        foreach (var a in battle_awards) {
+        foreach (var award in battle_awards) {
             var new_item = this.mySpawnItem(ItemsUIIds.AWARD_BASE_ITEM, gl_award.transform, tm_prizes_title.SortingLayer);
             var prize_gui = new_item.GetComponent<AwardBaseUI>();
-            prize_gui.initAward(a);
+            prize_gui.initAward(award);
         }
         gl_award.findChild();
         gl_award.updatePos(gl_award.childCount);

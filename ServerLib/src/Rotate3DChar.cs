@@ -74,8 +74,8 @@ public class Rotate3DChar : MonoBehaviour
 
     private void setHeroYAnglesToDefault()
     {
-        Vector3 a = hero_platform.transform.localEulerAngles;
-        hero_platform.transform.localEulerAngles = new Vector3(a.x, STANDART_Y_ROTATION_HERO, a.z);
+        Vector3 angles = hero_platform.transform.localEulerAngles;
+        hero_platform.transform.localEulerAngles = new Vector3(angles.x, STANDART_Y_ROTATION_HERO, angles.z);
     }
 
     /// <summary> Поворачивает героя к центру, начиная с поворота влево <summary>
@@ -300,8 +300,8 @@ public class Rotate3DChar : MonoBehaviour
                 {
                     // Поворот тела Героя по смещению указателя
                     delta = MyInput.getPosition().x - base_x;
-                    Vector3 a = hero_platform.transform.localEulerAngles;
-                    hero_platform.transform.localEulerAngles = new Vector3(a.x, (base_rotation - delta), a.z);
+                    Vector3 angles = hero_platform.transform.localEulerAngles;
+                    hero_platform.transform.localEulerAngles = new Vector3(angles.x, (base_rotation - delta), angles.z);
                 }
                 else
                 {

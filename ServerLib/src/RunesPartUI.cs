@@ -260,15 +260,15 @@ public class RunesPartUI : MonoBehaviour
             new_color_level = unit.colorLevel;
 
             // Запуск анимации обкатывания рун
-            float tween_time_sum = 0;
+            float tween_time = 0;
             ui_color_group.setGroupAlpha(0, 0.25f, 0);
             for (byte i = 0; i < rune_touch_uis.Count; ++i)
             {
                 RuneTouchUI rune_wheel_ui = rune_touch_uis[i];
-                tween_time_sum = rune_wheel_ui.tweenResources(go_star_tween.transform.position);
+                tween_time = rune_wheel_ui.tweenResources(go_star_tween.transform.position);
             }
             // The star appears after a third of the rune tween time.
-            StartCoroutine(TweenUI.waitAndDo(tween_time_sum / 3, enableStar));
+            StartCoroutine(TweenUI.waitAndDo(tween_time / 3, enableStar));
             Managers.audioManager().playUI(SoundUIId.HERO_LEVEL_UP);
         }
         else

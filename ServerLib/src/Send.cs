@@ -15,10 +15,10 @@ public class Send
 
 				// When flags are given they are OR-ed into the command word, so they must not
 				// overlap the command's own bits.
-				ushort tsend = flags == 0 ? command : (ushort)(command | flags);
+				ushort command_word = flags == 0 ? command : (ushort)(command | flags);
 
 				// The out-command event fires only if the socket accepted the send.
-				if (QSockFactory.call((byte)kind, tsend, bytes, force))
+				if (QSockFactory.call((byte)kind, command_word, bytes, force))
 						ClientEventManagerBase.invoke(ClientEventManagerMain.onOutCommand, command);
 
 				return true;

@@ -97,16 +97,16 @@ public static class ServerChooser
 				// The count is a single byte, so at most 255 servers are read.
 				byte cnt = bytes.ReadByte();
 				Dbg.logFormat("ServerChooser.onAllMainServerInfoObtained()   cnt {0}", cnt);
-				List<ServerInfo> lst = new List<ServerInfo>();
-				for (byte b = 0; b < cnt; b++)
+				List<ServerInfo> server_infos = new List<ServerInfo>();
+				for (byte i = 0; i < cnt; i++)
 				{
 						ServerInfo sinfo = new ServerInfo();
 						sinfo.fromBytesFull(bytes);
-						lst.Add(sinfo);
+						server_infos.Add(sinfo);
 				}
 
 				// The array is replaced as a whole only after every entry has been parsed.
-				obtained_server_infos_arr = lst.ToArray();
-				ClientEventManagerBase.invoke(ClientEventManagerMain.onServerInfosReceived, lst);
+				obtained_server_infos_arr = server_infos.ToArray();
+				ClientEventManagerBase.invoke(ClientEventManagerMain.onServerInfosReceived, server_infos);
 		}
 }

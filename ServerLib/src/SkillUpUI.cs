@@ -203,12 +203,12 @@ public class SkillUpUI : MonoBehaviour
 	{
 		// The model can report several failing reasons at once; each flag is kept separately for
 		// colouring and for onDown.
-		List<UnitsModel.SkillUpState> list = UnitsModel.canUnitSkillUp(next_level_cost, cur_level, unit_hero);
+		List<UnitsModel.SkillUpState> skill_up_states = UnitsModel.canUnitSkillUp(next_level_cost, cur_level, unit_hero);
 
-		can_skill_up			= list.Contains(UnitsModel.SkillUpState.CAN);
-		not_enough_level		= list.Contains(UnitsModel.SkillUpState.NOT_ENOUGH_LEVEL);
-		not_enough_gold			= list.Contains(UnitsModel.SkillUpState.NOT_ENOUGH_GOLD);
-		not_enough_skill_points = list.Contains(UnitsModel.SkillUpState.NOT_ENOUGH_SKILL_UP_POINTS);
+		can_skill_up			= skill_up_states.Contains(UnitsModel.SkillUpState.CAN);
+		not_enough_level		= skill_up_states.Contains(UnitsModel.SkillUpState.NOT_ENOUGH_LEVEL);
+		not_enough_gold			= skill_up_states.Contains(UnitsModel.SkillUpState.NOT_ENOUGH_GOLD);
+		not_enough_skill_points = skill_up_states.Contains(UnitsModel.SkillUpState.NOT_ENOUGH_SKILL_UP_POINTS);
 
 		but_inc.SetActive(can_skill_up);
 		but_inc_gray.SetActive(!can_skill_up);
