@@ -69,7 +69,7 @@ public class SoulsPartUI : MonoBehaviour
 		
 		txt_souls.text = 							string.Format("x{0}", souls_count);
 		// Gradient 0 when souls remain and 7 when there are none.
-		txt_souls.textureGradient = 				souls_count>0 ? 0 : 7;
+		txt_souls.textureGradient = 				souls_count>0 ? (int)TextGradient.WHITE : (int)TextGradient.RED;
 	}
 
 	private void onFindSoulClick()
