@@ -123,16 +123,13 @@ public class RuneTouchUI : MonoBehaviour
     /// <returns></returns>
     public float tweenResources(Vector3 to_pos)
     {
-        // local vars
-        float tween_time = 0;
         TweenUIResources ui_resources = TweenUIResourcesManagerUI.getFreeTweenResources();
         // The slot's icon is hidden and its object is given to the tween, which animates it
         // towards the star.
         rune_item_ui.gameObject.SetActive(false);
         ui_resources.setSetting(rune_item_ui.gameObject,0.5f,0,0.1f, -2,0.75f);
         // Returns the tween's duration so the caller can time what follows.
-        tween_time = ui_resources.tweenRune(1, rune_item,to_pos);
-        return tween_time;
+        return ui_resources.tweenRune(1, rune_item,to_pos);
     }
     #endregion
 

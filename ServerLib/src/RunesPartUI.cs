@@ -264,8 +264,7 @@ public class RunesPartUI : MonoBehaviour
             ui_color_group.setGroupAlpha(0, 0.25f, 0);
             for (byte i = 0; i < rune_touch_uis.Count; ++i)
             {
-                RuneTouchUI rune_wheel_ui = rune_touch_uis[i];
-                tween_time = rune_wheel_ui.tweenResources(go_star_tween.transform.position);
+                tween_time = rune_touch_uis[i].tweenResources(go_star_tween.transform.position);
             }
             // The star appears after a third of the rune tween time.
             StartCoroutine(TweenUI.waitAndDo(tween_time / 3, enableStar));

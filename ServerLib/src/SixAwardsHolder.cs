@@ -41,9 +41,7 @@ public class SixAwardsHolder
     {
         int shift = getShift(award_id);
         // The mask 31 keeps one 5-bit field, so levels range from 0 to 31.
-        uint level = (info >> shift) & 31u;
-        
-        return (byte)level;
+        return (byte)((info >> shift) & 31u);
     }
 
     // если внутрь добавить 0 то пользователь не должен получить награду
