@@ -27,17 +27,11 @@ public class SimpleTimer
 		SimpleTimer.stopwatch.Stop();
 		if (use_warning_log)
 		{
-			Dbg.logWarning(SimpleTimer.msg, new object[]
-			{
-				SimpleTimer.stopwatch.ElapsedMilliseconds
-			});
+			Dbg.logWarning(SimpleTimer.msg, SimpleTimer.stopwatch.ElapsedMilliseconds);
 		}
 		else
 		{
-			Dbg.logFormat(SimpleTimer.msg, new object[]
-			{
-				SimpleTimer.stopwatch.ElapsedMilliseconds
-			});
+			Dbg.logFormat(SimpleTimer.msg, SimpleTimer.stopwatch.ElapsedMilliseconds);
 		}
 		return SimpleTimer.stopwatch.ElapsedMilliseconds;
 	}
@@ -61,10 +55,7 @@ public class SimpleTimer
 	{
 		if (!SimpleTimer.ids_timers.ContainsKey(id))
 		{
-			Dbg.logWarning("Timer id {0} not exist", new object[]
-			{
-				id
-			});
+			Dbg.logWarning("Timer id {0} not exist", id);
 			// -1 marks an id that was never started; stopping an already stopped id reports the
 			// same elapsed time again.
 			return -1L;
@@ -73,19 +64,11 @@ public class SimpleTimer
 		stopwatch.Stop();
 		if (use_warning_log)
 		{
-			Dbg.logWarning(SimpleTimer.ids_msgs[id], new object[]
-			{
-				stopwatch.ElapsedMilliseconds,
-				id
-			});
+			Dbg.logWarning(SimpleTimer.ids_msgs[id], stopwatch.ElapsedMilliseconds, id);
 		}
 		else
 		{
-			Dbg.logFormat(SimpleTimer.ids_msgs[id], new object[]
-			{
-				stopwatch.ElapsedMilliseconds,
-				id
-			});
+			Dbg.logFormat(SimpleTimer.ids_msgs[id], stopwatch.ElapsedMilliseconds, id);
 		}
 		return stopwatch.ElapsedMilliseconds;
 	}

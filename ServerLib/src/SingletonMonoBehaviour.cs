@@ -17,10 +17,7 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 			// rest of the run, even if a new object appears.
 			if (SingletonMonoBehaviour<T>.is_destroyed)
 			{
-				Dbg.logWarning("[Singleton] Instance '{0}' already destroyed on application quit. Won't create again - returning null.", new object[]
-				{
-					typeof(T)
-				});
+				Dbg.logWarning("[Singleton] Instance '{0}' already destroyed on application quit. Won't create again - returning null.", typeof(T));
 				return null;
 			}
 			T result;
@@ -33,7 +30,7 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 					// is logged.
 					if (UnityEngine.Object.FindObjectsOfType(typeof(T)).Length > 1)
 					{
-						Dbg.logErr("[Singleton] Something went really wrong - there should never be more than 1 singleton! Reopening the scene might fix it.", new object[0]);
+						Dbg.logErr("[Singleton] Something went really wrong - there should never be more than 1 singleton! Reopening the scene might fix it.");
 						result = SingletonMonoBehaviour<T>.instance;
 						return result;
 					}
