@@ -145,11 +145,11 @@ public class Rotate3DChar : MonoBehaviour
     }
 
     // Форсированная очистка char3D для случая когда Rotate3DChar.set3DChar() вызывается повторно для другой модели героя
-    public void set3DChar(BarrackItemId barrack_item_id, bool forse_clear_hero = false)
+    public void set3DChar(BarrackItemId barrack_item_id, bool force_clear_hero = false)
     {
         // Without the forced reset a second call while a model exists returns early and keeps the
         // old hero.
-        if (forse_clear_hero)
+        if (force_clear_hero)
         {
             reset3DChar();
         }

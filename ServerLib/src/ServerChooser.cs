@@ -54,11 +54,11 @@ public static class ServerChooser
 								recommended = sinfo;
 						else
 						{
-								Int32 recomended_level = recommended.level;
+								Int32 recommended_level = recommended.level;
 								Int32 tested_level = sinfo.level;
-								if (recomended_level < tested_level)
+								if (recommended_level < tested_level)
 										recommended = sinfo;
-								else if (recomended_level == tested_level)
+								else if (recommended_level == tested_level)
 								{
 										if (recommended.ping_time > sinfo.ping_time)
 												recommended = sinfo;

@@ -34,10 +34,10 @@ public class SettingGraphics : MonoBehaviour {
     /// The slider reports changes by SendMessage to this object, so method_name must match a method
     /// on this class exactly, typo spelling included.
     /// </summary>
-    void initializeSlider(tk2dSteppedSlider slider, string method_name, string title_name, int step_count, System.Collections.Generic.List<string> string_value, bool inversee = false) {
+    void initializeSlider(tk2dSteppedSlider slider, string method_name, string title_name, int step_count, System.Collections.Generic.List<string> string_value, bool inverse = false) {
         slider.SendMessageTarget = gameObject;
         slider.SendMessageOnScrollMethodName = method_name;
-        slider.initializeSlider(title_name, step_count, string_value, inversee);
+        slider.initializeSlider(title_name, step_count, string_value, inverse);
     }
 
 

@@ -58,10 +58,10 @@ public class SettingMain : MonoBehaviour {
         list_val.Clear();
     }
 
-    void initializeSlider(tk2dSteppedSlider slider, string method_name, string title_name,int step_count, List<string> string_value, bool inversee = false) {
+    void initializeSlider(tk2dSteppedSlider slider, string method_name, string title_name,int step_count, List<string> string_value, bool inverse = false) {
         slider.SendMessageTarget = gameObject;
         slider.SendMessageOnScrollMethodName = method_name;
-        slider.initializeSlider(title_name, step_count, string_value, inversee);
+        slider.initializeSlider(title_name, step_count, string_value, inverse);
     }
 
     /// <summary>
