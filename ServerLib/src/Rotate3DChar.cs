@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Rotate3DChar : MonoBehaviour
 {
-    private const string UI_LAYER_ID = "Default";
+    private const string DEFAULT_LAYER_ID = "Default";
     private const float STANDART_Y_ROTATION_HERO_3D = 10f;
     private const float STANDART_Y_ROTATION_HERO_REVERT = -190f;
     public GameObject this_dlg;             // Диалоговое окно
@@ -74,8 +74,8 @@ public class Rotate3DChar : MonoBehaviour
 
     private void setHeroYAnglesToDefault()
     {
-        Vector3 a = hero_platform.transform.localEulerAngles;
-        hero_platform.transform.localEulerAngles = new Vector3(a.x, STANDART_Y_ROTATION_HERO, a.z);
+        Vector3 angles = hero_platform.transform.localEulerAngles;
+        hero_platform.transform.localEulerAngles = new Vector3(angles.x, STANDART_Y_ROTATION_HERO, angles.z);
     }
 
     /// <summary> Поворачивает героя к центру, начиная с поворота влево <summary>
@@ -145,11 +145,11 @@ public class Rotate3DChar : MonoBehaviour
     }
 
     // Форсированная очистка char3D для случая когда Rotate3DChar.set3DChar() вызывается повторно для другой модели героя
-    public void set3DChar(BarrackItemId barrack_item_id, bool forse_clear_hero = false)
+    public void set3DChar(BarrackItemId barrack_item_id, bool force_clear_hero = false)
     {
         // Without the forced reset a second call while a model exists returns early and keeps the
         // old hero.
-        if (forse_clear_hero)
+        if (force_clear_hero)
         {
             reset3DChar();
         }
@@ -187,7 +187,7 @@ public class Rotate3DChar : MonoBehaviour
         bac.setColliderState(false);
     }
 
-    private void set3DCharLayer(GameObject char3D, string layer_id = UI_LAYER_ID)
+    private void set3DCharLayer(GameObject char3D, string layer_id = DEFAULT_LAYER_ID)
     {
         if (char3D != null)
         {
@@ -198,7 +198,7 @@ public class Rotate3DChar : MonoBehaviour
     public void set3DHeroRenderCamera(bool is_2d_camera)
     {
         // The 2D camera draws the "UI" layer; otherwise the model goes back to the default layer.
-        set3DCharLayer(char3D, is_2d_camera?"UI":Rotate3DChar.UI_LAYER_ID);
+        set3DCharLayer(char3D, is_2d_camera?"UI":Rotate3DChar.DEFAULT_LAYER_ID);
     }
 
     /// <summary>
@@ -300,8 +300,8 @@ public class Rotate3DChar : MonoBehaviour
                 {
                     // Поворот тела Героя по смещению указателя
                     delta = MyInput.getPosition().x - base_x;
-                    Vector3 a = hero_platform.transform.localEulerAngles;
-                    hero_platform.transform.localEulerAngles = new Vector3(a.x, (base_rotation - delta), a.z);
+                    Vector3 angles = hero_platform.transform.localEulerAngles;
+                    hero_platform.transform.localEulerAngles = new Vector3(angles.x, (base_rotation - delta), angles.z);
                 }
                 else
                 {

@@ -54,11 +54,11 @@ public static class ServerChooser
 								recommended = sinfo;
 						else
 						{
-								Int32 recomended_level = recommended.level;
+								Int32 recommended_level = recommended.level;
 								Int32 tested_level = sinfo.level;
-								if (recomended_level < tested_level)
+								if (recommended_level < tested_level)
 										recommended = sinfo;
-								else if (recomended_level == tested_level)
+								else if (recommended_level == tested_level)
 								{
 										if (recommended.ping_time > sinfo.ping_time)
 												recommended = sinfo;
@@ -97,16 +97,16 @@ public static class ServerChooser
 				// The count is a single byte, so at most 255 servers are read.
 				byte cnt = bytes.ReadByte();
 				Dbg.logFormat("ServerChooser.onAllMainServerInfoObtained()   cnt {0}", cnt);
-				List<ServerInfo> lst = new List<ServerInfo>();
-				for (byte b = 0; b < cnt; b++)
+				List<ServerInfo> server_infos = new List<ServerInfo>();
+				for (byte i = 0; i < cnt; i++)
 				{
 						ServerInfo sinfo = new ServerInfo();
 						sinfo.fromBytesFull(bytes);
-						lst.Add(sinfo);
+						server_infos.Add(sinfo);
 				}
 
 				// The array is replaced as a whole only after every entry has been parsed.
-				obtained_server_infos_arr = lst.ToArray();
-				ClientEventManagerBase.invoke(ClientEventManagerMain.onServerInfosReceived, lst);
+				obtained_server_infos_arr = server_infos.ToArray();
+				ClientEventManagerBase.invoke(ClientEventManagerMain.onServerInfosReceived, server_infos);
 		}
 }
