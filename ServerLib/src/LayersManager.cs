@@ -13,7 +13,7 @@ public static class LayersManager
             tm.SortingLayer = sorting_layer_name;
     }
 
-    // Hero screen: the layer (camera) a model is drawn on; there is no camera here.
+    // The layer (camera) a model is drawn on; there is no camera here.
     public static void changeLayer(GameObject go, string layer_name)
     {
         Dbg.logFormat("LayersManager.changeLayer( {0}, {1} )", go.name, layer_name);

@@ -10,7 +10,7 @@ public static class MissionModel
         return available_maps_count > 1;
     }
 
-    // Battles: a mission battle needs heroes in the brigade and their energy.
+    // A mission battle needs heroes in the brigade and their energy.
     public static bool brigadeNoUnits() { return GlobalCache.p_viewer.brigadeUnitsCount == 0; }
     public static bool canStartFightMission(byte map_id, byte mission_id) { return !brigadeNoUnits() && UnitsModel.hasBrigadeUnitsEnergy(); }
     public static bool hasMissionStars(MissionId mission_id) { return hasMissionStars(mission_id.map_id, mission_id.mission_id); }
@@ -27,7 +27,7 @@ public static class MissionModel
         return ServerMissions.raidMissionBattle(map_id, mission_id, raid_count);
     }
 
-    // Tasks: a task mission is opened once; its award is got once, when the viewer has
+    // A task mission is opened once; its award is got once, when the viewer has
     // the runes it needs.
     public static bool canOpenTaskMission(byte map_id, byte mission_id) { return !GlobalCache.p_viewer.getTaskMissionDoneInfo(map_id, mission_id).is_opened; }
     public static bool hasViewerTaskRequirements(byte map_id, byte mission_id) { TaskMissionDoneInfo info = GlobalCache.p_viewer.getTaskMissionDoneInfo(map_id, mission_id); return GlobalCache.p_viewer.hasRunes(info.neededRuneItemId, info.neededCount); }

@@ -24,7 +24,7 @@ public static class MonoBehaviourExpands
             PoolManager.Pools["Dlg"].Despawn(root.GetChild(i).gameObject);
     }
 
-    // Shop: stops a coroutine the behaviour runs and clears its handle.
+    // Stops a coroutine the behaviour runs and clears its handle.
     public static void myStopCoroutine(this MonoBehaviour mb, ref Coroutine coroutine)
     {
         if (coroutine != null)
