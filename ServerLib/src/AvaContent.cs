@@ -13,15 +13,15 @@ public class AvaContent : MonoBehaviour
     {
         tk_name.text = HeroStrings.getHeroInfo(unit.barrackItemId).name;
         tk_level.text = string.Format(CharEditS.HERO_LEVEL, unit.getLevel);
-        tuneStartInfo(unit.colorLevel);
+        tuneStarsInfo(unit.colorLevel);
     }
 
-    public Vector3 getStartInfoPos(byte star_idx)
+    public Vector3 getStarsInfoPos(byte star_idx)
     {
         return tk_stars.transform.position;
     }
 
-    public void tuneStartInfo(byte color_level)
+    public void tuneStarsInfo(byte color_level)
     {
         tk_stars.text = string.Format(CharEditS.COLOR_LEVEL, color_level);
     }

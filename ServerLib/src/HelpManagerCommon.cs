@@ -5,7 +5,7 @@ public static class HelpManagerCommon
 {
     public static bool canInsertAnyRune()
     {
-        return GlobalCache.p_viewer.units.Exists(u => UnitsModel.canRunesInsetCount(u) > 0);
+        return GlobalCache.p_viewer.units.Exists(u => UnitsModel.canRunesInsertCount(u) > 0);
     }
 
     public static bool canUpAnySkill(bool in_brigade, bool is_melee)

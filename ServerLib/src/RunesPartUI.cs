@@ -130,7 +130,7 @@ public class RunesPartUI : MonoBehaviour
         need_rune_item_ids.Clear();
 
         // Доступна ли кнопка Вставить все руны
-        can_insert_all_runes = UnitsModel.canRunesInsetCount(unit) >= MIN_RUNES_TO_SHOW_INSERT_ALL_BUTTON;
+        can_insert_all_runes = UnitsModel.canRunesInsertCount(unit) >= MIN_RUNES_TO_SHOW_INSERT_ALL_BUTTON;
         btn_insert_all_runes.gameObject.SetActive(can_insert_all_runes);
 
         can_color_level_be_up = UnitsModel.canColorLevelBeUp(unit);
@@ -313,7 +313,7 @@ public class RunesPartUI : MonoBehaviour
         ui_resources_star.setSetting(go_star_tween, time, delay, bending, divider, -1, 1, false);
 
         // Star slots are 0-based: new colour level 3 flies to slot 2.
-        Vector3 to_position = Managers.charEditPanel().ava_content.getStartInfoPos((byte)(new_color_level - 1));
+        Vector3 to_position = Managers.charEditPanel().ava_content.getStarsInfoPos((byte)(new_color_level - 1));
         tween_time = ui_resources_star.tweenBase(1, to_position);
         // Скрываем объект престижа
         go_star_tween.SetActive(false);
@@ -332,7 +332,7 @@ public class RunesPartUI : MonoBehaviour
         // animation began.
         if (new_color_level == unit.colorLevel)
         {
-            Managers.charEditPanel().ava_content.tuneStartInfo(unit.colorLevel);
+            Managers.charEditPanel().ava_content.tuneStarsInfo(unit.colorLevel);
         }
 
         // Raises the global refresh, which redraws this panel through onRefreshUnitRune.

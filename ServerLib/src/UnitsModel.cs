@@ -21,7 +21,7 @@ public static class UnitsModel
 
     static bool canImproveByRunesOrSouls(UnitHero unit)
     {
-        return canRunesInsetCount(unit) > 0 || SoulModel.soulsCount(unit.barrackItemId) > 0;
+        return canRunesInsertCount(unit) > 0 || SoulModel.soulsCount(unit.barrackItemId) > 0;
     }
 
     // What a hero can do now, and the requests that do it.
@@ -111,7 +111,7 @@ public static class UnitsModel
         return idxs;
     }
 
-    public static int canRunesInsetCount(UnitHero unit)
+    public static int canRunesInsertCount(UnitHero unit)
     {
         return insertableRunes(unit).Count;
     }
