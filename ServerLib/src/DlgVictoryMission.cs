@@ -70,7 +70,7 @@ public class DlgVictoryMission : DlgVictoryBase {
             return;
         }
         // The cast assumes a mission with stars always has fight-mission progress info.
-        FightMissionDoneInfo fmdi = (FightMissionDoneInfo)GlobalCache.p_viewer.getMissionDoneInfo(mission_id.map_id, mission_id.mission_id);
+        FightMissionDoneInfo fmdi = GlobalCache.p_viewer.getMissionDoneInfo(mission_id.map_id, mission_id.mission_id);
         short cur_points = fmdi.curPoints;
         short needed_points_for_star = fmdi.neededPointsForCurStar;
         // The points bar is shown only while the next star is not yet reached.
@@ -152,7 +152,7 @@ public class DlgVictoryMission : DlgVictoryBase {
         if (bb != null && bb.isMission && crystal_count > 0) {
             MissionId mission_id = ((BattleMission)CurState.cur_battle_base).mission_id;
             FightMissionDoneInfo fmdi =
-                (FightMissionDoneInfo)GlobalCache.p_viewer.getMissionDoneInfo(mission_id.map_id, mission_id.mission_id);
+                GlobalCache.p_viewer.getMissionDoneInfo(mission_id.map_id, mission_id.mission_id);
             Managers.dlgManager().addDlgAwardPassedMission(mission_id, fmdi.view_stars, crystal_count);
         }
         closeThisDlg();
