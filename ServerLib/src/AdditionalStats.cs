@@ -16,8 +16,7 @@ public class AdditionalStats : IStats
     {
         // Compact layout is a count byte, then count pairs of an id byte and a ushort value. Stats
         // left out keep their current values, and a repeated id keeps its last value.
-        byte count;
-        count = bytes.ReadByte();
+        byte count = bytes.ReadByte();
         for (byte index = 0; index < count; index++)
         {
             // An id outside 0 to 5 consumes only its id byte and no value.
@@ -126,8 +125,7 @@ public class AdditionalStats : IStats
     {
         // The cast wraps, so -1 is stored as 65535 and 70000 as 4464. Any other stat type is
         // ignored.
-        ushort statValue;
-        statValue = (ushort)value;
+        ushort statValue = (ushort)value;
         switch (stat_type)
         {
             case StatsType.AGILITY:

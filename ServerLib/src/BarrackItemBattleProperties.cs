@@ -23,10 +23,8 @@ public class BarrackItemBattleProperties
     
     public System.Collections.Generic.List<AttackType> unitImmunities()
     {
-        System.Collections.Generic.List<AttackType> result;
-        result = new System.Collections.Generic.List<AttackType>();
-        int shifted;
-        shifted = 0;
+        System.Collections.Generic.List<AttackType> result = new System.Collections.Generic.List<AttackType>();
+        int shifted = 0;
         foreach (object attackTypeValue in System.Enum.GetValues(typeof(AttackType)))
         {
             // Each immunity is a bit of immunities, found by shifting it right by the AttackType

@@ -77,8 +77,7 @@ public class StatItemContent : MonoBehaviour
 			GetComponentsInChildren<StatItemUI>(true, stat_items);
 		}
 
-		int length;
-		length = Mathf.Clamp(stats_expanded_count, 0, stat_items.Count);
+		int length = Mathf.Clamp(stats_expanded_count, 0, stat_items.Count);
 
 		for (int j = length; j < stat_items.Count; j++)
 		{
