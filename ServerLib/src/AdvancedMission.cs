@@ -12,11 +12,9 @@ public class AdvancedMission : MissionScript
 	public override void onMissions ()
 	{
 		base.onMissions ();
-        // The as cast gives null for any other state type, and reading stars would then throw.
-        FightMissionDoneInfo info = mission_state as FightMissionDoneInfo;
         // Markers are only switched off here, so all must start active; a count matching no case
         // leaves everything shown.
-        switch ((MissionStarsTD)info.stars)
+        switch ((MissionStarsTD)mission_state.stars)
         {
             // Only five stars keeps the flag.
             case MissionStarsTD.Five:
